@@ -27,15 +27,15 @@ namespace Stimulsoft.Form.Tests
             return "(\u00FE\u00FF" + string.Concat(text.Select(c => "\0" + c)) + ")";
         }
 
-        private static byte[] CreatePdfForm(string firstName = null, string pageContent = null)
+        private static byte[] CreatePdfForm(string firstName = null, string pageContent = null, string firstFieldFlags = null, string secondField = null)
         {
             var objects = new List<string>
             {
                 "<< /Type /Catalog /Pages 2 0 R /AcroForm << /Fields [4 0 R 5 0 R] >> >>",
                 "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
                 "<< /Type /Page /Parent 2 0 R /MediaBox [ 0 0 612 792 ] /Annots 6 0 R >>",
-                "<< /Type /Annot /Subtype /Widget /FT /Tx /T " + (firstName ?? TextString("FirstName")) + " /V (Ann) /Rect [50 700 250 720] /P 3 0 R /F 4 /DA (/Helv 10 Tf 0 g) >>",
-                "<< /Type /Annot /Subtype /Widget /FT /Tx /T " + TextString("City") + " /V (Riga) /Rect [50 650 250 670] /P 3 0 R /F 4 /DA (/Helv 10 Tf 0 g) >>",
+                "<< /Type /Annot /Subtype /Widget /FT /Tx /T " + (firstName ?? TextString("FirstName")) + " /V (Ann)" + (firstFieldFlags != null ? " /Ff " + firstFieldFlags : "") + " /Rect [50 700 250 720] /P 3 0 R /F 4 /DA (/Helv 10 Tf 0 g) >>",
+                secondField ?? "<< /Type /Annot /Subtype /Widget /FT /Tx /T " + TextString("City") + " /V (Riga) /Rect [50 650 250 670] /P 3 0 R /F 4 /DA (/Helv 10 Tf 0 g) >>",
                 "[ 4 0 R 5 0 R ]",
             };
             if (pageContent != null)
@@ -51,7 +51,7 @@ namespace Stimulsoft.Form.Tests
                 offsets.Add(pdf.Length);
                 // One key a line, as PDF writers lay out dictionaries.
                 var dictionary = objects[index].Replace("<< /", "<<\n/").Replace(" /Type", "\n/Type").Replace(" >>", "\n>>");
-                foreach (var key in new[] { "Subtype", "FT", "T", "V", "AS", "Rect", "P", "F", "DA", "Pages", "AcroForm", "Kids", "Count", "Parent", "MediaBox", "Annots", "Contents" })
+                foreach (var key in new[] { "Subtype", "FT", "T", "V", "Ff", "AP", "Off", "AS", "Rect", "P", "F", "DA", "Pages", "AcroForm", "Kids", "Count", "Parent", "MediaBox", "Annots", "Contents" })
                     dictionary = dictionary.Replace(" /" + key + " ", "\n/" + key + " ");
                 pdf.Append($"{index + 1} 0 obj\n{dictionary}\nendobj\n");
             }
@@ -98,6 +98,29 @@ namespace Stimulsoft.Form.Tests
             // from its top: x 50 is 66.67, y 792 - 700 - 20 = 72 is 96.
             Assert.Equal(50 * 4 / 3m, textBoxes[0].Geometry.X, 4);
             Assert.Equal(72 * 4 / 3m, textBoxes[0].Geometry.Y, 4);
+        }
+
+        [Fact]
+        public void APasswordFieldIsImportedAsAPasswordField()
+        {
+            // 8192 is the password flag alone (bit 14).
+            var form = StiPdfImport.StiImportFromPdf(StiPdfParser.Parse(CreatePdfForm(firstFieldFlags: "8192")), false);
+
+            var textBox = form.Pages[0].Elements.OfType<StiTextBoxElement>().First();
+            Assert.True(textBox.IsPassword);
+            Assert.False(textBox.IsMultiline);
+        }
+
+        [Fact]
+        public void ASelectedRadioButtonWhoseOnStateIsNotZeroIsImportedSelected()
+        {
+            // A radio button (flags 49152) in its on state "1", as the writer names the second
+            // button of a group.
+            var radioButton = "<< /Type /Annot /Subtype /Widget /FT /Btn /T (Choice) /Ff 49152 /AP << /N << /1 4 0 R /Off 4 0 R >> >> /AS /1 /Rect [50 650 70 670] /P 3 0 R /F 4 /DA (/Helv 10 Tf 0 g) >>";
+            var form = StiPdfImport.StiImportFromPdf(StiPdfParser.Parse(CreatePdfForm(secondField: radioButton)), false);
+
+            var selection = Assert.Single(form.Pages[0].Elements.OfType<StiSingleSelectionElement>());
+            Assert.True(Assert.Single(selection.Options).IsSelected);
         }
 
         [Fact]

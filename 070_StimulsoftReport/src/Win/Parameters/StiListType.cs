@@ -18,6 +18,6 @@ namespace Stimulsoft.Report.Win.Parameters
         IntList = 10,
         LongList = 11,
         BoolList = 12,
-        DateList = 13
+        DateList = DateTimeList
     }
 }

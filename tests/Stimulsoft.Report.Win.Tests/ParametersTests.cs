@@ -133,6 +133,26 @@ namespace Stimulsoft.Report.Win.Tests
         }
 
         [Fact]
+        public void RequestFromUserDateListRendersWithItsDates()
+        {
+            var report = new StiReport();
+            var dates = new StiVariable("", "Dates", "Dates", "", typeof(DateTimeList), "", false, StiVariableInitBy.Value, true);
+            dates.DialogInfo.Keys = new[] { "2015-03-01 14:30:00" };
+            dates.ValueObject = new DateTimeList { new System.DateTime(2015, 3, 1, 14, 30, 0) };
+            report.Dictionary.Variables.Add(dates);
+            report.Pages[0].Components.Add(new StiText(new RectangleD(1, 1, 10, 2), "{Dates.Count}") { Name = "Text1" });
+            report.Render(false);
+
+            using (var form = ViewerTests.ShowForm(report))
+            {
+                var viewer = form.ViewerControl;
+                viewer.Parameters.Submit();
+
+                Assert.Equal("1", RenderedText(viewer.Report));
+            }
+        }
+
+        [Fact]
         public void RequestFromUserDateIsShownAndRendersWithTheEnteredDay()
         {
             var report = new StiReport();

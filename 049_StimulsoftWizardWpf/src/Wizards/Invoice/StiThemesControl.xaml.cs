@@ -80,24 +80,14 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.Invoice
         /// </summary>
         internal static System.Windows.Media.Imaging.BitmapSource ConvertImageToWpfImage(System.Drawing.Bitmap bmp)
         {
-            System.IntPtr hBitmap = System.IntPtr.Zero;
             try
             {
-                hBitmap = bmp.GetHbitmap();
-                return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, System.IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                return Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp);
             }
             catch
             {
                 return null;
             }
-            finally
-            {
-                if (hBitmap != System.IntPtr.Zero)
-                    DeleteObject(hBitmap);
-            }
         }
-
-        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(System.IntPtr hObject);
     }
 }

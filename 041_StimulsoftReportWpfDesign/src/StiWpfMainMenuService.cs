@@ -1213,9 +1213,13 @@ namespace Stimulsoft.Report.WpfDesign
             miItem.Header = text.Replace("&", "_");
             // The icon is always replaced, so a null image clears one set earlier.
             miItem.Icon = image;
-            // Each call adds another Click subscription. Calling this twice for the same ID would
-            // run the handler twice.
-            if (handler != null) miItem.Click += handler;
+            // The handler is detached first, so a rebuild that adds the same ID again keeps one
+            // Click subscription.
+            if (handler != null)
+            {
+                miItem.Click -= handler;
+                miItem.Click += handler;
+            }
 
             miRoot.Items.Add(miItem);
 
@@ -1988,7 +1992,6 @@ namespace Stimulsoft.Report.WpfDesign
 
             try
             {
-                GetMenuItem("DefaultLanguage").Click -= OnSelectLanguageClick;
                 AddMenuItem("miFileSelectLanguage", "DefaultLanguage", StiLocalization.Get("FormOptions", "Default"),
                     OnSelectLanguageClick);
 
@@ -2021,7 +2024,6 @@ namespace Stimulsoft.Report.WpfDesign
                             // same name share one ID: GetMenuItem returns the same item, and it is
                             // added to the submenu twice.
                             string itemId = "Language" + name;
-                            GetMenuItem(itemId).Click -= OnSelectLanguageClick;
                             AddMenuItem("miFileSelectLanguage", itemId, name, OnSelectLanguageClick);
                             // Localization holds a bare file name (see SetLocalization), so it is
                             // compared with file.Name and not the full path.

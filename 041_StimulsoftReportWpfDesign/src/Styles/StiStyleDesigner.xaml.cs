@@ -1397,15 +1397,18 @@ namespace Stimulsoft.Report.WpfDesign.Styles
         }
 
         /// <summary>
-        /// The key must already be in HashStyles, so that its sorted position exists. That position
-        /// among the categories is used directly as the tree index.
+        /// The key must already be in HashStyles, so that its sorted position exists. The node goes
+        /// before the first shown group node that sorts after it; groups hidden by a filter have no node.
         /// </summary>
-        private StiTreeViewItem CreateNewGroupNode(string key)
+        private StiTreeViewItem CreateNewGroupNode(string key, List<StiBaseStyle> filteredList = null)
         {
             var sortCategories = this.GetSortCategories();
-            int index = sortCategories.IndexOf(key);
+            int index = 0;
+            while (index < this.GetViewFolderItems() &&
+                sortCategories.IndexOf((string)((StiTreeViewItem)this.treeViewStyles.Items[index]).Tag) < sortCategories.IndexOf(key))
+                index++;
 
-            var parentNode = this.CreateNodeGroup(key, null);
+            var parentNode = this.CreateNodeGroup(key, filteredList);
             parentNode.IsExpanded = true;
 
             this.treeViewStyles.Items.Insert(index, parentNode);
@@ -2590,17 +2593,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
                             var item = this.CreateNodeStyle(style);
                             var groupNode = this.FindGroupNode(style.CollectionName);
                             if (groupNode == null)
-                            {
-                                var sortCategories = this.GetSortCategories();
-                                int groupIndex = 0;
-                                while (groupIndex < this.GetViewFolderItems() &&
-                                    sortCategories.IndexOf((string)((StiTreeViewItem)this.treeViewStyles.Items[groupIndex]).Tag) < sortCategories.IndexOf(style.CollectionName))
-                                    groupIndex++;
-
-                                groupNode = this.CreateNodeGroup(style.CollectionName, filteredList);
-                                groupNode.IsExpanded = true;
-                                this.treeViewStyles.Items.Insert(groupIndex, groupNode);
-                            }
+                                groupNode = this.CreateNewGroupNode(style.CollectionName, filteredList);
                             groupNode.Items.Insert(index, item);
                             item.IsSelected = true;
                             item.BringIntoView();

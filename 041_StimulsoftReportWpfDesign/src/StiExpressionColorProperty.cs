@@ -14,7 +14,7 @@ namespace Stimulsoft.Report.WpfDesign
     public class StiExpressionColorProperty : StiProperty
     {
         #region Properties
-        public PropertyGridColorButtonV1 ButtonColor { get; set; }
+        public PropertyGridV2ColorButton ButtonColor { get; set; }
         #endregion
 
         #region Fields
@@ -60,24 +60,34 @@ namespace Stimulsoft.Report.WpfDesign
             {
                 this.currentExpression = expression;
                 Base.StiAppExpressionHelper.SetExpression(this.values[0], this.propName, expression);
+                this.UpdateExpressionPanel();
             }
         }
 
         /// <summary>
         /// Picking a literal color removes the expression first, so the color takes effect alone.
         /// </summary>
-        private void ColorButton_SelectedColorChanged(object sender, System.Windows.RoutedEventArgs e)
+        private void ColorButton_SelectedColorChanged(object sender, StiColorChangedEventArgs e)
         {
             Base.StiAppExpressionHelper.RemoveExpression(this.values[0], this.propName);
             this.Value = this.ButtonColor.SelectedColor.ToNetColor();
         }
 
+        private void UpdateExpressionPanel()
+        {
+            this.ButtonColor.ExpressionValue = this.currentExpression;
+            this.ButtonColor.ShowExpressionValue = !string.IsNullOrEmpty(this.currentExpression);
+            this.ButtonColor.ExpressionButtonText = !string.IsNullOrEmpty(this.currentExpression) ? LocEditExpression : LocInsertExpression;
+        }
+
         public StiExpressionColorProperty(object[] values, List<System.ComponentModel.PropertyDescriptor> properties) : base(values, properties)
         {
-            this.ButtonColor = new PropertyGridColorButtonV1();
+            // The palette's expression panel shows the expression and its edit or insert button.
+            this.ButtonColor = new PropertyGridV2ColorButton { ShowExpressionPanel = System.Windows.Visibility.Visible, ExpressionText = LocExpression };
             this.propName = properties[0].Name;
 
             this.currentExpression = Base.StiAppExpressionHelper.GetExpressionValue(values[0], this.propName);
+            this.UpdateExpressionPanel();
 
             this.ButtonColor.SelectedColorChanged += this.ColorButton_SelectedColorChanged;
             this.ButtonColor.ExpressionButtonClick += this.ColorButton_ExpressionButtonClick;

@@ -87,19 +87,6 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
             add { AddHandler(SelectedColorChangedEvent, value); }
             remove { RemoveHandler(SelectedColorChangedEvent, value); }
         }
-
-        /// <summary>
-        /// Raised by the palette's edit-expression button, which is shown only while a handler is attached.
-        /// </summary>
-        public event System.EventHandler ExpressionButtonClick;
-
-        internal bool HasExpressionButton => ExpressionButtonClick != null;
-
-        internal void InvokeExpressionButtonClick()
-        {
-            this.IsChecked = false;
-            ExpressionButtonClick?.Invoke(this, System.EventArgs.Empty);
-        }
         #endregion
 
         #region IStiColorButton

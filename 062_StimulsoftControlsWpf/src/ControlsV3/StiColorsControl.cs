@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Localization;
 
 namespace Stimulsoft.Controls.Wpf.ControlsV3
 {
@@ -128,13 +127,6 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
             panel.Children.Add(this.separatorTransparent);
             panel.Children.Add(this.buttonTransparent);
             panel.Children.Add(this.buttonMoreColors);
-
-            if (colorButton is StiColorButtonBase button && button.HasExpressionButton)
-            {
-                var buttonExpression = new StiColorButtonMoreColors { Content = Loc.Get("Dashboard", "EditExpression") };
-                buttonExpression.Click += (sender, e) => { e.Handled = true; button.InvokeExpressionButtonClick(); };
-                panel.Children.Add(buttonExpression);
-            }
 
             this.buttonTransparent.Click += ButtonTransparent_Click;
             this.buttonMoreColors.Click += ButtonMoreColors_Click;

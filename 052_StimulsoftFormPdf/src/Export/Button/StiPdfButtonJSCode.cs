@@ -5,8 +5,7 @@ using System.Collections.Generic;
 namespace Stimulsoft.Form.Pdf.Export.Button
 {
     /// <summary>
-    /// JavaScript action with the script inline; JSCodeString is written between parentheses,
-    /// with backslashes and parentheses escaped.
+    /// JavaScript action with the script inline; JSCodeString is written as an escaped string.
     /// </summary>
     internal class StiPdfButtonJSCode : StiPdfObject
     {
@@ -16,7 +15,8 @@ namespace Stimulsoft.Form.Pdf.Export.Button
 
             StiPdfUtils.AddStartObject(this.ID, pageData);
             StiPdfUtils.AddTextLine("<<", pageData);
-            StiPdfUtils.AddTextLine("/JS (" + (button.JSCodeString ?? "").Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)") + ")", pageData);
+            StiPdfUtils.JSStringToByteDecoder(button.JSCodeString, pageData);
+            StiPdfUtils.AddEndLine(pageData);
             StiPdfUtils.AddTextLine("/S /JavaScript", pageData);
             StiPdfUtils.AddTextLine(">>", pageData);
             StiPdfUtils.AddEndObject(pageData);

@@ -1,3 +1,4 @@
+using Stimulsoft.Base.Drawing;
 using Stimulsoft.Form.Pdf.Export.Document;
 using Stimulsoft.Form.Pdf.Export.Object;
 using Stimulsoft.Form.Pdf.Export.Utils;
@@ -40,19 +41,19 @@ namespace Stimulsoft.Form.Pdf.Export.Page
             StiPdfUtils.AddTextLine("      <xap:MetadataDate>" + metaDate + "</xap:MetadataDate>", metadata);
             // Producer and Subject are XML-escaped, so characters such as < or & in them keep the
             // packet well formed.
-            StiPdfUtils.AddTextLine("      <xap:CreatorTool>" + EscapeXml(Document.Producer) + "</xap:CreatorTool>", metadata);
+            StiPdfUtils.AddTextLine("      <xap:CreatorTool>" + StiTextRenderer.ConvertSymbolsToTags(Document.Producer) + "</xap:CreatorTool>", metadata);
             StiPdfUtils.AddTextLine("    </rdf:Description>", metadata);
             StiPdfUtils.AddTextLine("    <rdf:Description rdf:about=\"\" xmlns:dc=\"http://purl.org/dc/elements/1.1/\">", metadata);
             StiPdfUtils.AddTextLine("      <dc:format>application/pdf</dc:format>", metadata);
             StiPdfUtils.AddTextLine("      <dc:title>", metadata);
             StiPdfUtils.AddTextLine("        <rdf:Alt>", metadata);
             // Title and description both carry the subject text.
-            StiPdfUtils.AddTextLine("          <rdf:li xml:lang=\"x-default\">" + EscapeXml(Document.Subject) + "</rdf:li>", metadata);
+            StiPdfUtils.AddTextLine("          <rdf:li xml:lang=\"x-default\">" + StiTextRenderer.ConvertSymbolsToTags(Document.Subject) + "</rdf:li>", metadata);
             StiPdfUtils.AddTextLine("        </rdf:Alt>", metadata);
             StiPdfUtils.AddTextLine("      </dc:title>", metadata);
             StiPdfUtils.AddTextLine("      <dc:description>", metadata);
             StiPdfUtils.AddTextLine("        <rdf:Alt>", metadata);
-            StiPdfUtils.AddTextLine("          <rdf:li xml:lang=\"x-default\">" + EscapeXml(Document.Subject) + "</rdf:li>", metadata);
+            StiPdfUtils.AddTextLine("          <rdf:li xml:lang=\"x-default\">" + StiTextRenderer.ConvertSymbolsToTags(Document.Subject) + "</rdf:li>", metadata);
             StiPdfUtils.AddTextLine("        </rdf:Alt>", metadata);
             StiPdfUtils.AddTextLine("      </dc:description>", metadata);
             StiPdfUtils.AddTextLine("      <dc:creator>", metadata);
@@ -68,7 +69,7 @@ namespace Stimulsoft.Form.Pdf.Export.Page
             StiPdfUtils.AddTextLine("      <xapMM:InstanceID>uuid:" + directionId + "</xapMM:InstanceID>", metadata);
             StiPdfUtils.AddTextLine("    </rdf:Description>", metadata);
             StiPdfUtils.AddTextLine("    <rdf:Description rdf:about=\"\" xmlns:pdf=\"http://ns.adobe.com/pdf/1.3/\" xmlns:pdfx=\"http://ns.adobe.com/pdf/1.3/\">", metadata);
-            StiPdfUtils.AddTextLine("      <pdf:Producer>" + EscapeXml(Document.Producer) + "</pdf:Producer>", metadata);
+            StiPdfUtils.AddTextLine("      <pdf:Producer>" + StiTextRenderer.ConvertSymbolsToTags(Document.Producer) + "</pdf:Producer>", metadata);
             StiPdfUtils.AddTextLine("      <pdf:Keywords />", metadata);
             StiPdfUtils.AddTextLine("    </rdf:Description>", metadata);
 
@@ -133,12 +134,6 @@ namespace Stimulsoft.Form.Pdf.Export.Page
 
             StartByte = result.Count;
             return result;
-        }
-
-        private static string EscapeXml(string value)
-        {
-            if (string.IsNullOrEmpty(value)) return value;
-            return value.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;");
         }
         #endregion
 

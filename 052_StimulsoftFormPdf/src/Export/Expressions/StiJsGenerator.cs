@@ -7,6 +7,7 @@ using Stimulsoft.Form.Pdf.Export.JsLib;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 
 namespace Stimulsoft.Form.Pdf.Export.Expressions
 {
@@ -356,9 +357,23 @@ namespace Stimulsoft.Form.Pdf.Export.Expressions
             return totalsInfo;
         }
 
+        /// <summary>
+        /// The quotes, the backslash, line ends and other control characters and the tag brackets
+        /// are written as \uXXXX escapes, so the text cannot end or break the JS string literal.
+        /// </summary>
         private static string EscapeJsString(string value)
         {
-            return value?.Replace(Backslash, Backslash + Backslash).Replace(DoubleQuote, Backslash + DoubleQuote);
+            if (string.IsNullOrEmpty(value))
+                return value;
+
+            var sb = new StringBuilder(value.Length);
+            foreach (var c in value) {
+                if (c == '\\' || c == '"' || c == '\'' || c < 0x20 || c == '\u2028' || c == '\u2029' || c == '<' || c == '>')
+                    sb.Append("\\u").Append(((int)c).ToString("x4"));
+                else
+                    sb.Append(c);
+            }
+            return sb.ToString();
         }
 
         private static string GetSingleSelectionInfo(StiSingleSelectionElement singleSelection)

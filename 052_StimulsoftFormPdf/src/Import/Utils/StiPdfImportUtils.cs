@@ -1225,7 +1225,7 @@ namespace Stimulsoft.Form.Pdf.Import.Utils
 			return pageIndex;
 		}
 
-		internal static int IndexOfSerchigBytes(byte[] arrayToSearchThrough, byte[] patternToFind)				//Finds position of the patterntofind array
+		internal static int IndexOfSerchigBytes(byte[] arrayToSearchThrough, byte[] patternToFind, bool notAfterDigit = false)				//Finds position of the patterntofind array; with notAfterDigit, one not preceded by a digit ("5 0 obj" not in "15 0 obj")
 		{
 			if (patternToFind.Length > arrayToSearchThrough.Length)
 			{
@@ -1233,6 +1233,10 @@ namespace Stimulsoft.Form.Pdf.Import.Utils
 			}
 			for (int i = 0; i < arrayToSearchThrough.Length - patternToFind.Length; i++)
 			{
+				if (notAfterDigit && i > 0 && arrayToSearchThrough[i - 1] >= '0' && arrayToSearchThrough[i - 1] <= '9')
+				{
+					continue;
+				}
 				bool found = true;
 				for (int j = 0; j < patternToFind.Length; j++)
 				{
@@ -1256,7 +1260,7 @@ namespace Stimulsoft.Form.Pdf.Import.Utils
             var typeDef = $"{objectID} 0 obj";
             var typeDefBytes = Encoding.ASCII.GetBytes(typeDef);
 			var str = "";
-            var position = IndexOfObjectDefinition(pdfBytes, typeDefBytes);				//Finding object definition position
+            var position = IndexOfSerchigBytes(pdfBytes, typeDefBytes, true);				//Finding object definition position
             if (position != -1 &&  position < pdfBytes.Length)
             {
                 var fromTypeToEnd = new List<byte>();								//List with all information from definition to endobj
@@ -1294,31 +1298,6 @@ namespace Stimulsoft.Form.Pdf.Import.Utils
 			var strings = str.Split('\n');
 			return strings;
         }
-
-		private static int IndexOfObjectDefinition(byte[] pdfBytes, byte[] typeDefBytes)		//Finds object definition not preceded by a digit
-		{
-			for (int i = 0; i < pdfBytes.Length - typeDefBytes.Length; i++)
-			{
-				if (i > 0 && pdfBytes[i - 1] >= '0' && pdfBytes[i - 1] <= '9')
-				{
-					continue;
-				}
-				bool found = true;
-				for (int j = 0; j < typeDefBytes.Length; j++)
-				{
-					if (pdfBytes[i + j] != typeDefBytes[j])
-					{
-						found = false;
-						break;
-					}
-				}
-				if (found)
-				{
-					return i;
-				}
-			}
-			return -1;
-		}
 
 		#endregion
 

@@ -1322,15 +1322,18 @@ namespace ObtaFen.Styles
             return null;
         }
 
-        private StiTreeViewItem CreateNewGroupNode(string key)
+        private StiTreeViewItem CreateNewGroupNode(string key, List<StiBaseStyle> filteredList = null)
         {
             List<string> list = GetSortCategories();
 
-            // Uses the sorted category list for the index, relying on each category before it
-            // having a node at the top of the root.
-            var index = list.IndexOf(key);
+            // The index counts the group nodes shown at the top of the root that sort before the
+            // key; groups hidden by the filter or search have no node and take no place.
+            var index = 0;
+            while (index < GetViewFolderItems() &&
+                list.IndexOf((string)((StiTreeViewItem)this.treeViewStyles.Items[index]).Tag) < list.IndexOf(key))
+                index++;
 
-            var node = CreateNodeGroup(key, null);
+            var node = CreateNodeGroup(key, filteredList);
             node.IsExpanded = true;
             this.treeViewStyles.Items.Insert(index, node);
             return node;
@@ -2469,17 +2472,7 @@ namespace ObtaFen.Styles
 
                         var groupNode = FindGroupNode(style.CollectionName);
                         if (groupNode == null)
-                        {
-                            var sortCategories = GetSortCategories();
-                            int groupIndex = 0;
-                            while (groupIndex < GetViewFolderItems() &&
-                                sortCategories.IndexOf((string)((StiTreeViewItem)this.treeViewStyles.Items[groupIndex]).Tag) < sortCategories.IndexOf(style.CollectionName))
-                                groupIndex++;
-
-                            groupNode = CreateNodeGroup(style.CollectionName, list2);
-                            groupNode.IsExpanded = true;
-                            this.treeViewStyles.Items.Insert(groupIndex, groupNode);
-                        }
+                            groupNode = CreateNewGroupNode(style.CollectionName, list2);
                         groupNode.Items.Insert(index, node3);
                         node3.IsSelected = true;
                         node3.BringIntoView();

@@ -1403,15 +1403,18 @@ namespace ObtaFen.Styles
         }
 
         /// <summary>
-        /// Inserts an expanded group node at its sorted position. The key must already be in
-        /// HashStyles, otherwise IndexOf returns -1.
+        /// Inserts an expanded group node at its sorted position among the group nodes shown; groups
+        /// hidden by the filter or search take no place. The key must already be in HashStyles.
         /// </summary>
-        private StiTreeViewItem CreateNewGroupNode(string key)
+        private StiTreeViewItem CreateNewGroupNode(string key, List<StiBaseStyle> filteredList = null)
         {
             var sortCat = GetSortCategories();
-            var index = sortCat.IndexOf(key);
+            var index = 0;
+            while (index < GetViewFolderItems() &&
+                sortCat.IndexOf((string)((StiTreeViewItem)treeViewStyles.Items[index]).Tag) < sortCat.IndexOf(key))
+                index++;
 
-            StiTreeViewItem node = CreateNodeGroup(key, null);
+            StiTreeViewItem node = CreateNodeGroup(key, filteredList);
             node.IsExpanded = true;
             treeViewStyles.Items.Insert(index, node);
 
@@ -2545,17 +2548,7 @@ namespace ObtaFen.Styles
                         var newNode = CreateNodeStyle(style);
                         var groupNode = FindGroupNode(style.CollectionName);
                         if (groupNode == null)
-                        {
-                            var sortCategories = GetSortCategories();
-                            int groupIndex = 0;
-                            while (groupIndex < GetViewFolderItems() &&
-                                sortCategories.IndexOf((string)((StiTreeViewItem)treeViewStyles.Items[groupIndex]).Tag) < sortCategories.IndexOf(style.CollectionName))
-                                groupIndex++;
-
-                            groupNode = CreateNodeGroup(style.CollectionName, filteredList);
-                            groupNode.IsExpanded = true;
-                            treeViewStyles.Items.Insert(groupIndex, groupNode);
-                        }
+                            groupNode = CreateNewGroupNode(style.CollectionName, filteredList);
                         groupNode.Items.Insert(index, newNode);
 
                         newNode.IsSelected = true;

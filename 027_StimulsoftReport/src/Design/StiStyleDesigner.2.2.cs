@@ -996,17 +996,7 @@ namespace Stimulsoft.Report.Design
                         var newnode = new TreeNode(baseStyle.Name) { Tag = baseStyle };
                         var folderNode = FindGroupNode(baseStyle.CollectionName);
                         if (folderNode == null)
-                        {
-                            var sortCategories = GetSortCategories();
-                            int groupIndex = 0;
-                            while (groupIndex < treeViewStyles.Nodes.Count && treeViewStyles.Nodes[groupIndex].Tag is string &&
-                                sortCategories.IndexOf((string)treeViewStyles.Nodes[groupIndex].Tag) < sortCategories.IndexOf(baseStyle.CollectionName))
-                                groupIndex++;
-
-                            folderNode = new TreeNode(baseStyle.CollectionName) { Tag = baseStyle.CollectionName };
-                            treeViewStyles.Nodes.Insert(groupIndex, folderNode);
-                            folderNode.Expand();
-                        }
+                            folderNode = CreateNewGroupNode(baseStyle.CollectionName);
                         folderNode.Nodes.Insert(index, newnode);
                         treeViewStyles.SelectedNode = newnode;
                     }

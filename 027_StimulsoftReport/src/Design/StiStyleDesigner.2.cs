@@ -333,19 +333,22 @@ namespace Stimulsoft.Report.Design
             }
         }
 
-        private void CreateNewGroupNode(string key)
+        private TreeNode CreateNewGroupNode(string key)
         {
             List<string> group = GetSortCategories();
-            // The key must appear in the sorted category list and its index must not exceed the
-            // current node count. Otherwise IndexOf returns -1 or the index is out of range, and
-            // Insert throws.
-            int index = group.IndexOf(key);
+            // The node goes after the shown group nodes that sort before the key; groups whose
+            // styles are all filtered out have no node and are not counted.
+            int index = 0;
+            while (index < treeViewStyles.Nodes.Count && treeViewStyles.Nodes[index].Tag is string &&
+                group.IndexOf((string)treeViewStyles.Nodes[index].Tag) < group.IndexOf(key))
+                index++;
             TreeNode node = new TreeNode(key)
             {
                 Tag = key
             };
             treeViewStyles.Nodes.Insert(index, node);
             node.Expand();
+            return node;
         }
 
         /// <summary>

@@ -84,7 +84,19 @@ namespace Stimulsoft.Report.Design.Dictionary
             if (type == null || this.isFixedType && !IsSameKind(type.Value, this.ResourceType))
                 return false;
 
-            SetContent(type.Value, File.ReadAllBytes(path));
+            // A file that cannot be read (locked, gone) is told and refused.
+            byte[] content;
+            try
+            {
+                content = File.ReadAllBytes(path);
+            }
+            catch (Exception exception)
+            {
+                StiExceptionProvider.Show(exception);
+                return false;
+            }
+
+            SetContent(type.Value, content);
 
             if (this.baseName == this.textBoxName.Text && this.baseName == this.textBoxAlias.Text)
                 SetBaseName(StiNameCreation.CreateResourceName(this.report, Path.GetFileNameWithoutExtension(path)));
@@ -179,16 +191,7 @@ namespace Stimulsoft.Report.Design.Dictionary
                 openFileDialog.RestoreDirectory = true;
 
                 if (openFileDialog.ShowDialog(this) == DialogResult.OK)
-                {
-                    try
-                    {
-                        LoadFile(openFileDialog.FileName);
-                    }
-                    catch (Exception exception)
-                    {
-                        StiExceptionProvider.Show(exception);
-                    }
-                }
+                    LoadFile(openFileDialog.FileName);
             }
         }
 
@@ -211,16 +214,7 @@ namespace Stimulsoft.Report.Design.Dictionary
         private void Form_DragDrop(object sender, DragEventArgs e)
         {
             if (e.Data.GetData(DataFormats.FileDrop) is string[] files && files.Length > 0)
-            {
-                try
-                {
-                    LoadFile(files[0]);
-                }
-                catch (Exception exception)
-                {
-                    StiExceptionProvider.Show(exception);
-                }
-            }
+                LoadFile(files[0]);
         }
 
         private void ButtonOk_Click(object sender, EventArgs e)

@@ -314,7 +314,7 @@ namespace Stimulsoft.Report.Design.Tests
                 var panel = new Stimulsoft.Base.Drawing.Design.StiDataTreeViewBuilder(null, text, "Text").CreateDataBindingPanel();
                 form.Controls.Add(panel);
                 form.Show();
-                var controls = Descendants(panel).ToList();
+                var controls = DesignerDialogs.Controls(panel).ToList();
                 controls.OfType<Stimulsoft.Report.Design.Controls.StiSearchBox>().Single().Text = "zzzz";
                 Assert.Null(controls.OfType<TreeView>().Single().SelectedNode);
 
@@ -322,16 +322,6 @@ namespace Stimulsoft.Report.Design.Tests
                 typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ok, new object[] { System.EventArgs.Empty });
 
                 Assert.False(Stimulsoft.Base.StiAppBindingHelper.IsBindingSpecified(text, "Text"));
-            }
-        }
-
-        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
-        {
-            foreach (Control child in control.Controls)
-            {
-                yield return child;
-                foreach (var grandChild in Descendants(child))
-                    yield return grandChild;
             }
         }
     }

@@ -85,6 +85,21 @@ namespace Stimulsoft.Dashboard.Tests
         /// A table's data is made of its own columns (the viewer finds each column's values by its column), also where a copy
         /// of it under the same key (a rendered page's) asked for its data first.
         /// </summary>
+        /// <summary>
+        /// A new table's data is made of its own columns also where an old table with the same data is gone and the new
+        /// one took its hash code (Mono gives a new object the address, and so the hash, of a collected one).
+        /// </summary>
+        [Fact]
+        public void ANewTablesDataIsMadeOfItsOwnColumnsAfterAnOldTableIsGone()
+        {
+            for (var i = 0; i < 20; i++)
+            {
+                SalesDashboard(out _, out var table);
+                Assert.Same(table.Columns[0], StiElementDataCache.GetOrCreate(table).Meters[0]);
+                System.GC.Collect();
+            }
+        }
+
         [Fact]
         public void ATablesDataIsMadeOfItsOwnColumnsAfterItsCopysData()
         {

@@ -16,7 +16,8 @@ namespace Stimulsoft.Report.Dashboard
     public static class StiElementDataCache
     {
         #region Fields
-        private static readonly Dictionary<string, StiDataTable> cache = new Dictionary<string, StiDataTable>();
+        // A table is kept with its element: a hash code in the key comes again for a new element once the old one is gone.
+        private static readonly Dictionary<string, Tuple<WeakReference, StiDataTable>> cache = new Dictionary<string, Tuple<WeakReference, StiDataTable>>();
         private static readonly Dictionary<IStiElement, StiDataTable> pivotTables = new Dictionary<IStiElement, StiDataTable>();
         private static readonly object lockObject = new object();
         #endregion
@@ -58,8 +59,10 @@ namespace Stimulsoft.Report.Dashboard
 
             lock (lockObject)
             {
-                if (!cache.TryGetValue(key, out var dataTable))
-                    cache[key] = dataTable = Transform(element, option, StiDataAnalyzer.Analyze(element, option, filters, sorts));
+                if (!cache.TryGetValue(key, out var kept) || kept.Item1.Target != element)
+                    cache[key] = kept = Tuple.Create(new WeakReference(element), Transform(element, option, StiDataAnalyzer.Analyze(element, option, filters, sorts)));
+
+                var dataTable = kept.Item2;
 
                 // The cross-tab of a pivot table is made from its data: other data than the last handed (new, or kept
                 // from before a filter came, as when it goes) drops the old one.

@@ -30,13 +30,16 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
         protected override void SetNewValue(object value)
         {
             var paperSize = (PaperSize)value;
-            // Only the first selected page is changed, even when several pages are selected.
-            var page = (StiPage)this.objs[0];
-            page.PaperSize = paperSize.Kind;
-            // Sizes are in hundredths of an inch; they are converted into the page unit and
-            // rounded to one decimal.
-            page.PageWidth = Math.Round(page.Unit.ConvertFromHInches(paperSize.Width), 1);
-            page.PageHeight = Math.Round(page.Unit.ConvertFromHInches(paperSize.Height), 1);
+            // Every selected page is changed.
+            foreach (var obj in this.objs)
+            {
+                var page = (StiPage)obj;
+                page.PaperSize = paperSize.Kind;
+                // Sizes are in hundredths of an inch; they are converted into the page unit and
+                // rounded to one decimal.
+                page.PageWidth = Math.Round(page.Unit.ConvertFromHInches(paperSize.Width), 1);
+                page.PageHeight = Math.Round(page.Unit.ConvertFromHInches(paperSize.Height), 1);
+            }
             this.UpdateReport(true, false, true, false);
         }
 

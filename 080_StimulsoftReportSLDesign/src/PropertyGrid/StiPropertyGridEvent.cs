@@ -29,7 +29,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
             var textEditorWindow = new StiSLTextEditorWindow(
                 this.propertyGrid.DesignerControl.Report, this.propertyGrid.DesignerControl,
                 this.textBox.Text, StiCodeEditorMode.EditorCode);
-            // The script is applied only when the window closes, whatever way it was closed.
+            // The script is applied only when the window closes with an accepted result.
             textEditorWindow.Closed += this.textEditorWindow_Closed;
             textEditorWindow.Show();
         }
@@ -37,9 +37,9 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
         private void textEditorWindow_Closed(object sender, EventArgs e)
         {
             var textEditorWindow = (StiSLTextEditorWindow)sender;
-            // Applies the editor's text to every selected object, replacing any scripts that
+            // An accepted editor's text goes to every selected object, replacing any scripts that
             // differed.
-            SetNewValue(textEditorWindow.TextValue);
+            if (textEditorWindow.DialogResult) SetNewValue(textEditorWindow.TextValue);
             if (this.propertyGrid.designerControl != null) this.propertyGrid.DesignerControl.ResetFocus();
         }
         #endregion

@@ -43,7 +43,6 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
         private void expander_ExpandedChanged(object sender, RoutedEventArgs e)
         {		
 			var expander = (PropertyGridExpander)sender;
-			expander.ExpandedChanged += new RoutedEventHandler(expander_ExpandedChanged);
 			// The editor is built only on the first expansion. IsBuild keeps later expand and
 			// collapse cycles from adding a second set of controls.
 			if (!expander.IsExpanded || expander.IsBuild) return;

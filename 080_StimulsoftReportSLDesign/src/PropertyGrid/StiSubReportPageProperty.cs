@@ -46,7 +46,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
 
         /// <summary>
         /// Sets title to the page name only when a single object is selected and the value read is
-        /// a StiSubReport; otherwise the title is left as it was and false is returned.
+        /// a StiPage; otherwise the title is left as it was and false is returned.
         /// </summary>
         private bool CheckValue(ref string title)
         {
@@ -54,12 +54,12 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
             {
                 Type type = this.objs[0].GetType();
                 PropertyInfo info = type.GetProperty(this.propertyName);
-                StiSubReport val = info.GetValue(this.objs[0], null) as StiSubReport;
+                StiPage val = info.GetValue(this.objs[0], null) as StiPage;
 
                 if (val != null)
                 {
-                    // This throws if the sub-report has no page assigned.
-                    title = val.SubReportPage.Name;
+                    // The value is the assigned page itself.
+                    title = val.Name;
                     return true;
                 }
             }

@@ -36,6 +36,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
         private void expander_ExpandedChanged(object sender, RoutedEventArgs e)
         {
             var expander = (PropertyGridExpander)sender;
+            expander.ExpandedChanged -= new RoutedEventHandler(expander_ExpandedChanged);
             expander.ExpandedChanged += new RoutedEventHandler(expander_ExpandedChanged);
 
             if (!expander.IsExpanded || expander.IsBuild)
@@ -69,7 +70,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
                     return;
                 }
                 // Changes are written into the shared defaultValue instance, and SetNewValue then
-                // assigns that same instance to every selected object.
+                // assigns a copy of that instance to every selected object.
                 defaultValue.DistanceBetweenTabs = val;
                 SetNewValue(null);
             }
@@ -138,7 +139,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
             {
                 Type type = objs[index].GetType();
                 PropertyInfo pi = type.GetProperty(propertyName);
-                pi.SetValue(objs[index], defaultValue, null);
+                pi.SetValue(objs[index], defaultValue.Clone(), null);
             }
             UpdateReport(updatePage, updateOnlyComponents, updatePropertyGrid, false);
         }
@@ -156,8 +157,8 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
             var type = objs[0].GetType();
             var pi = type.GetProperty(propertyName);
 
-            // With one object, the editors work on the object's own StiTextOptions instance, so
-            // its fields change before SetNewValue is called.
+            // With one object, the editors start on the object's own StiTextOptions instance;
+            // SetNewValue then gives the object a copy of it.
             defaultValue = (StiTextOptions)pi.GetValue(objs[0], null);
         }
 

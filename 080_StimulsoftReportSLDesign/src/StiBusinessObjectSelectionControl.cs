@@ -209,7 +209,7 @@ namespace Stimulsoft.Report.SLDesign
             {
                 BusinessObject.BusinessObjectGuid = businessObject.Guid;
             }
-            else
+            else if (pageBusinessObject.Visibility == Visibility.Visible)
             {
                 // An empty Guid unlinks the component from any business object.
                 BusinessObject.BusinessObjectGuid = string.Empty;

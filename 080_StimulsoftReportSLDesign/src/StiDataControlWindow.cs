@@ -69,6 +69,8 @@ namespace Stimulsoft.Report.SLDesign
                 Header = StiHeaderHelper.GetNodeContent(StiLocalization.Get("Database", "Connection"), StiDictionaryImageId.Connection)
             };
 
+            StiTreeViewItem selectedNode = root;
+
             // Only database names are listed, one level deep, in the dictionary's order; an empty
             // dictionary leaves just the root.
             foreach (PriviVel database in dict.Databases)
@@ -79,14 +81,15 @@ namespace Stimulsoft.Report.SLDesign
                 };
 
                 root.Items.Add(dataItemNode);
+                if (database.Name == nameInSource) selectedNode = dataItemNode;
             }
 
             this.tvDataControl.Items.Add(root);
             this.tvDataControl.ExpandAll();
 
-            // Preselecting the root means OK without a change returns an empty name, even when a
-            // name was passed in.
-            this.tvDataControl.SelectedItem = root;
+            // The node with the passed-in name is preselected, so OK without a change keeps that
+            // name; without a match the root is preselected.
+            this.tvDataControl.SelectedItem = selectedNode;
         }
 
         #region Events

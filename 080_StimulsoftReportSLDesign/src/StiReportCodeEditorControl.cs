@@ -205,12 +205,12 @@ namespace Stimulsoft.Report.SLDesign
 
         void openReportScriptUploadStringCompleted(object sender, UploadStringCompletedEventArgs e)
         {
-            ApplyResultAfterOpenReportScript(e.Error, e.Result);
+            ApplyResultAfterOpenReportScript(e.Error, e.Error == null ? e.Result : null);
         }
 
         void saveReportScriptUploadStringCompleted(object sender, UploadStringCompletedEventArgs e)
         {
-            ApplyResultAfterSaveReportScript(e.Error, e.Result);
+            ApplyResultAfterSaveReportScript(e.Error, e.Error == null ? e.Result : null);
         }
         #endregion
 

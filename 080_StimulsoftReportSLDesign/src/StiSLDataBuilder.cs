@@ -64,20 +64,18 @@ namespace Stimulsoft.Report.SLDesign
             StiSLDataBuilder.Build(treeView.Items, report.Dictionary, null, true, false);
 
             if ((dataNode != null) && (dataNode.Items.Count > 0))
-            {
                 treeView.Items.Add(dataNode);
 
-                if (columnText == NoColumn)
-                    ((StiTreeViewItem)treeView.Items[0]).IsSelected = true;
-                else
-                {
-                    // A dotted column path is split into names and matched level by level,
-                    // starting from the second top-level item.
-                    var nameArray = columnText.Split('.');
+            if (columnText == NoColumn)
+                ((StiTreeViewItem)treeView.Items[0]).IsSelected = true;
+            else if (columnText != null && treeView.Items.Count > 1)
+            {
+                // A dotted column path is split into names and matched level by level,
+                // starting from the second top-level item.
+                var nameArray = columnText.Split('.');
 
-                    var node = StiTreeViewHelper.SelectNode(treeView.Items[1] as StiTreeViewItem, nameArray, 0);
-                    if (node != null) node.IsSelected = true;
-                }
+                var node = StiTreeViewHelper.SelectNode(treeView.Items[1] as StiTreeViewItem, nameArray, 0);
+                if (node != null) node.IsSelected = true;
             }
 
             treeView.MouseDoubleClick += new StiTreeViewDoubleClickEventHandlers(mouseDoubleClick);
@@ -1033,10 +1031,9 @@ namespace Stimulsoft.Report.SLDesign
         {
             var strs = new ArrayList();
 
-            var nodes = new StiTreeViewItem();
-
             foreach (StiDataSource dataSource in dataSources)
             {
+                var nodes = new StiTreeViewItem();
                 BuildDataSource(dataSource, ref nodes, includeCalcColumn, null);
                 BuildNode(strs, nodes, dataSource.Name);
             }
@@ -1054,10 +1051,10 @@ namespace Stimulsoft.Report.SLDesign
             {
                 if (node.Items.Count == 0)
                 {
-                    node.Header = parentName + '.' + node.Header;
+                    node.Header = parentName + '.' + GetTextFromNode(node);
                     strs.Add(node);
                 }
-                else BuildNode(strs, node, parentName + '.' + node.Header);
+                else BuildNode(strs, node, parentName + '.' + GetTextFromNode(node));
             }
         }
 
@@ -1111,7 +1108,7 @@ namespace Stimulsoft.Report.SLDesign
             {
                 if (IsSkipColumn(column)) continue;
 
-                if (businessObject == null || businessObject.Dictionary == null || column.DataSource == null ||
+                if (businessObject == null || businessObject.Dictionary == null || column.BusinessObject == null ||
                     businessObject.Dictionary.Restrictions.IsAllowShow(column.BusinessObject.Name + "." + column.Name, StiDataType.Columns))
                 {
                     if (!(column is StiCalcDataColumn) || includeCalcColumn)
@@ -1142,7 +1139,7 @@ namespace Stimulsoft.Report.SLDesign
             {
                 if (IsSkipColumn(column)) continue;
 
-                if (businessObject == null || businessObject.Dictionary == null || column.DataSource == null ||
+                if (businessObject == null || businessObject.Dictionary == null || column.BusinessObject == null ||
                     businessObject.Dictionary.Restrictions.IsAllowShow(column.BusinessObject.Name + "." + column.Name, StiDataType.Columns))
                 {
                     if (!(column is StiCalcDataColumn) || includeCalcColumn)
@@ -1246,7 +1243,7 @@ namespace Stimulsoft.Report.SLDesign
                     var objectNode = new Wizards.Controls.TreeViewCheckBoxItem(StiSLDictionaryImageCache.GetImage(StiDictionaryImageId.BusinessObjectSource), businessObject.ToString());
                     objectNode.Tag = businessObject;
 
-                    if (showCategories)
+                    if (showCategories && !string.IsNullOrEmpty(businessObject.Category))
                     {
                         #region Build Category
                         Wizards.Controls.TreeViewCheckBoxItem parentCategory = null;

@@ -468,16 +468,14 @@ namespace Stimulsoft.Report.SLDesign
 					index++;
 				}
 				// An unknown type gets a new wrapper at the end of wraps, and itemIndex points to
-				// it. Only the shared wrapper list is added to the combo box, though, so for such
-				// a type itemIndex equals the item count.
+				// it. The combo box is filled from wraps, so itemIndex selects that wrapper.
 				if (itemIndex == -1)
 				{
 					wraps.Add(new StiTypeWrapper(calcDataColumnEdit.Type));
 					itemIndex = wraps.Count - 1;
 				}
 
-				StiTypeWrapper[] wrappers1 = StiTypeWrapper.GetTypeWrappers();
-				foreach (StiTypeWrapper wrapper in wrappers1)
+				foreach (StiTypeWrapper wrapper in wraps)
 				{
 					form.cbType.Items.Add(wrapper);
 				}
@@ -525,8 +523,7 @@ namespace Stimulsoft.Report.SLDesign
 					itemIndex = wraps.Count - 1;
 				}
 
-				StiTypeWrapper[] wrappers1 = StiTypeWrapper.GetTypeWrappers();
-				foreach (StiTypeWrapper wrapper in wrappers1)
+				foreach (StiTypeWrapper wrapper in wraps)
 				{
 					form.cbType.Items.Add(wrapper);
 				}

@@ -249,6 +249,7 @@ namespace Stimulsoft.Accounts.Wpf.Account
                     {
                         return await this.RunAsync();
                     }
+                    return false;
                 }
                 else
                 {

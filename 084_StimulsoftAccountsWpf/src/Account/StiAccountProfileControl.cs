@@ -197,7 +197,7 @@ namespace Stimulsoft.Accounts.Wpf.Account
             {
                 // The early return still runs finally, which re-enables the control and stops the
                 // progress indicator.
-                if (!CheckUserData())
+                if (!CheckUserData() || this.user == null)
                     return;
 
                 var isAnyChange = false;

@@ -53,8 +53,13 @@ namespace Stimulsoft.Accounts.Wpf.Account
             this.DoScaling();
             this.Localize();
 
-            // Any change to the current account's user info reloads both lists.
-            StiAccountSettings.CurrentAccount.UserInfoChanged += CurrentAccount_UserInfoChanged;
+            // While the control is loaded, any change to the current account's user info reloads both lists.
+            this.Loaded += (s, e) =>
+            {
+                StiAccountSettings.CurrentAccount.UserInfoChanged -= CurrentAccount_UserInfoChanged;
+                StiAccountSettings.CurrentAccount.UserInfoChanged += CurrentAccount_UserInfoChanged;
+            };
+            this.Unloaded += (s, e) => StiAccountSettings.CurrentAccount.UserInfoChanged -= CurrentAccount_UserInfoChanged;
         }
 
         public void Localize()

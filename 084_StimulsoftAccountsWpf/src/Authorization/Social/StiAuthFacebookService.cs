@@ -56,7 +56,10 @@ namespace Stimulsoft.Accounts.Wpf.Authorization.Social
             string authorizationRequest = $"{AuthorizationEndpoint}" +
                                           $"?client_id={ClientID}" +
                                           "&display=popup" +
-                                          $"&redirect_uri={redirectUrl}";
+                                          $"&redirect_uri={redirectUrl}" +
+                                          $"&state={state}" +
+                                          $"&code_challenge={codeChallenge}" +
+                                          "&code_challenge_method=S256";
 
             // Opens request in the browser.
             Process.Start(authorizationRequest);

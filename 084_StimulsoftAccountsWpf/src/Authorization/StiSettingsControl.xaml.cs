@@ -97,8 +97,8 @@ namespace Stimulsoft.Accounts.Wpf.Authorization
             // height so the collapsed message leaves no gap the next time the panel is shown.
             if (!value && textBoxMessage.Visibility == Visibility.Visible)
             {
-                Measure(new Size(ActualHeight, double.PositiveInfinity));
-                Measure(new Size(textBoxMessage.ActualHeight, double.PositiveInfinity));
+                Measure(new Size(ActualWidth, double.PositiveInfinity));
+                textBoxMessage.Measure(new Size(textBoxMessage.ActualWidth, double.PositiveInfinity));
 
                 var da = new System.Windows.Media.Animation.DoubleAnimation
                 {

@@ -63,8 +63,11 @@ namespace Stimulsoft.Accounts.Wpf.CloudDrive.Google
                     var oauthService = new StiGoogleDriveService(IntPtr);
                     // Refresh failed, so the browser approval window is shown; on success the
                     // saved tokens are read back by the recursive call.
-                    if (await oauthService.ProcessOAuthAsync())
+                    if (retry && await oauthService.ProcessOAuthAsync())
+                    {
+                        StiGoogleDriveClient.driveService = null;
                         return await this.GetServiceAsync(false);
+                    }
 
                     return null;
                 }
@@ -379,7 +382,9 @@ namespace Stimulsoft.Accounts.Wpf.CloudDrive.Google
                     else if (obj.Status == UploadStatus.Completed)
                         callback(100, true);
                 };
-                await request.UploadAsync();
+                var uploadResult = await request.UploadAsync();
+                if (uploadResult.Status != UploadStatus.Completed)
+                    throw uploadResult.Exception ?? new IOException("Upload failed.");
             }
         }
 
@@ -407,7 +412,9 @@ namespace Stimulsoft.Accounts.Wpf.CloudDrive.Google
                     else if (obj.Status == UploadStatus.Completed)
                         callback?.Invoke(100);
                 };
-                await request.UploadAsync();
+                var uploadResult = await request.UploadAsync();
+                if (uploadResult.Status != UploadStatus.Completed)
+                    throw uploadResult.Exception ?? new IOException("Upload failed.");
             }
         }
 
@@ -478,10 +485,14 @@ namespace Stimulsoft.Accounts.Wpf.CloudDrive.Google
                     };
                 }
 
+                global::Google.Apis.Download.IDownloadProgress downloadResult;
                 if (tokenObj != null)
-                    await listRequest.DownloadAsync(stream, (CancellationToken)tokenObj);
+                    downloadResult = await listRequest.DownloadAsync(stream, (CancellationToken)tokenObj);
                 else
-                    await listRequest.DownloadAsync(stream);
+                    downloadResult = await listRequest.DownloadAsync(stream);
+
+                if (downloadResult.Status != global::Google.Apis.Download.DownloadStatus.Completed)
+                    return null;
 
                 return stream;
             }
@@ -513,10 +524,14 @@ namespace Stimulsoft.Accounts.Wpf.CloudDrive.Google
                     };
                 }
 
+                global::Google.Apis.Download.IDownloadProgress downloadResult;
                 if (tokenObj != null)
-                    await listRequest.DownloadAsync(stream, (CancellationToken)tokenObj);
+                    downloadResult = await listRequest.DownloadAsync(stream, (CancellationToken)tokenObj);
                 else
-                    await listRequest.DownloadAsync(stream);
+                    downloadResult = await listRequest.DownloadAsync(stream);
+
+                if (downloadResult.Status != global::Google.Apis.Download.DownloadStatus.Completed)
+                    return null;
 
                 return stream;
             }

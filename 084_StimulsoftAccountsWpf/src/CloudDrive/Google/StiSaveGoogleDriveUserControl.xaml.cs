@@ -279,7 +279,7 @@ namespace Stimulsoft.Accounts.Wpf.CloudDrive.Google
         /// <summary>
         /// Builds the breadcrumb: the ancestors from GetFullPathAsync followed by the current
         /// folder. It is also called with "root", so the root gets one request too. Because it is
-        /// async void, an exception here does not reach the catch in FillItemsAsync.
+        /// async void, an exception here does not reach the catch in FillItemsAsync; it is shown here.
         /// </summary>
         private async void UpdateCurrentFullPath(string itemKey)
         {
@@ -288,6 +288,8 @@ namespace Stimulsoft.Accounts.Wpf.CloudDrive.Google
                 return;
             }
             
+            try
+            {
             var cloudClient = new StiGoogleDriveClient(intPtr);
             var currentFolder = await cloudClient.GetFileAsync(itemKey);
 
@@ -356,6 +358,12 @@ namespace Stimulsoft.Accounts.Wpf.CloudDrive.Google
                 btn.Click += this.OtherFolderButton_Click;
 
                 this.panelOtherFolders.Children.Add(btn);
+            }
+            }
+            catch (Exception e)
+            {
+                this.error.Visibility = Visibility.Visible;
+                this.error.Text = e.Message;
             }
         }
 

@@ -401,7 +401,6 @@ namespace Stimulsoft.Accounts.Wpf.Controls
                     uiElement.Visibility = Visibility.Visible;
                     lastUIElement.Visibility = Visibility.Visible;
 
-                    AnimatedTabItem oldItem = this.lastSelectedItem;
                     Storyboard storyboard = new Storyboard();
 
                     DoubleAnimation firstAnimation = new DoubleAnimation(fromCurrent, toCurrent, TimeSpan.FromMilliseconds(300));
@@ -419,7 +418,7 @@ namespace Stimulsoft.Accounts.Wpf.Controls
                     ObjectAnimationUsingKeyFrames objectAnimation = new ObjectAnimationUsingKeyFrames();
                     objectAnimation.Duration = TimeSpan.Zero;
                     objectAnimation.BeginTime = TimeSpan.FromMilliseconds(300);
-                    Storyboard.SetTarget(objectAnimation, oldItem.Body);
+                    Storyboard.SetTarget(objectAnimation, lastUIElement);
                     Storyboard.SetTargetProperty(objectAnimation, new PropertyPath("Visibility"));
                     objectAnimation.KeyFrames.Add(new DiscreteObjectKeyFrame(Visibility.Collapsed, KeyTime.FromTimeSpan(TimeSpan.Zero)));
 

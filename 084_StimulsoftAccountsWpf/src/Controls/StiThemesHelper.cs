@@ -197,7 +197,8 @@ namespace Stimulsoft.Accounts.Wpf.Controls
         {
             // Matches on the end of the Source path only. Dictionaries without a Source never
             // match.
-            return dict.Source != null && dict.Source.OriginalString.EndsWith("Office2013Theme.xaml");
+            return dict.Source != null && (dict.Source.OriginalString.EndsWith("/Themes/Theme.xaml") ||
+                dict.Source.OriginalString.EndsWith("Office2013Theme.xaml"));
         }
 
         private static void LoadThemeToControl(Control control)

@@ -34,7 +34,8 @@ namespace Stimulsoft.Accounts.Wpf.ControlsV2
             if (DesignerProperties.GetIsInDesignMode(this)) return;
             StiAccountV2ThemeHelper.LoadControlTheme(this, StiAccountV2ThemeMode.Default);
             UpdateIcon();
-            StiWpfSkinHelper.SkinChanged += ThemeHelper_SkinChanged;
+            Loaded += ProgressWithoutDelayControl_Loaded;
+            Unloaded += ProgressWithoutDelayControl_Unloaded;
         }
         #endregion
 
@@ -103,6 +104,18 @@ namespace Stimulsoft.Accounts.Wpf.ControlsV2
         private void ThemeHelper_SkinChanged(object sender, EventArgs e)
         {
             UpdateIcon();
+        }
+
+        private void ProgressWithoutDelayControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            StiWpfSkinHelper.SkinChanged -= ThemeHelper_SkinChanged;
+            StiWpfSkinHelper.SkinChanged += ThemeHelper_SkinChanged;
+            UpdateIcon();
+        }
+
+        private void ProgressWithoutDelayControl_Unloaded(object sender, RoutedEventArgs e)
+        {
+            StiWpfSkinHelper.SkinChanged -= ThemeHelper_SkinChanged;
         }
         #endregion
     }

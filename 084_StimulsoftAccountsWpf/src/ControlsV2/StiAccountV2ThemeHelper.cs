@@ -41,9 +41,9 @@ namespace Stimulsoft.Accounts.Wpf.ControlsV2
             if (states[(int)enumValue]) return null;
 
             states[(int)enumValue] = true;
-            // Set from the requested mode alone; a skin change reloads the _Win11 file whenever
+            // Set from the requested mode and the OS; a skin change reloads the _Win11 file whenever
             // this flag is set.
-            isWin11Support[(int)enumValue] = mode == StiAccountV2ThemeMode.Win11;
+            isWin11Support[(int)enumValue] = mode == StiAccountV2ThemeMode.Win11 && StiOSVersion.IsWindows11();
 
             // With an Application, the shared container goes into application resources so every
             // control sees it. Without one it stays standalone and InitTheme merges it into each
@@ -168,6 +168,13 @@ namespace Stimulsoft.Accounts.Wpf.ControlsV2
         private static void SkinHelper_SkinChanged(object sender, EventArgs e)
         {
             var values = Enum.GetValues(typeof(StiAccountV2ControlID));
+            if (currentResourceDictionary == null)
+            {
+                styleResourceDictionary = null;
+                Resources.Clean();
+                return;
+            }
+
             // The clear and the reloads run inside one BeginInit/EndInit pass on the container.
             currentResourceDictionary.BeginInit();
             currentResourceDictionary.MergedDictionaries.Clear();
@@ -176,6 +183,7 @@ namespace Stimulsoft.Accounts.Wpf.ControlsV2
 
             var foreground = Base.Wpf.StiWpfSkinHelper.CurrentForeground;
             var background = Base.Wpf.StiWpfSkinHelper.CurrentBackground;
+            if (Base.Wpf.StiWpfSkinHelper.IsWinFormsMode) foreground = Base.Wpf.StiSkinForeground.Light;
             
             string sourcePath = string.Format("/Stimulsoft.Accounts.Wpf;component/Themes/Skins/{0}{1}.xaml", foreground, background);
             // Loaded here, so every InitResourcesForOffice2013Theme call below reuses this

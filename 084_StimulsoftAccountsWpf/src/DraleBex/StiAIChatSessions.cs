@@ -247,7 +247,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                         }
 
                         dataTables = new List<StiDataTableDetail>();
-                        foreach (StiDataTableSource dataSource in stiReport.Dictionary.DataSources)
+                        foreach (Stimulsoft.Report.Dictionary.StiDataSource dataSource in stiReport.Dictionary.DataSources)
                         {
                             var tableName = dataSource.Name + ".";
 
@@ -509,7 +509,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                         }
 
                         dataTables = new List<StiDataTableDetail>();
-                        foreach (StiDataTableSource dataSource in stiReport.Dictionary.DataSources)
+                        foreach (Stimulsoft.Report.Dictionary.StiDataSource dataSource in stiReport.Dictionary.DataSources)
                         {
                             var tableName = dataSource.Name + ".";
 
@@ -652,7 +652,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                         }
 
                         dataTables = new List<StiDataTableDetail>();
-                        foreach (StiDataTableSource dataSource in stiReport.Dictionary.DataSources)
+                        foreach (Stimulsoft.Report.Dictionary.StiDataSource dataSource in stiReport.Dictionary.DataSources)
                         {
                             var tableName = dataSource.Name + ".";
 
@@ -891,7 +891,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                         if (stiReport.Dictionary.DataSources.Count > 0)
                         {
                             dataTables = new List<StiDataTableDetail>();
-                            foreach (StiDataTableSource dataSource in stiReport.Dictionary.DataSources)
+                            foreach (Stimulsoft.Report.Dictionary.StiDataSource dataSource in stiReport.Dictionary.DataSources)
                             {
                                 var stiDataColumnDatails = new List<StiColumnDetail>();
 

@@ -46,6 +46,12 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
             this.Text = "DraleBex (Beta)";
             this.buttonClearChat.Text = StiLocalization.Get("Gui", "monthcalendar_clearbutton");
         }
+
+        private async Task InitializeWebViewAsync()
+        {
+            var environment = await CoreWebView2Environment.CreateAsync(null, Stimulsoft.Report.StiOptions.Designer.WebView2.GetFolder());
+            await this.webView.EnsureCoreWebView2Async(environment);
+        }
         
         /// <summary>
         /// Only one chat window exists at a time. If the WebView2 runtime is missing the user is
@@ -68,6 +74,11 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                     return;
             }
 
+            // An action asked with another session reopens the window, whose start runs it.
+            if (currentForm != null && currentForm.session != session &&
+                session.CustomAction != Base.DraleBex.StiAIButtonActionId.None)
+                CloseAI();
+
             if (currentForm != null)
             {
                 if (currentForm.WindowState == FormWindowState.Minimized)
@@ -75,8 +86,8 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
 
                 currentForm.Activate();
 
-                // The test reads the session passed in, but RunCustomActionAsync reads the session
-                // the open form was built with.
+                // Here the open form was built with the session passed in, which RunCustomActionAsync
+                // reads.
                 if (session.CustomAction != Base.DraleBex.StiAIButtonActionId.None)
                 {
                     // The action is deferred by 50 ms on a dispatcher timer, not run inline, so
@@ -704,7 +715,15 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
             string key = Guid.NewGuid().ToString();
             this.CurrentActiveKey = key;
 
-            string answer = await session.DoAsync(inputText);
+            string answer;
+            try
+            {
+                answer = await session.DoAsync(inputText);
+            }
+            catch
+            {
+                return;
+            }
             // The key is taken after the delay, so a message sent during another message's delay
             // takes over the key first, and only the later answer is shown.
             if (this.CurrentActiveKey != key)
@@ -789,11 +808,11 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                 var result = codeExample.Text;
                 // Undoes the escaping from PrepareXmlCharacters, so the editor or clipboard gets
                 // the raw code, not the entity text stored for the page.
-                result = result.Replace("&amp;", "&");
                 result = result.Replace("&lt;", "<");
                 result = result.Replace("&gt;", ">");
                 result = result.Replace("&quot;", "\"");
                 result = result.Replace("&apos;", "'");
+                result = result.Replace("&amp;", "&");
 
                 if (codeExample.ButtonType == StiCodeExampleButtonType.Apply ||
                     codeExample.ButtonType == StiCodeExampleButtonType.SetBlockly)
@@ -908,10 +927,9 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
             this.buttonClearChat.Enabled = false;
 
             // Ensure that WebView is initializing
-            var environment = CoreWebView2Environment.CreateAsync(null, Stimulsoft.Report.StiOptions.Designer.WebView2.GetFolder()).Result;
             // This is not awaited. Initialisation finishes later through the message loop, so the
             // handler subscribed below still gets the completion event.
-            this.webView.EnsureCoreWebView2Async(environment);
+            _ = this.InitializeWebViewAsync();
 
             // Restores saved window placement; This_Closed saves it again.
             StiFormSettings.Load(this, false, false);

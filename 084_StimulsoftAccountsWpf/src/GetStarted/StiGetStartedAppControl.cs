@@ -81,7 +81,7 @@ namespace Stimulsoft.Accounts.Wpf.GetStarted
                 this.isPreLibLoading = true;
 
                 this.webClient = new WebClient { Proxy = StiProxy.GetProxy() };
-                this.webClient.Headers["Accept-Encoding"] = "gzip";
+                this.webClient.Headers["Accept-Encoding"] = "identity";
                 this.webClient.DownloadFileCompleted += DownloadClient_DownloadFileCompleted;
                 this.webClient.DownloadProgressChanged += this.WebClient_DownloadProgressChanged;
                 await this.webClient.DownloadFileTaskAsync(new Uri(this.App.UrlExe), this.pathTempAppInstall);

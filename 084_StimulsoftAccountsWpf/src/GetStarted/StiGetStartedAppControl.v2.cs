@@ -96,7 +96,7 @@ namespace Stimulsoft.Accounts.Wpf.GetStarted
         {
             try
             {
-                if (this.IsAppLoading)
+                if (this.IsAppLoading || (this.webClient != null && this.webClient.IsBusy))
                 {
                     this.CancelDownloadApp();
 
@@ -122,7 +122,7 @@ namespace Stimulsoft.Accounts.Wpf.GetStarted
                 this.buttonInstall.ToolTip = StiLocalization.Get("Buttons", "Waiting");
 
                 this.webClient = new WebClient { Proxy = StiProxy.GetProxy() };
-                this.webClient.Headers["Accept-Encoding"] = "gzip";
+                this.webClient.Headers["Accept-Encoding"] = "identity";
                 this.webClient.DownloadFileCompleted += this.DownloadClient_DownloadFileCompleted;
                 this.webClient.DownloadProgressChanged += this.WebClient_DownloadProgressChanged;
                 await this.webClient.DownloadFileTaskAsync(new Uri(this.App.UrlExe), this.App.PathAppInstall);

@@ -356,9 +356,18 @@ namespace Stimulsoft.Accounts.Wpf.Items.RecentFiles
                 }
                 if (folderItem == null) return null;
 
-                // The report name is looked up as a key in this folder. If nothing matches, a new
+                // The report name is looked up by name in this folder. If nothing matches, a new
                 // template is created with that name.
-                var reportTemplateItem = await folderItem.GetByKeyAsync(reportName) as StiReportTemplateItem;
+                StiReportTemplateItem reportTemplateItem = null;
+                var existingItems = await folderItem.GetByNameAsync(reportName, true);
+                if (existingItems != null)
+                {
+                    foreach (var existingItem in existingItems)
+                    {
+                        reportTemplateItem = existingItem as StiReportTemplateItem;
+                        if (reportTemplateItem != null) break;
+                    }
+                }
                 if (reportTemplateItem == null)
                 {
                     var itemContentType = Helper.StiReportContentHelper.GetItemContentType((Report.StiReport)report);

@@ -447,6 +447,7 @@ namespace Stimulsoft.Accounts.Wpf.Items
                         {
                             this.panelExpires.IsEnabled = true;
                             this.dateTimePickerExpires.CurrentlySelectedDate = share.Expiries.Value;
+                            this.dateTimePickerExpiresCheckBox.IsChecked = true;
                         }
                         else
                         {
@@ -473,7 +474,7 @@ namespace Stimulsoft.Accounts.Wpf.Items
 
             this.progress.IsActive = false;
             windowContent.IsEnabled = true;
-            this.buttonShare.IsEnabled = true;
+            this.buttonShare.IsEnabled = this.itemReport != null && this.shareLevel != null;
         }
 
         private void BuildUIQRCode(string url)
@@ -590,12 +591,12 @@ namespace Stimulsoft.Accounts.Wpf.Items
         }
 
         /// <summary>
-        /// Save is enabled only once a level has been chosen. A private level disables the expiry,
+        /// Save is enabled only once a level has been chosen and the item is loaded. A private level disables the expiry,
         /// format and link tabs, while a null level leaves them enabled.
         /// </summary>
         private void CheckState()
         {
-            this.buttonShare.IsEnabled = this.shareLevel != null;
+            this.buttonShare.IsEnabled = this.shareLevel != null && this.itemReport != null;
             this.panelExpires.IsEnabled = this.comboBoxResultType.IsEnabled = this.animatedTabControl.IsEnabled = this.shareLevel != StiShareLevel.Private;
         }
         #endregion

@@ -433,6 +433,7 @@ namespace Stimulsoft.Accounts.Wpf.Notifications
             // list is saved.
             this.NotificationsFromFile = new List<StiAccountNotification>();
             StiAccountHelper.SaveNotificationsToFile(NotificationsFromFile);
+            rangeStart = 0;
             BuildRangeNotifications();
             CheckState();
         }

@@ -133,7 +133,9 @@ namespace Stimulsoft.Accounts.Wpf.NuGet
                                 return;
                         }
 
-                        await SaveFileAsync(packageName, connector.NuGetVersion, StiNuGetDonloderRepository.Adapters);
+                        var error = await SaveFileAsync(packageName, connector.NuGetVersion, StiNuGetDonloderRepository.Adapters);
+                        if (error != null)
+                            StiWpfExceptionProvider.Show(error, null, false);
                         return;
                     }
                 }

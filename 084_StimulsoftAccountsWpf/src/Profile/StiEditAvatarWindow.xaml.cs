@@ -41,8 +41,8 @@ namespace Stimulsoft.Accounts.Wpf.Profile
 				int num3 = Math.Min(bitmapImage.PixelWidth, bitmapImage.PixelHeight);
 				// Aspect ratio width/height; the scale factor cancels out, so 800×600 gives 1.333.
 				double num4 = ((double)bitmapImage.PixelWidth * num) / ((double)bitmapImage.PixelHeight * num);
-				panelView.Width = ((double)bitmapImage.PixelWidth * num) * num4;
-				panelView.Height = ((double)bitmapImage.PixelHeight * num) * num4;
+				panelView.Width = (double)bitmapImage.PixelWidth * num;
+				panelView.Height = (double)bitmapImage.PixelHeight * num;
 				// The crop circle spans the shorter side of the view, truncated to whole units.
 				ellipseSize = (int)Math.Min(panelView.Width, panelView.Height);
 				ellipseArea.Width = ellipseSize;
@@ -54,6 +54,7 @@ namespace Stimulsoft.Accounts.Wpf.Profile
 			}
 			catch
 			{
+				buttonOk.IsEnabled = false;
 			}
 			Loaded += This_Loaded;
 			KeyDown += This_KeyDown;

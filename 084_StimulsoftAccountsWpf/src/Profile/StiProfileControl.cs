@@ -180,6 +180,9 @@ namespace Stimulsoft.Accounts.Wpf.Profile
                 if (!this.CheckUserData())
                     return;
 
+                if (this.user == null)
+                    return;
+
                 bool needUpdate = false;
 
                 // Only fields that differ from the loaded values mark the user for saving.

@@ -141,7 +141,7 @@ namespace Stimulsoft.Accounts.Wpf
         private async void ButtonOpen_Click(object sender, RoutedEventArgs e)
         {
             // In folder mode no report is loaded; the caller reads FolderItem instead.
-            if (this.ViewMode == StiViewItemsMode.OnlyReports)
+            if (this.ViewMode != StiViewItemsMode.OnlyFolder)
             {
                 this.Report = await this.cloudFolderManager.GetSelectedReportAsync();
             }

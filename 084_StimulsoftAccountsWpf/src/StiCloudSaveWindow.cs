@@ -160,6 +160,7 @@ namespace Stimulsoft.Accounts.Wpf
                 try
                 {
                     await StiItemsHelper.UploadReportTemplateAsync(item.Key, reportByteArray, changes, this.ProgressUploadReport);
+                    this.resultDialogResult = true;
                     
                     // The recent list and ReportFile are updated only after the upload returns.
                     // Server errors are shown here and not rethrown to the caller.
@@ -326,7 +327,6 @@ namespace Stimulsoft.Accounts.Wpf
 
                             await this.SaveReportAsync(item, changes);
                             
-                            this.resultDialogResult = true;
                         }
                     }
                     else
@@ -352,7 +352,6 @@ namespace Stimulsoft.Accounts.Wpf
                     this.ReportItemKey = newItem.Key;
 
                     await this.SaveReportAsync(newReportTemplate);
-                    this.resultDialogResult = true;
                 }
             }
             catch (Exception ex)

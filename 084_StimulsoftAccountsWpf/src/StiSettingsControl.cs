@@ -120,8 +120,8 @@ namespace Stimulsoft.Accounts.Wpf
             // height. The 0.01 s duration makes the change effectively instant.
             if (!value && this.textBoxMessage.Visibility == Visibility.Visible)
             {
-                Measure(new Size(this.ActualHeight, double.PositiveInfinity));
-                Measure(new Size(this.textBoxMessage.ActualHeight, double.PositiveInfinity));
+                Measure(new Size(this.ActualWidth, double.PositiveInfinity));
+                this.textBoxMessage.Measure(new Size(this.textBoxMessage.ActualWidth, double.PositiveInfinity));
 
                 var sizeAnimation = new DoubleAnimation
                 {

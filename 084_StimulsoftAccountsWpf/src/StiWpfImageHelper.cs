@@ -27,6 +27,7 @@ namespace Stimulsoft.Accounts.Wpf
                 {
                     var stream = new MemoryStream();
                     ImageExt.ConvertAndSave(bitmap, stream, ImageFormat.Png);
+                    stream.Seek(0, SeekOrigin.Begin);
 
                     var source = new BitmapImage();
                     source.BeginInit();

@@ -60,18 +60,18 @@ namespace Stimulsoft.Base.SL
         {
             rect.X = rect.X - width;
             rect.Y = rect.Y - height;
-            rect.Width = rect.Width + width;
-            rect.Width = rect.Width + width;
-            rect.Height = rect.Height + height;
-            rect.Height = rect.Height + height;
+            double newWidth = rect.Width + width + width;
+            double newHeight = rect.Height + height + height;
             // If shrinking leaves a negative size, the result becomes the infinite-origin,
             // negative-infinity-size rectangle rather than a partly negative one.
-            if (rect.Width < 0 || rect.Height < 0)
+            if (newWidth < 0 || newHeight < 0)
             {
-                rect.X = Double.PositiveInfinity;
-                rect.Y = Double.PositiveInfinity;
-                rect.Width = Double.NegativeInfinity;
-                rect.Height = Double.NegativeInfinity;
+                rect = Rect.Empty;
+            }
+            else
+            {
+                rect.Width = newWidth;
+                rect.Height = newHeight;
             }
             return rect;
         }

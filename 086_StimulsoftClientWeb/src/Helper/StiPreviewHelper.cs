@@ -100,6 +100,7 @@ namespace Stimulsoft.Client.Web.Helper
             // least one page.
             reportSnapshot.RenderedPages.Add(reportSnapshot.Pages[0]);
             reportSnapshot.Pages.Clear();
+            reportSnapshot.Pages.Add(new StiPage(reportSnapshot));
             reportSnapshot.RenderedPages[0].MoveComponentsToPage();
 
             return RenderReportPage(reportSnapshot, 0, 1);

@@ -102,8 +102,9 @@ namespace Stimulsoft.Client.Web.RestV1
 
                 if (getCommand.ResultProduct != null)
                 {
+                    var productKey = getCommand.ResultProduct.Key;
                     if (!string.IsNullOrEmpty(postData)) JsonConvert.PopulateObject(postData, getCommand.ResultProduct);
-                    getCommand.ResultProduct.Key = getCommand.ResultProduct.Key;
+                    getCommand.ResultProduct.Key = productKey;
                     command.Product = getCommand.ResultProduct;
 
                     return StiCommandToServer.RunCommand(command);

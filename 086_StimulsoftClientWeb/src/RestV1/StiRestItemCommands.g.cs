@@ -97,7 +97,7 @@ namespace Stimulsoft.Client.Web.RestV1
             {
                 fetchCommand.Options = new StiItemOptions() { FilterIdent = filteredIdent };
             }
-            else
+            else if (!string.IsNullOrEmpty(headerData))
             {
                 dynamic headerObj = Newtonsoft.Json.Linq.JToken.Parse(headerData);
                 if (headerObj.filterident != null)

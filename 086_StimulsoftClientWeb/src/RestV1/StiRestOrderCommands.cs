@@ -75,8 +75,9 @@ namespace Stimulsoft.Client.Web.RestV1
 
                 if (getCommand.ResultOrder != null)
                 {
+                    var storedKey = getCommand.ResultOrder.Key;
                     if (!string.IsNullOrEmpty(postData)) JsonConvert.PopulateObject(postData, getCommand.ResultOrder);
-                    getCommand.ResultOrder.Key = getCommand.ResultOrder.Key;
+                    getCommand.ResultOrder.Key = storedKey;
                     command.Order = getCommand.ResultOrder;
 
                     return StiCommandToServer.RunCommand(command);

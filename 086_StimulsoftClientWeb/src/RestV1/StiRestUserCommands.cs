@@ -147,9 +147,10 @@ namespace Stimulsoft.Client.Web.RestV1
             if (user.ResultUser == null)
                 return command.MakeWrongResult(StiNotice.IsNotFound("User"));
 
-            // headerData is used here without the empty check the other methods make; the lookup
+            // headerData is applied only when present, as in the other methods; the lookup
             // above has already been run with the same value.
-            JsonConvert.PopulateObject(headerData, command);
+            if (!string.IsNullOrEmpty(headerData))
+                JsonConvert.PopulateObject(headerData, command);
 
             // Set after populating, so a UserName in the header cannot replace the name of the
             // user that was looked up.

@@ -137,12 +137,13 @@ namespace Stimulsoft.Client.Web.RestV1
                 StiWorkspace newWorkspace = workspace.ResultWorkspace;
                 if (newWorkspace != null)
                 {
+                    var storedKey = newWorkspace.Key;
                     if (!string.IsNullOrEmpty(postData))
                         JsonConvert.PopulateObject(postData, newWorkspace);
 
                     // Puts the stored key back after the body is applied, keeping the update on
                     // the loaded workspace.
-                    newWorkspace.Key = workspace.ResultWorkspace.Key;
+                    newWorkspace.Key = storedKey;
 
                     command.Workspace = newWorkspace;
                     return StiCommandToServer.RunCommand(command);

@@ -83,11 +83,12 @@ namespace Stimulsoft.Client.Web.RestV1
                 StiWorkspaceLog newWorkspace = workspace.ResultLog;
                 if (newWorkspace != null)
                 {
+                    var loadedKey = newWorkspace.Key;
                     if (!string.IsNullOrEmpty(postData))
                         JsonConvert.PopulateObject(postData, newWorkspace);
 
                     // Keeps the loaded log's key even if the body carried another.
-                    newWorkspace.Key = workspace.ResultLog.Key;
+                    newWorkspace.Key = loadedKey;
 
                     command.Log = newWorkspace;
                     return StiCommandToServer.RunCommand(command);

@@ -1055,7 +1055,7 @@ namespace Stimulsoft.Client.Web
                     if (!key.StartsWith("stiwebclient_") || (key == parameter))
                     {
                         queryString += string.IsNullOrEmpty(queryString) ? "?" : "&";
-                        queryString += string.Format("{0}={1}", key, query.Get(key));
+                        queryString += string.Format("{0}={1}", Uri.EscapeDataString(key), Uri.EscapeDataString(query.Get(key) ?? string.Empty));
                     }
                 }
             }

@@ -21,6 +21,8 @@ namespace Stimulsoft.Dashboard.Design.Components
         public override Object EditValue(ITypeDescriptorContext context, IServiceProvider provider, Object value)
         {
             var element = context.Instance as StiChartElement;
+            if (element == null)
+                return base.EditValue(context, provider, value);
             var report = element?.Report;
 
             using (var editForm = new StiChartTrendLinesEditorForm(element)) 

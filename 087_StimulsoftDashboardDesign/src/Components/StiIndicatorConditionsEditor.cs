@@ -20,6 +20,9 @@ namespace Stimulsoft.Dashboard.Design.Components
         public override Object EditValue(ITypeDescriptorContext context, IServiceProvider provider, Object value)
         {
             var element = context.Instance as StiIndicatorElement;
+            if (element == null)
+                return value;
+
             var report = element?.Report;
 
             using (var editForm = new StiIndicatorElementConditionsEditorForm(element))

@@ -60,6 +60,32 @@ namespace Stimulsoft.Report.Design.Tests
             Assert.Single(chart.ConstantLines);
         }
 
+        /// <summary>
+        /// Cancel in the constant lines editor leaves the chart's line as it was, though the line was changed in the grid.
+        /// </summary>
+        [Fact]
+        public void CancelInTheConstantLinesEditorLeavesTheChartsLineAsItWas()
+        {
+            StiExceptionProvider.HideMessages = true;
+            var report = StiReport.CreateNewDashboard();
+            var chart = Chart(report);
+            chart.ConstantLines.Add(new StiChartConstantLines { Text = "Low" });
+            using (var window = new StiRibbonDesigner(report))
+            {
+                window.Show();
+                Application.DoEvents();
+
+                var descriptor = TypeDescriptor.GetProperties(chart)["ConstantLines"];
+                var editor = (UITypeEditor)descriptor.GetEditor(typeof(UITypeEditor));
+                editor.EditValue(new EditorContext(chart, descriptor), null, chart.ConstantLines);
+
+                var form = window.OwnedForms.Single(f => f.GetType().Namespace == "Stimulsoft.Dashboard.Design.Editors.Chart");
+                ((StiChartConstantLines)Field<ListBox>(form, "listBoxItems").SelectedItem).Text = "High";
+                Field<StiButton>(form, "buttonCancel").PerformClick();
+            }
+            Assert.Equal("Low", chart.ConstantLines.Single().Text);
+        }
+
         [Fact]
         public void TheStripsEditorAddsAStripToTheChartWhichItsJsonKeeps()
         {

@@ -40,7 +40,7 @@ namespace Stimulsoft.Dashboard.Design.Editors.Chart
                 return;
             foreach (StiChartConstantLines item in this.chart.ConstantLines)
             {
-                this.listBoxItems.Items.Add(item);
+                this.listBoxItems.Items.Add(item.Clone());
             }
             // Selecting the first item raises SelectedIndexChanged, which shows that line in the
             // property panel right away.

@@ -297,6 +297,8 @@ namespace Stimulsoft.Dashboard.Design.Editors.Menu
 
         protected virtual StiButtonItemX CreateRemoveAllFieldsMenuItem()
         {
+            if (MeterList == null) return null;
+
             var menuItem = new StiButtonItemX
             {
                 Text = Loc.Get("Dashboard", "RemoveAllFields"),
@@ -324,7 +326,7 @@ namespace Stimulsoft.Dashboard.Design.Editors.Menu
 
             menuItem.Click += (a, b) =>
             {
-                if (SelectedItem != null) MeterList.BeginEdit();
+                if (SelectedItem != null) MeterList?.BeginEdit();
             };
 
             ExpressionMenu.SubItems.Add(menuItem);
@@ -576,7 +578,7 @@ namespace Stimulsoft.Dashboard.Design.Editors.Menu
                 }
                 else if (Filter != null)
                 {
-                    Filter.Path = item.Tag as string;
+                    Filter.Path = (item.Tag as StiVariable)?.Name ?? (item.Tag as string);
                 }
             }
 

@@ -56,9 +56,9 @@ namespace Stimulsoft.Dashboard.Design.Editors
 
             this.LocalizeInternal();
 
-            // The snapshot for Cancel is taken only when topNElement is passed explicitly. When it
-            // is null, storedState stays null and Cancel leaves the edits in place.
-            this.storedState = topNElement?.TopN.SaveToJsonObject(StiJsonSaveMode.Report);
+            // The snapshot for Cancel is taken from the resolved TopN element. When there is none,
+            // storedState stays null and Cancel leaves the edits in place.
+            this.storedState = this.DataTopNElement?.TopN.SaveToJsonObject(StiJsonSaveMode.Report);
 
             // This replaces the designer's minimum, so the count can never go below zero before it
             // is cast to int.
@@ -305,9 +305,9 @@ namespace Stimulsoft.Dashboard.Design.Editors
                 return;
             }
 
-            // The designer maximum exceeds int, but the cast is bounded by what a user enters.
+            // The designer maximum exceeds int, so the value is limited to int before the cast.
             // Zero is allowed by the minimum set in the constructor.
-            this.TopN.Count = (int)this.numericUpDownCount.Value;
+            this.TopN.Count = (int)Math.Min(this.numericUpDownCount.Value, int.MaxValue);
             this.RefreshElementView();
             this.RefreshUiPanel();
         }
@@ -335,10 +335,11 @@ namespace Stimulsoft.Dashboard.Design.Editors
 
         private void This_Cancel_Click(object sender, EventArgs e)
         {
-            // This is null when no topNElement was passed, and then nothing is restored.
+            // This is null when there is no TopN element, and then nothing is restored. The snapshot
+            // leaves out default values, so it is loaded into a new TopN rather than over the edited one.
             if (this.storedState != null)
             {
-                this.DataTopNElement.TopN.LoadFromJsonObject(this.storedState);
+                this.DataTopNElement.TopN = StiDataTopN.CreateFromJsonObject(this.storedState);
             }
         }
 

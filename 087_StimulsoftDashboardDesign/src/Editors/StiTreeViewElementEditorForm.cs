@@ -337,7 +337,10 @@ namespace Stimulsoft.Dashboard.Design.Editors
 
 					Designer.PageView.ResetDragging();
 
-					listBoxKeys.SelectedIndex = startIndex;
+					if (startIndex < listBoxKeys.Items.Count)
+					{
+						listBoxKeys.SelectedIndex = startIndex;
+					}
 				}
 
 				ResetComponentHighlights();

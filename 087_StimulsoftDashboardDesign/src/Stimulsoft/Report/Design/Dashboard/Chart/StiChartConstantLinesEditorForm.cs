@@ -91,10 +91,14 @@ namespace Stimulsoft.Report.Design.Dashboard.Chart
 
         /// <summary>
         /// Clears and refills the caller's list in place, so the caller sees the edits through its
-        /// own reference. Only OK calls this, so Cancel and Escape leave the list untouched.
+        /// own reference; with a null list a new one is created and exposed through ConstantLines.
+        /// Only OK calls this, so Cancel and Escape leave the list untouched.
         /// </summary>
         private void FillConstantLines()
         {
+            if (this.ConstantLines == null)
+                this.ConstantLines = new List<StiChartConstantLines>();
+
             this.ConstantLines.Clear();
             
             // Reads from the highest index down to undo the reversal made in Build, so C, B, A

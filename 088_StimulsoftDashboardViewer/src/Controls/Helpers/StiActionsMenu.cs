@@ -101,6 +101,8 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.Helpers
                         var viewer = StiDashboardViewerHelper.FindViewer(Control);
                         if (viewer != null)
                             viewer.Enabled = false;
+                        try
+                        {
 
                         var fileName = GetFileName(element);
 
@@ -122,10 +124,13 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.Helpers
                             report.Dispose();
                         }
 
-                        // The viewer is re-enabled only on the normal path. An exception goes to
-                        // the catch below, which does not re-enable it.
+                        }
+                        finally
+                        {
+                        // The viewer is re-enabled on every path, including when saving throws.
                         if (viewer != null)
                             viewer.Enabled = true;
+                        }
                     }
                 }
                 catch (Exception ex)
@@ -499,6 +504,10 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.Helpers
                     if (c != null)
                         c.UnprepareAfterExport();
                 });
+
+                var viewer = StiDashboardViewerHelper.FindViewer(Control);
+                if (viewer != null)
+                    viewer.Enabled = true;
             }
         }
 

@@ -78,6 +78,31 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         /// <summary>
+        /// The range selector of years from 2019 to 2024 starts with all of them picked (its start stayed at 100).
+        /// </summary>
+        [Fact]
+        public void RangeSelectorStartsWithTheRangeOfItsValues()
+        {
+            var report = new StiReport();
+            var sales = new System.Data.DataTable("Sales");
+            sales.Columns.Add("Year", typeof(int));
+            sales.Rows.Add(2019);
+            sales.Rows.Add(2024);
+            report.RegData("Sales", sales);
+            report.Dictionary.Synchronize();
+            var dashboard = new StiDashboard { Name = "Dashboard1" };
+            report.Pages.Add(dashboard);
+            var element = new Components.RangeSelector.StiRangeSelectorElement { Name = "RangeSelector1", Arguments = new Components.RangeSelector.StiArgumentRangeSelectorMeter("Sales.Year", "Year") };
+            dashboard.Components.Add(element);
+
+            using (var control = (Viewer.Elements.StiElementControl)((Visualizers.StiGdiVisualizer)Visualizers.StiVisualizer.GetVisualizer(element.GetType(), Base.StiGuiMode.Gdi)).Render(element))
+            {
+                var slider = (Viewer.Controls.RangeSelector.StiRangeSelectorControl)control.Child;
+                Assert.Equal(new[] { 2019m, 2024m }, new[] { slider.SelectionFrom, slider.SelectionTo });
+            }
+        }
+
+        /// <summary>
         /// The combo box and tree view box elements get their viewer controls by selection mode.
         /// </summary>
         [Fact]

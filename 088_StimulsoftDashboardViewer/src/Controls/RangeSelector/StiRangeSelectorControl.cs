@@ -301,10 +301,10 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.RangeSelector
                 float percentChange = deltaX / (trackWidth == 0 ? 1 : trackWidth);
                 decimal valueChange = (decimal)percentChange * plotValueRange;
 
-                // Each end is snapped on its own and then clamped, so the width of the band can
-                // change by a step when snapping or when one end hits a bound.
-                decimal newFrom = this.Clamp(this.SnapToStep(this.dragStartFrom + valueChange), this.Minimum, this.Maximum);
-                decimal newTo = this.Clamp(this.SnapToStep(this.dragStartTo + valueChange), this.Minimum, this.Maximum);
+                // Each end is snapped on its own, so the width of the band can change by a step
+                // when snapping; at a bound the band is shifted back to keep its width.
+                decimal newFrom = this.SnapToStep(this.dragStartFrom + valueChange);
+                decimal newTo = this.SnapToStep(this.dragStartTo + valueChange);
 
                 decimal selectedRange = this.dragStartTo - this.dragStartFrom;
                 if (newFrom < this.Minimum)
@@ -875,11 +875,10 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.RangeSelector
 
             Report.DecimalRange range = StiRangeSelectorHelper.GetAutoRange(element);
             this.Minimum = range.From;
-            // Minimum is set before SelectionFrom so the clamp inside the setter uses the new
-            // lower bound, but Maximum is still 100 here, so a From above 100 is cut to 100 until
-            // SelectionTo is set after Maximum on the next lines.
-            this.SelectionFrom = range.From;
             this.Maximum = range.To;
+            // Minimum and Maximum are set before the selection so the clamp inside the setters
+            // uses the new bounds.
+            this.SelectionFrom = range.From;
             this.SelectionTo = range.To;
             this.DoubleBuffered = true;
             this.Dock = DockStyle.Fill;

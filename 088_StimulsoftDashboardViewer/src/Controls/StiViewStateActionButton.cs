@@ -68,7 +68,7 @@ namespace Stimulsoft.Dashboard.Viewer.Controls
             {
                 var holder = Parent as StiHolderElementControl;
                 var states = holder.Element as IStiUserViewStates;
-                return states != null && states.SelectedViewStateKey == state.Key;
+                return states != null && state != null && states.SelectedViewStateKey == state.Key;
             }
         }
         #endregion

@@ -90,6 +90,9 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.TreeView
         {
             // Repaints the full-width row of the given node, measured against the tree this node
             // belongs to.
+            if (this.TreeView == null)
+                return;
+
             var rect = new Rectangle(0, node.Bounds.Y, this.TreeView.Width, node.Bounds.Height);
             this.TreeView.Invalidate(rect);
         }

@@ -218,10 +218,12 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.DatePicker
             }
             else if (defaultValue is DateTimeRange)
             {
-                // On the range path the reserved dates are not updated, so a reset restores
-                // whatever was reserved earlier.
+                // On the range path both reserved dates are taken from the applied range, so a
+                // reset restores it.
                 this.DatePickerControl.SelectionRange = defaultValue as DateTimeRange;
                 this.DatePickerControl.SelectionMode = StiDateSelectionMode.Range;
+                this.reservedStart = this.DatePickerControl.SelectionStart;
+                this.reservedEnd = this.DatePickerControl.SelectionEnd;
             }
         }
 

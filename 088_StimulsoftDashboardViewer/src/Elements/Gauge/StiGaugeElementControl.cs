@@ -76,18 +76,11 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.Gauge
                 GaugeControl.MouseLeave -= Child_RefreshActionButtons;
                 GaugeControl.MouseMove -= Child_RefreshActionButtons;
                 // The engine reference is detached before disposal, because the engine belongs to
-                // this element control and is disposed below.
+                // this element control and is disposed with it.
                 GaugeControl.AnimationEngine = null;
 
                 GaugeControl.Dispose();
                 GaugeControl = null;
-            }
-
-            if (AnimationEngine != null)
-            {
-                AnimationEngine.Animation -= AnimationEngine_Animation;
-                AnimationEngine.Dispose();
-                AnimationEngine = null;
             }
         }
 
@@ -195,7 +188,16 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.Gauge
         protected override void Dispose(bool disposing)
         {
             if (disposing)
+            {
                 DisposeChild();
+
+                if (AnimationEngine != null)
+                {
+                    AnimationEngine.Animation -= AnimationEngine_Animation;
+                    AnimationEngine.Dispose();
+                    AnimationEngine = null;
+                }
+            }
 
             base.Dispose(disposing);
         }
@@ -240,7 +242,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.Gauge
         public StiGaugeElementControl(StimulsoftDashboardElement element)
             : base(element)
         {
-            // The handler is subscribed in the constructor and unsubscribed in DisposeChild, which
+            // The handler is subscribed in the constructor and unsubscribed in Dispose, which
             // also disposes the engine.
             AnimationEngine.Animation += AnimationEngine_Animation;
         }

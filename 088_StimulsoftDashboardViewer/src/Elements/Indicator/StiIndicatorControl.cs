@@ -281,7 +281,7 @@ public class StiIndicatorControl : StiAtomElementControl
 
     private string GetHyperlink()
     {
-        if (string.IsNullOrWhiteSpace(this.Interaction.Hyperlink))
+        if (string.IsNullOrWhiteSpace(this.Interaction?.Hyperlink))
             return null;
 
         var constants = this.GetConstants();
@@ -294,7 +294,7 @@ public class StiIndicatorControl : StiAtomElementControl
     private string GetToolTip()
     {
         // A blank tooltip template, or no hover data, gives null and hides the HTML tooltip.
-        if (string.IsNullOrWhiteSpace(this.Interaction.ToolTip))
+        if (string.IsNullOrWhiteSpace(this.Interaction?.ToolTip))
             return null;
 
         var constants = this.GetConstants();

@@ -193,7 +193,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.ListBox
                 return "ListNone()";
 
             if (items != null && items.Count > 0)
-                return $"List({string.Join(valueSeparator, items.Where(i => i != null).Select(i => i.Value.ToString()))})";
+                return $"List({string.Join(valueSeparator, items.Where(i => i != null).Select(i => i.Value?.ToString()))})";
 
             return string.Empty;
         }

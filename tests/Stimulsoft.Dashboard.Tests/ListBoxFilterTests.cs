@@ -47,5 +47,40 @@ namespace Stimulsoft.Dashboard.Tests
                 Assert.Equal("South", listBox.UserFilters.Single().Value);
             }
         }
+
+        /// <summary>
+        /// A multi-pick list box with a cap of two items and two ticked refuses a third one found by its search box,
+        /// and an item found by the search that is ticked shows its tick.
+        /// </summary>
+        [Fact]
+        public void ListBoxCapCountsTheItemsItsSearchHides()
+        {
+            var sales = new DataTable("Sales");
+            sales.Columns.Add("Region", typeof(string));
+            for (var i = 1; i <= 12; i++)
+                sales.Rows.Add($"Region{i:00}");
+            var report = new StiReport();
+            report.RegData("Sales", sales);
+            report.Dictionary.Synchronize();
+            var dashboard = new StiDashboard { Name = "Dashboard1" };
+            report.Pages.Add(dashboard);
+            var listBox = new StiListBoxElement { Name = "ListBox1", SelectionMode = Report.Dashboard.StiItemSelectionMode.Multiple, MaxSelectedItems = 2 };
+            listBox.KeyMeter = new StiKeyListBoxMeter("Sales.Region", "Region");
+            dashboard.Components.Add(listBox);
+
+            var visualizer = (Visualizers.StiGdiVisualizer)Visualizers.StiVisualizer.GetVisualizer(listBox.GetType(), Base.StiGuiMode.Gdi);
+            using (var control = (Viewer.Elements.ListBox.StiMultiListBoxElementControl)visualizer.Render(listBox))
+            {
+                control.RefreshChild(control.GetOrCreateData());
+                var list = (CheckedListBox)control.Child;
+                var search = control.Controls.Cast<Control>().Single(c => c.GetType().Name == "StiHintTextBox");
+                search.Text = "12";
+                list.SetItemChecked(0, true);
+                Assert.Equal(new object[] { "Region01", "Region02" }, (object[])listBox.SelectedValue);
+
+                search.Text = "01";
+                Assert.True(list.GetItemChecked(0));
+            }
+        }
     }
 }

@@ -332,17 +332,17 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.ListBox
                 for (int i = 0; i < ListBoxControl.Items.Count && checkedCount < MaxSelectedItems; i++, checkedCount++)
                 {
                     ListBoxControl.SetItemChecked(i, true);
-                    if (OriginItems != null && i < OriginItems.Count)
-                        OriginItems[i].Checked = true;
+                    if (ListBoxControl.Items[i] is StiListBoxItem item)
+                        item.Checked = true;
                 }
 
                 uncheckedCount = 0;
                 for (int i = checkedCount; i < ListBoxControl.Items.Count; i++)
                 {
                     ListBoxControl.SetItemChecked(i, false);
-                    if (OriginItems != null && i < OriginItems.Count)
+                    if (ListBoxControl.Items[i] is StiListBoxItem item)
                     {
-                        OriginItems[i].Checked = false;
+                        item.Checked = false;
                         uncheckedCount++;
                     }
                 }
@@ -518,7 +518,9 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.ListBox
                 var item = ListBoxControl.Items[e.Index] as StiListBoxItem;
                 if (MaxSelectedItems > 0 && e.NewValue == CheckState.Checked)
                 {
-                    var checkedCount = ListBoxControl.CheckedItems.Count;
+                    // Hidden checked items count too; the item itself does not, so a search can
+                    // restore its mark.
+                    var checkedCount = OriginItems.Count(i => i.Checked && i != item);
 
                     // Over the cap the new check is reverted by restoring the current value; the
                     // finally block still updates selection and refreshes the filter.

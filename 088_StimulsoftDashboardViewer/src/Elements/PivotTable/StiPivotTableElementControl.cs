@@ -40,12 +40,12 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.PivotTable
 
         public override void CreateChild()
         {
-            // Docking is off so the container can be larger than the panel and AutoScroll can
-            // scroll it.
+            // The panel fills the element; the container inside is not docked, so it can be larger
+            // than the panel and AutoScroll can scroll it.
             Child = new StiScrollableControl(Element)
             {
                 AutoScroll = true,
-                Dock = DockStyle.None,
+                Dock = DockStyle.Fill,
                 Size = new Size(500, 500),
             };
             Child.MouseEnter += Child_RefreshActionButtons;

@@ -667,7 +667,8 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.RegionMap
 
             var data = RegionMapAtom.Context?.MapData?.FirstOrDefault(x => x.Key == key);
 
-            StiApplyFilterParametersHelper.Init(this.Element, this.Interaction.DrillDownParameters, GetConstants(data));
+            if (data != null)
+                StiApplyFilterParametersHelper.Init(this.Element, this.Interaction.DrillDownParameters, GetConstants(data));
 
             RefreshFilter();
         }

@@ -107,7 +107,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.Shape
         {
             if (disposing)
             {
-                this.CreateChild();
+                this.DisposeChild();
             }
             base.Dispose(disposing);
         }

@@ -101,9 +101,8 @@ public class StiGaugeControl : StiAtomElementControl
 
     private string GetHyperlink()
     {
-        // Interaction is dereferenced without a null check, so this assumes the element has a
-        // dashboard interaction.
-        if (string.IsNullOrWhiteSpace(Interaction.Hyperlink))
+        // Returns null when the element has no dashboard interaction.
+        if (string.IsNullOrWhiteSpace(Interaction?.Hyperlink))
             return null;
 
         var constants = GetConstants();
@@ -115,7 +114,7 @@ public class StiGaugeControl : StiAtomElementControl
 
     private string GetToolTip()
     {
-        if (string.IsNullOrWhiteSpace(Interaction.ToolTip))
+        if (string.IsNullOrWhiteSpace(Interaction?.ToolTip))
             return null;
 
         var constants = GetConstants();

@@ -197,7 +197,9 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.Text
         {
             if (disposing)
             {
-                this.CreateChild();
+                this.DisposeChild();
+                this.timer?.Dispose();
+                this.timer = null;
             }
             base.Dispose(disposing);
         }

@@ -131,8 +131,8 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.TreeView
                 TreeViewElement.UserFilters = new StiDataFilterRule(field, StiDataFilterCondition.IsNotNull).ToList();
             else
             {
-                // The Where below passes nothing while isFullPath is true, so in full-path mode
-                // the filter list ends up empty.
+                // In full-path mode every collected node on a path builds a filter; otherwise only
+                // nodes of the key meter do.
                 var isFullPath = TreeViewElement.FilterMode == StiItemFilterMode.FullPath;
                 // A node can be collected both as itself and as an ancestor on another node's
                 // path, so Distinct removes repeats before filters are built.
@@ -140,7 +140,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.TreeView
                     .Distinct()
                     .Select(i => i.Tag)
                     .Cast<StiTreeItem>()
-                    .Where(m => !isFullPath && m.Meter == KeyMeter && m.Key != null)
+                    .Where(m => (isFullPath || m.Meter == KeyMeter) && m.Key != null)
                     .Select(i => StiDataFilterCreator.CreateEqualBasedOnValue(i.Key, i.Meter.Expression, TreeViewElement))
                     .ToList();
             }

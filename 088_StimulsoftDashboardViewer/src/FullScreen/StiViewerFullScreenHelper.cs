@@ -32,7 +32,7 @@ namespace Stimulsoft.Dashboard.Viewer.FullScreen
             var mainForm = this.Viewer.FindForm();
             this.StoredParent = this.Viewer.Parent;
             this.StoredDockStyle = this.Viewer.Dock;
-            this.StoredLocation = this.Viewer.ClientRectangle;
+            this.StoredLocation = this.Viewer.Bounds;
 
             this.Viewer.Dock = DockStyle.Fill;
 
@@ -87,7 +87,7 @@ namespace Stimulsoft.Dashboard.Viewer.FullScreen
 
                 this.Viewer.Dock = this.StoredDockStyle;
                 var location = this.StoredLocation;
-                // The size comes from ClientRectangle as it was in Show, so a viewer that was not
+                // The size comes from Bounds as it was in Show, so a viewer that was not
                 // docked gets back its size at the location of that rectangle.
                 this.Viewer.SetBounds(location.X, location.Y, location.Width, location.Height);
 

@@ -1736,6 +1736,7 @@ namespace Stimulsoft.Dashboard.Viewer
                 // only the selected page.
                 if (this.report.IsRendered) 
                 {
+                    viewerControl.Report = this.report;
                     this.ReportsCache[this.selectedPage.Guid] = this.report;
                 }
                 else
@@ -1875,7 +1876,10 @@ namespace Stimulsoft.Dashboard.Viewer
             this.Disposed -= this.This_Disposed;
             
             this.StopRefreshReportTimer();
+            this.StopScrollReportTimer();
             this.StopDelayedWatermarkTimer();
+
+            StiUXTheme.ViewerIconSetChanged -= this.Theme_ViewerIconSetChanged;
 
             this.panelToolBar.SizeChanged -= this.PanelToolBar_SizeChanged;
         }
@@ -2207,7 +2211,7 @@ namespace Stimulsoft.Dashboard.Viewer
             var tabButtons = this.panelToolBar.Controls.GetControlsOfType<StiTabButton>().ToList();
             int index = tabButtons.IndexOf(element);
 
-            var pages = StiReportPagesHelper.FetchAllPages(this.report, false)?.Where(d => d.Enabled)?.ToList();
+            var pages = StiReportPagesHelper.FetchAllPages(this.report, false)?.Where(d => d.Enabled && !this.SkipPage(d))?.ToList();
             if (pages == null) return;
 
             // Tab index maps to enabled report pages first, then to nested pages, in the same

@@ -219,6 +219,14 @@ namespace Stimulsoft.Dashboard.Viewer
             // In that case ViewerControl is left unchanged.
             if (report == null || !Dashboards.Any()) return;
 
+            if (ViewerControl != null)
+            {
+                ViewerControl.CleanUp(true, true);
+                StiCacheCleaner.Clean(ViewerControl.Dashboard?.GetDictionary());
+                Controls.Remove(ViewerControl);
+                ViewerControl.Dispose();
+            }
+
             ViewerControl = StiDashboardViewerHelper.CreateViewerControl(Report, -1);
             ViewerControl.Dock = DockStyle.Fill;
             Controls.Add(ViewerControl);

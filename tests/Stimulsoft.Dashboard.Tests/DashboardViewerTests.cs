@@ -466,5 +466,21 @@ namespace Stimulsoft.Dashboard.Tests
                 Assert.True(holder.Parent.ClientRectangle.Contains(holder.Bounds), holder.Parent.Size + " " + holder.Bounds);
             }));
         }
+
+        /// <summary>
+        /// A second report given to the dashboards viewer window replaces the viewer control of the first one.
+        /// </summary>
+        [Fact]
+        public void TheViewerWindowGivenAnotherReportHoldsOnlyItsViewerControl()
+        {
+            using (var form = new Viewer.StiDashboardViewerForm(SalesReport(out _)))
+            {
+                var first = form.ViewerControl;
+                form.Report = SalesReport(out _);
+
+                Assert.Single(form.Controls.OfType<Viewer.StiDashboardViewerControl>());
+                Assert.True(first.IsDisposed);
+            }
+        }
     }
 }

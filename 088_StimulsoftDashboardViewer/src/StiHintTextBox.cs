@@ -113,12 +113,12 @@ namespace Stimulsoft.Dashboard.Viewer
             }
 
             /// <summary>
-            /// Shift+Tab moves focus backwards from the enclosing StiEditBase instead of from this
+            /// Shift+Tab moves focus backwards from the enclosing wrapper control instead of from this
             /// inner box, so focus leaves the composite control rather than landing on its wrapper.
             /// </summary>
             protected override bool ProcessDialogKey(Keys keyData)
             {
-                var edit = this.Parent as StiEditBase;
+                var edit = ParentControl;
 
                 // Shift is read from the current keyboard state rather than from keyData.
                 if (((keyData & Keys.KeyCode) == Keys.Tab) && ((ModifierKeys & Keys.Shift) > 0))

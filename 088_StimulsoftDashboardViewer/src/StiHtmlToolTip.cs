@@ -3,6 +3,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Dashboard.Helpers;
 using Stimulsoft.Report.Components;
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -23,6 +24,17 @@ namespace Stimulsoft.Dashboard.Viewer
 
         private StiToolTipObject toolTipObject = new StiToolTipObject();
 
+        private Dictionary<Control, string> controlHtmlTexts = new Dictionary<Control, string>();
+
+        private string GetHtmlText(Control control)
+        {
+            string caption;
+            if (control != null && controlHtmlTexts.TryGetValue(control, out caption))
+                return caption;
+
+            return HtmlText;
+        }
+
         public StiHtmlToolTip()
         {
             this.OwnerDraw = true;
@@ -36,7 +48,7 @@ namespace Stimulsoft.Dashboard.Viewer
         /// </summary>
         private void ToolTip_Popup(object sender, PopupEventArgs e)
         {
-            e.ToolTipSize = MeasureSize(HtmlText);
+            e.ToolTipSize = MeasureSize(GetHtmlText(e.AssociatedControl));
         }
 
         private void ToolTip_Draw(object sender, DrawToolTipEventArgs e)
@@ -51,7 +63,7 @@ namespace Stimulsoft.Dashboard.Viewer
 
             // Leaves a 5-unit scaled inner margin, matching the 10 units added in MeasureSize.
             bounds.Inflate(-StiScale.I5, -StiScale.I5);
-            StiAutoSizeHtmlTextHelper.Draw(g, RectangleD.CreateFromRectangle(bounds), HtmlText, toolTipObject, 1, Color.Black, false, StringTrimming.None);
+            StiAutoSizeHtmlTextHelper.Draw(g, RectangleD.CreateFromRectangle(bounds), GetHtmlText(e.AssociatedControl), toolTipObject, 1, Color.Black, false, StringTrimming.None);
 
             using (var brush = new SolidBrush(Color.FromArgb(200, 200, 200)))
             using (var pen = new Pen(brush, 1f))
@@ -84,6 +96,7 @@ namespace Stimulsoft.Dashboard.Viewer
         public void SetHtmlToolTip(Control control, string caption)
         {
             this.HtmlText = caption;
+            controlHtmlTexts[control] = caption;
             SetToolTip(control, GetPlainTextFromHtml(caption));
         }
 

@@ -28,7 +28,10 @@ namespace Stimulsoft.Dashboard.Viewer
         private bool isDead;
         private Timer timerHiding;
         private System.Windows.Forms.Timer timerShowing;
+        private Control showingControl;
         private PopupShadow popupShadow;
+        [ThreadStatic]
+        private static Bitmap tempBitmap;
 
         /// <summary>
         /// Offset in pixels between the popup and its shadow window.
@@ -211,8 +214,9 @@ namespace Stimulsoft.Dashboard.Viewer
             if (StiOptions.Engine.FullTrust && StiOptions.Export.Pdf.AllowInvokeWindowsLibraries)
                 return Graphics.FromHwnd(IntPtr.Zero);
 
-            var bmp = new Bitmap(1, 1);
-            return Graphics.FromImage(bmp);
+            if (tempBitmap == null)
+                tempBitmap = new Bitmap(1, 1);
+            return Graphics.FromImage(tempBitmap);
         }
 
         /// <summary>
@@ -223,7 +227,8 @@ namespace Stimulsoft.Dashboard.Viewer
             // Repeats the fit used when drawing: text larger than the inset area is scaled down
             // uniformly and centred, so that hit testing matches what is on screen. For a 300-wide
             // text in a 200-wide area the scale is 2/3 and the text is centred.
-            Graphics g = GetTempGraphics();
+            using (Graphics g = GetTempGraphics())
+            {
 
             var textRect = RectangleD.CreateFromRectangle(ClientRectangle);
             textRect.Inflate(-MarginDistance, -MarginDistance);
@@ -242,6 +247,7 @@ namespace Stimulsoft.Dashboard.Viewer
             }
 
             return StiAutoSizeHtmlTextHelper.GetHyperlinkUnderMouse(g, textRect, Text, null, mousePosition, scale);
+            }
         }
 
         /// <summary>
@@ -303,13 +309,13 @@ namespace Stimulsoft.Dashboard.Viewer
 
         /// <summary>
         /// Text is updated at once, but the popup only appears after 300 ms and only if the mouse
-        /// is still over the given control then. Only the first call's control is captured by the
-        /// reused timer handler, so later calls test against that first control. Exceptions while
+        /// is still over the control given by the latest call then. Exceptions while
         /// showing are swallowed.
         /// </summary>
         public void SetHtmlToolTip(Control control, String text)
         {
             Text = text;
+            showingControl = control;
             if (timerShowing == null)
             {
                 timerShowing = new System.Windows.Forms.Timer();
@@ -317,19 +323,16 @@ namespace Stimulsoft.Dashboard.Viewer
                 timerShowing.Tick += (a, b) =>
                 {
                     timerShowing.Stop();
-                    if (IsMoouseOverControl(control))
+                    try
                     {
-                        try
+                        if (!isDead && IsMoouseOverControl(showingControl))
                         {
-                            if (!isDead)
-                            {
-                                ShowToolTip();
-                            }
+                            ShowToolTip();
                         }
-                        catch
-                        {
-                        }
-                    };
+                    }
+                    catch
+                    {
+                    }
                 };
             }
 

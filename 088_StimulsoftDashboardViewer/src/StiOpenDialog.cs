@@ -80,7 +80,7 @@ namespace Stimulsoft.Dashboard.Viewer
 
                         // The stream is opened before the service is chosen, because
                         // GetLoadingService inspects its content to pick a format.
-                        this.file = new FileStream(of.FileName, FileMode.Open);
+                        this.file = new FileStream(of.FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 
                         this.service = GetLoadingService(password);
                         this.service.Loading += OnLoading;

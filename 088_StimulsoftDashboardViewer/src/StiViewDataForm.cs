@@ -202,7 +202,7 @@ namespace Stimulsoft.Dashboard.Viewer
                     // Removing the min column shifts every later column left by one. For example,
                     // min at 1 and max at 3 leaves max at 2. If max comes before min, or min is
                     // absent (-1), max keeps its index.
-                    if (maxIndex > minIndex)
+                    if (minIndex != -1 && maxIndex > minIndex)
                         maxIndex--;
                     table.Columns.RemoveAt(maxIndex);
                 }

@@ -29,7 +29,7 @@ namespace Stimulsoft.Data.Design
                     typeof(StiDataActionType),
                 };
                                                     
-                var c = typeof(StiDataSortRule).GetConstructor(constructorInfoArgs);
+                var c = typeof(StiDataActionRule).GetConstructor(constructorInfoArgs);
                 if (c != null)
                     return CreateNewInstanceDescriptor(c, new object[] { rule.Type });
             }

@@ -84,5 +84,17 @@ namespace Stimulsoft.Data.Engine
         [StiSerializable]
         public string Path { get; set; }
         #endregion
+
+        public StiDataActionRule()
+        {
+        }
+
+        /// <summary>
+        /// The constructor that StiDataActionConverter's instance descriptor names.
+        /// </summary>
+        public StiDataActionRule(StiDataActionType type)
+        {
+            this.Type = type;
+        }
     }
 }

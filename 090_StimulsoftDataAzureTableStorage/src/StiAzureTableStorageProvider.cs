@@ -117,7 +117,7 @@ namespace Stimulsoft.Data.AzureTableStorage
                 // suffix matches the value.
                 var settings = new JsonSerializerSettings
                 {
-                    DateFormatString = "yyyy-MM-ddTH:mm:ss.fffZ",
+                    DateFormatString = "yyyy-MM-ddTHH:mm:ss.fffZ",
                     DateTimeZoneHandling = DateTimeZoneHandling.Utc
                 };
                 string result = JsonConvert.SerializeObject(date, settings);

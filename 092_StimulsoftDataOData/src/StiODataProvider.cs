@@ -324,6 +324,7 @@ namespace Stimulsoft.Data.OData
                             // Nested expanded resources also reach ResourceEnd, so they are added
                             // as rows too; properties without a matching column are ignored.
                             var item = reader.Item as ODataResource;
+                            if (item == null) continue;
                             var newRow = table.NewRow();
                             foreach (var property in item.Properties)
                             {

@@ -36,7 +36,7 @@ namespace Stimulsoft.Form.Export.Import_Pdf.Button
 					fontFamily = font.PdfFont.FontFamily;
 				}
 			}
-			button.Font = new System.Drawing.Font(fontFamily, float.Parse((element.Properties["DA"] as string).Split(' ')[1]), System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point);
+			button.Font = new System.Drawing.Font(fontFamily, float.Parse((element.Properties["DA"] as string).Split(' ')[1], CultureInfo.InvariantCulture), System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point);
 
 			//Widht, height, X, Y
 			var textBoxRectMass = (element.Properties["Rect"] as string).Split(' ');

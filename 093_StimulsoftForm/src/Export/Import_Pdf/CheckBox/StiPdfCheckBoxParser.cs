@@ -39,7 +39,7 @@ namespace Stimulsoft.Form.Export.Import_Pdf.CheckBox
 					fontFamily = font.PdfFont.FontFamily;
 				}
 			}
-			checkBox.Font = new System.Drawing.Font(fontFamily, float.Parse((element.Properties["DA"] as string).Split(' ')[1]), System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point);
+			checkBox.Font = new System.Drawing.Font(fontFamily, float.Parse((element.Properties["DA"] as string).Split(' ')[1], CultureInfo.InvariantCulture), System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point);
 
 			//Widht, height, X, Y
 			var textBoxRectMass = (element.Properties["Rect"] as string).Split(' ');

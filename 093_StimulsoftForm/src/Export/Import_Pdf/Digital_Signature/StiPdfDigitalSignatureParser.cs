@@ -21,7 +21,7 @@ namespace Stimulsoft.Form.Export.Import_Pdf.Digital_Signature
                     family = item.PdfFont.FontFamily;
                 }
             }
-            itemDigitalSignature.Font = new Font(family, float.Parse((element.Properties["DA"] as string).Split(' ')[1]), FontStyle.Regular, GraphicsUnit.Point);
+            itemDigitalSignature.Font = new Font(family, float.Parse((element.Properties["DA"] as string).Split(' ')[1], CultureInfo.InvariantCulture), FontStyle.Regular, GraphicsUnit.Point);
 
             string[] Rect = (element.Properties["Rect"] as string).Split(' ');
             itemDigitalSignature.X = decimal.Parse(Rect[1].ToString(), CultureInfo.InvariantCulture);

@@ -20,7 +20,7 @@ namespace Stimulsoft.Form.Export.Import_Pdf.DropDownBox
                     family = item.PdfFont.FontFamily;
                 }
             }
-            itemDropbox.Font = new Font(family, float.Parse((element.Properties["DA"] as string).Split(' ')[1]), FontStyle.Regular, GraphicsUnit.Point);
+            itemDropbox.Font = new Font(family, float.Parse((element.Properties["DA"] as string).Split(' ')[1], CultureInfo.InvariantCulture), FontStyle.Regular, GraphicsUnit.Point);
 
             string[] Rect = (element.Properties["Rect"] as string).Split(' ');
             itemDropbox.X = decimal.Parse(Rect[1].ToString(), CultureInfo.InvariantCulture);

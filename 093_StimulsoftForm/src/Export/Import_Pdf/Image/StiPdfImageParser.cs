@@ -144,11 +144,13 @@ namespace Stimulsoft.Form.Export.Import_Pdf.Image
                 }
             }
 
-            if (element.Properties["F"] as string == "4")
+            int annotFlags = 0;
+            int.TryParse(element.Properties["F"] as string, NumberStyles.Integer, CultureInfo.InvariantCulture, out annotFlags);
+            if ((annotFlags & 2) == 0)
             {
                 itemImage.IsVisible = true;
             }
-            else if (element.Properties["F"] as string == "6")
+            else
             {
                 itemImage.IsVisible = false;
             }
@@ -162,7 +164,8 @@ namespace Stimulsoft.Form.Export.Import_Pdf.Image
             }
             if (element.Properties["TU"] != null)
             {
-                itemImage.Tooltip = (element.Properties["TU"] as string).Remove((element.Properties["TU"] as string).Length - 1, 1).Replace("\0", "").Remove(0, 3);
+                bool wideTooltip = (element.Properties["TU"] as string).Contains("\0");
+                itemImage.Tooltip = (element.Properties["TU"] as string).Remove((element.Properties["TU"] as string).Length - 1, 1).Replace("\0", "").Remove(0, wideTooltip ? 3 : 1);
             }
 
             return itemImage;

@@ -513,7 +513,7 @@ namespace Stimulsoft.Form.Export.Import_Pdf.ImportFromPdf
                                                     var sinSel = new StiSingleSelectionElement();
                                                     sinSel.Geometry = new StiRectangleGeometry(
                                                         singSel.X * koef,
-                                                        singSel.Y * koef,
+                                                        (document.Pages[i].Height - singSel.Y) * koef,
                                                         singSel.Width * koef,
                                                         singSel.Height * koef)
                                                         .WithMaxHeight(singSel.Height * koef)

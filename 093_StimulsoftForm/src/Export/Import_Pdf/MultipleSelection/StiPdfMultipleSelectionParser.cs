@@ -48,14 +48,19 @@ namespace Stimulsoft.Form.Export.Import_Pdf.MultipleSelection
             returnElement.Height = decimal.Parse((StiPdfImportUtils.GetObjById(objects, KidsIndexes[0]).Properties["Rect"] as string).Split(' ')[4].ToString(),
                 CultureInfo.InvariantCulture);
 
+            decimal minX = decimal.MaxValue, minY = decimal.MaxValue, maxX = decimal.MinValue, maxY = decimal.MinValue;
             foreach (int index in KidsIndexes)
             {
                 var kidObj = StiPdfImportUtils.GetObjById(objects, index);
                 var location = (kidObj.Properties["Rect"] as string).Split(' ');
                 decimal x = decimal.Parse(location[1].ToString(), CultureInfo.InvariantCulture);
                 decimal y = decimal.Parse(location[2].ToString(), CultureInfo.InvariantCulture);
-                returnElement.Width = decimal.Parse(location[3].ToString(), CultureInfo.InvariantCulture) - x;
-                returnElement.Height = decimal.Parse(location[4].ToString(), CultureInfo.InvariantCulture) - y;
+                minX = Math.Min(minX, x);
+                minY = Math.Min(minY, y);
+                maxX = Math.Max(maxX, decimal.Parse(location[3].ToString(), CultureInfo.InvariantCulture));
+                maxY = Math.Max(maxY, decimal.Parse(location[4].ToString(), CultureInfo.InvariantCulture));
+                returnElement.Width = maxX - minX;
+                returnElement.Height = maxY - minY;
 
                 if ((kidObj.Properties["F"] as string) == "4")
                 {
@@ -68,12 +73,13 @@ namespace Stimulsoft.Form.Export.Import_Pdf.MultipleSelection
 
                 if ((kidObj.Properties["AS"] as string) != "Off")
                 {
-                    // Only the last child that is not "Off" decides the index; the state name must
-                    // be numeric.
-                    returnElement.SelectedCheckBoxIndex = int.Parse(kidObj.Properties["AS"] as string);
+                    // Only the last child that is not "Off" decides the index; a state name that is
+                    // not numeric is ignored.
+                    if (int.TryParse(kidObj.Properties["AS"] as string, out int selectedIndex))
+                        returnElement.SelectedCheckBoxIndex = selectedIndex;
                 }
 
-                returnElement.X = x;
+                returnElement.X = minX;
                 if (y < returnElement.Y) returnElement.Y = y;
 
                 #region ARGBBackGround

@@ -13,7 +13,7 @@ namespace Stimulsoft.Form.Export.Import_Pdf.NumberBox
 
 	/// <summary>
 	/// Builds a number box from one widget annotation; DA and Rect must be present, and an A-free
-	/// field still needs a V string ending in a closing character.
+	/// field's V string, when present, should end in a closing character.
 	/// </summary>
 	internal class StiPdfNumberBoxParser
 	{
@@ -39,9 +39,9 @@ namespace Stimulsoft.Form.Export.Import_Pdf.NumberBox
 					fontFamily = font.PdfFont.FontFamily;
 				}
 			}
-			// The second DA token is the size in points, parsed with the current culture, unlike
-			// the invariant parsing used elsewhere.
-			numberBox.Font = new System.Drawing.Font(fontFamily, float.Parse((element.Properties["DA"] as string).Split(' ')[1]), System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point);
+			// The second DA token is the size in points, parsed with the invariant culture, like
+			// the parsing used elsewhere.
+			numberBox.Font = new System.Drawing.Font(fontFamily, float.Parse((element.Properties["DA"] as string).Split(' ')[1], CultureInfo.InvariantCulture), System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point);
 
 			//Widht, height, X, Y
 			var textBoxRectMass = (element.Properties["Rect"] as string).Split(' ');
@@ -55,7 +55,7 @@ namespace Stimulsoft.Form.Export.Import_Pdf.NumberBox
 			numberBox.Height = decimal.Parse(textBoxRectMass[4].ToString(), System.Globalization.CultureInfo.InvariantCulture) - numberBox.Y;
 
 			//Text
-			if ((element.Properties["V"] as string)[(element.Properties["V"] as string).Length - 1].ToString() != "R")
+			if (!string.IsNullOrEmpty(element.Properties["V"] as string) && (element.Properties["V"] as string)[(element.Properties["V"] as string).Length - 1].ToString() != "R")
 			{
 				// Strips the first and last character of V, taken as string delimiters; a value
 				// ending in "R" is an object reference and is skipped.
@@ -186,7 +186,7 @@ namespace Stimulsoft.Form.Export.Import_Pdf.NumberBox
 				int objMinAndMax = Int32.Parse(minAndMaxStr.Split(' ')[0]);
 				StiPdfImportObject objectMinAndMax = StiPdfImportUtils.GetObjById(objects, objMinAndMax);
 
-				numberBox.IsMinMaxValues = true;
+				numberBox.IsMinMaxValues = !string.IsNullOrEmpty(element.Properties["V1"] as string);
 				// Decimal digits come from the text after the second "(" in the first token;
 				// separator, symbol and symbol side are tokens 1, 4 and 5.
 				numberBox.DecimalDigits = Int32.Parse((objectMinAndMax.Properties["JS"] as string).Split(' ')[0].Split('(')[2].Replace(",", ""));

@@ -193,7 +193,7 @@ namespace Stimulsoft.Form.Export.Import_Pdf.ParsePdf
                             }
                         }
                         //Цвет заливки прямоугольника
-                        else if (isfile == false && line.LastIndexOf("re f") == line.Length - 4)
+                        else if (isfile == false && line.Length >= 4 && line.LastIndexOf("re f") == line.Length - 4)
                         {
                             string value = line;
                             if (value.Length > 0 && value.ToString() != "2 J")
@@ -203,7 +203,7 @@ namespace Stimulsoft.Form.Export.Import_Pdf.ParsePdf
                             }
                         }
                         //Обрезка текстового прямоуголька
-                        else if (isfile == false && line.LastIndexOf("re W n") == line.Length - 6)
+                        else if (isfile == false && line.Length >= 6 && line.LastIndexOf("re W n") == line.Length - 6)
                         {
                             string value = line;
                             obj1.Properties[string.Format("textRectangle{0}", textrectangle)] = value;
@@ -303,13 +303,17 @@ namespace Stimulsoft.Form.Export.Import_Pdf.ParsePdf
                         // two characters and splitting on 'R' gives "12 0 ", " 13 0 " and " ]".
                         // The last piece is skipped, and each other piece loses its trailing "0 "
                         // before parsing.
-                        int annot = int.Parse((obj.Properties["Annots"] as string).Split(' ')[0]);
-                        StiPdfImportObject annotObj = StiPdfImportUtils.GetObjById(objects, annot);
-                        string[] refs = annotObj.StringLines[1].Remove(0, 2).Split('R');
-
-                        for (int i = 0; i < refs.Length - 1; i++)
+                        string annots = obj.Properties["Annots"] as string;
+                        if (annots != null)
                         {
-                            page.ElementsIndexCollection.Add(int.Parse(refs[i].Remove(refs[i].Length - 2, 2)));
+                            int annot = int.Parse(annots.Split(' ')[0]);
+                            StiPdfImportObject annotObj = StiPdfImportUtils.GetObjById(objects, annot);
+                            string[] refs = annotObj.StringLines[1].Remove(0, 2).Split('R');
+
+                            for (int i = 0; i < refs.Length - 1; i++)
+                            {
+                                page.ElementsIndexCollection.Add(int.Parse(refs[i].Remove(refs[i].Length - 2, 2)));
+                            }
                         }
 
                         //Получение данных о фоне страницы, прямоугольниках и тексте страницы
@@ -410,13 +414,13 @@ namespace Stimulsoft.Form.Export.Import_Pdf.ParsePdf
                                     font.Name = line.Split(' ')[0].Remove(0, 1); //Получение названия шрифта
                                     int fontID = int.Parse(line.Split(' ')[1]);
                                     StiPdfImportObject fontObj = StiPdfImportUtils.GetObjById(objects, fontID); //Получение информации о шрифте из pdf
-                                    // BaseFont is expected to carry a prefix before '+'. Each '#'
+                                    // BaseFont may carry a prefix before '+', which is dropped. Each '#'
                                     // segment after the first drops its two hex digits and is
                                     // joined with a space; for example, "Arial#20Black" becomes
                                     // "Arial Black". The last segment is also cut at ','.
-                                    string[] fontName = (fontObj.Properties["BaseFont"] as string).Split('+')[1].Split('#'); //Получение имени шрифта
+                                    string[] fontName = (fontObj.Properties["BaseFont"] as string).Split('+').Last().Split('#'); //Получение имени шрифта
 
-                                    string fontSTR = (fontObj.Properties["BaseFont"] as string).Split('+')[1].Split('#')[0];
+                                    string fontSTR = (fontObj.Properties["BaseFont"] as string).Split('+').Last().Split('#')[0];
                                     for (int i = 1; i < fontName.Length; i++)
                                     {
                                         if (i != fontName.Length - 1)
@@ -453,7 +457,7 @@ namespace Stimulsoft.Form.Export.Import_Pdf.ParsePdf
                     }
 
                     //Определение элемента типа NumberBox/DateTimeBox
-                    else if (obj.Type == "Annot" && obj.Properties["FT"] as string == "Tx" && obj.Properties["K"] != null || obj.Properties["C"] != null)
+                    else if (obj.Type == "Annot" && obj.Properties["FT"] as string == "Tx" && (obj.Properties["K"] != null || obj.Properties["C"] != null))
                     {
                         //Получение информации об элементе из структуры файла
                         string kids = obj.Properties["K"] as string;

@@ -20,18 +20,21 @@ namespace Stimulsoft.Form.Export.Import_Pdf.SingleSelection
             var returnElement = new StiPdfImportSingleSelectionElement();
 
             #region Font
-            string DAFontName = (element.Properties["DA"] as string).Split(' ')[0].Remove(0, 2);
-            FontFamily drawingFont = new FontFamily("Segoe UI");
-            foreach (StiPdfImportFont pdfFont in document.Fonts)
+            if (!string.IsNullOrEmpty(element.Properties["DA"] as string))
             {
-                if (pdfFont.Name == DAFontName)
+                string DAFontName = (element.Properties["DA"] as string).Split(' ')[0].Remove(0, 2);
+                FontFamily drawingFont = new FontFamily("Segoe UI");
+                foreach (StiPdfImportFont pdfFont in document.Fonts)
                 {
-                    drawingFont = pdfFont.PdfFont.FontFamily;
+                    if (pdfFont.Name == DAFontName)
+                    {
+                        drawingFont = pdfFont.PdfFont.FontFamily;
+                    }
                 }
+                returnElement.Font = new Font(drawingFont,
+                    float.Parse((element.Properties["DA"] as string).Split(' ')[1], CultureInfo.InvariantCulture),
+                    FontStyle.Regular, GraphicsUnit.Point);
             }
-            returnElement.Font = new Font(drawingFont,
-                float.Parse((element.Properties["DA"] as string).Split(' ')[1], CultureInfo.InvariantCulture),
-                FontStyle.Regular, GraphicsUnit.Point);
             #endregion
 
             #region Location
@@ -54,9 +57,10 @@ namespace Stimulsoft.Form.Export.Import_Pdf.SingleSelection
             // (т.к. источник является флагом рендера и юзер скорее всего захочет узнать первый), и
             // устанавливаем в дефолты первые координаты. При следующем проходе, мы проверяем полученные
             // координаты, а так же координаты их ширины и высоты.
-            returnElement.X = 0;
-            // Y starts from the first child, so the minimum taken in the loop below begins at a
-            // real value; X starts at 0 and the loop replaces it.
+            returnElement.X = decimal.Parse((StiPdfImportUtils.GetObjById(objects, KidsIndexes[0]).Properties["Rect"] as string).Split(' ')[1].ToString(),
+                CultureInfo.InvariantCulture);
+            // X and Y start from the first child, so the minimums taken in the loop below begin at
+            // real values; Width and Height hold the largest right and top edges until the loop ends.
             returnElement.Y = decimal.Parse((StiPdfImportUtils.GetObjById(objects, KidsIndexes[0]).Properties["Rect"] as string).Split(' ')[2].ToString(),
                 CultureInfo.InvariantCulture);
             returnElement.Width = decimal.Parse((StiPdfImportUtils.GetObjById(objects, KidsIndexes[0]).Properties["Rect"] as string).Split(' ')[3].ToString(),
@@ -70,10 +74,11 @@ namespace Stimulsoft.Form.Export.Import_Pdf.SingleSelection
                 var location = (kidObj.Properties["Rect"] as string).Split(' ');
                 decimal x = decimal.Parse(location[1].ToString(), CultureInfo.InvariantCulture);
                 decimal y = decimal.Parse(location[2].ToString(), CultureInfo.InvariantCulture);
-                // Width and height are overwritten on every pass, so the last child's size is
-                // kept.
-                returnElement.Width = decimal.Parse(location[3].ToString(), CultureInfo.InvariantCulture) - x;
-                returnElement.Height = decimal.Parse(location[4].ToString(), CultureInfo.InvariantCulture) - y;
+                // Width and height keep the largest right and top edges of all children.
+                decimal right = decimal.Parse(location[3].ToString(), CultureInfo.InvariantCulture);
+                decimal top = decimal.Parse(location[4].ToString(), CultureInfo.InvariantCulture);
+                if (right > returnElement.Width) returnElement.Width = right;
+                if (top > returnElement.Height) returnElement.Height = top;
 
                 if ((kidObj.Properties["F"] as string) == "4")
                 {
@@ -84,15 +89,17 @@ namespace Stimulsoft.Form.Export.Import_Pdf.SingleSelection
                     returnElement.IsVisible = false;
                 }
 
-                // Any appearance state other than "Off" is parsed as an integer, so a state name
-                // that is not numeric throws.
-                if ((kidObj.Properties["AS"] as string) != "Off")
+                // Any present appearance state other than "Off" selects this child; a numeric state
+                // gives the index, otherwise the child's position is used.
+                string state = kidObj.Properties["AS"] as string;
+                if (state != null && state != "Off")
                 {
-                    returnElement.SelectedRadiobuttonIndex = int.Parse(kidObj.Properties["AS"] as string);
+                    int stateIndex;
+                    returnElement.SelectedRadiobuttonIndex = int.TryParse(state, out stateIndex) ? stateIndex : KidsIndexes.IndexOf(index);
                 }
 
-                // X ends up as the last child's x, while Y keeps the smallest y of all children.
-                returnElement.X = x;
+                // X and Y keep the smallest x and y of all children.
+                if (x < returnElement.X) returnElement.X = x;
                 if (y < returnElement.Y) returnElement.Y = y;
 
                 #region ARGBBackGround
@@ -139,6 +146,8 @@ namespace Stimulsoft.Form.Export.Import_Pdf.SingleSelection
                 // Adds one entry per child, so the option count equals the number of widgets.
                 returnElement.Options.Add(" ");
             }
+            returnElement.Width -= returnElement.X;
+            returnElement.Height -= returnElement.Y;
             #endregion
 
             #region IsReadOnly\Required

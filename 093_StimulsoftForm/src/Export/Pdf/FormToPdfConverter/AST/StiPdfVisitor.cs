@@ -4,6 +4,7 @@ using Stimulsoft.Form.Expressions.Ast;
 using Stimulsoft.Form.Properties.Table;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq.Expressions;
 
 namespace Stimulsoft.Form.Export.Pdf.FormToPdfConverter.AST
@@ -36,7 +37,7 @@ namespace Stimulsoft.Form.Export.Pdf.FormToPdfConverter.AST
         {
             if (constant.Type == typeof(int) || constant.Type == typeof(decimal))
             {
-                return constant.Value.ToString();
+                return Convert.ToString(constant.Value, CultureInfo.InvariantCulture);
             }
             else
             {

@@ -992,10 +992,10 @@ namespace Stimulsoft.Form.Export.Services.Pdf.ExportToPdf
                         // added as a fallback size.
                         if (fontFamilies.Count == 0)
                         {
-                            text.HtmlTextString = text.HtmlTextString.Replace("&lt;", "<").Replace("&gt;", ">").Replace("&amp;", "@")
+                            var htmlTextString = text.HtmlTextString.Replace("&lt;", "<").Replace("&gt;", ">").Replace("&amp;", "&")
                                 .Replace("&quot;", "\"").Replace("&nbsp;", " ")
                                 .Replace("<span style=\"font-family: ", "<font face=");
-                            StiPdfUtils.HtmlWebParser(fontFamilies, fontSizes, text.HtmlTextString, textHtml);
+                            StiPdfUtils.HtmlWebParser(fontFamilies, fontSizes, htmlTextString, textHtml);
                             fontSizes.Add(12);
                         }
 

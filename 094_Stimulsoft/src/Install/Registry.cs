@@ -20,7 +20,7 @@ namespace Stimulsoft.Install
                 // A failure here is ignored so the WOW64 lookups still run.
                 try
                 {
-                    Microsoft.Win32.RegistryKey rs = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"\SOFTWARE\Stimulsoft\Stimulsoft Reports");
+                    Microsoft.Win32.RegistryKey rs = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Stimulsoft\Stimulsoft Reports");
                     if (rs != null) 
                         value = rs.GetValue(name) as string;
 

@@ -69,7 +69,7 @@ namespace Stimulsoft.Report.MobileDesign
 
                 // The branches are exclusive, so an element gets at most one child list. Elements
                 // matching none of these types get no child list.
-                if (gaugeElement is StiLinearTickMarkCustom || gaugeElement is StiLinearTickLabelCustom)
+                if (gaugeElement is StiLinearTickMarkCustom || gaugeElement is StiLinearTickLabelCustom || gaugeElement is StiRadialTickMarkCustom || gaugeElement is StiRadialTickLabelCustom)
                 {
                     properties["tickCustomValues"] = GetTickCustomValues(gaugeElement as IStiTickCustom);
                 }

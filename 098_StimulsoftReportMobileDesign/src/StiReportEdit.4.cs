@@ -241,6 +241,7 @@ namespace Stimulsoft.Report.MobileDesign
 
             // Specific condition types are tested before StiCondition. Any other StiBaseCondition
             // type is left out of the result.
+            if (conditions != null)
             foreach (StiBaseCondition condition in conditions)
             {
                 if (condition is StiDataBarCondition)

@@ -423,9 +423,9 @@ namespace Stimulsoft.Report.MobileDesign
                     result.Add(columnPath[columnPath.Length - 1]);
                 }
             }
-            else if (dataObject is StiBusinessObject && columnPath.Length == 1)
+            else if (dataObject is StiBusinessObject)
             {
-                result.Add(columnPath[0]);
+                result.AddRange(columnPath);
             }
 
             return result;

@@ -791,6 +791,8 @@ namespace Stimulsoft.Report.MobileDesign
                 }
             }
 
+            if (page == null) return;
+
             // The rebuild data and page name come from the page of the last component that was
             // removed.
             callbackResult["rebuildProps"] = GetPropsRebuildPage(report, page);

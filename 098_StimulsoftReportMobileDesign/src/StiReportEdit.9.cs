@@ -433,7 +433,7 @@ namespace Stimulsoft.Report.MobileDesign
                 var value = de.Value;
 
                 if (name == "reportUnit")
-                    ChangeUnit(report, name);
+                    ChangeUnit(report, (string)value);
 
                 else
                     SetPropertyValue(report, UpperFirstChar(name), report, value);

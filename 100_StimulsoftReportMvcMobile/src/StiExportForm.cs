@@ -70,7 +70,7 @@ namespace Stimulsoft.Report.MvcMobile
 
             // Default index 3 selects 100% (value "1"); labels are percentages while values are
             // scale factors, so 125% is sent as "1.25".
-            container.AddCell(new StiExportDropDownList(options, "Zoom_", StiLocalization.Get("Export", "Zoom"), 142,
+            container.AddCell(new StiExportDropDownList(options, "Zoom", StiLocalization.Get("Export", "Zoom"), 142,
                 new[,] { { "25%", "0.25" }, { "50%", "0.5" }, { "75%", "0.75" }, { "100%", "1" }, { "125%", "1.25" }, { "150%", "1.5" }, { "200%", "2" } }, 3, true));
 
             container.AddCell(new StiExportDropDownList(options, "ImageFormat", StiLocalization.Get("Export", "ImageFormat"), 142,
@@ -273,7 +273,7 @@ namespace Stimulsoft.Report.MvcMobile
             container.Height = Unit.Pixel(105);
 
             // X and Y zoom are set separately for text export; both default to index 3, 100%
-            // (value "1"). This list stops at 300% and has no 125%, unlike Zoom_ above.
+            // (value "1"). This list stops at 300% and has no 125%, unlike Zoom above.
             var cell1 = container.AddCell(new StiExportDropDownList(options, "ZoomX", "X:", 70,
                 new[,] { { "25%", "0.25" }, { "50%", "0.5" }, { "75%", "0.75" }, { "100%", "1" }, { "150%", "1.5" }, { "200%", "2" }, { "300%", "3" } }, 3, true));
 

@@ -238,6 +238,7 @@ namespace Stimulsoft.Report.MvcMobile
             // The stream must be non-null here so the exporter writes into it. With a null stream
             // the export would go into a separate buffer and this attachment would carry nothing.
             ExportReport(report, exportFormat, settingsObject, stream);
+            stream.Position = 0;
 
             // The attachment name is the bare report name with no extension added.
             Attachment data = new Attachment(stream, reportFileName);
@@ -545,7 +546,7 @@ namespace Stimulsoft.Report.MvcMobile
                 stream = new MemoryStream();
                 service.ExportPowerPoint(report, stream, settings);
 
-                return new StiFileResult((MemoryStream)stream, GetReportFileName(report) + ".ppt", "application/mspowerpoint");
+                return new StiFileResult((MemoryStream)stream, GetReportFileName(report) + ".pptx", "application/vnd.openxmlformats-officedocument.presentationml.presentation");
             }
 
             service.ExportPowerPoint(report, stream, settings);

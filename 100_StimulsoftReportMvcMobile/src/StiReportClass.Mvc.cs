@@ -163,7 +163,7 @@ namespace Stimulsoft.Report.MvcMobile
                 root.AppendChild(xmlElement);
 
                 // index2 counts every component on the page, including those without an
-                // interaction, so it matches the Components index that ApplyDrillDown looks up.
+                // interaction, so it matches the GetComponents index that ApplyDrillDown looks up.
                 int index2 = 0;
                 foreach (StiComponent component in page.GetComponents())
                 {
@@ -813,7 +813,7 @@ namespace Stimulsoft.Report.MvcMobile
                         break;
 
                     case "ReportFile":
-                        reportFile = xmlValue.InnerText;
+                        reportFile = XmlConvert.DecodeName(xmlValue.InnerText);
                         break;
                 }
             }
@@ -865,7 +865,7 @@ namespace Stimulsoft.Report.MvcMobile
                 reportDrillDown.Load(reportFile);
             }
 
-            StiComponent comp = report.RenderedPages[pageIndex].Components[componentIndex];
+            StiComponent comp = report.RenderedPages[pageIndex].GetComponents()[componentIndex];
             if (comp != null && comp.DrillDownParameters != null)
             {
 

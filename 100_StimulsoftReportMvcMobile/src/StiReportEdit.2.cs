@@ -243,6 +243,7 @@ namespace Stimulsoft.Report.MvcMobile
             }
             // The first matching type test decides the shape of each entry. Conditions of none of
             // these types are left out of the result.
+            if (conditions != null)
             foreach (StiBaseCondition condition in conditions)
             {
                 if (condition is StiDataBarCondition)

@@ -503,7 +503,7 @@ namespace Stimulsoft.Report.MvcMobile
 
                 if (property == "reportUnit")
                 {
-                    ChangeUnit(report, property);
+                    ChangeUnit(report, (string)value);
                 }
                 else
                 {

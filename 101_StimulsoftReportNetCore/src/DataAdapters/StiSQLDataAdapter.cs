@@ -40,16 +40,19 @@ namespace Stimulsoft.Report.NetCore.DataAdapters
             var types = new List<string>();
             var names = new List<string>();
             var rows = new List<string[]>();
+            DbConnection connection = null;
+            DbCommand cmd = null;
+            DbDataReader reader = null;
             
             try
             {
-                var connection = CreateConnection();
+                connection = CreateConnection();
                 connection.Open();
 
-                var cmd = connection.CreateCommand();
+                cmd = connection.CreateCommand();
                 cmd.CommandText = Connection.QueryString;
 
-                var reader = cmd.ExecuteReader();
+                reader = cmd.ExecuteReader();
 
                 for (var columnIndex = 0; columnIndex < reader.FieldCount; columnIndex++)
                 {
@@ -101,6 +104,12 @@ namespace Stimulsoft.Report.NetCore.DataAdapters
 
                 return result;
             }
+            finally
+            {
+                reader?.Dispose();
+                cmd?.Dispose();
+                connection?.Dispose();
+            }
 
             result.Types = types.ToArray();
             result.Columns = names.ToArray();
@@ -116,7 +125,7 @@ namespace Stimulsoft.Report.NetCore.DataAdapters
             if (typeCode >= TypeCode.SByte && typeCode <= TypeCode.Decimal)
                 return "number";
 
-            else if (typeCode == TypeCode.Object)
+            else if (typeCode == TypeCode.Object && columnType == typeof(byte[]))
                 return "array";
 
             return "string";

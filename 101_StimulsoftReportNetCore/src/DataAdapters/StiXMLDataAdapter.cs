@@ -26,7 +26,7 @@ namespace Stimulsoft.Report.NetCore.DataAdapters
                     result.Notice = $"The \"{Connection.PathData}\" file is not found.";
             }
 
-            if (Connection.PathData == null && (!string.IsNullOrEmpty(Connection.PathSchema) && !File.Exists(Connection.PathSchema))) 
+            if (!string.IsNullOrEmpty(Connection.PathSchema) && !File.Exists(Connection.PathSchema)) 
                 result.Notice = $"The \"{Connection.PathSchema}\" file is not found.";
 
             result.Success = string.IsNullOrEmpty(result.Notice);

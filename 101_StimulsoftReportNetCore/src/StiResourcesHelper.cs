@@ -92,7 +92,7 @@ namespace Stimulsoft.Report.NetCore
 
 			if (component == StiComponentType.Designer)
             {
-				styleName = styleName.Replace("lightgray", "white").Replace("darkgray", "white").Replace("verydarkgray", "white");
+				styleName = styleName.Replace("lightgray", "white").Replace("verydarkgray", "white").Replace("darkgray", "white");
 
 				using (var reader = new StreamReader(assembly.GetManifestResourceStream($"{prefix}.Resources.Styles.stimulsoft.viewer.{styleName}.css")))
 				{

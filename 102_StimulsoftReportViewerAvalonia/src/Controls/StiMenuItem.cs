@@ -90,6 +90,8 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Controls
 		
 		protected override void OnApplyTemplate(TemplateAppliedEventArgs e)
 		{
+			base.OnApplyTemplate(e);
+
 			// The check column is shown only if IsCheckable is already true when the template is
 			// applied. Setting it later does not reveal the column.
 			var areaChecked = e.NameScope.Find<Grid>("PART_AreaChecked");

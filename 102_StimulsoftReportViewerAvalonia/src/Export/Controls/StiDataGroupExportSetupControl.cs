@@ -303,10 +303,10 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Export.Controls
                 case StiExportFormat.Xml:
                 case StiExportFormat.Json:
                     {
-                        // XML and JSON share one setup control and one mode mapping. No page range
-                        // is set here, unlike the other formats, so these settings keep whatever
-                        // PageRange their constructors give them.
+                        // XML and JSON share one setup control and one mode mapping. The page range
+                        // is set here, as for the other formats.
                         var settings = export == StiExportFormat.Xml ? (StiDataExportSettings)new StiXmlExportSettings() : new StiJsonExportSettings();
+                        settings.PageRange = this.PagesRange;
 
                         switch (this.DataExportMode)
                         {

@@ -134,6 +134,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Export.Controls
                             ExportMode = this.ExportMode,
                             ExportQuality = StiHtmlExportQuality.High,
                             AddPageBreaks = this.AddPageBreaks,
+                            UseEmbeddedImages = this.UseEmbeddedImages,
                             ImageFormat = ImageFormat
                         };
                     }

@@ -46,5 +46,21 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Tests
             Assert.Contains("+", text);
             Assert.DoesNotContain("─", text);
         }
+
+        [AvaloniaFact]
+        public void TheImageExportWindowOffersTheRasterTypesWithTheirColorFormat()
+        {
+            var window = new StiImageExportSetupWindow();
+            window.Show();
+            var control = window.imageGroupExportSetupControl;
+            control.comboBoxType.SelectedItem = "PNG";
+            Assert.True(control.comboBoxImageType.IsEnabled);
+            control.ImageFormat = StiImageFormat.Grayscale;
+
+            var settings = window.GetExportSettings();
+            Assert.Equal(StiImageType.Png, settings.ImageType);
+            Assert.Equal(StiImageFormat.Grayscale, settings.ImageFormat);
+            window.Close();
+        }
     }
 }

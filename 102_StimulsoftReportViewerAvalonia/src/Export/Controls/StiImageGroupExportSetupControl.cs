@@ -464,7 +464,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Export.Controls
             }
 
             panelType.IsEnabled = false;
-            comboBoxImageType.IsEnabled = false;
+            comboBoxImageType.IsEnabled = true;
             // Only TIFF lets the user choose between one file and several, so the check box is
             // enabled only for TIFF.
             MultipleFilesEnabled = ImageType == StiImageType.Tiff;
@@ -517,6 +517,34 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Export.Controls
             var imageTypes = new List<string>();
             // Only formats switched on in the viewer options are offered, and the list may be
             // empty. In that case setting SelectedIndex to 0 does not select anything.
+            if (StiOptions.Viewer.Windows.Exports.ShowBmp)
+            {
+                imageTypes.Add("BMP");
+            }
+            if (StiOptions.Viewer.Windows.Exports.ShowGif)
+            {
+                imageTypes.Add("GIF");
+            }
+            if (StiOptions.Viewer.Windows.Exports.ShowJpeg)
+            {
+                imageTypes.Add("JPEG");
+            }
+            if (StiOptions.Viewer.Windows.Exports.ShowPcx)
+            {
+                imageTypes.Add("PCX");
+            }
+            if (StiOptions.Viewer.Windows.Exports.ShowPng)
+            {
+                imageTypes.Add("PNG");
+            }
+            if (StiOptions.Viewer.Windows.Exports.ShowTiff)
+            {
+                imageTypes.Add("TIFF");
+            }
+            if (StiOptions.Viewer.Windows.Exports.ShowMetafile)
+            {
+                imageTypes.Add("EMF");
+            }
             if (StiOptions.Viewer.Windows.Exports.ShowSvg)
             {
                 imageTypes.Add("SVG");

@@ -290,11 +290,10 @@ public class StiPptExportSetupControl : UserControl
         // select.
         comboBoxImageResolution.SelectedIndex = StiSettings.GetInt(settingsName, "ImageResolution", 4, false);
         float imageQuality;
-        // Quality is stored as a percent string such as "75"; the ImageQuality setter divides by
-        // nothing and multiplies by 100, so a stored 75 becomes 7500 and matches no case, leaving
-        // the default index 2 in place.
+        // Quality is stored as a percent string such as "75"; the ImageQuality setter expects a
+        // fraction, so the stored percent is divided by 100 before it is applied.
         if (float.TryParse(StiSettings.GetStr(settingsName, "ImageQuality", "75"), out imageQuality))
-            this.ImageQuality= imageQuality;
+            this.ImageQuality= imageQuality / 100f;
     }
 
     private void InitializeComponent()

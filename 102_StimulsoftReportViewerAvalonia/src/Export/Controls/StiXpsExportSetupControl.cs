@@ -256,7 +256,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Export.Controls
             // list keeps its order.
             this.comboBoxImageResolution.SelectedIndex = StiSettings.GetInt(this.settingsName, "ImageResolution", 4);
             if (float.TryParse(StiSettings.GetStr(this.settingsName, "ImageQuality", "75"), out float val))
-                ImageQuality = val;
+                ImageQuality = val / 100f;
             #endregion
         }
         #endregion

@@ -64,7 +64,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Export
         
         public List<String> GetFilterPatterns()
         {
-            return new List<String> { "ods" };
+            return new List<String> { "*.ods" };
         }
 
         private void ButtonOk_Click(Object sender, RoutedEventArgs e)

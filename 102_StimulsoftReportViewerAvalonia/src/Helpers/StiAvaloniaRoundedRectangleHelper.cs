@@ -89,7 +89,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Helpers
 
                 if (BottomRight == 0)
                 {
-                    sb.AppendFormat("L{0},{1} ", BottomRight == 0 ? 0 : BottomRight, rect.Height);
+                    sb.AppendFormat("L{0},{1} ", BottomLeft == 0 ? 0 : BottomLeft, rect.Height);
                 }
                 else
                 {

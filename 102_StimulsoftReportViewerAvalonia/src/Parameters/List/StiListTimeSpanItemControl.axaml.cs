@@ -40,7 +40,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.List
 
         public override string ToString()
         {
-            return this.Value.ToString();
+            return this.Value?.ToString() ?? string.Empty;
         }
         #endregion
 

@@ -95,7 +95,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.Range
                 }
             }
             ((StiRequestFromUserDropDownButtonCreator)this.dropDownButton.Tag).SetListRanges(listRanges);
-            this.dropDownButton.IsVisible = this.dropDownButton.IsVisible = listRanges.Count == 0;
+            this.dropDownButton.IsVisible = listRanges.Count > 0;
             // Without user values, only a preset or the variable's default can set the range.
             if (!variable.DialogInfo.AllowUserValues)
             {

@@ -25,7 +25,7 @@ public static class StiDateTimeFormatHelper
                 if (culture != null)
                     return culture.DateTimeFormat.ShortDatePattern + ", " + culture.DateTimeFormat.LongTimePattern;
                 else if (IsUSADateTimeFormat)
-                    return "MM.dd.yyyy; hh:mm:ss";
+                    return "MM.dd.yyyy; hh:mm:ss tt";
                 else
                     return "dd.MM.yyyy, HH:mm:ss";
             }
@@ -47,7 +47,7 @@ public static class StiDateTimeFormatHelper
                 else if (IsUSADateTimeFormat)
                     return "HH:mm:ss";
                 else
-                    return "hh:mm:ss";
+                    return "HH:mm:ss";
             }
         }
 
@@ -55,7 +55,7 @@ public static class StiDateTimeFormatHelper
         if (IsUSADateTimeFormat)
             return "HH:mm:ss";
         else
-            return "hh:mm:ss";
+            return "HH:mm:ss";
     }
 
     /// <summary>
@@ -66,7 +66,7 @@ public static class StiDateTimeFormatHelper
     {
         get
         {
-            return CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern.ToLowerInvariant().StartsWith("mm");
+            return CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern.ToLowerInvariant().StartsWith("m");
         }
     }
 }

@@ -103,6 +103,9 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.Value
             }
             else
             {
+                if (checkBoxNullState != null)
+                    checkBoxNullState.IsChecked = false;
+
                 // The text box shows the item's Key, never its display Value.
                 if (e.NewValue is StiDialogInfoValue dialogInfoValue)
                     textBox.Text = dialogInfoValue.Key.ToString();

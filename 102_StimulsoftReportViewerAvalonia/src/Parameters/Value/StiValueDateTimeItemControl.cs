@@ -43,10 +43,10 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.Value
                 // With the picker visible, isNotAssigned reports null. Otherwise the key of the
                 // last list item wins, and the picker date is the fallback when no item was
                 // picked.
-                if (dateTimePicker.IsVisible && isNotAssigned)
+                if (dateTimePicker.IsVisible)
                 {
-                    // Because isNotAssigned is already true here, this condition is always true
-                    // and the else branch below is never reached from this point.
+                    // A value that is not assigned reports null; otherwise the picked date is
+                    // returned by the else branch below.
                     if (isNotAssigned && 
                         (
                         (checkBoxNullState != null && checkBoxNullState.IsChecked == false) ||
@@ -251,8 +251,8 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.Value
                 catch { }
             }
 
-            // Items are always parsed as DateTime. The key is taken from a TimeSpan item when the
-            // variable is not a DateTime type, which includes DateTimeOffset variables.
+            // Items are always parsed as DateTime, so the key is always taken from a date-time
+            // item, which includes DateTimeOffset variables.
             var items = variable.DialogInfo.GetAndParseDialogInfoItems(typeof(DateTime), this.culture, null, report);
             items = variable.DialogInfo.OrderBy(items);
             var dialogValues = new List<StiDialogInfoValue>();
@@ -262,9 +262,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.Value
                 {
                     IsDateTime = true,
                     Value = items[i].Value,
-                    Key = isDateTime
-                        ? (object)((StiDateTimeDialogInfoItem)items[i]).Key
-                        : ((StiTimeSpanDialogInfoItem)items[i]).Key,
+                    Key = ((StiDateTimeDialogInfoItem)items[i]).Key,
                     Culture = this.culture
                 };
                 dialogValues.Add(value);

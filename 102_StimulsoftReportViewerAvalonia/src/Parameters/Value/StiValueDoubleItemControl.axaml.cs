@@ -263,8 +263,8 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.Value
 
                 case StiSelectionMode.First:
                     {
-                        if (selectedIndex != int.MinValue)
-                            ((StiRequestFromUserDropDownButtonCreator)this.dropDownButton.Tag).ListBox.SelectedIndex = selectedIndex;
+                        if (values.Count > 0)
+                            ((StiRequestFromUserDropDownButtonCreator)this.dropDownButton.Tag).ListBox.SelectedIndex = 0;
                     }
                     break;
 

@@ -27,9 +27,9 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.Value
         {
             get
             {
-                // Unchecking the null-state box makes the value null, whatever the text or list
+                // Checking the null-state box makes the value null, whatever the text or list
                 // shows. The box exists only for nullable types with user values allowed.
-                if (checkBoxNullState != null && checkBoxNullState.IsChecked == false) return null;
+                if (checkBoxNullState != null && checkBoxNullState.IsChecked == true) return null;
 
                 string strVal = null;
                 // Typed text is the source when there is no list, or when free input is allowed
@@ -220,7 +220,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.Value
         {
             if (checkBoxNullState == null) return;
 
-            textBox.IsEnabled = checkBoxNullState.IsChecked == true;
+            textBox.IsEnabled = checkBoxNullState.IsChecked != true;
         }
         #endregion
 

@@ -46,8 +46,8 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.Value
                 // items falls through to the typed text.
                 if (buttonTag.ListBox != null)
                 {
-                    //take object behind SelectedItem and check AllowUserValues state
-                    if (buttonTag.ListBox.SelectedItem != null && Variable.DialogInfo.AllowUserValues)
+                    //take object behind SelectedItem
+                    if (buttonTag.ListBox.SelectedItem != null)
                         return buttonTag.GetActualValue();
                     // With Selection set to First the list value wins even when nothing is
                     // selected, because GetActualValue is used instead of the text box.

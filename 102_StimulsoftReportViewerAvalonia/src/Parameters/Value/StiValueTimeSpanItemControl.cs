@@ -120,7 +120,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.Value
             if (this.checkBoxNullState == null)
                 return;
 
-            this.dateTimeInput1.IsEnabled = this.checkBoxNullState.IsChecked == true;
+            this.dateTimeInput1.IsEnabled = this.checkBoxNullState.IsChecked != true;
         }
 
         /// <summary>
@@ -228,7 +228,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.Value
                         }
                         else
                         {
-                            if (this.checkBoxNullState != null)
+                            if (this.checkBoxNullState != null && variable.ValueObject == null)
                                 this.checkBoxNullState.IsChecked = true;
                         }
                     }

@@ -30,6 +30,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
         private string fileName;
         private bool sendEMail;
         private bool isStoped = false;
+        private bool saveFailed = false;
 
         public async System.Threading.Tasks.Task SaveAsync()
         {
@@ -40,6 +41,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
                 // Reset so a cancel from an earlier save through this instance does not mark this
                 // save as stopped.
                 this.isStoped = false;
+                this.saveFailed = false;
 
                 if (viewerControl.CurrentReport != null)
                 {
@@ -174,7 +176,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
                             // Set only by OnSaving after the user cancelled.
                             if (isStoped)
                             {
-                                File.Delete(fileName);
+                                await file.DeleteAsync();
                             }
 
                             progressControl.progressBarInformation.IsIndeterminate = false;
@@ -182,7 +184,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
                             viewerControl.progressContainer.Children.Clear();
 #pragma warning restore CS0618 // Type or member is obsolete
 
-                            if (sendEMail)
+                            if (sendEMail && !saveFailed)
                             {
                                 // The mail subject is the alias when it is non-blank, otherwise
                                 // the report name.
@@ -190,7 +192,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
                                         ? viewerControl.CurrentReport.ReportAlias
                                         : viewerControl.CurrentReport.ReportName, 
                                     viewerControl.CurrentReport.ReportDescription,
-                                    fileName);
+                                    file.TryGetLocalPath() ?? fileName);
                             }
                         }
                     }
@@ -231,6 +233,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
             }
             catch (Exception ex)
             {
+                saveFailed = true;
                 StiLogService.Write(viewerControl.GetType(), "Save document...ERROR");
                 StiLogService.Write(viewerControl.GetType(), ex);
 

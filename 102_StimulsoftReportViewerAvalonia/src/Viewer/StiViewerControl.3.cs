@@ -326,6 +326,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer {
                     await Task.Delay(10);
 
                 this.progressBarFind.IsVisible = false;
+                if (FindHelper == null) return;
                 // An empty or null result leaves FindHelper set, so the next Enter with the same
                 // text and switches hits the reuse branch and returns early, because a count of 0
                 // is below 2, instead of searching again.
@@ -394,6 +395,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer {
                     await Task.Delay(10);
 
                 this.progressBarFind.IsVisible = false;
+                if (FindHelper == null) return;
                 if (FindHelper.FindedComponents == null || FindHelper.FindedComponents.Count == 0) {
                     await StiMessageBox.ShowAsync(null,
                         Base.Localization.StiLocalization.Get("Editor", "CantFind"),

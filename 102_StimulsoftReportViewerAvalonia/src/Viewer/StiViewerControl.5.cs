@@ -811,9 +811,17 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
             var pageInfo = allPagesInfo[pageNo];
             CurrentPrintPage = pageNo;
 
+            var zoom = report.Info.Zoom;
+            var top = 10d;
+            for (var i = 0; i < pageNo; i++)
+                top += allPagesInfo[i].Rect.Height * zoom + 10;
+
             var rect = component.GetPaintRectangle(true, false);
+            var offsetY = component.Page.Unit.ConvertToHInches(component.Page.Margins.Top);
+            var pageHeight = component.Page.Unit.ConvertToHInches(component.Page.DisplayRectangle.Height);
+            var y = top + (offsetY + rect.Top) * pageInfo.Rect.Height * zoom / pageHeight;
             // Scrolls so the component sits 10 px below the top of the viewport.
-            scrollViewerView.Offset = new Vector(scrollViewerView.Offset.X, pageInfo.Top + rect.Top - 10);
+            scrollViewerView.Offset = new Vector(scrollViewerView.Offset.X, y - 10);
         }
 
         /// <summary>
@@ -857,6 +865,9 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
         {
             // The slider value is truncated to whole percent, so only whole-percent changes act.
             // 149.7 becomes 149 and zoom 1.49.
+            if (this.report == null)
+                return;
+
             var zoom = (int)sliderZoom.Value;
 
             if (zoom != this.lastZoom)

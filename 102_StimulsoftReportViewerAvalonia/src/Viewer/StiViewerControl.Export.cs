@@ -348,7 +348,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
 
                     var dialog = new StiHtmlSetupWindow
                     {
-                        ExportFormat = StiExportFormat.Html5
+                        ExportFormat = StiExportFormat.Mht
                     };
 
                     var dialogResult = await dialog.ShowDialog<bool?>(desktop.MainWindow);

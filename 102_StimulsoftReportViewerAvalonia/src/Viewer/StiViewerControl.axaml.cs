@@ -712,7 +712,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
 
         private void ProcessDrillDownPage(StiComponent comp, StiInteraction interaction, StiSeriesInteractionData seriesInteraction, ref StiReport newReport)
         {
-            StiReport report = this.MainReport;
+            StiReport report = this.CurrentReport;
             StiPage newPage = null;
 
             if (interaction != null) newPage = interaction.DrillDownPage;
@@ -722,8 +722,8 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
                 newPage = ((StiSeriesInteraction)seriesInteraction.Series.Interaction).DrillDownPage;
             }
 
-            // Without a direct page reference, the page is looked up by its GUID in the main
-            // report's pages.
+            // Without a direct page reference, the page is looked up by its GUID in the current
+            // report's pages, then in the main report's.
             if (newPage == null)
             {
                 foreach (StiPage page in report.Pages)

@@ -62,5 +62,30 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Tests
             Assert.Equal(0.5, report.Info.Zoom, 3);
             window.Close();
         }
+
+        [AvaloniaFact]
+        public void ADrillDownReportHandedOverByTheComponentsHandlerOpensInANewTab()
+        {
+            var report = new StiReport();
+            var text = new StiText(new RectangleD(0, 0, 4, 1)) { Name = "Text1", Text = "Main" };
+            report.Pages[0].Components.Add(text);
+            var detail = new StiReport { ReportAlias = "Detail" };
+            detail.Pages[0].Components.Add(new StiText(new RectangleD(0, 0, 4, 1)) { Name = "Text2", Text = "Detail" });
+            text.GetDrillDownReport += (sender, e) => e.Report = detail;
+
+            var viewer = new StiViewerControl();
+            var window = new Window { Width = 800, Height = 600, Content = viewer };
+            viewer.Report = report;
+            window.Show();
+            Dispatcher.UIThread.RunJobs();
+
+            viewer.ProcessDrillDown(text, null, null);
+            Dispatcher.UIThread.RunJobs();
+
+            Assert.True(detail.IsRendered);
+            Assert.Equal(2, viewer.tabStripReports.Items.Count);
+            Assert.Same(detail, viewer.Report);
+            window.Close();
+        }
     }
 }

@@ -859,12 +859,13 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
             }
         }
 
-        private bool ProcessGetDrillDownReport(StiComponent comp, StiReport newReport, StiSeriesInteractionData seriesInteraction)
+        private bool ProcessGetDrillDownReport(StiComponent comp, ref StiReport newReport, StiSeriesInteractionData seriesInteraction)
         {
             StiGetDrillDownReportEventArgs args = new StiGetDrillDownReportEventArgs();
             comp.InvokeGetDrillDownReport(comp, args);
             // The drill-down counts as cancelled when a handler cancels or supplies no report.
             if (args.Cancel || args.Report == null) return true;
+            newReport = args.Report;
 
             this.FillDrillDownParameters(comp, newReport, seriesInteraction);
 

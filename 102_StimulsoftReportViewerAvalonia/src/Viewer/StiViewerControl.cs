@@ -509,7 +509,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
             }
             else
             {
-                if (ProcessGetDrillDownReport(comp, drillDownReport, seriesInteraction))
+                if (ProcessGetDrillDownReport(comp, ref drillDownReport, seriesInteraction))
                     return;
             }
 

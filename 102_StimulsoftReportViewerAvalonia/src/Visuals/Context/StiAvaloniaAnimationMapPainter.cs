@@ -656,6 +656,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals.Context
             // modes.
             defaultBrush = new SolidColorBrush(StiColorHelper.ToColor(mapStyle.DefaultColor));
 
+            hashVisual.Clear();
             foreach (string key in svgContainer.HashPaths.Keys)
             {
                 StiMapSvg path = svgContainer.HashPaths[key];

@@ -275,7 +275,7 @@ namespace ObtaFen.PropertyGrid
 
         /// <summary>
         /// Applies the code editor's text to all selected objects, unless the user chose to switch
-        /// to blocks.
+        /// to blocks or did not accept the editor.
         /// </summary>
         private void TextEditorWindow_Closed(object sender, EventArgs e)
         {
@@ -294,7 +294,7 @@ namespace ObtaFen.PropertyGrid
                 return;
             }
 
-            this.SetNewValue(w.TextValue);
+            if (w.ResDialogResult) this.SetNewValue(w.TextValue);
         }
 
         private void SwitchToBlocklyEvent(object sender, EventArgs e)

@@ -619,9 +619,9 @@ namespace OptionsHelper
             builder.AppendFormat("    {0}.{1} = ", fullTypeStr.Replace('+', '.'), prop.Name);
             if (actualValue == null)
             {
-                // This returns early with no end-of-line text, so the next assignment follows on
-                // the same line.
+                // This returns early after writing the null literal and the end-of-line text.
                 builder.Append(VBCSharpHelper.GetNull(isCSharp));
+                builder.Append(VBCSharpHelper.GetEndLine(isCSharp));
                 return;
             }
 

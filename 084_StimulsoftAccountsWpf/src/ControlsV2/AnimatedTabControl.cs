@@ -251,9 +251,11 @@ namespace Stimulsoft.Accounts.Wpf.ControlsV2
             UIElement contents = this.PART_Contents.Children[index];
             var visibility = contents.Visibility;
 
+            // A Body set to null leaves an empty page in its slot.
+            UIElement body = tabItem.Body ?? new ContentPresenter();
             this.PART_Contents.Children.RemoveAt(index);
-            tabItem.Body.Visibility = visibility;
-            this.PART_Contents.Children.Insert(index, tabItem.Body);
+            body.Visibility = visibility;
+            this.PART_Contents.Children.Insert(index, body);
         }
 
         #region Routed event
@@ -385,8 +387,6 @@ namespace Stimulsoft.Accounts.Wpf.ControlsV2
                 contents.Visibility = Visibility.Visible;
                 lastContents.Visibility = Visibility.Visible;
 
-                var oldSelectedItem = this.lastSelectedItem;
-
                 Storyboard storyboard = new Storyboard();
                 DoubleAnimation doubleAnimation1 = new DoubleAnimation(from, to, TimeSpan.FromMilliseconds(300))
                 {
@@ -402,13 +402,13 @@ namespace Stimulsoft.Accounts.Wpf.ControlsV2
                 Storyboard.SetTarget(doubleAnimation2, lastContents);
                 Storyboard.SetTargetProperty(doubleAnimation2, new PropertyPath("(RenderTransform).(TranslateTransform.X)"));
 
-                // Collapses the previous tab's Body at 300 ms, once both slides have finished.
+                // Collapses the previous tab's page at 300 ms, once both slides have finished.
                 ObjectAnimationUsingKeyFrames objAnimation = new ObjectAnimationUsingKeyFrames
                 {
                     Duration = TimeSpan.Zero,                    
                     BeginTime = TimeSpan.FromMilliseconds(300)
                 };                                
-                Storyboard.SetTarget(objAnimation, oldSelectedItem.Body);
+                Storyboard.SetTarget(objAnimation, lastContents);
                 Storyboard.SetTargetProperty(objAnimation, new PropertyPath("Visibility"));                
                 objAnimation.KeyFrames.Add(new DiscreteObjectKeyFrame(Visibility.Collapsed, KeyTime.FromTimeSpan(TimeSpan.Zero)));
 

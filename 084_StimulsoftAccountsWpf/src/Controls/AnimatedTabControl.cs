@@ -278,9 +278,11 @@ namespace Stimulsoft.Accounts.Wpf.Controls
             UIElement currentUIElement = this.PART_Contents.Children[index];
             Visibility visibility = currentUIElement.Visibility;
 
+            // A Body set to null leaves an empty page in its slot.
+            UIElement body = item.Body ?? new ContentPresenter();
             this.PART_Contents.Children.RemoveAt(index);
-            item.Body.Visibility = visibility;
-            this.PART_Contents.Children.Insert(index, item.Body);
+            body.Visibility = visibility;
+            this.PART_Contents.Children.Insert(index, body);
         }
 
         public event RoutedEventHandler SelectionChanged

@@ -255,8 +255,10 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
 
             PART_Contents.Children.RemoveAt(index);
 
-            item.Body.Visibility = visibility;
-            PART_Contents.Children.Insert(index, item.Body);
+            // A Body set to null leaves an empty page in its slot.
+            var newBody = item.Body ?? new ContentPresenter();
+            newBody.Visibility = visibility;
+            PART_Contents.Children.Insert(index, newBody);
         }
         #endregion
 

@@ -146,7 +146,7 @@ namespace Stimulsoft.Report.Mvc
                         {
                             if (node.Name == "ConnectionString")
                             {
-                                connectionString = node.InnerText;
+                                connectionString = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(node.InnerText));
                             }
                         }
 

@@ -139,7 +139,7 @@ namespace Stimulsoft.Report.MvcMobile
                         foreach (XmlNode param in dataNode.ChildNodes)
                         {
                             if (param.Name == "ConnectionString")
-                                connection = param.InnerText;
+                                connection = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(param.InnerText));
                         }
                         
                         StiUserNameAndPassword userNameAndPassword = CreateUserPasswordInfo(dataNode);

@@ -133,7 +133,7 @@ namespace Stimulsoft.Report.Web
                     {
                         string connectionString = string.Empty;
                         foreach (XmlNode node in dataNode.ChildNodes)
-                            if (node.Name == "ConnectionString") connectionString = node.InnerText;
+                            if (node.Name == "ConnectionString") connectionString = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(node.InnerText));
 
                         StiUserNameAndPassword userPassword = CreateUserPasswordInfo(dataNode);
                         if (StiDictionary.CacheUserNamesAndPasswords == null) StiDictionary.CacheUserNamesAndPasswords = new Hashtable();

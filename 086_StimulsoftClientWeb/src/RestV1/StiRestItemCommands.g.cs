@@ -56,13 +56,14 @@ namespace Stimulsoft.Client.Web.RestV1
 
                         if (item != null)
                         {
+                            var storedKey = item.Key;
                             if (!string.IsNullOrEmpty(postData))
                                 Newtonsoft.Json.JsonConvert.PopulateObject(postData, item);
 
                             if (!string.IsNullOrEmpty(headerData))
                                 Newtonsoft.Json.JsonConvert.PopulateObject(headerData, item);
 
-                            item.Key = getCommand.ResultItem.Key;
+                            item.Key = storedKey;
                             saveCommand.Items = new List<StiItem> { item };
                             return StiCommandToServer.RunCommand(saveCommand);
                         }
@@ -182,13 +183,14 @@ namespace Stimulsoft.Client.Web.RestV1
 
                         if (item != null)
                         {
+                            var storedKey = item.Key;
                             if (!string.IsNullOrEmpty(postData))
                                 Newtonsoft.Json.JsonConvert.PopulateObject(postData, item);
 
                             if (!string.IsNullOrEmpty(headerData))
                                 Newtonsoft.Json.JsonConvert.PopulateObject(headerData, item);
 
-                            item.Key = getCommand.ResultItem.Key;
+                            item.Key = storedKey;
                             saveCommand.Items = new List<StiItem> { item };
                             return StiCommandToServer.RunCommand(saveCommand);
                         }
@@ -289,10 +291,11 @@ namespace Stimulsoft.Client.Web.RestV1
             StiItem item = strItem.ResultItem;
             if (item != null)
             {
+                var storedKey = item.Key;
                 if (!string.IsNullOrEmpty(postData))
                     Newtonsoft.Json.JsonConvert.PopulateObject(postData, item);
 
-                item.Key = strItem.ResultItem.Key;
+                item.Key = storedKey;
                 saveCommand.Items = new List<StiItem> { item };
                 return StiCommandToServer.RunCommand(saveCommand);
             }

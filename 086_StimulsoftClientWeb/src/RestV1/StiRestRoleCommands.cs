@@ -105,8 +105,9 @@ namespace Stimulsoft.Client.Web.RestV1
             command.Role = getItemCommand.ResultRole;
             if (command.Role != null)
             {
+                var storedKey = command.Role.Key;
                 if (!string.IsNullOrEmpty(postData)) JsonConvert.PopulateObject(postData, command.Role);
-                command.Role.Key = getItemCommand.ResultRole.Key;
+                command.Role.Key = storedKey;
 
                 return StiCommandToServer.RunCommand(command);
             }

@@ -295,13 +295,14 @@ namespace Stimulsoft.Client.Web.RestV1
             // keep their saved values.
             var currTmp = (StiUserCommands.GetSettings)GetSettings(key, headerData);
             command.Settings = currTmp.ResultSettings;
+            var storedKey = command.Settings.Key;
 
             if (!string.IsNullOrEmpty(postData))
                 JsonConvert.PopulateObject(postData, command.Settings);
 
             // Body JSON may carry a Key, so the stored key is put back to keep the save aimed at
             // the same settings record.
-            command.Settings.Key = currTmp.ResultSettings.Key;
+            command.Settings.Key = storedKey;
             
             return StiCommandToServer.RunCommand(command);
         }
@@ -353,12 +354,13 @@ namespace Stimulsoft.Client.Web.RestV1
                 command.User = userOld.ResultUser;
                 if (command.User != null)
                 {
+                    var storedKey = command.User.Key;
                     if (!string.IsNullOrEmpty(postData))
                         JsonConvert.PopulateObject(postData, command.User);
 
                     // Restores the stored key in case the body carried a different one, so the
                     // update cannot be redirected to another user.
-                    command.User.Key = userOld.ResultUser.Key;
+                    command.User.Key = storedKey;
 
                     return StiCommandToServer.RunCommand(command);
                 }

@@ -367,6 +367,8 @@ namespace Stimulsoft.Report.MvcMobile
                 }
             }
 
+            if (page == null) return;
+
             callbackResult["rebuildProps"] = GetPropsRebuildPage(report, page);
             callbackResult["pageName"] = page.Name;
             callbackResult["largeHeightAutoFactor"] = page.LargeHeightAutoFactor.ToString();

@@ -893,7 +893,7 @@ namespace Stimulsoft.Report.Web
 
                     case "ReportFile":
                         {
-                            reportFile = node.InnerText;
+                            reportFile = XmlConvert.DecodeName(node.InnerText);
                         }
                         break;
                 }
@@ -957,7 +957,7 @@ namespace Stimulsoft.Report.Web
             //берем страницу, на которой вызван дриллдаун
             StiPage stiPage = report.RenderedPages[pageIndex];
             //берем компонент на странице, на котором вызван дриллдаун
-            StiComponent component = stiPage.Components[componentIndex];
+            StiComponent component = stiPage.GetComponents()[componentIndex];
             if (component != null && component.DrillDownParameters != null)
             {
                 foreach (KeyValuePair<string, object> parameter in component.DrillDownParameters)

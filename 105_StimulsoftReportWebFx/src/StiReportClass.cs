@@ -1065,7 +1065,7 @@ namespace  Stimulsoft.Report.WebFx
 
             #region Apply parameters
             StiPage page2 = report.RenderedPages[pageIndex];
-            StiComponent comp2 = page2.Components[componentIndex];
+            StiComponent comp2 = page2.GetComponents()[componentIndex];
 
             if ((comp2 != null) && (comp2.DrillDownParameters != null))
             {

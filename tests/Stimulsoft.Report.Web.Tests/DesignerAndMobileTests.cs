@@ -145,5 +145,19 @@ namespace Stimulsoft.Report.Web.Tests
             Assert.StartsWith("Text", (string)created["name"]);
             Assert.Contains((string)created["name"], saved.Text);
         }
+
+        [Fact]
+        public void TheMobileDesignerChangesTheReportUnit()
+        {
+            var page = WebHost.Instance.Request("mobiledesigner.axd", "", null);
+            var key = Regex.Match(page.Text, "stimulsoft_key=([0-9a-f]+)").Groups[1].Value;
+            var query = $"stimulsoft_mobiledesigner=mobiledesigner&stimulsoft_key={key}&stimulsoft_action=";
+            WebHost.Instance.Request("mobiledesigner.axd", query + "OpenReport", null);
+
+            var param = "{\"properties\":{\"reportUnit\":\"mm\"}}";
+            var answer = JObject.Parse(WebHost.Instance.Request("mobiledesigner.axd", query + "SetReportProperties",
+                "stimulsoft_parameters=" + Uri.EscapeDataString(Convert.ToBase64String(Encoding.UTF8.GetBytes(param)))).Text);
+            Assert.Equal("mm", (string)answer["properties"]["reportUnit"]);
+        }
     }
 }

@@ -94,10 +94,10 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.TreeViewBox
 			{
 				var isFullPath = TreeViewBoxElement.FilterMode == StiItemFilterMode.FullPath;
 				// Distinct drops nodes reached twice when full-path walks from sibling leaves
-				// share ancestors; the Where then keeps only non-full-path items of the last key
-				// meter that have a key.
+				// share ancestors; the Where then keeps items that have a key, limited to the last key
+				// meter unless full-path mode is used.
 				TreeViewBoxElement.UserFilters = GetCheckedNodes(TreeViewBoxControl.Nodes, isFullPath).Distinct().
-					Select(i => i.Tag).Cast<StiTreeItem>().Where(m => !isFullPath && m.Meter == KeyMeter && m.Key != null).
+					Select(i => i.Tag).Cast<StiTreeItem>().Where(m => (isFullPath || m.Meter == KeyMeter) && m.Key != null).
 					Select(i => StiDataFilterCreator.CreateEqualBasedOnValue(i.Key, i.Meter.Expression, TreeViewBoxElement)).ToList();
 			}
 

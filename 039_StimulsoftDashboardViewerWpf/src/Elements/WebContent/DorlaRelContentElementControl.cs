@@ -127,8 +127,15 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.WebContent
                     // loaded.
                     if (!string.IsNullOrEmpty(WebContentElement.URL))
                     {
-                        browser.CoreWebView2.Navigate(WebContentElement.URL);
-                        browser.Source = new Uri(WebContentElement.URL);
+                        try
+                        {
+                            browser.CoreWebView2.Navigate(WebContentElement.URL);
+                            browser.Source = new Uri(WebContentElement.URL);
+                        }
+                        catch (Exception exception)
+                        {
+                            ShowErrorMessage(exception.Message);
+                        }
                     }
                     else if (!string.IsNullOrEmpty(WebContentElement.EmbedCode))
                     {

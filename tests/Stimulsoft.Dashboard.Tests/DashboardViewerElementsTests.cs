@@ -249,6 +249,45 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         /// <summary>
+        /// A tree view box filtering by full path, with one city taken out of the pick, filters on the regions and cities
+        /// of the ticked paths (it filtered on nothing).
+        /// </summary>
+        [Fact]
+        public void TreeViewBoxByFullPathFiltersOnTheTickedPaths()
+        {
+            var report = new StiReport();
+            var sales = new System.Data.DataTable("Sales");
+            sales.Columns.Add("Region");
+            sales.Columns.Add("City");
+            sales.Rows.Add("North", "Paris");
+            sales.Rows.Add("North", "Rome");
+            sales.Rows.Add("South", "Oslo");
+            report.RegData("Sales", sales);
+            report.Dictionary.Synchronize();
+            var dashboard = new StiDashboard { Name = "Dashboard1" };
+            report.Pages.Add(dashboard);
+            var element = new Components.TreeViewBox.StiTreeViewBoxElement { Name = "TreeViewBox1", FilterMode = Report.Dashboard.StiItemFilterMode.FullPath };
+            element.KeyMeters.Add(new Components.TreeView.StiKeyTreeViewMeter("Sales.Region", "Region"));
+            element.KeyMeters.Add(new Components.TreeView.StiKeyTreeViewMeter("Sales.City", "City"));
+            dashboard.Components.Add(element);
+
+            using (var control = (Viewer.Elements.StiElementControl)((Visualizers.StiGdiVisualizer)Visualizers.StiVisualizer.GetVisualizer(element.GetType(), Base.StiGuiMode.Gdi)).Render(element))
+            {
+                control.RefreshChild(Report.Dashboard.StiElementDataCache.GetOrCreate(element));
+                var box = (Viewer.Controls.TreeView.StiTreeViewBox)control.Child;
+                box.GetAllNodes(null).Single(n => n.Text == "Rome").Toggle();
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                while (watch.ElapsedMilliseconds < 600)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
+
+                Assert.Equal(new[] { "North", "Oslo", "Paris", "South" }, element.UserFilters.Select(f => f.Value).OrderBy(v => v));
+            }
+        }
+
+        /// <summary>
         /// The online map element with GIS data gets, through its visualizer, the GIS element control, whose map draws
         /// the geometries of its rows in their colors (no map tiles under them).
         /// </summary>

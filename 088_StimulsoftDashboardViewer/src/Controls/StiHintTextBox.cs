@@ -426,8 +426,8 @@ namespace Stimulsoft.Dashboard.Viewer.Controls
 
             protected override bool ProcessDialogKey(Keys keyData)
             {
-                var editor = Parent as Stimulsoft.Controls.StiEditBase;
-                // Shift+Tab inside an StiEditBase moves focus backwards from the editor, not from
+                var editor = ParentControl;
+                // Shift+Tab moves focus backwards from the enclosing wrapper control, not from
                 // this inner box.
                 if (editor != null && ((int)keyData & 0xffff) == (int)Keys.Tab && ((int)ModifierKeys & 0x10000) > 0)
                 {

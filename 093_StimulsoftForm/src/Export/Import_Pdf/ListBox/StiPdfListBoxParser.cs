@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Stimulsoft.Form.Export.Import_Pdf.Fonts;
 using System.Drawing;
 using Stimulsoft.Form.Export.Import_Pdf.ImportUtils;
@@ -108,11 +109,9 @@ namespace Stimulsoft.Form.Export.Import_Pdf.ListBox
 
             if (!string.IsNullOrEmpty(element.Properties["V"] as string))
             {
-                // Cuts two characters from each end of V, then splits on spaces, so an entry that
-                // contains spaces becomes several items.
-                returnElement.SelectedItems = (element.Properties["V"] as string)
-                .Remove((element.Properties["V"] as string).Length - 2, 2)
-                .Remove(0, 2).Split(' ');
+                // Takes the text inside each pair of parentheses in V as one item.
+                returnElement.SelectedItems = System.Text.RegularExpressions.Regex.Matches(element.Properties["V"] as string, @"\(([^)]*)\)")
+                .Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value).ToArray();
             }
 
             foreach (string opt in options)

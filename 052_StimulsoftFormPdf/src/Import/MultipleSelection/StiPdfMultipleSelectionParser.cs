@@ -29,6 +29,7 @@ namespace Stimulsoft.Form.Pdf.Import.MultipleSelection
             selection.Geometry.Y = decimal.Parse((StiPdfImportUtils.GetObjById(objects, kids[0]).Properties["Rect"] as string).Split(' ')[2].ToString(), CultureInfo.InvariantCulture);
             selection.Geometry.Width = decimal.Parse((StiPdfImportUtils.GetObjById(objects, kids[0]).Properties["Rect"] as string).Split(' ')[3].ToString(), CultureInfo.InvariantCulture) - selection.Geometry.X;
             selection.Geometry.Height = (decimal.Parse((StiPdfImportUtils.GetObjById(objects, kids[0]).Properties["Rect"] as string).Split(' ')[4].ToString(), CultureInfo.InvariantCulture) - selection.Geometry.Y) * kids.Count * 2;
+            decimal right = selection.Geometry.X + selection.Geometry.Width;
 
             foreach (int kid in kids)
             {
@@ -59,12 +60,14 @@ namespace Stimulsoft.Form.Pdf.Import.MultipleSelection
                     check.isChecked = true;
                 }
 
-                selection.Geometry.X = X;
+                selection.Geometry.X = Math.Min(selection.Geometry.X, X);
+                right = Math.Max(right, X + Height);
                 selection.Geometry.Y = Y - (Height * (decimal)0.5);
 
                 selection.Options.Add(check);
             }
             selection.ColumnCount = countX;
+            selection.Geometry.Width = right - selection.Geometry.X;
 
 
             StiPdfImportUtils.FontFinder(document, element, selection);

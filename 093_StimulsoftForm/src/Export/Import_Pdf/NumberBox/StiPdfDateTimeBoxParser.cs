@@ -23,7 +23,7 @@ namespace Stimulsoft.Form.Export.Import_Pdf.NumberBox
                     family = item.PdfFont.FontFamily;
                 }
             }
-            itemDate.Font = new Font(family, float.Parse((element.Properties["DA"] as string).Split(' ')[1]), FontStyle.Regular, GraphicsUnit.Point);
+            itemDate.Font = new Font(family, float.Parse((element.Properties["DA"] as string).Split(' ')[1], CultureInfo.InvariantCulture), FontStyle.Regular, GraphicsUnit.Point);
 
             string[] Rect = (element.Properties["Rect"] as string).Split(' ');
             itemDate.X = decimal.Parse(Rect[1].ToString(), CultureInfo.InvariantCulture);

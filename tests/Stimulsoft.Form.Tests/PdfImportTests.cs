@@ -157,5 +157,19 @@ namespace Stimulsoft.Form.Tests
             var dateBox = Assert.Single(imported.Pages[0].Elements.OfType<StiDateTimeBoxElement>());
             Assert.Equal("Birthday", dateBox.Name);
         }
+
+        [Fact]
+        public void AnExportedNumberBoxWithoutARangeIsImportedWithoutOne()
+        {
+            var form = StiForm.GetEmpty();
+            form.Pages[0].Elements.Add(new StiNumberBoxElement { Name = "Amount", Value = 5, Geometry = new StiRectangleGeometry(40, 40, 300, 40) });
+            var pdf = new ElledorPdfExporter().ExportForm(form);
+
+            var imported = StiPdfImport.StiImportFromPdf(StiPdfParser.Parse(pdf), false);
+
+            var numberBox = Assert.Single(imported.Pages[0].Elements.OfType<StiNumberBoxElement>());
+            Assert.False(numberBox.UseRange);
+            Assert.Equal(5, numberBox.Value);
+        }
     }
 }

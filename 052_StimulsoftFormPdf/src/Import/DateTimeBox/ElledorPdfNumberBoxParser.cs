@@ -29,9 +29,8 @@ namespace Stimulsoft.Form.Pdf.Import.DateTimeBox
             StiPdfImportUtils.PropertyFinder(element, result);
 
             // The last character of V tells a literal from an indirect reference: a value ending
-            // in "R" is a reference and leaves Numbers unset. An empty V throws here.
-            char charInNumbers = (element.Properties["V"] as string)[(element.Properties["V"] as string).Length - 1];
-            if (charInNumbers.ToString() != "R")
+            // in "R" is a reference and leaves Numbers unset, as an empty or missing V does.
+            if (!string.IsNullOrEmpty(element.Properties["V"] as string) && (element.Properties["V"] as string)[(element.Properties["V"] as string).Length - 1].ToString() != "R")
             {
                 // Strips the first and last characters, the string delimiters, so "(42)" becomes
                 // "42".
@@ -71,7 +70,6 @@ namespace Stimulsoft.Form.Pdf.Import.DateTimeBox
                 string splitKv = kv.Split(' ')[0];
                 int i = int.Parse(splitKv);
                 var jsObj = StiPdfImportUtils.GetObjById(objects, i);
-                result.IsMinMaxValues = true;
                 // Takes the text after the second "(" in the first token, so in
                 // "AFNumber_Format(2," style scripts the digit count is read with its comma
                 // removed.

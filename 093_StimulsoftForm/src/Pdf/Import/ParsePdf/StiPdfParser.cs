@@ -986,7 +986,7 @@ namespace Stimulsoft.Form.Pdf.Import.ParsePdf
                                     var Fontes = "";
                                     for (int j = 0; j < Temp.Length - 3; j++)
                                     {
-                                        Fontes = Fontes + j.ToString();
+                                        Fontes = Fontes + Temp[j];
                                     }
                                     Temp = Fontes.Split('+');
                                     if (Temp.Length > 0)
@@ -1237,7 +1237,7 @@ namespace Stimulsoft.Form.Pdf.Import.ParsePdf
                                         }
                                         j++;
                                     }
-                                    string lastLineWidth = null;
+                                    string lastLineWidth = "1"; // the PDF default line width
                                     while (!string.IsNullOrEmpty(importObject.Properties[String.Format("pathConstructionM{0}", q)] as string) && !string.IsNullOrEmpty(importObject.Properties[String.Format("pathConstructionL{0}", q)] as string))
                                     {
                                         var first_path_construction = (importObject.Properties[String.Format("pathConstructionM{0}", q)] as string).Split(' ');
@@ -1451,28 +1451,28 @@ namespace Stimulsoft.Form.Pdf.Import.ParsePdf
                         int iN = 0;
                         if (!string.IsNullOrEmpty(structureObject.Properties["Ff"] as string))
                             iN = int.Parse(structureObject.Properties["Ff"] as string);
-                        if (iN >= 2097152)
+                        if ((iN & 131072) == 0 && (iN & 2097152) != 0)
                         {
                             var iiContentListBoxElement = Stimulsoft.Form.Export.Import.Pdf.ListBox.StiPdfListBoxParser.ListBoxParser(myDoc, structureObject);
                             myDoc.Pages[pageID].Elements.Add(iiContentListBoxElement);
                             continue;
                         }
                         else
-                        if (iN < 2097152 && iN >= 262144)
+                        if ((iN & 131072) != 0 && (iN & 262144) != 0)
                         {
                             var iiContentListBoxElement = Stimulsoft.Form.Export.Import.Pdf.DropDownBox.StiPdfDropDownBoxParser.DropDownBoxParser(myDoc, myPdfObjectsTemp, structureObject);
                             myDoc.Pages[pageID].Elements.Add(iiContentListBoxElement);
                             continue;
                         }
                         else
-                        if (iN < 262144 && iN >= 131072)
+                        if ((iN & 131072) != 0)
                         {
                             var iiContentListBoxElement = Stimulsoft.Form.Export.Import.Pdf.DropDownBox.StiPdfDropDownBoxParser.DropDownBoxParser(myDoc, myPdfObjectsTemp, structureObject);
                             myDoc.Pages[pageID].Elements.Add(iiContentListBoxElement);
                             continue;
                         }
                         else
-                        if (iN >= 131072)
+                        if ((iN & 131072) != 0)
                         {
                             continue;
                         }

@@ -51,7 +51,7 @@ namespace Stimulsoft.Form.Tests
                 offsets.Add(pdf.Length);
                 // One key a line, as PDF writers lay out dictionaries.
                 var dictionary = objects[index].Replace("<< /", "<<\n/").Replace(" /Type", "\n/Type").Replace(" >>", "\n>>");
-                foreach (var key in new[] { "Subtype", "FT", "T", "V", "Ff", "AP", "Off", "AS", "Rect", "P", "F", "DA", "Pages", "AcroForm", "Kids", "Count", "Parent", "MediaBox", "Annots", "Contents" })
+                foreach (var key in new[] { "Subtype", "FT", "T", "V", "Ff", "Opt", "AP", "Off", "AS", "Rect", "P", "F", "DA", "Pages", "AcroForm", "Kids", "Count", "Parent", "MediaBox", "Annots", "Contents" })
                     dictionary = dictionary.Replace(" /" + key + " ", "\n/" + key + " ");
                 pdf.Append($"{index + 1} 0 obj\n{dictionary}\nendobj\n");
             }
@@ -124,6 +124,16 @@ namespace Stimulsoft.Form.Tests
         }
 
         [Fact]
+        public void AComboBoxWithMoreFlagsIsImportedAsADropDown()
+        {
+            // The combo flag with do-not-spell-check (131072 + 4194304), as PDF editors write it.
+            var comboBox = "<< /Type /Annot /Subtype /Widget /FT /Ch /T (Pick) /Ff 4325376 /Opt [ " + TextString("a") + " " + TextString("b") + " ] /V (b) /Rect [50 650 250 670] /P 3 0 R /F 4 /DA (/Helv 10 Tf 0 g) >>";
+            var form = StiPdfImport.StiImportFromPdf(StiPdfParser.Parse(CreatePdfForm(secondField: comboBox)), false);
+
+            Assert.Equal("Pick", Assert.Single(form.Pages[0].Elements.OfType<StiComboBoxElement>()).Name);
+        }
+
+        [Fact]
         public void PageLinesThatShareOneLineWidthAreImported()
         {
             // One width for both segments, the second drawn from right to left.
@@ -137,6 +147,14 @@ namespace Stimulsoft.Form.Tests
             var panel = Assert.Single(form.Pages[0].Elements.OfType<StiPanelElement>());
             Assert.Equal(10 * 4 / 3m, panel.Geometry.X, 3);
             Assert.Equal(90 * 4 / 3m, panel.Geometry.Width, 3);
+        }
+
+        [Fact]
+        public void APageLineWithoutALineWidthIsImportedOnePointWide()
+        {
+            var form = StiPdfImport.StiImportFromPdf(StiPdfParser.Parse(CreatePdfForm(pageContent: "10 10 m\n100 10 l\nS")), false);
+
+            Assert.Equal(4 / 3m, Assert.Single(form.Pages[0].Elements.OfType<StiLineElement>()).Geometry.Height, 3);
         }
 
         [Fact]

@@ -1360,7 +1360,7 @@ namespace Stimulsoft.Form.Pdf.Import.ParsePdf
                                     string name = "";
                                     for (int j = 0; j < objName.Length - 3; j++)
                                     {
-                                        name += j.ToString();
+                                        name += objName[j];
                                     }
 
                                     objName = name.Split('+');
@@ -1987,7 +1987,7 @@ namespace Stimulsoft.Form.Pdf.Import.ParsePdf
                                     }
                                     numberOfWatermarkElements++;
                                 }
-                                string lastLineWidth = null;
+                                string lastLineWidth = "1"; // the PDF default line width
                                 while (!string.IsNullOrEmpty(obj.Properties[$"pathConstructionM{numberOfPathElements}"] as string) && !string.IsNullOrEmpty(obj.Properties[$"pathConstructionL{numberOfPathElements}"] as string))
                                 {
                                     string[] firstPointOfPath = (obj.Properties[$"pathConstructionM{numberOfPathElements}"] as string).Split(' ');
@@ -2193,21 +2193,21 @@ namespace Stimulsoft.Form.Pdf.Import.ParsePdf
                         {
                             extractedInt = int.Parse(item.Properties["Ff"] as string);
                         }
-                        if (extractedInt >= (65536 * 32))
+                        if ((extractedInt & 131072) == 0 && (extractedInt & (65536 * 32)) != 0)
                         {
                             StiPdfImportListBoxElement listBox = StiPdfListBoxParser.ListBoxParser(doc, item);
 
                             doc.Pages[index].Elements.Add(listBox);
                             continue;
                         }
-                        if (extractedInt < (65536 * 32) && extractedInt >= 262144)
+                        if ((extractedInt & 131072) != 0 && (extractedInt & 262144) != 0)
                         {
                             StiPdfImportDropDownBoxElement dropDownBox = StiPdfDropDownBoxParser.DropDownBoxParser(doc, objForAF, item);
 
                             doc.Pages[index].Elements.Add(dropDownBox);
                             continue;
                         }
-                        if (extractedInt < 262144 && extractedInt >= 131072)
+                        if ((extractedInt & 131072) != 0)
                         {
                             StiPdfImportDropDownBoxElement dropDownBox = StiPdfDropDownBoxParser.DropDownBoxParser(doc, objForAF, item);
 

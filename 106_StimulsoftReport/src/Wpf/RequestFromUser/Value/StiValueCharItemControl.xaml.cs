@@ -55,6 +55,8 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser.Value
             }
             else
             {
+                this.checkBoxNotAssigned.IsChecked = false;
+
                 // A longer key text is set as-is. MaxLength limits typing but not text assigned in
                 // code, and Value reads only the first character.
                 this.textBox.Text = e.NewValue.ToString();

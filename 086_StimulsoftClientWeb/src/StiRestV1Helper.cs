@@ -22,7 +22,7 @@ namespace Stimulsoft.Client.Web
             try
             {
                 // Drops the first three characters of the raw URL, assumed to be a fixed
-                // three-character prefix, so "/v1/users/abc" becomes "users/abc". The query string
+                // three-character prefix, so "/1/users/abc" becomes "users/abc". The query string
                 // stays attached to the last segment.
                 string url = context.Request.RawUrl.Remove(0, 3);
                 // These two-word resources are joined with a hyphen so they stay one segment and

@@ -78,6 +78,28 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         /// <summary>
+        /// A text element has no dashboard interaction; a mouse move over its viewer control threw and ended the viewer.
+        /// </summary>
+        [Fact]
+        public void TheMouseMovesOverATextElement()
+        {
+            var report = new StiReport();
+            var dashboard = new StiDashboard { Name = "Dashboard1" };
+            report.Pages.Add(dashboard);
+            var text = new Components.Text.StiTextElement { Name = "Text1", Width = 200, Height = 100 };
+            dashboard.Components.Add(text);
+
+            var visualizer = (Visualizers.StiGdiVisualizer)Visualizers.StiVisualizer.GetVisualizer(text.GetType(), Base.StiGuiMode.Gdi);
+            using (var control = visualizer.Render(text))
+            {
+                var textControl = Assert.IsType<Viewer.Elements.Text.StiTextElementControl>(control);
+                textControl.Size = new Size(200, 100);
+                typeof(System.Windows.Forms.Control).GetMethod("OnMouseMove", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(textControl, new object[] { new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.None, 0, 50, 50, 0) });
+            }
+        }
+
+        /// <summary>
         /// The range selector of years from 2019 to 2024 starts with all of them picked (its start stayed at 100).
         /// </summary>
         [Fact]

@@ -85,8 +85,9 @@ namespace Stimulsoft.Dashboard.Viewer.Elements
         {
             get
             {
-                return Interaction.OnClick == StiInteractionOnClick.OpenHyperlink && !string.IsNullOrWhiteSpace(HyperlinkString)
-                       || Interaction.OnClick == StiInteractionOnClick.ShowDashboard;
+                // False when the element has no dashboard interaction (a text element has none).
+                return Interaction?.OnClick == StiInteractionOnClick.OpenHyperlink && !string.IsNullOrWhiteSpace(HyperlinkString)
+                       || Interaction?.OnClick == StiInteractionOnClick.ShowDashboard;
             }
         }
         #endregion

@@ -10,6 +10,7 @@ using Stimulsoft.Report.SLDesign.ImageCache;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Controls;
 
@@ -68,13 +69,20 @@ namespace Stimulsoft.Report.SLDesign
 
             if (columnText == NoColumn)
                 ((StiTreeViewItem)treeView.Items[0]).IsSelected = true;
-            else if (columnText != null && treeView.Items.Count > 1)
+            else if (columnText != null)
             {
-                // A dotted column path is split into names and matched level by level,
-                // starting from the second top-level item.
-                var nameArray = columnText.Split('.');
-
-                var node = StiTreeViewHelper.SelectNode(treeView.Items[1] as StiTreeViewItem, nameArray, 0);
+                // A dotted column path is split into names and matched level by level, starting
+                // from the top-level items (each data source or business object is one); the
+                // deepest match is selected.
+                StiTreeViewItem node = null;
+                var items = treeView.Items;
+                foreach (var name in columnText.Split('.'))
+                {
+                    var found = items.OfType<StiTreeViewItem>().FirstOrDefault(item => StiNameValidator.CorrectName(StiTreeViewHelper.GetTextFromNode(item)) == name);
+                    if (found == null) break;
+                    node = found;
+                    items = found.Items;
+                }
                 if (node != null) node.IsSelected = true;
             }
 

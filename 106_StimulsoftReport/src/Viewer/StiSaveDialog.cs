@@ -30,6 +30,7 @@ namespace Stimulsoft.Report.Viewer
         string fileName, path;
         int filterIndex;
         bool isStoped;
+        bool saveFailed;
         #endregion
 
         #region Methods
@@ -41,6 +42,7 @@ namespace Stimulsoft.Report.Viewer
             try
             {
                 isStoped = false;
+                saveFailed = false;
                 if (viewerControl.CurrentReport != null)
                 {
                     viewerControl.CloseEditor();
@@ -165,7 +167,7 @@ namespace Stimulsoft.Report.Viewer
                 viewerControl.progress.Close();
                 viewerControl.progress = null;
 
-                if (sendEMail)
+                if (sendEMail && !saveFailed)
                 {
                     // A blank or whitespace alias falls back to ReportName.
                     string ReportAlias = viewerControl.CurrentReport.ReportAlias != null && viewerControl.CurrentReport.ReportAlias.Trim().Length > 0 ? viewerControl.CurrentReport.ReportAlias : viewerControl.CurrentReport.ReportName;
@@ -207,6 +209,7 @@ namespace Stimulsoft.Report.Viewer
             }
             catch (Exception ex)
             {
+                saveFailed = true;
                 StiLogService.Write(this.viewerControl.GetType(), "Save document...ERROR");
                 StiLogService.Write(this.viewerControl.GetType(), ex);
                 if (!StiOptions.Engine.HideExceptions) throw;

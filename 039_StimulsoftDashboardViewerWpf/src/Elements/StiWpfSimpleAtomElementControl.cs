@@ -264,8 +264,8 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements
         public StiWpfSimpleAtomElementControl(StiWpfDashboardViewerControl viewer, Report.Dashboard.IStiElement element)
             : base(viewer, element)
         {
-            ToolTipString = Report.Dashboard.StiReportParser.Parse(Interaction.ToolTip, element, true);
-            HyperlinkString = Report.Dashboard.StiReportParser.Parse(Interaction.Hyperlink, element, true);
+            ToolTipString = Report.Dashboard.StiReportParser.Parse(Interaction?.ToolTip, element, true);
+            HyperlinkString = Report.Dashboard.StiReportParser.Parse(Interaction?.Hyperlink, element, true);
 #if !AVALONIA
             Background = System.Windows.Media.Brushes.Transparent;
 #else

@@ -134,7 +134,7 @@ namespace Stimulsoft.Report.Chart.Design
 
             foreach (StiConstantLines constantLines in chart.ConstantLines)
             {			
-                this.listBoxItems.Items.Add(constantLines);
+                this.listBoxItems.Items.Add(constantLines.Clone());
             }
 
             // Selecting the first line loads it into the property grid.

@@ -671,13 +671,14 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
-        /// Gets or sets the value of the variable with the given name while the report runs.
+        /// Gets or sets the value of the variable with the given name while the report runs; a variable of the
+        /// dictionary that holds no such value gives its own (its expression's value when it is given by one).
         /// </summary>
         public object this[string name]
         {
             get
             {
-                return Variables[name];
+                return Variables.ContainsKey(name) ? Variables[name] : Dictionary?.Variables[name]?.Eval(this);
             }
             set
             {

@@ -120,5 +120,60 @@ namespace Stimulsoft.Report.Tests
             var range = (StringRange)StiParser.ParseTextValue(report, new StiExpression("{Period}"));
             Assert.Equal(("A", "M"), (range.From, range.To));
         }
+
+        private static string RenderSavedAndLoaded(StiReport report, string text)
+        {
+            report.Pages[0].Components.Add(new StiText(new RectangleD(0, 0, 10, 1)) { Name = "T", Text = text });
+            var path = Path.GetTempFileName();
+            try
+            {
+                report.Save(path);
+                report = new StiReport();
+                report.Load(path);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+
+            report.Render(false);
+            return ((StiText)report.RenderedPages[0].GetComponents()[0]).Text.Value;
+        }
+
+        [Fact]
+        public void RangeValuesComeBackFromASavedTemplateInAnyCulture()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var report = new StiReport();
+                report.Dictionary.Variables.Add(new StiVariable("", "DR", "DR", typeof(DateTimeRange), "", false)
+                    { ValueObject = new DateTimeRange(new System.DateTime(2026, 1, 1), new System.DateTime(2026, 3, 31)) });
+                report.Dictionary.Variables.Add(new StiVariable("", "N", "N", typeof(DecimalRange), "", false) { ValueObject = new DecimalRange(1.5m, 7.25m) });
+
+                var text = RenderSavedAndLoaded(report, "{DR.FromDate.ToString(\"yyyy-MM-dd\")} - {DR.ToDate.ToString(\"yyyy-MM-dd\")} | {N.From} {N.To}");
+                Assert.Equal("2026-01-01 - 2026-03-31 | 1,5 7,25", text);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void ARangeGivenByFromAndToExpressionsIsEvaluated()
+        {
+            var report = new StiReport();
+            report.Dictionary.Variables.Add(new StiVariable("", "DE", "DE", "", typeof(DateTimeRange), "", false, StiVariableInitBy.Expression, true)
+            {
+                InitByExpressionFrom = "DateTime.Parse(\"2026-02-01\")",
+                InitByExpressionTo = "DateTime.Parse(\"2026-02-28\")"
+            });
+
+            var text = RenderSavedAndLoaded(report, "{DE.FromDate.ToString(\"yyyy-MM-dd\")} - {DE.ToDate.ToString(\"yyyy-MM-dd\")}");
+            Assert.Equal("2026-02-01 - 2026-02-28", text);
+            Assert.Equal(new System.DateTime(2026, 2, 28), ((DateTimeRange)report["DE"]).To);
+        }
     }
 }

@@ -223,6 +223,13 @@ namespace Stimulsoft.Report.Dictionary
         }
         #endregion
 
+        #region Consts
+        /// <summary>
+        /// Stands in Value between the two bounds of a range (or their two expressions).
+        /// </summary>
+        private const string RangeSeparator = "<<|>>";
+        #endregion
+
         #region Properties
         /// <summary>
         /// Gets or sets the dictionary in which this variable is registered.
@@ -244,20 +251,38 @@ namespace Stimulsoft.Report.Dictionary
         public bool IsCategory => string.IsNullOrEmpty(Name) && !string.IsNullOrEmpty(Category);
 
         /// <summary>
-        /// Gets or sets the expression of the start of a range variable initialized by expression.
+        /// Gets or sets the expression of the start of a range variable initialized by expression: the part of Value
+        /// before the range separator.
         /// </summary>
-        [StiSerializable]
-        [DefaultValue(null)]
         [Browsable(false)]
-        public string InitByExpressionFrom { get; set; }
+        public string InitByExpressionFrom
+        {
+            get
+            {
+                return GetRangeParts(value)[0];
+            }
+            set
+            {
+                Value = value + RangeSeparator + InitByExpressionTo;
+            }
+        }
 
         /// <summary>
-        /// Gets or sets the expression of the end of a range variable initialized by expression.
+        /// Gets or sets the expression of the end of a range variable initialized by expression: the part of Value
+        /// after the range separator.
         /// </summary>
-        [StiSerializable]
-        [DefaultValue(null)]
         [Browsable(false)]
-        public string InitByExpressionTo { get; set; }
+        public string InitByExpressionTo
+        {
+            get
+            {
+                return GetRangeParts(value)[1];
+            }
+            set
+            {
+                Value = InitByExpressionFrom + RangeSeparator + value;
+            }
+        }
 
         private string category = string.Empty;
         /// <summary>
@@ -387,7 +412,7 @@ namespace Stimulsoft.Report.Dictionary
             get
             {
                 if (valueObject != null || InitBy != StiVariableInitBy.Value)
-                    return valueObject;
+                    return valueObject ?? (InitBy == StiVariableInitBy.Expression ? value : null);
 
                 return ConvertValue(value, type);
             }
@@ -505,9 +530,32 @@ namespace Stimulsoft.Report.Dictionary
                 return report[Name];
 
             if (report != null && InitBy == StiVariableInitBy.Expression)
-                return Stimulsoft.Report.Engine.StiParser.ParseTextValue(report, new Stimulsoft.Report.Components.StiExpression("{" + Value + "}"));
+                return EvalExpression(report);
 
             return ValueObject;
+        }
+
+        /// <summary>
+        /// Returns the value of the expression of the variable; a range variable gets the range of the values of its
+        /// From and To expressions.
+        /// </summary>
+        internal object EvalExpression(StiReport report)
+        {
+            if (!Range.IsRangeType(Type) || Type.IsAbstract)
+                return Stimulsoft.Report.Engine.StiParser.ParseTextValue(report, new Stimulsoft.Report.Components.StiExpression("{" + Value + "}"));
+
+            var range = (Range)Activator.CreateInstance(Type);
+            range.FromObject = Stimulsoft.Report.Engine.StiParser.ParseTextValue(report, new Stimulsoft.Report.Components.StiExpression("{" + InitByExpressionFrom + "}"));
+            range.ToObject = Stimulsoft.Report.Engine.StiParser.ParseTextValue(report, new Stimulsoft.Report.Components.StiExpression("{" + InitByExpressionTo + "}"));
+            return range;
+        }
+
+        private static string[] GetRangeParts(string value)
+        {
+            var index = value.IndexOf(RangeSeparator, StringComparison.Ordinal);
+            return index < 0
+                ? new[] { string.Empty, string.Empty }
+                : new[] { value.Substring(0, index), value.Substring(index + RangeSeparator.Length) };
         }
 
         private static object ConvertValue(string value, Type type)
@@ -517,6 +565,16 @@ namespace Stimulsoft.Report.Dictionary
 
             try
             {
+                if (Range.IsRangeType(type) && !type.IsAbstract)
+                {
+                    var parts = GetRangeParts(value);
+                    var boundType = type.GetProperty("From").PropertyType;
+                    var range = (Range)Activator.CreateInstance(type);
+                    range.FromObject = ConvertValue(parts[0], boundType);
+                    range.ToObject = ConvertValue(parts[1], boundType);
+                    return range;
+                }
+
                 var converter = TypeDescriptor.GetConverter(type);
                 if (converter != null && converter.CanConvertFrom(typeof(string)))
                     return converter.ConvertFromString(null, CultureInfo.InvariantCulture, value);
@@ -532,6 +590,7 @@ namespace Stimulsoft.Report.Dictionary
         private static string ConvertToString(object value)
         {
             if (value == null) return string.Empty;
+            if (value is Range range) return ConvertToString(range.FromObject) + RangeSeparator + ConvertToString(range.ToObject);
 
             try
             {

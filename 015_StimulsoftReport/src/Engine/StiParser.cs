@@ -1086,7 +1086,7 @@ namespace Stimulsoft.Report.Engine
 
             var variable = report.Dictionary.Variables[name];
             if (variable.InitBy == StiVariableInitBy.Expression)
-                return ExecuteAsm(CompileExpression(variable.Value, 0));
+                return Range.IsRangeType(variable.Type) ? variable.EvalExpression(report) : ExecuteAsm(CompileExpression(variable.Value, 0));
 
             return variable.ValueObject;
         }

@@ -141,7 +141,7 @@ namespace Stimulsoft.Report.Engine
                     value = list;
                 }
                 else if (variable.InitBy == StiVariableInitBy.Expression)
-                    value = StiParser.ParseTextValue(report, new StiExpression("{" + variable.Value + "}"));
+                    value = variable.EvalExpression(report);
                 else
                     value = variable.ValueObject;
 

@@ -13,6 +13,11 @@ using Stimulsoft.Report.Design.Inplace;
 using Stimulsoft.Report.Design.Panels;
 using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Design.Controls;
+using Stimulsoft.Dashboard.Design.Editors.Menu;
+using Stimulsoft.Data.Helpers;
+using Stimulsoft.Report.Design.Controls;
+using Stimulsoft.Report.Design.Editors;
+using Stimulsoft.Report.Design.Images;
 
 namespace Stimulsoft.Dashboard.Design.Editors
 {
@@ -37,6 +42,21 @@ namespace Stimulsoft.Dashboard.Design.Editors
         internal StiReport Report => Element?.Report;
 
         protected bool? UseAliases => Designer?.UseAliases;
+
+        /// <summary>
+        /// The box of the expression of the selected meter (null in an editor without one).
+        /// </summary>
+        protected StiMultiEditBox TextBoxField { get; private set; }
+
+        /// <summary>
+        /// The element's expression menu, popped up from the button of the box and from the lists' context menu.
+        /// </summary>
+        protected StiButtonItemX MenuExpression { get; private set; }
+
+        /// <summary>
+        /// The list whose selected meter the box edits: the list that was entered or selected in last.
+        /// </summary>
+        protected StiMeterListBox SelectedListBox { get; private set; }
         #endregion
 
         #region Methods.Virtual
@@ -159,6 +179,81 @@ namespace Stimulsoft.Dashboard.Design.Editors
                 element.SelectionMode = (box.SelectedItem as string) == one ? StiItemSelectionMode.One : StiItemSelectionMode.Multi;
                 RefreshElementView();
             };
+        }
+        #endregion
+
+        #region Methods.Expression
+        /// <summary>
+        /// Adds above the lists the box of the selected meter's expression, as the combo box, date picker and tree
+        /// view editors hold it: a typed expression is written into the meter, the button beside it pops up the
+        /// element's expression menu (made anew for the selected list each time), the second button opens the
+        /// expression editor, and the same menu is the lists' context menu.
+        /// </summary>
+        protected StiMultiEditBox AddExpressionBox(Func<StiMeterListBox, StiExpressionMenu> createMenu, params StiMeterListBox[] lists)
+        {
+            SelectedListBox = lists.FirstOrDefault();
+
+            MenuExpression = new StiButtonItemX { AutoExpandOnClick = true, ImagePaddingHorizontal = 16, ImagePaddingVertical = 12, Name = "menuExpression" };
+            MenuExpression.PopupOpen += (sender, args) => createMenu(SelectedListBox).CreateItems();
+
+            var contextMenuBar = new StiContextMenuBarX { AntiAlias = true, Font = new Font("Arial", 9F), Stretch = true, TabStop = false, WrapItemsDock = true };
+            contextMenuBar.Items.Add(MenuExpression);
+
+            TextBoxField = new StiMultiEditBox { Dock = DockStyle.Top, ShowButton2 = true, ButtonBitmap2 = StiReportDesignImages.Actions.EditSmall() };
+            TextBoxField.TextChanged += (sender, args) =>
+            {
+                var meter = SelectedListBox?.SelectedMeterItem?.Meter;
+                if (LockRefresh || meter == null) return;
+
+                meter.Expression = TextBoxField.Text;
+                SelectedListBox.SetSelectedText(StiLabelHelper.GetLabel(meter));
+                RefreshElementView();
+            };
+            TextBoxField.ButtonClick += (sender, args) =>
+            {
+                createMenu(SelectedListBox).CreateItems();
+
+                var point = new Point(TextBoxField.Width, TextBoxField.Height + 1);
+                if (StiLeftRightHandedHelper.IsLeftHanded)
+                    point.X -= MenuExpression.PopupSize.Width;
+
+                MenuExpression.Popup(TextBoxField.PointToScreen(point));
+            };
+            TextBoxField.ButtonClick2 += (sender, args) =>
+            {
+                if (StiTextEditor.EditDashboardExpression(Report, TextBoxField))
+                    RefreshElementView();
+            };
+
+            foreach (var list in lists)
+            {
+                contextMenuBar.SetContextMenuEx(list, MenuExpression);
+                list.Enter += (sender, args) => SelectListBox(list);
+                list.ElementsSelectedChanged += (sender, args) => SelectListBox(list);
+            }
+
+            Controls.Add(TextBoxField);
+            Controls.Add(contextMenuBar);
+            RefreshExpression();
+            return TextBoxField;
+        }
+
+        /// <summary>
+        /// Shows in the box the expression of the selected meter of the selected list.
+        /// </summary>
+        protected void RefreshExpression()
+        {
+            if (TextBoxField == null) return;
+
+            LockRefresh = true;
+            TextBoxField.Text = SelectedListBox?.SelectedMeterItem?.Meter?.Expression ?? string.Empty;
+            LockRefresh = false;
+        }
+
+        private void SelectListBox(StiMeterListBox list)
+        {
+            SelectedListBox = list;
+            RefreshExpression();
         }
         #endregion
 

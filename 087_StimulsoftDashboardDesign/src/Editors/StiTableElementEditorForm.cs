@@ -108,6 +108,7 @@ namespace Stimulsoft.Dashboard.Design.Editors
                 RefreshElementView();
             };
             Controls.Add(listBoxColumns);
+            AddExpressionBox(list => new Menu.StiTableExpressionMenu(MenuExpression, TextBoxField, this, list), listBoxColumns);
 
             ReadPropertiesFromElement();
         }

@@ -629,6 +629,31 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// The insert menu of the text editor's Insert button (made anew on each popup) lists the measure of a column dropped
+        /// on the editor's list; picking it writes {Amount} into the text.
+        /// </summary>
+        [Fact]
+        public void TheTextEditorsInsertMenuWritesThePickedMeasureIntoTheText()
+        {
+            var (report, element) = DashboardWith(new Stimulsoft.Dashboard.Components.Text.StiTextElement());
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiTextElementEditorForm>().Single();
+                DropColumn(designer, editor.Controls.OfType<Stimulsoft.Dashboard.Design.Controls.StiMeterListBox>().Single(), "Sales.Amount");
+                var menu = editor.Controls.OfType<ContextMenuBar>().SelectMany(b => b.Items.Cast<BaseItem>()).OfType<ButtonItem>().Single(i => i.Name == "menuInsert");
+                typeof(ButtonItem).GetMethod("OnPopupOpen", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(menu, new object[] { new PopupOpenEventArgs() });
+                menu.SubItems.Cast<BaseItem>().Single(i => i.Text == "Amount").RaiseClick();
+
+                Assert.Equal("{Amount}", element.Text);
+                editor.Close();
+            }
+        }
+
+        /// <summary>
         /// The chart element's designer opens its editor; a number column dropped on its values becomes a summed value, a
         /// text column dropped on its arguments an argument.
         /// </summary>

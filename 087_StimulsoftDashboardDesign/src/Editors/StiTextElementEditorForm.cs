@@ -6,17 +6,19 @@ using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.Text;
 using Stimulsoft.Dashboard.Design.Controls;
 using Stimulsoft.Report.Chart.Design;
+using Stimulsoft.Report.Design.Controls;
 
 namespace Stimulsoft.Dashboard.Design.Editors
 {
     /// <summary>
     /// The text element's editor: its text, the list of its measures (the values its text refers to), dropped from the
     /// dictionary, reordered and removed in the list, and the expression of the selected measure; a change is written back.
+    /// The Insert button over the text pops the insert menu (data sources and their columns, variables, the measures), whose
+    /// pick is written into the text at the caret.
     /// </summary>
     public class StiTextElementEditorForm : StiElementEditorForm
     {
         #region Fields
-        private readonly TextBox textBoxField;
         private bool lockRefresh;
         #endregion
 
@@ -60,15 +62,8 @@ namespace Stimulsoft.Dashboard.Design.Editors
         /// </summary>
         public void GoToExpressionEditor()
         {
-            textBoxField.Focus();
-            textBoxField.SelectAll();
-        }
-
-        private void RefreshExpression()
-        {
-            lockRefresh = true;
-            textBoxField.Text = MeasuresListBox.SelectedMeterItem?.Meter?.Expression ?? string.Empty;
-            lockRefresh = false;
+            TextBoxField.Focus();
+            TextBoxField.Select(0, TextBoxField.Text.Length);
         }
 
         /// <summary>
@@ -94,26 +89,30 @@ namespace Stimulsoft.Dashboard.Design.Editors
                 RefreshElementView();
             };
 
-            textBoxField = new TextBox { Dock = DockStyle.Bottom };
-            textBoxField.TextChanged += (sender, args) =>
-            {
-                var meter = MeasuresListBox.SelectedMeterItem?.Meter;
-                if (lockRefresh || meter == null) return;
-
-                meter.Expression = textBoxField.Text;
-                RefreshElementView();
-            };
-
             MeasuresListBox = TakeDroppedColumn(new StiMeterListBox { Dock = DockStyle.Fill, Editor = this }, cell => TextElement?.GetMeasure(cell));
             MeasuresListBox.ElementsChanged += (sender, args) =>
             {
                 WritePropertiesToElement();
                 RefreshElementView();
             };
-            MeasuresListBox.ElementsSelectedChanged += (sender, args) => RefreshExpression();
             Controls.Add(MeasuresListBox);
-            Controls.Add(textBoxField);
+            AddExpressionBox(list => new Menu.StiTextExpressionMenu(MenuExpression, TextBoxField, this, list), MeasuresListBox);
             Controls.Add(TextEditorControl);
+
+            // The insert menu is made anew for each popup, so it lists the measures and the dictionary as they are now.
+            var menuInsert = new StiButtonItemX { AutoExpandOnClick = true, Name = "menuInsert" };
+            menuInsert.PopupOpen += (sender, args) =>
+            {
+                menuInsert.SubItems.Clear();
+                new Menu.StiTextFieldMenu(Report, menuInsert, this, TextElement).Create();
+            };
+            var insertMenuBar = new StiContextMenuBarX { AntiAlias = true, Font = new Font("Arial", 9F), Stretch = true, TabStop = false, WrapItemsDock = true };
+            insertMenuBar.Items.Add(menuInsert);
+            Controls.Add(insertMenuBar);
+
+            var buttonInsert = new Stimulsoft.Controls.StiButton { Text = Loc.Get("MainMenu", "menuInsert"), Dock = DockStyle.Top, Name = "buttonInsert" };
+            buttonInsert.Click += (sender, args) => menuInsert.Popup(buttonInsert.PointToScreen(new Point(0, buttonInsert.Height)));
+            Controls.Add(buttonInsert);
 
             ReadPropertiesFromElement();
         }

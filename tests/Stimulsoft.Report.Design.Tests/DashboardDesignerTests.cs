@@ -629,6 +629,33 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// New Measure of the expression menu that the table editor hosts beside its expression box (made as the editor
+        /// makes it on popup) adds a summed column to the table, which is redrawn at once (the report is changed).
+        /// </summary>
+        [Fact]
+        public void TheTableEditorsHostedMenuAddsANewMeasureColumnToTheTable()
+        {
+            var (report, element) = DashboardWith(new StiTableElement(new RectangleD(0, 0, 300, 200)));
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiTableElementEditorForm>().Single();
+                var menu = (ButtonItem)typeof(Stimulsoft.Dashboard.Design.Editors.StiElementEditorForm)
+                    .GetProperty("MenuExpression", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
+                typeof(ButtonItem).GetMethod("OnPopupOpen", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(menu, new object[] { new PopupOpenEventArgs() });
+                report.IsModified = false;
+                menu.SubItems.Cast<BaseItem>().Single(i => i.Text == Stimulsoft.Base.Localization.Loc.Get("Dashboard", "NewMeasure")).RaiseClick();
+
+                Assert.Equal(new[] { "Sum()" }, element.Columns.Select(c => c.Expression));
+                Assert.True(report.IsModified);
+                editor.Close();
+            }
+        }
+
+        /// <summary>
         /// The insert menu of the text editor's Insert button (made anew on each popup) lists the measure of a column dropped
         /// on the editor's list; picking it writes {Amount} into the text.
         /// </summary>

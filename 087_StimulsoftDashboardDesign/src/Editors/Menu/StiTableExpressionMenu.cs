@@ -52,6 +52,9 @@ namespace Stimulsoft.Dashboard.Design.Editors.Menu
                 this.ExpressionTextBox.Focus();
 
                 this.SetPositionInExpressionAtBegin();
+
+                // The table on the page is redrawn with its new column at once.
+                this.EditorForm.RefreshElementView();
             };
 
             ExpressionMenu.SubItems.Add(itemDimension);
@@ -81,6 +84,8 @@ namespace Stimulsoft.Dashboard.Design.Editors.Menu
                 
                 // Offset 4 puts the caret just after "Sum(", inside the parentheses.
                 this.SetPositionInExpression(4);
+
+                this.EditorForm.RefreshElementView();
             };
 
             ExpressionMenu.SubItems.Add(itemMeasure);

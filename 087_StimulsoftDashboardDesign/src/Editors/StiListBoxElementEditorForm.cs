@@ -12,7 +12,8 @@ namespace Stimulsoft.Dashboard.Design.Editors
 {
     /// <summary>
     /// The list box element's editor: the list of its key meter (the values it filters by) and of its name meter (the
-    /// texts it shows), each holding one meter; a change (a column dropped, the meter removed) is written back. Its
+    /// texts it shows), each holding one meter; a change (a column dropped, the meter removed) is written back. The box
+    /// above them edits the selected meter's expression, with the list box's expression menu beside it. Its
     /// selection mode (One or Multi) picks the viewer's one-pick or multi-pick list box.
     /// </summary>
     public class StiListBoxElementEditorForm : StiElementEditorForm
@@ -60,10 +61,11 @@ namespace Stimulsoft.Dashboard.Design.Editors
         public StiListBoxElementEditorForm(StiElement element) : base(element)
         {
             Text = Loc.Get("Components", "StiListBoxElement");
-            ClientSize = new Size(320, 236);
+            ClientSize = new Size(320, 260);
 
             NamesListBox = AddList(cell => ListBoxElement?.AddNameMeter(cell));
             KeysListBox = AddList(cell => ListBoxElement?.AddKeyMeter(cell));
+            AddExpressionBox(list => new Menu.StiListBoxExpressionMenu(MenuExpression, TextBoxField, this, list), KeysListBox, NamesListBox);
 
             AddSelectionModeBox(ListBoxElement);
 

@@ -12,7 +12,8 @@ namespace Stimulsoft.Dashboard.Design.Editors
 {
     /// <summary>
     /// The tree view box element's editor: the list of its key meters (the levels of its tree, from the top), dropped
-    /// from the dictionary, reordered and removed in the list; a change is written back. Its selection mode (One or
+    /// from the dictionary, reordered and removed in the list; a change is written back. The box above it edits the
+    /// selected level's expression, with the tree view box's expression menu beside it. Its selection mode (One or
     /// Multi) picks the viewer's one-pick or multi-pick tree view box.
     /// </summary>
     public class StiTreeViewBoxElementEditorForm : StiElementEditorForm
@@ -52,6 +53,7 @@ namespace Stimulsoft.Dashboard.Design.Editors
                 RefreshElementView();
             };
             Controls.Add(KeysListBox);
+            AddExpressionBox(list => new Menu.StiTreeViewBoxExpressionMenu(MenuExpression, TextBoxField, this, list), KeysListBox);
 
             AddSelectionModeBox(TreeViewBoxElement);
 

@@ -13,7 +13,8 @@ namespace Stimulsoft.Dashboard.Design.Editors
 {
     /// <summary>
     /// The range selector element's editor: the lists of its values (several), of its argument and of its series meter
-    /// (one each); a change of a list is written back.
+    /// (one each); a change of a list is written back. The box above them edits the selected meter's expression, with
+    /// the range selector's expression menu beside it (offering only date columns for the argument).
     /// </summary>
     public class StiRangeSelectorElementEditorForm : StiElementEditorForm
     {
@@ -70,6 +71,7 @@ namespace Stimulsoft.Dashboard.Design.Editors
             SeriesListBox = AddList(false, cell => RangeSelectorElement?.AddSeriesMeter(cell));
             ArgumentsListBox = AddList(false, cell => RangeSelectorElement?.AddArgumentMeter(cell));
             ValuesListBox = AddList(true, cell => RangeSelectorElement?.AddValueMeter(cell));
+            AddExpressionBox(list => new Menu.StiRangeSelectorExpressionMenu(MenuExpression, TextBoxField, this, list, list == ArgumentsListBox), ValuesListBox, ArgumentsListBox, SeriesListBox);
 
             ReadPropertiesFromElement();
         }

@@ -15,7 +15,8 @@ namespace Stimulsoft.Dashboard.Design.Editors
     /// <summary>
     /// The pivot table element's designer form: the lists of its rows, columns and summaries, written back on a
     /// change (a column dropped from the dictionary adds a row, column or summary), and the expression of the
-    /// meter selected in them; a summary of shares of the grand total shows its values as percents.
+    /// meter selected in them, with the pivot's expression menu beside it; a summary of shares of the grand total shows
+    /// its values as percents.
     /// </summary>
     public class StiPivotTableElementDesignerForm : StiElementEditorForm
     {
@@ -23,9 +24,6 @@ namespace Stimulsoft.Dashboard.Design.Editors
         internal readonly StiMeterListBox listBoxColumns;
         internal readonly StiMeterListBox listBoxRows;
         internal readonly StiMeterListBox listBoxSummaries;
-        private readonly TextBox textBoxField;
-        private StiMeterListBox selectedListBox;
-        private bool lockRefresh;
         #endregion
 
         #region Properties
@@ -58,11 +56,9 @@ namespace Stimulsoft.Dashboard.Design.Editors
         /// <summary>
         /// The expression box shows the expression of the meter selected in the list last selected (empty for none).
         /// </summary>
-        internal void RefreshExpression()
+        internal new void RefreshExpression()
         {
-            lockRefresh = true;
-            textBoxField.Text = selectedListBox?.SelectedMeterItem?.Meter?.Expression ?? string.Empty;
-            lockRefresh = false;
+            base.RefreshExpression();
         }
 
         /// <summary>
@@ -104,11 +100,6 @@ namespace Stimulsoft.Dashboard.Design.Editors
                 RefreshElementView();
             };
             list.ElementsDragDrop += (sender, args) => DropDataColumn(list);
-            list.ElementsSelectedChanged += (sender, args) =>
-            {
-                selectedListBox = list;
-                RefreshExpression();
-            };
             Controls.Add(list);
             return list;
         }
@@ -119,20 +110,10 @@ namespace Stimulsoft.Dashboard.Design.Editors
             Text = Loc.Get("Components", "StiPivotTableElement");
             ClientSize = new Size(240, 320);
 
-            textBoxField = new TextBox { Dock = DockStyle.Top };
-            textBoxField.TextChanged += (sender, args) =>
-            {
-                var meter = selectedListBox?.SelectedMeterItem?.Meter;
-                if (lockRefresh || meter == null) return;
-
-                meter.Expression = textBoxField.Text;
-                RefreshElementView();
-            };
-            Controls.Add(textBoxField);
-
             listBoxSummaries = AddList();
             listBoxRows = AddList();
             listBoxColumns = AddList();
+            AddExpressionBox(list => new Menu.StiPivotTableExpressionMenu(MenuExpression, TextBoxField, this, list), listBoxColumns, listBoxRows, listBoxSummaries);
 
             ReadPropertiesFromElement();
         }

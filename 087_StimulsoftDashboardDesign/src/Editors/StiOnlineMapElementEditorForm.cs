@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
@@ -16,15 +17,18 @@ namespace Stimulsoft.Dashboard.Design.Editors
     /// <summary>
     /// The online map element's editor: a list for each meter of the map (the points' coordinates or location, the value,
     /// color and argument of a location, the GIS data with its color, line size and description), each holding one meter;
-    /// a column dropped from the dictionary sets the list's meter, and the selected meter's expression is edited below.
+    /// a column dropped from the dictionary sets the list's meter, and the selected meter's expression is edited above
+    /// them, with StiOnlineMapExpressionMenu beside it and on the lists' context menu.
     /// </summary>
     public class StiOnlineMapElementEditorForm : StiElementEditorForm
     {
         #region Fields
+        /// <summary>
+        /// The editor's TextBox, kept for the callers that reach the editor's box as a TextBox: hidden, it holds the text
+        /// of the shared expression box, both ways.
+        /// </summary>
         private readonly TextBox textBoxField;
         private readonly Dictionary<StiMeterListBox, Func<IStiAppDataCell, StiMeter>> creators = new Dictionary<StiMeterListBox, Func<IStiAppDataCell, StiMeter>>();
-        private StiMeterListBox selectedListBox;
-        private bool lockRefresh;
         #endregion
 
         #region Properties
@@ -88,16 +92,6 @@ namespace Stimulsoft.Dashboard.Design.Editors
         }
 
         /// <summary>
-        /// The expression box shows the expression of the meter selected in the list last selected (empty for none).
-        /// </summary>
-        internal void RefreshExpression()
-        {
-            lockRefresh = true;
-            textBoxField.Text = selectedListBox?.SelectedMeterItem?.Meter?.Expression ?? string.Empty;
-            lockRefresh = false;
-        }
-
-        /// <summary>
         /// A column or variable dragged from the dictionary onto a list becomes the list's meter.
         /// </summary>
         private void DropDataColumn(StiMeterListBox list)
@@ -123,11 +117,6 @@ namespace Stimulsoft.Dashboard.Design.Editors
                 RefreshElementView();
             };
             list.ElementsDragDrop += (sender, args) => DropDataColumn(list);
-            list.ElementsSelectedChanged += (sender, args) =>
-            {
-                selectedListBox = list;
-                RefreshExpression();
-            };
             creators[list] = creator;
             Controls.Add(list);
             return list;
@@ -139,14 +128,10 @@ namespace Stimulsoft.Dashboard.Design.Editors
             Text = Loc.Get("Components", "StiOnlineMapElement");
             ClientSize = new Size(240, 480);
 
-            textBoxField = new TextBox { Dock = DockStyle.Top };
+            textBoxField = new TextBox { Visible = false };
             textBoxField.TextChanged += (sender, args) =>
             {
-                var meter = selectedListBox?.SelectedMeterItem?.Meter;
-                if (lockRefresh || meter == null) return;
-
-                meter.Expression = textBoxField.Text;
-                RefreshElementView();
+                if (TextBoxField.Text != textBoxField.Text) TextBoxField.Text = textBoxField.Text;
             };
             Controls.Add(textBoxField);
 
@@ -160,6 +145,11 @@ namespace Stimulsoft.Dashboard.Design.Editors
             LocationListBox = AddList(StiMeterHelper.OnlineMap.GetLocation);
             LongitudeListBox = AddList(StiMeterHelper.OnlineMap.GetLongitude);
             LatitudeListBox = AddList(StiMeterHelper.OnlineMap.GetLatitude);
+
+            AddExpressionBox(list => new Menu.StiOnlineMapExpressionMenu(MenuExpression, TextBoxField, this, list), creators.Keys.Reverse().ToArray());
+            TextBoxField.TextChanged += (sender, args) => textBoxField.Text = TextBoxField.Text;
+            // The box takes the focus first, so the editor opens scrolled to it rather than to the bottom list.
+            ActiveControl = TextBoxField;
 
             ReadPropertiesFromElement();
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
@@ -16,15 +17,19 @@ namespace Stimulsoft.Dashboard.Design.Editors
 {
     /// <summary>
     /// The region map element's editor: the lists of its key, name, value, group and color meters (in its data control), a
-    /// column dropped from the dictionary setting the list's meter, and the selected meter's expression edited below.
+    /// column dropped from the dictionary setting the list's meter, and the selected meter's expression edited above them:
+    /// the button beside it pops StiRegionMapExpressionMenu (the menu of the editor's box), a right click on a list
+    /// StiRegionMapColumnsExpressionMenu (the menu of the column lists).
     /// </summary>
     public class StiRegionMapElementEditorForm : StiElementEditorForm
     {
         #region Fields
+        /// <summary>
+        /// The editor's TextBox, which StiRegionMapExpressionMenu takes: hidden, it holds the text of the shared expression
+        /// box, both ways.
+        /// </summary>
         private readonly TextBox textBoxField;
         private readonly Dictionary<StiMeterListBox, Func<IStiAppDataCell, StiMeter>> creators = new Dictionary<StiMeterListBox, Func<IStiAppDataCell, StiMeter>>();
-        private StiMeterListBox selectedListBox;
-        private bool lockRefresh;
         #endregion
 
         #region Properties
@@ -62,16 +67,6 @@ namespace Stimulsoft.Dashboard.Design.Editors
         }
 
         /// <summary>
-        /// The expression box shows the expression of the meter selected in the list last selected (empty for none).
-        /// </summary>
-        internal void RefreshExpression()
-        {
-            lockRefresh = true;
-            textBoxField.Text = selectedListBox?.SelectedMeterItem?.Meter?.Expression ?? string.Empty;
-            lockRefresh = false;
-        }
-
-        /// <summary>
         /// A column or variable dragged from the dictionary onto a list becomes the list's meter.
         /// </summary>
         private void DropDataColumn(StiMeterListBox list)
@@ -97,11 +92,6 @@ namespace Stimulsoft.Dashboard.Design.Editors
                 RefreshElementView();
             };
             list.ElementsDragDrop += (sender, args) => DropDataColumn(list);
-            list.ElementsSelectedChanged += (sender, args) =>
-            {
-                selectedListBox = list;
-                RefreshExpression();
-            };
             creators[list] = creator;
         }
         #endregion
@@ -119,16 +109,18 @@ namespace Stimulsoft.Dashboard.Design.Editors
             AttachList(Columns.listBoxColor, StiMeterHelper.RegionMap.GetColor);
             Controls.Add(RegionControl);
 
-            textBoxField = new TextBox { Dock = DockStyle.Bottom };
+            textBoxField = new TextBox { Visible = false };
             textBoxField.TextChanged += (sender, args) =>
             {
-                var meter = selectedListBox?.SelectedMeterItem?.Meter;
-                if (lockRefresh || meter == null) return;
-
-                meter.Expression = textBoxField.Text;
-                RefreshElementView();
+                if (TextBoxField.Text != textBoxField.Text) TextBoxField.Text = textBoxField.Text;
             };
             Controls.Add(textBoxField);
+
+            // The button of the box (the mouse over the box) gets the box's menu, a list's right click the lists' menu.
+            AddExpressionBox(list => TextBoxField.ClientRectangle.Contains(TextBoxField.PointToClient(Cursor.Position))
+                ? new Menu.StiRegionMapExpressionMenu(MenuExpression, textBoxField, this, list)
+                : (Menu.StiExpressionMenu)new Menu.StiRegionMapColumnsExpressionMenu(MenuExpression, TextBoxField, this, list), creators.Keys.ToArray());
+            TextBoxField.TextChanged += (sender, args) => textBoxField.Text = TextBoxField.Text;
 
             ReadPropertiesFromElement();
         }

@@ -18,7 +18,6 @@ namespace Stimulsoft.Dashboard.Design.Editors
     {
         #region Fields
         private readonly TextBox textBoxField;
-        private StiMeterListBox selectedListBox;
         private bool lockRefresh;
         #endregion
 
@@ -57,12 +56,7 @@ namespace Stimulsoft.Dashboard.Design.Editors
         /// <summary>
         /// The expression box shows the expression of the meter selected in the list last selected (empty for none).
         /// </summary>
-        internal void RefreshExpression()
-        {
-            lockRefresh = true;
-            textBoxField.Text = selectedListBox?.SelectedMeterItem?.Meter?.Expression ?? string.Empty;
-            lockRefresh = false;
-        }
+        internal new void RefreshExpression() => base.RefreshExpression();
 
         private StiMeterListBox AddList(Action<IStiAppDataCell> add)
         {
@@ -72,11 +66,6 @@ namespace Stimulsoft.Dashboard.Design.Editors
                 WritePropertiesToElement();
                 RefreshElementView();
             };
-            list.ElementsSelectedChanged += (sender, args) =>
-            {
-                selectedListBox = list;
-                RefreshExpression();
-            };
             Controls.Add(list);
             return list;
         }
@@ -85,22 +74,25 @@ namespace Stimulsoft.Dashboard.Design.Editors
         public StiGaugeElementEditorForm(StiElement element) : base(element)
         {
             Text = Loc.Get("Components", "StiGaugeElement");
-            ClientSize = new Size(240, 320);
+            ClientSize = new Size(240, 344);
 
+            // The editor's own box stays below the lists beside the shared one above them, each showing what the other holds.
             textBoxField = new TextBox { Dock = DockStyle.Top };
             textBoxField.TextChanged += (sender, args) =>
             {
-                var meter = selectedListBox?.SelectedMeterItem?.Meter;
-                if (lockRefresh || meter == null) return;
-
-                meter.Expression = textBoxField.Text;
-                RefreshElementView();
+                if (!lockRefresh) TextBoxField.Text = textBoxField.Text;
             };
             Controls.Add(textBoxField);
 
             SeriesListBox = AddList(cell => GaugeElement?.AddSeries(cell));
             TargetListBox = AddList(cell => GaugeElement?.AddTarget(cell));
             ValuesListBox = AddList(cell => GaugeElement?.AddValue(cell));
+            AddExpressionBox(list => new Menu.StiGaugeExpressionMenu(MenuExpression, TextBoxField, this, list), ValuesListBox, TargetListBox, SeriesListBox).TextChanged += (sender, args) =>
+            {
+                lockRefresh = true;
+                textBoxField.Text = TextBoxField.Text;
+                lockRefresh = false;
+            };
 
             ReadPropertiesFromElement();
         }

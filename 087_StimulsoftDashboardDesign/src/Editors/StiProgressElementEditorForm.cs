@@ -16,12 +16,6 @@ namespace Stimulsoft.Dashboard.Design.Editors
     /// </summary>
     public class StiProgressElementEditorForm : StiElementEditorForm
     {
-        #region Fields
-        private readonly TextBox textBoxField;
-        private StiMeterListBox selectedListBox;
-        private bool lockRefresh;
-        #endregion
-
         #region Properties
         internal StiMeterListBox ValuesListBox { get; }
 
@@ -57,12 +51,7 @@ namespace Stimulsoft.Dashboard.Design.Editors
         /// <summary>
         /// The expression box shows the expression of the meter selected in the list last selected (empty for none).
         /// </summary>
-        internal void RefreshExpression()
-        {
-            lockRefresh = true;
-            textBoxField.Text = selectedListBox?.SelectedMeterItem?.Meter?.Expression ?? string.Empty;
-            lockRefresh = false;
-        }
+        internal new void RefreshExpression() => base.RefreshExpression();
 
         private StiMeterListBox AddList(Action<IStiAppDataCell> add)
         {
@@ -71,11 +60,6 @@ namespace Stimulsoft.Dashboard.Design.Editors
             {
                 WritePropertiesToElement();
                 RefreshElementView();
-            };
-            list.ElementsSelectedChanged += (sender, args) =>
-            {
-                selectedListBox = list;
-                RefreshExpression();
             };
             Controls.Add(list);
             return list;
@@ -87,20 +71,10 @@ namespace Stimulsoft.Dashboard.Design.Editors
             Text = Loc.Get("Components", "StiProgressElement");
             ClientSize = new Size(240, 320);
 
-            textBoxField = new TextBox { Dock = DockStyle.Top };
-            textBoxField.TextChanged += (sender, args) =>
-            {
-                var meter = selectedListBox?.SelectedMeterItem?.Meter;
-                if (lockRefresh || meter == null) return;
-
-                meter.Expression = textBoxField.Text;
-                RefreshElementView();
-            };
-            Controls.Add(textBoxField);
-
             SeriesListBox = AddList(cell => ProgressElement?.AddSeries(cell));
             TargetsListBox = AddList(cell => ProgressElement?.AddTarget(cell));
             ValuesListBox = AddList(cell => ProgressElement?.AddValue(cell));
+            AddExpressionBox(list => new Menu.StiProgressExpressionMenu(MenuExpression, TextBoxField, this, list), ValuesListBox, TargetsListBox, SeriesListBox);
 
             ReadPropertiesFromElement();
         }

@@ -40,7 +40,7 @@ namespace Stimulsoft.Dashboard.Design.Editors
         public StiNumberBoxElementEditorForm(StiElement element) : base(element)
         {
             Text = Loc.Get("Components", "StiNumberBoxElement");
-            ClientSize = new Size(240, 60);
+            ClientSize = new Size(240, 120);
 
             ValuesListBox = TakeDroppedColumn(new StiMeterListBox { Dock = DockStyle.Top, Editor = this, AllowMultipleElements = false }, cell => NumberBoxElement?.AddValueMeter(cell));
             ValuesListBox.ElementsChanged += (sender, args) =>
@@ -49,6 +49,7 @@ namespace Stimulsoft.Dashboard.Design.Editors
                 RefreshElementView();
             };
             Controls.Add(ValuesListBox);
+            AddExpressionBox(list => new Menu.StiNumberBoxExpressionMenu(MenuExpression, TextBoxField, this, list), ValuesListBox);
 
             ReadPropertiesFromElement();
         }

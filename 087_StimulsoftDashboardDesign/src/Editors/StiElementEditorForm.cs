@@ -230,6 +230,7 @@ namespace Stimulsoft.Dashboard.Design.Editors
                 contextMenuBar.SetContextMenuEx(list, MenuExpression);
                 list.Enter += (sender, args) => SelectListBox(list);
                 list.ElementsSelectedChanged += (sender, args) => SelectListBox(list);
+                list.ElementsChanged += (sender, args) => RefreshExpression();
             }
 
             Controls.Add(TextBoxField);

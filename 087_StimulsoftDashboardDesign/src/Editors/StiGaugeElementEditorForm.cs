@@ -74,10 +74,11 @@ namespace Stimulsoft.Dashboard.Design.Editors
         public StiGaugeElementEditorForm(StiElement element) : base(element)
         {
             Text = Loc.Get("Components", "StiGaugeElement");
-            ClientSize = new Size(240, 344);
+            ClientSize = new Size(240, 320);
 
-            // The editor's own box stays below the lists beside the shared one above them, each showing what the other holds.
-            textBoxField = new TextBox { Dock = DockStyle.Top };
+            // The editor's TextBox, kept for the callers that reach the editor's box as a TextBox: hidden, it holds the text of
+            // the shared expression box, both ways.
+            textBoxField = new TextBox { Visible = false };
             textBoxField.TextChanged += (sender, args) =>
             {
                 if (!lockRefresh) TextBoxField.Text = textBoxField.Text;

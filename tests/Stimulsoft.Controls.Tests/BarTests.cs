@@ -245,6 +245,54 @@ namespace Stimulsoft.Controls.Tests
         }
 
         /// <summary>
+        /// A click with the X server's mouse on a menu item that has a sub menu (an expression menu's Field) opens the sub
+        /// menu, as the mouse over it does, at once and again; a click on an item of the sub menu then runs it and closes
+        /// the menus. (Under Mono the click closed the sub menu that the mouse had opened, as a click outside it.)
+        /// </summary>
+        [Fact]
+        public void AClickOnAMenuItemWithASubMenuOpensTheSubMenu()
+        {
+            using (var form = new Form { Size = new Size(300, 300), StartPosition = FormStartPosition.Manual, Location = new Point(50, 50) })
+            {
+                var bar = new Bar { Dock = DockStyle.Top };
+                var insert = new ButtonItem("insert", "Insert");
+                var field = new ButtonItem("field", "Field");
+                var amount = new ButtonItem("amount", "Amount");
+                field.SubItems.Add(amount);
+                insert.SubItems.AddRange(new BaseItem[] { new ButtonItem("count", "Count"), field });
+                bar.Items.Add(insert);
+                form.Controls.Add(bar);
+                bool? openOnClick = null, openOnSecondClick = null;
+                var amountClicked = false;
+                amount.Click += (s, e) => amountClicked = true;
+                var ticks = 0;
+                var timer = new Timer { Interval = 30 };
+                timer.Tick += (s, e) =>
+                {
+                    switch (++ticks)
+                    {
+                        case 1: insert.Popup(form.PointToScreen(new Point(10, 40))); break;
+                        case 5: Press(field.ScreenRectangle.Location + new Size(10, 5), '\0', 1); break;
+                        case 15: openOnClick = field.Expanded; Press(field.ScreenRectangle.Location + new Size(12, 6), '\0', 1); break;
+                        case 25:
+                            openOnSecondClick = field.Expanded;
+                            if (field.Expanded) Press(amount.ScreenRectangle.Location + new Size(10, 5), '\0', 1);
+                            break;
+                        case 35: form.Close(); break;
+                    }
+                };
+                timer.Start();
+                form.ShowDialog();
+                timer.Dispose();
+
+                Assert.True(openOnClick);
+                Assert.True(openOnSecondClick);
+                Assert.True(amountClicked);
+                Assert.False(insert.Expanded);
+            }
+        }
+
+        /// <summary>
         /// F5 typed with the X server's keyboard in a tree beside a user control whose bar has F5 (the reports browser's tree
         /// beside its viewer) reaches the tree; with the focus in the user control, the bar's item runs.
         /// </summary>

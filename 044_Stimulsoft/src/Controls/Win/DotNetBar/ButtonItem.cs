@@ -529,9 +529,12 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			IsMouseDown=true;
 			Invalidate();
 
-			if(VisibleSubItems==0 || IsOnMenu || !ShowSubItems) return;
+			if(VisibleSubItems==0 || !ShowSubItems) return;
 			var onArrow=e.X>=Bounds.Right-SystemInformation.VerticalScrollBarWidth;
-			if(AutoExpandOnClick || onArrow || ShowArrow)
+			// A click on an item of a menu opens its sub menu, as the mouse over it does (under Mono the click has just
+			// closed the sub menu that the mouse opened: it falls outside that drop-down, which holds the keyboard capture).
+			if(IsOnMenu) Expanded=true;
+			else if(AutoExpandOnClick || onArrow || ShowArrow)
 				Expanded=!Expanded;
 		}
 

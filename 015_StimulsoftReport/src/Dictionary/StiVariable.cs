@@ -539,7 +539,7 @@ namespace Stimulsoft.Report.Dictionary
         /// Returns the value of the expression of the variable; a range variable gets the range of the values of its
         /// From and To expressions.
         /// </summary>
-        internal object EvalExpression(StiReport report)
+        public object EvalExpression(StiReport report)
         {
             if (!Range.IsRangeType(Type) || Type.IsAbstract)
                 return Stimulsoft.Report.Engine.StiParser.ParseTextValue(report, new Stimulsoft.Report.Components.StiExpression("{" + Value + "}"));

@@ -315,9 +315,10 @@ namespace Stimulsoft.Dashboard.Components.DatePicker
                 var value = ((IStiAppDictionary)element.Report.Dictionary).GetVariableValueByName(variable.Name);
                 // A variable initialised by an expression stores its text. The text is wrapped in
                 // braces so the parser evaluates it as an expression instead of returning the
-                // literal text.
+                // literal text; a date range's text holds its From and To expressions, which the
+                // variable evaluates itself.
                 if (variable.InitBy == StiVariableInitBy.Expression && !string.IsNullOrEmpty(value as string))
-                    value = StiParser.ParseTextValue($"{{{value}}}", element as StiComponent);
+                    value = variable.Type == typeof(DateTimeRange) ? variable.EvalExpression(element.Report) : StiParser.ParseTextValue($"{{{value}}}", element as StiComponent);
 
                 if (variable.Type == typeof(DateTime) || variable.Type == typeof(DateTime?))
                 {
@@ -347,7 +348,7 @@ namespace Stimulsoft.Dashboard.Components.DatePicker
             {
                 var value = ((IStiAppDictionary)element.Report.Dictionary).GetVariableValueByName(variable.Name);
                 if (variable.InitBy == StiVariableInitBy.Expression && !string.IsNullOrEmpty(value as string))
-                    value = StiParser.ParseTextValue($"{{{value}}}", element);
+                    value = variable.Type == typeof(DateTimeRange) ? variable.EvalExpression(element.Report) : StiParser.ParseTextValue($"{{{value}}}", element);
 
                 if (variable.Type == typeof(DateTime) || variable.Type == typeof(DateTime?))
                 {

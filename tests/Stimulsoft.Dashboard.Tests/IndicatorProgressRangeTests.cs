@@ -406,6 +406,26 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         [Fact]
+        public void DatePickerOnARangeVariableGivenByExpressionsTakesTheirRange()
+        {
+            var report = SalesReport(out var dashboard);
+            report.Dictionary.Variables.Add(new Stimulsoft.Report.Dictionary.StiVariable("", "Period", "Period", "", typeof(DateTimeRange), "", false,
+                Stimulsoft.Report.Dictionary.StiVariableInitBy.Expression, false)
+            {
+                InitByExpressionFrom = "DateTime.Parse(\"2026-02-01\")",
+                InitByExpressionTo = "DateTime.Parse(\"2026-02-28\")"
+            });
+            var datePicker = new Stimulsoft.Dashboard.Components.DatePicker.StiDatePickerElement
+            {
+                ValueMeter = new Stimulsoft.Dashboard.Components.DatePicker.StiValueDatePickerMeter("Period", "Period")
+            };
+            dashboard.Components.Add(datePicker);
+
+            var range = (DateTimeRange)Stimulsoft.Dashboard.Components.DatePicker.StiDatePickerHelper.GetDefaultValue(datePicker);
+            Assert.Equal((new System.DateTime(2026, 2, 1), new System.DateTime(2026, 2, 28)), (range.FromDate, range.ToDate));
+        }
+
+        [Fact]
         public void RangeSelectorStartsAtItsInitialRangeInsideTheData()
         {
             SalesReport(out var dashboard);

@@ -678,7 +678,17 @@ namespace Stimulsoft.Report
         {
             get
             {
-                return Variables.ContainsKey(name) ? Variables[name] : Dictionary?.Variables[name]?.Eval(this);
+                if (Variables.ContainsKey(name)) return Variables[name];
+
+                // An expression which does not evaluate gives no value, as an unset variable: callers read null so.
+                try
+                {
+                    return Dictionary?.Variables[name]?.Eval(this);
+                }
+                catch
+                {
+                    return null;
+                }
             }
             set
             {

@@ -175,5 +175,24 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal("2026-02-01 - 2026-02-28", text);
             Assert.Equal(new System.DateTime(2026, 2, 28), ((DateTimeRange)report["DE"]).To);
         }
+
+        [Fact]
+        public void TheIndexerGivesNullForAVariableWhoseExpressionFails()
+        {
+            var report = new StiReport();
+            report.Dictionary.Variables.Add(new StiVariable("", "V", "V", "", typeof(string), "Foo(", false, StiVariableInitBy.Expression, true));
+
+            Assert.Null(report["V"]);
+        }
+
+        [Fact]
+        public void ADashboardReadsTheValueOfAnExpressionVariableNotItsText()
+        {
+            var report = new StiReport();
+            var variable = new StiVariable("", "Y", "Y", "", typeof(int), "1 + 2", false, StiVariableInitBy.Expression, false);
+            report.Dictionary.Variables.Add(variable);
+
+            Assert.Equal(3, System.Convert.ToInt32(((Stimulsoft.Base.IStiAppVariable)variable).GetValue()));
+        }
     }
 }

@@ -38,7 +38,8 @@ namespace Stimulsoft.Report.Dictionary
 
         object IStiAppVariable.GetValue()
         {
-            return ValueObject;
+            // The value of an expression, not its text (ValueObject), unless a value was set.
+            return InitBy == StiVariableInitBy.Expression && valueObject == null && Dictionary?.Report != null ? Dictionary.Report[Name] : ValueObject;
         }
 
         Type IStiAppVariable.GetCellType()

@@ -785,6 +785,36 @@ namespace Stimulsoft.Report.Design.Tests
             }
         }
             /// <summary>
+        /// A click on the selected key of the region map's key list, which holds the focus, after a column was dropped on its
+        /// value list, makes the key list the one the expression box and the menus serve: the box shows the key's expression.
+        /// </summary>
+        [Fact]
+        public void AClickOnTheRegionMapsFocusedKeyListMakesTheBoxShowTheKey()
+        {
+            var (report, element) = DashboardWith(new Stimulsoft.Dashboard.Components.RegionMap.StiRegionMapElement());
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiRegionMapElementEditorForm>().Single();
+                var columns = editor.Controls.OfType<Stimulsoft.Dashboard.Design.Editors.RegionMap.StiRegionMapDataControl>().Single().ColumnsControl;
+                var lists = columns.Controls.OfType<Stimulsoft.Dashboard.Design.Controls.StiMeterListBox>().ToList();
+                DropColumn(designer, lists[4], "Sales.Region");
+                lists[4].Focus();
+                Application.DoEvents();
+                DropColumn(designer, lists[2], "Sales.Amount");
+                Mouse(lists[4], "OnMouseDown", 10, lists[4].ItemHeight / 2);
+
+                var box = (Control)typeof(Stimulsoft.Dashboard.Design.Editors.StiElementEditorForm)
+                    .GetProperty("TextBoxField", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
+                Assert.Equal("Sales.Region", box.Text);
+                editor.Close();
+            }
+        }
+
+        /// <summary>
         /// The shape element's designer opens its editor; a border size set there is the shape's.
         /// </summary>
         [Fact]

@@ -229,6 +229,7 @@ namespace Stimulsoft.Dashboard.Design.Editors
             {
                 contextMenuBar.SetContextMenuEx(list, MenuExpression);
                 list.Enter += (sender, args) => SelectListBox(list);
+                list.MouseDown += (sender, args) => SelectListBox(list);
                 list.ElementsSelectedChanged += (sender, args) => SelectListBox(list);
                 list.ElementsChanged += (sender, args) => RefreshExpression();
             }

@@ -304,7 +304,7 @@ namespace Stimulsoft.Report.Design.Tests
 
                 var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiGaugeElementEditorForm>().Single();
                 var lists = editor.Controls.OfType<Stimulsoft.Dashboard.Design.Controls.StiMeterListBox>().ToList();
-                var box = editor.Controls.OfType<TextBox>().Single();
+                var box = editor.Controls.OfType<Stimulsoft.Controls.StiMultiEditBox>().Single();
                 var menu = new ButtonItem();
                 new Stimulsoft.Dashboard.Design.Editors.Menu.StiGaugeExpressionMenu(menu, box, editor, lists.Last()).CreateItems();
                 ((BaseItem)menu.SubItems[0]).RaiseClick();
@@ -747,7 +747,7 @@ namespace Stimulsoft.Report.Design.Tests
                 var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiOnlineMapElementEditorForm>().Single();
                 var lists = editor.Controls.OfType<Stimulsoft.Dashboard.Design.Controls.StiMeterListBox>().ToList();
                 var menu = new ButtonItem();
-                new Stimulsoft.Dashboard.Design.Editors.Menu.StiOnlineMapExpressionMenu(menu, editor.Controls.OfType<TextBox>().Single(), editor, lists.Last()).CreateItems();
+                new Stimulsoft.Dashboard.Design.Editors.Menu.StiOnlineMapExpressionMenu(menu, editor.Controls.OfType<Stimulsoft.Controls.StiMultiEditBox>().Single(), editor, lists.Last()).CreateItems();
                 ((BaseItem)menu.SubItems[0]).RaiseClick();
                 DropColumn(designer, lists[lists.Count - 3], "Sales.Region");
 

@@ -16,11 +16,6 @@ namespace Stimulsoft.Dashboard.Design.Editors
     /// </summary>
     public class StiGaugeElementEditorForm : StiElementEditorForm
     {
-        #region Fields
-        private readonly TextBox textBoxField;
-        private bool lockRefresh;
-        #endregion
-
         #region Properties
         internal StiMeterListBox ValuesListBox { get; }
 
@@ -76,24 +71,10 @@ namespace Stimulsoft.Dashboard.Design.Editors
             Text = Loc.Get("Components", "StiGaugeElement");
             ClientSize = new Size(240, 320);
 
-            // The editor's TextBox, kept for the callers that reach the editor's box as a TextBox: hidden, it holds the text of
-            // the shared expression box, both ways.
-            textBoxField = new TextBox { Visible = false };
-            textBoxField.TextChanged += (sender, args) =>
-            {
-                if (!lockRefresh) TextBoxField.Text = textBoxField.Text;
-            };
-            Controls.Add(textBoxField);
-
             SeriesListBox = AddList(cell => GaugeElement?.AddSeries(cell));
             TargetListBox = AddList(cell => GaugeElement?.AddTarget(cell));
             ValuesListBox = AddList(cell => GaugeElement?.AddValue(cell));
-            AddExpressionBox(list => new Menu.StiGaugeExpressionMenu(MenuExpression, TextBoxField, this, list), ValuesListBox, TargetListBox, SeriesListBox).TextChanged += (sender, args) =>
-            {
-                lockRefresh = true;
-                textBoxField.Text = TextBoxField.Text;
-                lockRefresh = false;
-            };
+            AddExpressionBox(list => new Menu.StiGaugeExpressionMenu(MenuExpression, TextBoxField, this, list), ValuesListBox, TargetListBox, SeriesListBox);
 
             ReadPropertiesFromElement();
         }

@@ -23,11 +23,6 @@ namespace Stimulsoft.Dashboard.Design.Editors
     public class StiOnlineMapElementEditorForm : StiElementEditorForm
     {
         #region Fields
-        /// <summary>
-        /// The editor's TextBox, kept for the callers that reach the editor's box as a TextBox: hidden, it holds the text
-        /// of the shared expression box, both ways.
-        /// </summary>
-        private readonly TextBox textBoxField;
         private readonly Dictionary<StiMeterListBox, Func<IStiAppDataCell, StiMeter>> creators = new Dictionary<StiMeterListBox, Func<IStiAppDataCell, StiMeter>>();
         #endregion
 
@@ -128,13 +123,6 @@ namespace Stimulsoft.Dashboard.Design.Editors
             Text = Loc.Get("Components", "StiOnlineMapElement");
             ClientSize = new Size(240, 480);
 
-            textBoxField = new TextBox { Visible = false };
-            textBoxField.TextChanged += (sender, args) =>
-            {
-                if (TextBoxField.Text != textBoxField.Text) TextBoxField.Text = textBoxField.Text;
-            };
-            Controls.Add(textBoxField);
-
             GisDescriptionListBox = AddList(StiMeterHelper.OnlineMap.GetGisDescription);
             GisLineSizeListBox = AddList(StiMeterHelper.OnlineMap.GetGisLineSize);
             GisColorListBox = AddList(StiMeterHelper.OnlineMap.GetGisColor);
@@ -147,7 +135,6 @@ namespace Stimulsoft.Dashboard.Design.Editors
             LatitudeListBox = AddList(StiMeterHelper.OnlineMap.GetLatitude);
 
             AddExpressionBox(list => new Menu.StiOnlineMapExpressionMenu(MenuExpression, TextBoxField, this, list), creators.Keys.Reverse().ToArray());
-            TextBoxField.TextChanged += (sender, args) => textBoxField.Text = TextBoxField.Text;
             // The box takes the focus first, so the editor opens scrolled to it rather than to the bottom list.
             ActiveControl = TextBoxField;
 

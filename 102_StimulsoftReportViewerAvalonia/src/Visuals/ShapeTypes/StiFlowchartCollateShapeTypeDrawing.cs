@@ -24,11 +24,11 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals.ShapeTypes
 			var r = new Rect(0, 0, visual.Width, visual.Height);
 
             Point p1, p2, p3, p4, p5;
-            // Down and Right draw the triangles pointing at each other top-to-bottom; Up, Left and
+            // Left and Right draw the triangles pointing at each other side-to-side; Up, Down and
             // any other value use the mirrored crossing.
             switch (shapeType.Direction)
             {
-                case StiShapeDirection.Down:
+                case StiShapeDirection.Left:
                 case StiShapeDirection.Right:
                     // The outline crosses itself at the centre; the last point repeats the first
                     // to close the second triangle.

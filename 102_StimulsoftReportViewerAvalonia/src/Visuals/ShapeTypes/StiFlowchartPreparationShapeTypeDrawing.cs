@@ -28,10 +28,10 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals.ShapeTypes
             Point p1, p2, p3, p4, p5, p6, p7;
             switch (shapeType.Direction)
             {
-                // Down and Right give a hexagon with pointed left and right ends, each point one
+                // Left and Right give a hexagon with pointed left and right ends, each point one
                 // fifth of the width deep; for a width of 100 the flat top runs from x = 20 to x =
                 // 80.
-                case StiShapeDirection.Down:
+                case StiShapeDirection.Left:
                 case StiShapeDirection.Right:
                     p1 = new Point(r.X, r.Y + h);
                     p2 = new Point(r.X + w, r.Y);
@@ -42,7 +42,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals.ShapeTypes
                     p7 = new Point(r.X, r.Y + h);
                     break;
 
-                // Up, Left and any other value give pointed top and bottom ends, each one fifth of
+                // Up, Down and any other value give pointed top and bottom ends, each one fifth of
                 // the height deep.
                 default:
                     p1 = new Point(r.X, r.Y + h5);

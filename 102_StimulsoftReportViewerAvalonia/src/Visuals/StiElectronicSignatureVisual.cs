@@ -353,10 +353,9 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals
                                         break;
                                 }
 
-                                // The control keeps the bitmap's pixel size while offsets use the
-                                // fitted size.
-                                img.Width = imageBrush.PixelSize.Width;
-                                img.Height = imageBrush.PixelSize.Height;
+                                // The control takes the same size that the offsets use.
+                                img.Width = imageSize.Width;
+                                img.Height = imageSize.Height;
                                 img.RenderTransform = new TranslateTransform(horOffset, vertOffset);
                             }
 

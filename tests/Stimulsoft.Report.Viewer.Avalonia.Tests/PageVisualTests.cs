@@ -170,6 +170,42 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Tests
             Assert.All(regions, region => Assert.True(region.Data.Bounds.Width > 0 && region.Fill != null));
         }
 
+        [AvaloniaFact]
+        public void AStretchedPictureThatKeepsItsProportionsStandsInTheMiddleOfItsBoxWhenCentered()
+        {
+            var report = new StiReport();
+            var title = new StiReportTitleBand(new RectangleD(0, 0, 10, 5));
+            title.Components.Add(new StiImage(new RectangleD(0, 0, 4, 1)) { Name = "Wide" });
+            title.Components.Add(new StiImage(new RectangleD(5, 0, 1, 4)) { Name = "Tall" });
+            report.Pages[0].Components.Add(title);
+            report.Render(false);
+            var page = report.RenderedPages[0];
+            var images = page.GetComponents().OfType<StiImage>().ToList();
+            foreach (var image in images)
+            {
+                image.Image = new System.Drawing.Bitmap(10, 10);
+                image.Stretch = true;
+                image.AspectRatio = true;
+                image.HorAlignment = StiHorAlignment.Center;
+                image.VertAlignment = StiVertAlignment.Center;
+            }
+
+            var visual = new StiPageVisual(null, new StiPageInfo(page, 10), 10);
+            visual.RenderPageContent();
+
+            // The square picture fills the height of the wide box and the width of the tall one, with equal room on
+            // both of its other sides.
+            Assert.Equal(2, images.Count);
+            foreach (var image in images)
+            {
+                var box = visual.Visuals[image];
+                var picture = Assert.Single(box.GetVisualDescendants().OfType<global::Avalonia.Controls.Image>());
+                var place = (global::Avalonia.Media.TranslateTransform)picture.RenderTransform;
+                Assert.Equal(box.Width - picture.Width, 2 * place.X, 1);
+                Assert.Equal(box.Height - picture.Height, 2 * place.Y, 1);
+            }
+        }
+
         private static StiComponentVisual RenderSparkline(System.Data.DataTable table, StiSparkline sparkline)
         {
             var report = new StiReport();

@@ -56,20 +56,22 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals
                         rect = rect.SetHeight((double)imageRect.Height * (double)aspectFactor);
                     }
 
-                    // The fitted rect starts at the top-left. Only Bottom moves it; Center and Top
-                    // leave it there.
+                    // The fitted rect starts at the top-left. Bottom and Center move it; Top
+                    // leaves it there.
                     switch (this.comp.VertAlignment)
                     {
                         case StiVertAlignment.Center:
+                            rect = rect.SetY(this.rectComp.Y + (this.rectComp.Height - rect.Height) / 2);
                             break;
                         case StiVertAlignment.Bottom:
                             rect = rect.SetY(this.rectComp.Bottom - rect.Height);
                             break;
                     }
-                    // Only Right moves the rect; Center, Width and Left keep it at the left edge.
+                    // Right and Center move the rect; Width and Left keep it at the left edge.
                     switch (this.comp.HorAlignment)
                     {
                         case StiHorAlignment.Center:
+                            rect = rect.SetX(this.rectComp.X + (this.rectComp.Width - rect.Width) / 2);
                             break;
                         case StiHorAlignment.Width:
                             break;

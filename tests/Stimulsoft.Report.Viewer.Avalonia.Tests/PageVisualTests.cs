@@ -87,6 +87,29 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Tests
         }
 
         [AvaloniaFact]
+        public void AnIconOfAnIconSetStandsAtTheLeftOfItsTextAndTheTextAfterIt()
+        {
+            var report = new StiReport();
+            var title = new StiReportTitleBand(new RectangleD(0, 0, 10, 2));
+            title.Components.Add(new StiText(new RectangleD(0, 0, 4, 1), "Up") { Name = "Text1" });
+            report.Pages[0].Components.Add(title);
+            report.Render(false);
+            var page = report.RenderedPages[0];
+            var text = page.GetComponents().OfType<StiText>().Single();
+            // The indicator's alignment is left of the middle unless set otherwise.
+            text.Indicator = new StiIconSetIndicator { Icon = StiIcon.ArrowUpGreen };
+
+            var visual = new StiPageVisual(null, new StiPageInfo(page, 10), 10);
+            visual.RenderPageContent();
+
+            var textVisual = visual.Visuals[text];
+            var icon = Assert.Single(textVisual.GetVisualDescendants().OfType<global::Avalonia.Controls.Image>());
+            var label = Assert.Single(textVisual.GetVisualDescendants().OfType<global::Avalonia.Controls.TextBlock>());
+            Assert.Equal(0, ((global::Avalonia.Media.TranslateTransform)icon.RenderTransform).X, 0);
+            Assert.Equal(17, ((global::Avalonia.Media.TranslateTransform)label.RenderTransform).X, 0);
+        }
+
+        [AvaloniaFact]
         public void ASparklineDrawsAColumnForEachValueOfItsDataInTheColorOfItsSign()
         {
             var table = new System.Data.DataTable("Sales");

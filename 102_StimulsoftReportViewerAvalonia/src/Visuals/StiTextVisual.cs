@@ -78,17 +78,14 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals
                     break;
 
                 case ContentAlignment.MiddleLeft:
-                    irect = new global::Avalonia.Rect(irect.X + irect.Width + 1, irect.Y + (irect.Height - height) / 2, width, height);
-                    rectComp = new global::Avalonia.Rect(rectComp.X, rectComp.Y, rectComp.Width - (irect.Width + 1), rectComp.Height);
+                    irect = new global::Avalonia.Rect(irect.X, irect.Y + (irect.Height - height) / 2, width, height);
+                    rectComp = new global::Avalonia.Rect(rectComp.X + irect.Width + 1, rectComp.Y, rectComp.Width - (irect.Width + 1), rectComp.Height);
                     break;
 
                 case ContentAlignment.MiddleCenter:
                     irect = new global::Avalonia.Rect(irect.X + (irect.Width - width) / 2, irect.Y + (irect.Height - height) / 2, width, height);
                     break;
 
-                // When an icon takes the left middle slot, it sits one pixel past the right edge
-                // of the whole rect, and the text width shrinks by the icon width plus one without
-                // moving the text left edge.
                 case ContentAlignment.MiddleRight:
                     irect = new global::Avalonia.Rect(irect.Right - width, irect.Y + (irect.Height - height) / 2, width, height);
                     rectComp = new global::Avalonia.Rect(rectComp.X, rectComp.Y, rectComp.Width - (irect.Width + 1), rectComp.Height);

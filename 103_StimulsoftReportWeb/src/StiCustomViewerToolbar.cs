@@ -123,6 +123,12 @@ namespace Stimulsoft.Report.Web
                         }
                         break;
 
+                    case StiExportFormat.Document:
+                        {
+                            this.SelectedValue = viewer.GetLocalization("FormViewer", "DocumentFile");
+                        }
+                        break;
+
                     case StiExportFormat.Pdf:
                         {
                             this.SelectedValue = viewer.GetLocalization("Export", "ExportTypePdfFile");

@@ -298,7 +298,7 @@ namespace Stimulsoft.Report.Web
                     root.AppendChild(element1);
 
                     var element2 = xmldoc.CreateElement("FileName");
-                    element2.InnerXml = error.FileName;
+                    element2.InnerText = error.FileName;
                     element1.AppendChild(element2);
 
                     element2 = xmldoc.CreateElement("Line");
@@ -310,11 +310,11 @@ namespace Stimulsoft.Report.Web
                     element1.AppendChild(element2);
 
                     element2 = xmldoc.CreateElement("ErrorNumber");
-                    element2.InnerXml = error.ErrorNumber;
+                    element2.InnerText = error.ErrorNumber;
                     element1.AppendChild(element2);
 
                     element2 = xmldoc.CreateElement("ErrorText");
-                    element2.InnerXml = error.ErrorText;
+                    element2.InnerText = error.ErrorText;
                     element1.AppendChild(element2);
                 }
 

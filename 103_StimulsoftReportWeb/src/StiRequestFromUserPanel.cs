@@ -1283,22 +1283,23 @@ namespace Stimulsoft.Report.Web
 			if (typeVariable == typeof(float) || typeVariable == typeof(float?))
 			{
 				float floatPeremennaya = 0;
-				// Both the culture's decimal separator and a dot become a comma before parsing
-				// with the current culture, e.g. "2.5" becomes "2,5". On failure TryParse resets
-				// the out argument to 0, so bad input stores zero instead of throwing.
-				float.TryParse(variableValues[3].Replace(NFD, ",").Replace(".", ","), out floatPeremennaya);
+				// Both a comma and a dot become the culture's decimal separator before parsing
+				// with the current culture, e.g. "2.5" becomes "2,5" where the separator is a
+				// comma. On failure TryParse resets the out argument to 0, so bad input stores
+				// zero instead of throwing.
+				float.TryParse(variableValues[3].Replace(",", NFD).Replace(".", NFD), out floatPeremennaya);
 				report[variableValues[0]] = floatPeremennaya;
 			}
 			if (typeVariable == typeof(double) || typeVariable == typeof(double?))
 			{
 				double  doublePeremennaya = 0;
-				double.TryParse(variableValues[3].Replace(NFD, ",").Replace(".", ","), out doublePeremennaya);
+				double.TryParse(variableValues[3].Replace(",", NFD).Replace(".", NFD), out doublePeremennaya);
 				report[variableValues[0]] = doublePeremennaya;
 			}
 			if (typeVariable == typeof(decimal) || typeVariable == typeof(decimal?))
 			{
 				decimal decimalPeremennaya = 0;
-				decimal.TryParse(variableValues[3].Replace(NFD, ",").Replace(".", ","), out decimalPeremennaya);
+				decimal.TryParse(variableValues[3].Replace(",", NFD).Replace(".", NFD), out decimalPeremennaya);
 				report[variableValues[0]] = decimalPeremennaya;
 			}
 			if (typeVariable == typeof(int) || typeVariable == typeof(int?))
@@ -1406,24 +1407,24 @@ namespace Stimulsoft.Report.Web
 			{
 				float floatFromValue = 0;
 				float floatToValue = 0;
-				float.TryParse(variableValues[2].Replace(NFD, ",").Replace(".", ","), out floatFromValue);
-				float.TryParse(variableValues[3].Replace(NFD, ",").Replace(".", ","), out floatToValue);
+				float.TryParse(variableValues[2].Replace(",", NFD).Replace(".", NFD), out floatFromValue);
+				float.TryParse(variableValues[3].Replace(",", NFD).Replace(".", NFD), out floatToValue);
 				report[variableValues[0]] = new FloatRange(floatFromValue, floatToValue);
 			}
 			if (typeVariable == typeof(DoubleRange))
 			{
 				double doubleFromValue = 0;
 				double doubleToValue = 0;
-				double.TryParse(variableValues[2].Replace(NFD, ",").Replace(".", ","), out doubleFromValue);
-				double.TryParse(variableValues[3].Replace(NFD, ",").Replace(".", ","), out doubleToValue);
+				double.TryParse(variableValues[2].Replace(",", NFD).Replace(".", NFD), out doubleFromValue);
+				double.TryParse(variableValues[3].Replace(",", NFD).Replace(".", NFD), out doubleToValue);
 				report[variableValues[0]] = new DoubleRange(doubleFromValue, doubleToValue);
 			}
 			if (typeVariable == typeof(DecimalRange))
 			{
 				decimal decimalFromValue = 0;
 				decimal decimalToValue = 0;
-				decimal.TryParse(variableValues[2].Replace(NFD, ",").Replace(".", ","), out decimalFromValue);
-				decimal.TryParse(variableValues[3].Replace(NFD, ",").Replace(".", ","), out decimalToValue);
+				decimal.TryParse(variableValues[2].Replace(",", NFD).Replace(".", NFD), out decimalFromValue);
+				decimal.TryParse(variableValues[3].Replace(",", NFD).Replace(".", NFD), out decimalToValue);
 				report[variableValues[0]] = new DecimalRange(decimalFromValue, decimalToValue);
 			}
 			if (typeVariable == typeof(IntRange))
@@ -1524,7 +1525,7 @@ namespace Stimulsoft.Report.Web
 				for (int counterItem = 0; counterItem < stringsValue.Length; counterItem++)
 				{
 					float floatValueItem = 0;
-					float.TryParse(stringsValue[counterItem].Replace(NFD, ",").Replace(".", ","), out floatValueItem);
+					float.TryParse(stringsValue[counterItem].Replace(",", NFD).Replace(".", NFD), out floatValueItem);
 					floatListValue.Add(floatValueItem);
 				}
 				report[variableValues[0]] = floatListValue;
@@ -1542,7 +1543,7 @@ namespace Stimulsoft.Report.Web
 				for (int counterItem = 0; counterItem < stringsValue.Length; counterItem++)
 				{
 					double doubleValueItem = 0;
-					double.TryParse(stringsValue[counterItem].Replace(NFD, ",").Replace(".", ","), out doubleValueItem);
+					double.TryParse(stringsValue[counterItem].Replace(",", NFD).Replace(".", NFD), out doubleValueItem);
 					doubleListValue.Add(doubleValueItem);
 				}
 				report[variableValues[0]] = doubleListValue;
@@ -1558,7 +1559,7 @@ namespace Stimulsoft.Report.Web
 				for (int counterItem = 0; counterItem < stringsValue.Length; counterItem++)
 				{
 					decimal decimalValueItem = 0;
-					decimal.TryParse(stringsValue[counterItem].Replace(NFD, ",").Replace(".", ","), out decimalValueItem);
+					decimal.TryParse(stringsValue[counterItem].Replace(",", NFD).Replace(".", NFD), out decimalValueItem);
 					decimalListValue.Add(decimalValueItem);
 				}
 				report[variableValues[0]] = decimalListValue;

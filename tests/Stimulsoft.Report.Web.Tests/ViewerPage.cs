@@ -29,7 +29,13 @@ namespace Stimulsoft.Report.Web.Tests
         {
             base.OnLoad(e);
             if (!IsPostBack && !IsCallback)
-                viewer.Report = OrdersReport();
+            {
+                var report = OrdersReport();
+                // A number requested from the user too, shown in the title.
+                report.Dictionary.Variables.Add(new StiVariable("", "Rate", "Rate", "", typeof(double), "1", false, StiVariableInitBy.Value, true));
+                ((StiText)report.GetComponentByName("Title")).Text = "Orders of {Customer} at {Rate}";
+                viewer.Report = report;
+            }
         }
 
         /// <summary>

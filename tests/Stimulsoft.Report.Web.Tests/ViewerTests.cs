@@ -82,5 +82,18 @@ namespace Stimulsoft.Report.Web.Tests
             var answer = WebHost.Instance.Request("viewer.axd", "", Callback(first.Text, "viewer", values));
             Assert.True(answer.Text.Contains("Orders of Alice"), "Orders of Alice");
         }
+
+        [Fact]
+        public void ParametersPanelTakesAFractionalNumberWithItsDecimalPoint()
+        {
+            var first = WebHost.Instance.Request("viewer.axd", "", null);
+            Assert.True(first.Text.Contains("Orders of Nobody at 1"), "Orders of Nobody at 1");
+
+            var values = "SubmitParams" + string.Join("~!~",
+                string.Join("~#~", "Customer", "false", "", "Alice", "false"),
+                string.Join("~#~", "Rate", "false", "", "2.5", "false"));
+            var answer = WebHost.Instance.Request("viewer.axd", "", Callback(first.Text, "viewer", values));
+            Assert.True(answer.Text.Contains("Orders of Alice at " + (2.5).ToString()), answer.Text);
+        }
     }
 }

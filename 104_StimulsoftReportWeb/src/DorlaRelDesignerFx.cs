@@ -3338,8 +3338,8 @@ namespace Stimulsoft.Report.Web
             // "<ID>_swf". The target div 'flashContent' must exist, and RenderFlashWrapper creates
             // it. Because that id is fixed, only one designer can be embedded per page.
             script.Text = string.Format("swfobject.embedSWF('{0}','flashContent','100%','100%','11.1.0','{1}',{{config:'{2}',url:'{3}',version:'{4}',theme:'{5}',id:'{6}',cachetimeout:'{7}',cachemode:'{8}',cacheitempriority:'{9}',clientguid:'{10}'}},{{quality:'high',bgcolor:'{11}',allowscriptaccess:'always',allowfullscreen:true,wmode:'{12}'}},{{id:'{6}_swf',name:'{6}_swf',align:'middle'}});",
-                string.Format(dllsUrl, "DesignerFx_Web.swf"),
-                string.Format(dllsUrl, "Install.swf"),
+                HttpUtility.JavaScriptStringEncode(string.Format(dllsUrl, "DesignerFx_Web.swf")),
+                HttpUtility.JavaScriptStringEncode(string.Format(dllsUrl, "Install.swf")),
                 HttpUtility.UrlEncode(configText),             //config
                 HttpUtility.UrlEncode(serverUrl),              //url
                 HttpUtility.UrlEncode(keyBytes),               //version

@@ -24,9 +24,12 @@ namespace Stimulsoft.Report.Web
 	{
 		#region Fields
 	    private static int keySize = 384;
+	    [ThreadStatic]
 	    private static DorlaRelDesigner designer = null;
 
+	    [ThreadStatic]
 	    private static RSACryptoServiceProvider serverRsa;
+	    [ThreadStatic]
 	    private static RSACryptoServiceProvider clientRsa;
 		#endregion
 
@@ -120,13 +123,14 @@ namespace Stimulsoft.Report.Web
 
         public static byte[] Encrypt(byte[] dataToEncrypt)
         {
-            if (clientRsa.KeySize == 0) return null;
+            RSACryptoServiceProvider rsa = ClientRsa;
+            if (rsa == null || rsa.KeySize == 0) return null;
 
             byte[] randomAesKey = StiEncryption.GenerateRandomKey();
 
             byte[] encryptedData = StiEncryption.Encrypt(dataToEncrypt, randomAesKey);
 
-            var encryptedAesKey = clientRsa.Encrypt(randomAesKey, false);
+            var encryptedAesKey = rsa.Encrypt(randomAesKey, false);
 
             byte[] resultData = new byte[encryptedAesKey.Length + encryptedData.Length];
             Array.Copy(encryptedAesKey, 0, resultData, 0, encryptedAesKey.Length);

@@ -367,7 +367,7 @@ namespace Stimulsoft.Report.Web
             if ((type == typeof(float)) || (type == typeof(float?)))
             {
                 float floatData = 0;
-                float.TryParse(stringValue.Replace(".", ",").Replace(",", numberSeparator), out floatData);
+                float.TryParse((stringValue ?? string.Empty).Replace(".", ",").Replace(",", numberSeparator), out floatData);
                 report[variableName] = floatData;
                 return;
             }
@@ -375,7 +375,7 @@ namespace Stimulsoft.Report.Web
             if ((type == typeof(double)) || (type == typeof(double?)))
             {
                 double doubleData = 0;
-                double.TryParse(stringValue.Replace(".", ",").Replace(",", numberSeparator), out doubleData);
+                double.TryParse((stringValue ?? string.Empty).Replace(".", ",").Replace(",", numberSeparator), out doubleData);
                 report[variableName] = doubleData;
                 return;
             }
@@ -383,7 +383,7 @@ namespace Stimulsoft.Report.Web
             if ((type == typeof(decimal)) || (type == typeof(decimal?)))
             {
                 Decimal decimData = new Decimal(0);
-                Decimal.TryParse(stringValue.Replace(".", ",").Replace(",", numberSeparator), out decimData);
+                Decimal.TryParse((stringValue ?? string.Empty).Replace(".", ",").Replace(",", numberSeparator), out decimData);
                 report[variableName] = decimData;
                 return;
             }
@@ -863,6 +863,17 @@ namespace Stimulsoft.Report.Web
             #endregion          
         }
 
+        private static string GetDrillDownReportFile(StiReport report, string reportFile)
+        {
+            foreach (StiComponent comp in report.GetComponents())
+            {
+                if (comp.Interaction != null && comp.Interaction.DrillDownEnabled && !string.IsNullOrEmpty(comp.Interaction.DrillDownReport) &&
+                    (comp.Interaction.DrillDownReport == reportFile || XmlConvert.EncodeName(comp.Interaction.DrillDownReport) == reportFile))
+                    return comp.Interaction.DrillDownReport;
+            }
+            return null;
+        }
+
         private static StiReport ApplyDrillDown(StiReport report, XmlNode drillDownParameters)
         {
             int pageIndex = -1; int componentIndex = -1;
@@ -949,8 +960,11 @@ namespace Stimulsoft.Report.Web
             }
             else if (reportFile.Length > 0)
             {
+                string drillDownFile = GetDrillDownReportFile(report, reportFile);
+                if (drillDownFile == null)
+                    throw new Exception("Drill-down report is not available.");
                 drillDownReport = new StiReport();
-                drillDownReport.Load(reportFile);
+                drillDownReport.Load(drillDownFile);
             }
             #endregion
 

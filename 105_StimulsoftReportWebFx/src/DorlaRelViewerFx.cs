@@ -1379,10 +1379,11 @@ namespace Stimulsoft.Report.WebFx
                         #region LoadReportFile
                         case "LoadReportFile":
 
+                            string reportFilePath = GetReportFilePath(inDataString);
                             report = new StiReport();
                             if (inDataString.EndsWith(".mrt"))
-                                Report.Load(inDataString);
-                            else Report.LoadDocument(inDataString);
+                                Report.Load(reportFilePath);
+                            else Report.LoadDocument(reportFilePath);
 							outString = StiReportClass.GetReportSnapshot(Report);
 							ResponseData(outString);
 							break;
@@ -1893,6 +1894,16 @@ namespace Stimulsoft.Report.WebFx
 			string fullPath = Path.GetFullPath(LocalizationDirectory + fileName);
 			if (!fullPath.StartsWith(baseDirectory, StringComparison.OrdinalIgnoreCase))
 				throw new UnauthorizedAccessException("The localization file must be located in the localization directory.");
+			return fullPath;
+		}
+
+		private string GetReportFilePath(string fileName)
+		{
+			string baseDirectory = Path.GetFullPath(Page.Request.PhysicalApplicationPath);
+			if (!baseDirectory.EndsWith(Path.DirectorySeparatorChar.ToString())) baseDirectory += Path.DirectorySeparatorChar;
+			string fullPath = Path.GetFullPath(Path.Combine(baseDirectory, fileName));
+			if (!fullPath.StartsWith(baseDirectory, StringComparison.OrdinalIgnoreCase))
+				throw new UnauthorizedAccessException("The report file must be located in the application directory.");
 			return fullPath;
 		}
 

@@ -328,21 +328,21 @@ namespace Stimulsoft.Report.MvcMobile
             else if ((type == typeof(float)) || (type == typeof(float?)))
             {
                 float val = 0;
-                float.TryParse(stringValue.Replace(".", ",").Replace(",", currentDecimal), out val);
+                float.TryParse((stringValue ?? string.Empty).Replace(".", ",").Replace(",", currentDecimal), out val);
                 report[variableName] = val;
                 return;
             }
             else if ((type == typeof(double)) || (type == typeof(double?)))
             {
                 double val = 0;
-                double.TryParse(stringValue.Replace(".", ",").Replace(",", currentDecimal), out val);
+                double.TryParse((stringValue ?? string.Empty).Replace(".", ",").Replace(",", currentDecimal), out val);
                 report[variableName] = val;
                 return;
             }
             else if ((type == typeof(decimal)) || (type == typeof(decimal?)))
             {
                 decimal val = 0;
-                decimal.TryParse(stringValue.Replace(".", ",").Replace(",", currentDecimal), out val);
+                decimal.TryParse((stringValue ?? string.Empty).Replace(".", ",").Replace(",", currentDecimal), out val);
                 report[variableName] = val;
                 return;
             }

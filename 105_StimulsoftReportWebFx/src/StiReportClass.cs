@@ -404,7 +404,7 @@ namespace  Stimulsoft.Report.WebFx
             if (type == typeof(float) || type == typeof(float?))
             {
                 var value = 0f;
-                float.TryParse(stringValue.Replace(".", ",").Replace(",", numberSeparator), out value);
+                float.TryParse((stringValue ?? string.Empty).Replace(".", ",").Replace(",", numberSeparator), out value);
                 report[variableName] = value;
                 return;
             }
@@ -412,7 +412,7 @@ namespace  Stimulsoft.Report.WebFx
             if (type == typeof(double) || type == typeof(double?))
             {
                 var value = 0d;
-                double.TryParse(stringValue.Replace(".", ",").Replace(",", numberSeparator), out value);
+                double.TryParse((stringValue ?? string.Empty).Replace(".", ",").Replace(",", numberSeparator), out value);
                 report[variableName] = value;
                 return;
             }
@@ -420,7 +420,7 @@ namespace  Stimulsoft.Report.WebFx
             if (type == typeof(decimal) || type == typeof(decimal?))
             {
                 var value = 0m;
-                decimal.TryParse(stringValue.Replace(".", ",").Replace(",", numberSeparator), out value);
+                decimal.TryParse((stringValue ?? string.Empty).Replace(".", ",").Replace(",", numberSeparator), out value);
                 report[variableName] = value;
                 return;
             }

@@ -59,8 +59,7 @@ namespace Stimulsoft.Report.Dialogs
                 {
                     reportControl.InvokeClick(reportControl, e);
                     // Only real Button elements raise the provider-level button click. Other
-                    // elements reach OnClick only if something else attaches it, because
-                    // ConvertReportControlToControl attaches it to buttons alone.
+                    // elements reach OnClick through OnMouseClick.
                     bool isButton = (sender is System.Windows.Controls.Button);
                     if (isButton) this.InvokeButtonClick(sender, e);
                 }
@@ -95,12 +94,12 @@ namespace Stimulsoft.Report.Dialogs
         }
 
         /// <summary>
-        /// For non-button elements a mouse press counts as a click, and it is reported as a second
-        /// MouseDown. The report control therefore receives InvokeMouseDown twice for one press.
+        /// For non-button elements a mouse press counts as a click, and it is reported as a
+        /// click.
         /// </summary>
         private void OnMouseClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            OnMouseDown(sender, e);
+            OnClick(sender, e);
         }
 
         private void OnGotFocus(object sender, System.Windows.RoutedEventArgs e)
@@ -307,7 +306,7 @@ namespace Stimulsoft.Report.Dialogs
             }
             else
             {
-                // Non-button elements get OnMouseClick, which reports a second MouseDown. Buttons
+                // Non-button elements get OnMouseClick, which reports a click. Buttons
                 // instead use Click, which fires after the mouse is released.
                 control.MouseDown += new System.Windows.Input.MouseButtonEventHandler(OnMouseClick);
             }
@@ -740,6 +739,7 @@ namespace Stimulsoft.Report.Dialogs
                     comboBox.IsEditable = false;
                     break;
             }
+            if (!string.IsNullOrEmpty(comboBoxControl.Text)) comboBox.Text = comboBoxControl.Text;
 			comboBox.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(OnSelectionChanged);
 
 		    return comboBox;
@@ -1068,9 +1068,8 @@ namespace Stimulsoft.Report.Dialogs
 		protected virtual void ConvertGroupBoxToReportControl(StiGroupBoxControl groupBoxControl, System.Windows.FrameworkElement groupBox)
 		{
             this.ConvertControlToReportControl(groupBoxControl, groupBox);
-			// Group box Content is the inner Canvas, so this always sets Text to null. The header
-			// is not read here.
-			groupBoxControl.Text = ((System.Windows.Controls.GroupBox)groupBox).Content as string;
+			// Group box Content is the inner Canvas, so the caption is read from the header.
+			groupBoxControl.Text = ((System.Windows.Controls.GroupBox)groupBox).Header as string;
 		}
 
 		protected virtual void ConvertListBoxToReportControl(StiListBoxControl listBoxControl, System.Windows.Controls.ListBox listBox)
@@ -1441,6 +1440,7 @@ namespace Stimulsoft.Report.Dialogs
 			try
 			{
 				this.formControl = formControl as Stimulsoft.Report.Dialogs.StiForm;
+				this.form = null;
 
 				this.PrepareForm();
 

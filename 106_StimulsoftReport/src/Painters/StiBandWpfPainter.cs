@@ -67,6 +67,7 @@ namespace Stimulsoft.Report.Painters
 			
 			DrawingVisual drawingVisual = new DrawingVisual();
 			DrawingContext drawingContext = drawingVisual.RenderOpen();
+            drawingContext.PushTransform(new System.Windows.Media.TranslateTransform(-rect.Left, -rect.Top));
 			if (component.IsDesigning)
 			{
 				Rect headerRect = new Rect(rect.Left, rect.Top, rect.Width, band.HeaderSize);				
@@ -136,7 +137,7 @@ namespace Stimulsoft.Report.Painters
                         StiDataBand dataBand = band as StiDataBand;
                         // The master link is shown only for data bands that have a master, and
                         // only after a non-empty title.
-                        if (dataBand != null && dataBand.MasterComponent != null && width2 > 0)
+                        if (dataBand != null && dataBand.MasterComponent != null && width2 > 0 && headerRect.Width - width2 > 0)
                         {
                             // The master text fills the rest of the strip and is right-aligned, so
                             // it sits against the right edge. Its left edge starts 4 units back
@@ -182,9 +183,8 @@ namespace Stimulsoft.Report.Painters
 			}
 
 			#region Script
-            // The translate moves page coordinates to image coordinates and is popped straight
-            // away. It must be popped before Close so the push and pop calls stay balanced.
-            drawingContext.PushTransform(new System.Windows.Media.TranslateTransform(-rect.Left, -rect.Top));
+            // The translate moves page coordinates to image coordinates and is popped once drawing
+            // is done. It must be popped before Close so the push and pop calls stay balanced.
             var e = new StiPaintEventArgs(drawingContext, RectangleD.Empty);
             drawingContext.Pop();
 			#endregion						

@@ -230,7 +230,7 @@ namespace Stimulsoft.Report.Painters
                     // is still drawn at full width.
                     if (rect.Width > cRect.Width - orderSize.Width)
                     {
-                        rect.Width = cRect.Width - orderSize.Width;
+                        rect.Width = Math.Max(0, cRect.Width - orderSize.Width);
                     }
 
                     StiWpfDrawing.DrawRectangle(dc, Brushes.Green, null, rect);

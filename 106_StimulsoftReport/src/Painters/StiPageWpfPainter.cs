@@ -228,9 +228,9 @@ namespace Stimulsoft.Report.Painters
             dc.Pop();
 
             //draw before watermark
-            dc.PushTransform(new TranslateTransform(-offsetX, -offsetY));
+            // Both watermark passes cover the whole paper from the page origin, as the designers
+            // draw them.
             PaintWatermark(page, dc, false);
-            dc.Pop();
 
             #region Paint segments
             if (!page.DenyDrawSegmentMode)

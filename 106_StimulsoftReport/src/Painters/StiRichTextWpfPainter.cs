@@ -145,6 +145,10 @@ namespace Stimulsoft.Report.Painters
 
                             Stimulsoft.Report.Wpf.StiRtfHelper.SetRtf(rtb, richText.RtfText);
 
+                            rtb.Measure(new System.Windows.Size(rect2.Width, rect2.Height));
+                            rtb.Arrange(new System.Windows.Rect(0, 0, rect2.Width, rect2.Height));
+                            dpd.RemoveValueChanged(rtb.Document, SetZero);
+
                             VisualBrush vb = new VisualBrush(rtb);
                             // With Stretch.None the visual is drawn at its own size and is not
                             // scaled to fill the rectangle.
@@ -199,6 +203,7 @@ namespace Stimulsoft.Report.Painters
                                 (int)((double)hDiv * roundValue), 96d * roundValue, 96d * roundValue,
                                 PixelFormats.Pbgra32);
                             rtbBitmap.Render(rtb);
+                            dpd.RemoveValueChanged(rtb.Document, SetZero);
 
                             g.DrawImage(rtbBitmap, rect2);
                             #endregion

@@ -24,8 +24,8 @@ namespace Stimulsoft.Report.Painters
         #region Methods
         /// <summary>
         /// Cell rectangle 300 wide, image 100 px, MultipleFactor 2: the image is drawn 200 wide and
-        /// centred at X + 50. When the image is larger than the cell, destRect keeps the cell's
-        /// left or top edge and the clip pushed below trims the overflow.
+        /// centred at X + 50. When the image is larger than the cell, destRect is moved so the
+        /// aligned part of the image lies in the cell, and the clip pushed below trims the overflow.
         /// </summary>
         public void PaintImage(StiView view, DrawingContext dc, Rect rect)
         {
@@ -111,7 +111,9 @@ namespace Stimulsoft.Report.Painters
 
                         // In the unstretched branches the destination always gets the image's
                         // natural size times the zoom factor. Only the position depends on
-                        // alignment.
+                        // alignment: a crop moves the image back by the cropped part.
+                        destRect.X -= srcRect.X * mulFactor;
+                        destRect.Y -= srcRect.Y * mulFactor;
                         destRect.Width = imageForPaint.Width * mulFactor;
                         destRect.Height = imageForPaint.Height * mulFactor;
                     }

@@ -108,6 +108,8 @@ namespace Stimulsoft.Report.Painters
 
                 // The destination takes the full scaled image size, so the crop is enforced by the
                 // clip pushed below, not by this rectangle.
+                destRect.X -= srcRect.X * multipleFactor;
+                destRect.Y -= srcRect.Y * multipleFactor;
                 destRect.Width = image.Width * multipleFactor;
                 destRect.Height = image.Height * multipleFactor;
             }

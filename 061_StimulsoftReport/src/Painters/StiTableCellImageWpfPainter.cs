@@ -318,9 +318,9 @@ namespace Stimulsoft.Report.Painters
             #region PrePaint
             if (e.DrawBorderFormatting)
             {
-                // A disabled cell raises no Painting event, but it still gets Painted, with Cancel
-                // cleared.
-                if (!imageCell.Enabled)
+                // Outside the designer a disabled cell raises no Painting event, but it still gets
+                // Painted, with Cancel cleared.
+                if (!imageCell.Enabled && !imageCell.IsDesigning)
                 {
                     e.Cancel = false;
                     cellView.InvokePainted(cellView, e);

@@ -95,7 +95,7 @@ namespace Stimulsoft.Report.Painters
                 cellRichText.InvokePainting(cellRichText, e);
             }
 
-            if (!cellRichText.Enabled)
+            if (!cellRichText.Enabled && !cellRichText.IsDesigning)
             {
                 e.Cancel = false;
                 cellRichText.InvokePainted(cellRichText, e);

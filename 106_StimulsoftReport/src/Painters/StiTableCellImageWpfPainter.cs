@@ -271,7 +271,7 @@ namespace Stimulsoft.Report.Painters
 
             view.InvokePainting(view, e);
 
-            if (!component.Enabled)
+            if (!component.Enabled && !component.IsDesigning)
             {
                 e.Cancel = false;
                 view.InvokePainted(view, e);

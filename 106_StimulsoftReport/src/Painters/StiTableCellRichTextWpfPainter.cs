@@ -83,7 +83,7 @@ namespace Stimulsoft.Report.Painters
 
             richText.InvokePainting(richText, e);
 
-            if (!richText.Enabled)
+            if (!richText.Enabled && !richText.IsDesigning)
             {
                 e.Cancel = false;
                 richText.InvokePainted(richText, e);

@@ -200,10 +200,9 @@ namespace Stimulsoft.Report.Painters
                 throw new Exception("StiWpfPainter can work only with System.Windows.Media.DrawingContext context!");
 
             component.InvokePainting(component, e);
-            // A disabled cell still raises Painted, with Cancel cleared, so handlers always see a
-            // Painting/Painted pair. Only the text painter falls through to the designer check
-            // below.
-            if (!component.Enabled)
+            // Outside the designer a disabled cell still raises Painted, with Cancel cleared, so
+            // handlers always see a Painting/Painted pair.
+            if (!component.Enabled && !component.IsDesigning)
             {
                 e.Cancel = false;
                 component.InvokePainted(component, e);

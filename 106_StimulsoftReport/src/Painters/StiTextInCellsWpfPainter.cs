@@ -227,7 +227,7 @@ namespace Stimulsoft.Report.Painters
                             Point pLoc = new Point(r.Left, r.Top + (r.Height - ft.Height) / 2);
                             dc.DrawText(ft, pLoc);
                         }
-                        PaintBorder(textInCellsComp, dc, r);
+                        ((StiComponentWpfPainter)this).PaintBorder(textInCellsComp, dc, r);
                         x += offsetDx + offsetX;
                     }
                     y += offsetDy + offsetY;

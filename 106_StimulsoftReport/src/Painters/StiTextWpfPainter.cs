@@ -186,12 +186,12 @@ namespace Stimulsoft.Report.Painters
             }
 
             StiWpfDrawing.DrawRectangle(dc, StiBrushHelper.BrushToWpfBrush(text.Brush), null, rect);
-            // The image origin comes from the rectangle after the indicator has narrowed it, so
-            // the translation below uses that rectangle's corner.
+            // The image origin comes from the full paint rectangle, so the translation below uses
+            // that rectangle's corner rather than the one narrowed by the indicator.
             rect = StiRectangleHelper.RectangleDToRect(this.PaintIndicator(text, dc, rectD));
 
             // Moves the report position to the image origin. Pop must come before Close.
-            dc.PushTransform(new TranslateTransform(-rect.Left, -rect.Top));
+            dc.PushTransform(new TranslateTransform(-rectD.Left, -rectD.Top));
             StiPaintEventArgs e = new StiPaintEventArgs(dc, RectangleD.Empty);
             this.Paint(component, e);
             dc.Pop();

@@ -47,9 +47,9 @@ namespace Stimulsoft.Report.Painters
                         if (imageToDraw != null)
                         {
                             // If the scaled picture fits, the destination is shifted; otherwise
-                            // the destination stays put and the image region is cropped to the
-                            // middle. Example: area 100 wide, factor 1, image 300 wide gives
-                            // sourceRect.X = (300 - 100) / 2 = 100.
+                            // the image region is cropped to the middle, and the destination is
+                            // moved back by the crop below. Example: area 100 wide, factor 1,
+                            // image 300 wide gives sourceRect.X = (300 - 100) / 2 = 100.
                             if (source.Width > imageToDraw.Width * factor)
                                 source.X = source.X + (source.Width - imageToDraw.Width * factor) / 2;
                             else
@@ -113,6 +113,8 @@ namespace Stimulsoft.Report.Painters
                 // full area is used.
                 if (imageToDraw != null)
                 {
+                    source.X = source.X - sourceRect.X * factor;
+                    source.Y = source.Y - sourceRect.Y * factor;
                     source.Width = imageToDraw.Width * factor;
                     source.Height = imageToDraw.Height * factor;
                 }

@@ -89,9 +89,9 @@ namespace Stimulsoft.Report.Painters
         
         public override SizeF MeasureString(string text, StiFontGeom font, int width, StiStringFormatGeom sf)
         {
-            // The int width is passed where GetTextInfo expects an angle, so it ends up in
-            // textInfo.Angle and does not limit wrapping.
-            StiTextInfo textInfo = GetTextInfo(text, width, font, sf);
+            // The text is measured unrotated, and the given width is carried in the rect.
+            StiTextInfo textInfo = GetTextInfo(text, 0, font, sf);
+            textInfo.Rect = new Rect(0, 0, width, double.MaxValue);
             Size size = StiTextHelper.MeasureText(textInfo);
 
             return new SizeF((float)size.Width, (float)size.Height);

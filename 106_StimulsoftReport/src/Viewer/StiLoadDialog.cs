@@ -19,6 +19,7 @@ namespace Stimulsoft.Report.Viewer
         private string fileName;
         private bool isStoped = false;
         private StiReport report;
+        private Exception loadException;
         #endregion
 
         #region Methods
@@ -62,7 +63,7 @@ namespace Stimulsoft.Report.Viewer
                     StiSettings.Save();
                 }
 
-                file = new FileStream(openFileDialog.FileName, FileMode.Open);
+                file = new FileStream(openFileDialog.FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 this.fileName = openFileDialog.FileName;
 
                 // The ".mdx" check assumes a name of at least four characters and is
@@ -158,6 +159,13 @@ namespace Stimulsoft.Report.Viewer
             // Clear drops the viewer reference, so this instance cannot be reused after one load
             // and must be recreated.
             this.Clear();
+
+            if (loadException != null)
+            {
+                Exception ex = loadException;
+                loadException = null;
+                throw ex;
+            }
         }
 
         private void worker_DoWork(object sender, DoWorkEventArgs e)
@@ -179,10 +187,10 @@ namespace Stimulsoft.Report.Viewer
                 StiLogService.Write(this.viewerControl.GetType(), "Load document...ERROR");
                 StiLogService.Write(this.viewerControl.GetType(), ex);
 
-                // A rethrown exception ends up in the worker's completion result, which is never
-                // read here, so it does not reach the caller.
+                // The exception is kept and rethrown on the calling thread once loading has been
+                // cleaned up.
                 if (!StiOptions.Engine.HideExceptions)
-                    throw;
+                    loadException = ex;
             }
         }
 

@@ -17,6 +17,7 @@ namespace Stimulsoft.Report.Viewer
         private SaveLoad.StiDocumentSLService service;
         private bool isStoped = false;
         private StiReport report;
+        private Exception loadException;
         #endregion
 
         #region Methods
@@ -105,6 +106,13 @@ namespace Stimulsoft.Report.Viewer
                     ((IDisposable)worker).Dispose();
                 }
             }
+
+            if (loadException != null)
+            {
+                Exception ex = loadException;
+                loadException = null;
+                throw ex;
+            }
         }
 
         private void worker_DoWork(object sender, DoWorkEventArgs e)
@@ -126,8 +134,10 @@ namespace Stimulsoft.Report.Viewer
                 StiLogService.Write(this.viewerControl.GetType(), "Load document...ERROR");
                 StiLogService.Write(this.viewerControl.GetType(), ex);
 
+                // The exception is kept and rethrown on the calling thread once loading has been
+                // cleaned up.
                 if (!StiOptions.Engine.HideExceptions)
-                    throw;
+                    loadException = ex;
             }
         }
 

@@ -33,23 +33,33 @@ namespace Stimulsoft.Report.Viewer
 
             if (!isExtMatch) return;
 
-            string passw = string.Empty;
-            // The password window is shown non-modally and its Password is read right away, so the
-            // key is whatever the window holds at that moment.
+            // The password window is not modal, so loading goes on in its Closed handler, with the
+            // Password it holds once it closes with OK.
             if (fileName.Substring(fileName.Length - 4, 4) == ".mdx")
             {
                 Wpf.StiLoadPasswordWindow passForm = new Wpf.StiLoadPasswordWindow();
+                passForm.ParentPopup = this.viewerControl;
                 passForm.FileName = fileName;
+                passForm.Closed += delegate
+                {
+                    if (passForm.DialogResult) Load(fileName, passForm.Password);
+                };
                 passForm.Show();
-                passw = passForm.Password;
             }
+            else
+            {
+                Load(fileName, string.Empty);
+            }
+        }
 
+        private void Load(string fileName, string passw)
+        {
             this.viewerControl.progress = StiGuiOptions.GetProgressInformation(Wpf.StiWindowHelper.FindWindow(this.viewerControl), Base.StiGuiMode.Wpf);
             this.viewerControl.progress.IsMarquee = true;
 
             // The file is opened before the reader is chosen because the packed check inspects its
             // content.
-            file = new FileStream(fileName, FileMode.Open);
+            file = new FileStream(fileName, FileMode.Open, FileAccess.Read);
             if (file == null) return;
             service = null;
 

@@ -96,14 +96,15 @@ namespace Stimulsoft.Report.Viewer
 
 		private void buttonOk_Click(object sender, System.Windows.RoutedEventArgs e)
 		{
-			// Each parse throws on non-numeric text, so DialogResult is set only after all six
-			// boxes hold numbers.
-			double.Parse(this.textBoxWidth.Text);
-			double.Parse(this.textBoxHeight.Text);
-			double.Parse(this.textBoxLeft.Text);
-			double.Parse(this.textBoxRight.Text);
-			double.Parse(this.textBoxTop.Text);
-			double.Parse(this.textBoxBottom.Text);
+			// DialogResult is set only after all six boxes hold numbers; otherwise the dialog
+			// stays open.
+			double value;
+			if (!double.TryParse(this.textBoxWidth.Text, out value) ||
+				!double.TryParse(this.textBoxHeight.Text, out value) ||
+				!double.TryParse(this.textBoxLeft.Text, out value) ||
+				!double.TryParse(this.textBoxRight.Text, out value) ||
+				!double.TryParse(this.textBoxTop.Text, out value) ||
+				!double.TryParse(this.textBoxBottom.Text, out value)) return;
 			this.DialogResult = true;
 		}
 

@@ -128,8 +128,7 @@ namespace Stimulsoft.Report.Viewer
 		/// </summary>
 		public void CreateEditor()
 		{
-			// Throws if the list is empty, so Open on a report with no editable text fields fails
-			// here.
+			// Throws if the list is empty, so callers need at least one editable text field.
 			StiComponent comp = Components[Index];
 
 			if (comp != null)
@@ -326,10 +325,17 @@ namespace Stimulsoft.Report.Viewer
 				}
 
 				//Create editor for first component.
-				CreateEditor();
-				// First runs after CreateEditor so the highlight lands on the field that now has
-				// the editor.
-				First();
+				if (Components.Count > 0)
+				{
+					CreateEditor();
+					// First runs after CreateEditor so the highlight lands on the field that now has
+					// the editor.
+					First();
+				}
+				else
+				{
+					viewerControl.UpdateHighlightsPlacement();
+				}
 			}
 		}
 

@@ -713,6 +713,7 @@ namespace Stimulsoft.Report.Viewer
                     // The closing brace is appended when the text is loaded.
                     string rtfHeader = "{\\rtf1\\ansi\\ansicpg1251\\deff0\\deflang1049{\\fonttbl{\\f0\\fnil\\fcharset204{\\*\\fname Courier New;}Courier New CYR;}}\r\n\\viewkind4\\uc1\\pard\\f0\\fs17\\par\r\n";
                     string stringFromString = StiDotMatrixPrintProvider.GetReportForDotMatrixReport(this.CurrentReport, Encoding.UTF8, this.checkBoxDrawBorder.IsChecked.Value, type, this.checkBoxKillSpaceLines.IsChecked.Value, this.checkBoxKillSpaceGraphLines.IsChecked.Value, this.checkBoxPutFeedPageCode.IsChecked.Value, this.checkBoxCutLongLines.IsChecked.Value, x, y, StiPagesRange.All, this.cbUseEscapeCodes.IsChecked.Value, this.cbEscapeCodesCollectionList.Text);
+                    stringFromString = EscapeRtf(stringFromString);
                     Hashtable equivalentControlCodes = new Hashtable();
                     equivalentControlCodes["b"] = @"\b ";
                     equivalentControlCodes["/b"] = @"\b0 ";
@@ -737,7 +738,11 @@ namespace Stimulsoft.Report.Viewer
                         {
                             replacement = (string) equivalentControlCodes[replacement];
                         }
-                        stringFromString = stringFromString.Replace(escapeCode, replacement);
+                        else
+                        {
+                            replacement = EscapeRtf(replacement);
+                        }
+                        stringFromString = stringFromString.Replace(EscapeRtf(escapeCode), replacement);
                     }
                     // This runs after the escape-code pass, so that pass sees the plain CRLF line
                     // breaks. Each CRLF becomes an RTF paragraph break, because a bare newline in
@@ -783,6 +788,27 @@ namespace Stimulsoft.Report.Viewer
                 StiSettings.Set("Viewer", "Encoding", this.comboBoxEncoding.SelectedIndex);
                 StiSettings.Save();
             }
+        }
+
+        private static string EscapeRtf(string text)
+        {
+            StringBuilder sb = new StringBuilder(text.Length);
+            foreach (char c in text)
+            {
+                if ((c == '\\') || (c == '{') || (c == '}'))
+                {
+                    sb.Append('\\').Append(c);
+                }
+                else if (c > 127)
+                {
+                    sb.Append("\\u").Append(((int) (short) c).ToString(CultureInfo.InvariantCulture)).Append('?');
+                }
+                else
+                {
+                    sb.Append(c);
+                }
+            }
+            return sb.ToString();
         }
 
         /// <summary>

@@ -247,7 +247,8 @@ namespace Stimulsoft.Report.Viewer
 			{
 				StiVariable variable = report.Dictionary.Variables[variableName];
 				// Fields are looked up on the runtime report type, where parameter values are held
-				// as fields.
+				// as fields; a report without such a field takes the value as the variable's value
+				// while it runs.
 				FieldInfo fi  = report.GetType().GetField(variableName);
 			    // Dispatch mirrors how editors were chosen: range editors, then the list editor,
 			    // then single-value editors.
@@ -255,21 +256,27 @@ namespace Stimulsoft.Report.Viewer
 				{
                     Stimulsoft.Report.Wpf.RequestFromUser.Range.IStiRangeItemControl userControl = controlVariables[variableName] as Stimulsoft.Report.Wpf.RequestFromUser.Range.IStiRangeItemControl;
 					if (userControl != null) 
-						fi.SetValue(report, userControl.Value);
+						SetVariableValue(report, fi, variableName, userControl.Value);
 				}
 				else
 				{
 					Stimulsoft.Report.Wpf.RequestFromUser.List.StiListButtonXControl userControl = controlVariables[variableName] as Stimulsoft.Report.Wpf.RequestFromUser.List.StiListButtonXControl;
 					if (userControl != null) 
-						fi.SetValue(report, userControl.GetResult());
+						SetVariableValue(report, fi, variableName, userControl.GetResult());
 					else
 					{
 						Stimulsoft.Report.Wpf.RequestFromUser.Value.IStiValueItemControl userControlV = controlVariables[variableName] as Stimulsoft.Report.Wpf.RequestFromUser.Value.IStiValueItemControl;
 						if (userControlV != null)
-							fi.SetValue(report, userControlV.Value);
+							SetVariableValue(report, fi, variableName, userControlV.Value);
 					}
 				}
 			}
+		}
+
+		private static void SetVariableValue(StiReport report, FieldInfo fi, string variableName, object value)
+		{
+			if (fi != null) fi.SetValue(report, value);
+			else report[variableName] = value;
 		}
 
 		/// <summary>

@@ -506,7 +506,7 @@ namespace Stimulsoft.Report.Wpf
         {
             // The guard keeps a second call from snapshotting the Image that already replaced the
             // content, which would lose the original content.
-            if (this.isCached) return;
+            if (this.isCached || !(this.Content is Visual)) return;
             this.isCached = true;
 
             // The real content is kept here so RemoveCache can put it back; the Image becomes the
@@ -528,7 +528,8 @@ namespace Stimulsoft.Report.Wpf
             // The flag is cleared first and the original content restored before the references
             // are dropped, so the bitmap and image can be collected.
             this.isCached = false;
-            this.Content = this.cachedControl;
+            if (this.Content == this.cachedImage)
+                this.Content = this.cachedControl;
             this.cachedControl = null;
             this.cachedBitmap = null;
             this.cachedImage = null;

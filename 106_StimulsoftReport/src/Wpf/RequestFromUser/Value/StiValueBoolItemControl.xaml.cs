@@ -53,6 +53,7 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser.Value
             // that is applied only while the not-assigned box is shown.
             if (e.NewValue is bool)
             {
+                this.checkBoxNotAssigned.IsChecked = false;
                 this.checkBoxValue.IsChecked = (bool)e.NewValue;
             }
             else

@@ -53,6 +53,8 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser.Value
             }
             else
             {
+                this.checkBoxNotAssigned.IsChecked = false;
+
                 // Every non-null preset key must be a DateTime, or the cast throws.
                 this.dateTimeInput1.CurrentlySelectedDate = (DateTime)e.NewValue;
             }

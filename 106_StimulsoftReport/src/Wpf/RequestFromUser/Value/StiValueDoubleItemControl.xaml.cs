@@ -77,6 +77,8 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser.Value
             }
             else
             {
+                this.checkBoxNotAssigned.IsChecked = false;
+
                 // The key's ToString goes straight into the box, so Value parses it again using
                 // the current culture.
                 this.textBox.Text = e.NewValue.ToString();

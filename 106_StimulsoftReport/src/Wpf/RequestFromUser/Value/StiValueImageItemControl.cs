@@ -88,6 +88,7 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser.Value
                 }
                 else
                 {
+                    checkBoxNotAssigned.IsChecked = false;
                     pictureBox.Source = StiImageHelper.GetBitmapImageFromImage(image);
                 }
             }

@@ -103,6 +103,8 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser.Value
             }
             else
             {
+                checkBoxNotAssigned.IsChecked = false;
+
                 // The list value is stored as text and parsed again in Value, so it must fit the
                 // variable's width.
                 textBox.Text = e.NewValue.ToString();

@@ -142,6 +142,11 @@ namespace Stimulsoft.Report.Wpf
 			dc.Pop();
 			dc.Pop();
 
+            // A box with a side of zero is not measured: it gives an empty box at the point, as an
+            // empty text does above.
+            if (measure && resultTextRect.IsEmpty)
+                return new Rect(point.X, point.Y, 0, 0);
+
             // Only the rotation was applied to the corners, so the translation to the point is
             // added here.
             if (measure)
@@ -243,6 +248,9 @@ namespace Stimulsoft.Report.Wpf
 
 			dc.Pop();
 			dc.Pop();
+
+            if (measure && resultTextRect.IsEmpty)
+                return new Rect(point.X, point.Y, 0, 0);
 
             if (measure)
                 resultTextRect = new Rect(

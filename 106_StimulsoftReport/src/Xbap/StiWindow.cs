@@ -16,6 +16,7 @@ namespace Stimulsoft.Report.Xbap
         private bool hasCloseButton = true;
         private bool showHeader = true;
         private IStiParentPopup parentPopup;
+        private IStiParentPopup shownPopup;
 
 
         public IStiParentPopup ParentPopup
@@ -141,14 +142,15 @@ namespace Stimulsoft.Report.Xbap
 
 
         /// <summary>
-        /// Acts only when ParentPopup is set. A window shown through StaticParentPopup alone leaves
-        /// ParentPopup null, so Close does nothing for it.
+        /// Acts only when ParentPopup is set or the window was shown through a host. A window shown
+        /// through StaticParentPopup alone is closed through that host.
         /// </summary>
         public void Close()
         {
-            if (parentPopup != null)
+            var popup = parentPopup ?? shownPopup;
+            if (popup != null)
             {
-                parentPopup.CloseWindow(this);
+                popup.CloseWindow(this);
                 // Closed is raised after the parent popup has removed the window.
                 InvokeClosed();
             }
@@ -200,6 +202,7 @@ namespace Stimulsoft.Report.Xbap
                 else popup = StaticParentPopup;
             }
 
+            shownPopup = popup;
             popup.ShowNewWindow(this);
         }
 

@@ -126,8 +126,8 @@ namespace Stimulsoft.Server.Helpers
                 }
                 catch (WebException exception)
                 {
-                    // Only one re-authentication per token is allowed. refreshToken goes to 1 here
-                    // and back to 0 only after GetToken succeeds, so a second 401 is returned to
+                    // Only one re-authentication per token is allowed. refreshToken stays 1 while
+                    // the retry runs and goes back to 0 after it, so a second 401 is returned to
                     // the caller instead of recursing without end.
                     var code = ((HttpWebResponse)exception.Response).StatusCode;
 
@@ -135,7 +135,9 @@ namespace Stimulsoft.Server.Helpers
                     {
                         this.refreshToken++;
                         this.GetToken();
+                        this.refreshToken = 1;
                         response = this.SendRequest(pathError, method, data, useToken);
+                        this.refreshToken = 0;
                     }
                     else
                     {
@@ -289,7 +291,11 @@ namespace Stimulsoft.Server.Helpers
                 }
             }
 
-            this.ProcessVerifyUser(checkVerify, user, localization);
+            try
+            {
+                this.ProcessVerifyUser(checkVerify, user, localization);
+            }
+            catch { }
         }
 
         private void ProcessVerifyUser(bool verify, StiUser user, string localization)
@@ -467,7 +473,7 @@ namespace Stimulsoft.Server.Helpers
 
             var template = new Dictionary<string, object>
             {
-                {"id", this.GetTemplateId(localization)}
+                {"id", this.GetTemplateId(this.CheckLocalization(localization))}
             };
 
             var variables = new Dictionary<string, object>

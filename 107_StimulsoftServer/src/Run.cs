@@ -115,7 +115,8 @@ namespace Stimulsoft.Server
 
                 // Repeats are run-only and plan nothing further. For example, a next time of
                 // 10:00, a 15 minute span and a count of 3 give runs at 10:15, 10:30 and 10:45.
-                // Each CreateTask call first removes the item's queued tasks.
+                // Only the CreateTask call for the regular run removes the item's queued regular
+                // runs; queued repeats stay.
                 while (repeatCount > 0)
                 {
                     nextSchedule = nextSchedule.Value.Add(repeatTimeSpan.Value);
@@ -572,8 +573,9 @@ namespace Stimulsoft.Server
                 // Callers must pass a time. A null value is rejected rather than queued.
                 if (timeToSchedule == null) throw new StiNotSupportedException();
                 
-                // Every queued task of this item is removed before the new one is added.
-                StiTaskManifestExt.RemoveAllSchedulerQueueTask(schedulerItem.Key);
+                // Every queued scheduling run of this item is removed before a new one is added.
+                if ((jobType & StiSchedulerJobType.Schedule) > 0)
+                    StiTaskManifestExt.RemoveAllSchedulerQueueTask(schedulerItem.Key, StiSchedulerJobType.Schedule);
 
                 var task = new StiSchedulerTasks.Run();
                 // The queued task is set to the planned fire time, converted to UTC.

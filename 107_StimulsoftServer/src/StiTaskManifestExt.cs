@@ -26,9 +26,10 @@ namespace Stimulsoft.Server
 
         /// <summary>
         /// Only applies when the service bus is a queue. Each matching Run entry is removed from
-        /// both the queue and the manifest table, so no orphan manifest stays behind.
+        /// both the queue and the manifest table, so no orphan manifest stays behind. A job type
+        /// limits it to the Run entries of that type.
         /// </summary>
-        internal static void RemoveAllSchedulerQueueTask(string schedulerItemKey)
+        internal static void RemoveAllSchedulerQueueTask(string schedulerItemKey, StiSchedulerJobType? jobType = null)
         {
             try
             {
@@ -39,7 +40,7 @@ namespace Stimulsoft.Server
 
                 // ToList materialises the matches before deleting, so the queue is not changed
                 // while the query is still being enumerated.
-                foreach (var queueItem in allQueueItems.Where(i => i is StiSchedulerTasks.Run).Cast<StiSchedulerTasks.Run>().Where(s => s.SchedulerItemKey == schedulerItemKey).ToList())
+                foreach (var queueItem in allQueueItems.Where(i => i is StiSchedulerTasks.Run).Cast<StiSchedulerTasks.Run>().Where(s => s.SchedulerItemKey == schedulerItemKey && (jobType == null || (s.Type & jobType.Value) > 0)).ToList())
                 {
                     StiTasks.Queue.Delete(queueItem.Key);
                     StiTaskManifests.Table.Delete(queueItem.Key);

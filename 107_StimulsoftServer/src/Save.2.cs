@@ -42,6 +42,7 @@ namespace Stimulsoft.Server
                     if (itRole != null)
                     {
                         if (command.MakeWrong().IsTrue(itRole.IsSystem).Get(StiNotice.AuthCantChangeSystemRole())) return;
+                        if (command.MakeWrong().IsFalse(SessionKey.Do(command).IsSupervisor || itRole.WorkspaceKey == role.WorkspaceKey).IsNotFound("Role")) return;
                         if (command.MakeWrong().IsTrue(StiRoles.Table.FetchAllByName(role.WorkspaceKey, role.Name).Where(b => b.Key != key).Any()).Get(StiNotice.AuthRoleNameAlreadyExists(role.Name))) return;
                     }
                     else

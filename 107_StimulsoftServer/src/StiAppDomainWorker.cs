@@ -21,8 +21,8 @@ namespace Stimulsoft.Server
 
         #region Methods.Static
         /// <summary>
-        /// Reuses the first idle worker; the list is scanned under the lock, so a worker found idle
-        /// here can still be taken by another thread before it marks itself busy.
+        /// Reuses the first idle worker; the list is scanned and the worker marked busy under the
+        /// lock, so no other thread can take the same worker.
         /// </summary>
         public static StiAppDomainWorker GetWorker()
         {
@@ -31,7 +31,10 @@ namespace Stimulsoft.Server
                 foreach (var worker in workers) 
                 {
                     if (!worker.isBusy)
+                    {
+                        worker.isBusy = true;
                         return worker;
+                    }
                 }
             }
 
@@ -44,11 +47,15 @@ namespace Stimulsoft.Server
         {
             lock (lockObject)
             {
-                // Unload removes the worker from the list, which is what ends this loop; the lock
-                // is re-entrant for the same thread, so the nested lock inside Unload does not
-                // block.
+                // Each worker is removed from the list after Unload, even if unloading failed,
+                // which is what ends this loop; the lock is re-entrant for the same thread, so the
+                // nested lock inside Unload does not block.
                 while (workers.Count > 0)
-                    workers[0].Unload();
+                {
+                    var worker = workers[0];
+                    worker.Unload();
+                    workers.Remove(worker);
+                }
             }
         }
         #endregion

@@ -203,7 +203,7 @@ namespace Stimulsoft.Server
                     return null;
 
                 var message = client.Receive();
-                if (message == null || message.DeliveryCount > 1)
+                if (message == null)
                     return null;
 
                 var serialized = message.GetBody<string>();

@@ -31,9 +31,9 @@ namespace Stimulsoft.Server
                     if (command.MakeWrong().IsNull(item).IsNotFound(StiItemScopes.Item))
                         return;
 
-                    // Team-shared items are denied only when the caller has a workspace that
-                    // differs; callers with no workspace are not blocked here.
-                    if (command.MakeWrong().IsTrue(item.IsTeamShared() && SessionKey.Do(command).WorkspaceKey != null && item.WorkspaceKey != SessionKey.Do(command).WorkspaceKey).NoAccessToShareItem())
+                    // Team-shared items are denied when the caller's workspace differs from the
+                    // item's workspace, including callers with no workspace.
+                    if (command.MakeWrong().IsTrue(item.IsTeamShared() && item.WorkspaceKey != SessionKey.Do(command).WorkspaceKey).NoAccessToShareItem())
                         return;
 
                     // Privately shared items are never served through a tiny key.

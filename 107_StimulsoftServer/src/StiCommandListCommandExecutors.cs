@@ -53,9 +53,14 @@ namespace Stimulsoft.Server
 						}
 						catch (System.Exception ex)
 						{
-							// An exception in one command is recorded on that command only, and
-							// the loop goes on even when ContinueAfterError is false.
+							// An exception in one command is recorded on that command; without
+							// ContinueAfterError it also marks the whole batch wrong and stops.
 							c.MakeWrong(ex, true);
+							if (!command.ContinueAfterError)
+							{
+								command.MakeWrong(ex, true);
+								return;
+							}
 						}
 
 						commandsResult.Add(c);

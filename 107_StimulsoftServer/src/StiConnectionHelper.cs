@@ -82,7 +82,7 @@ namespace Stimulsoft.Server
             part = part.ToLowerInvariant();
             foreach (string param in ConnectionString.Split(';'))
             {
-                var keyValue = param.Split('=');
+                var keyValue = param.Split(new[] { '=' }, 2);
                 if (keyValue != null && keyValue.Length >= 2 && keyValue[1] != null && param.ToLower().Contains(part))
                     return keyValue[1];
             }

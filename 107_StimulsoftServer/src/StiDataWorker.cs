@@ -80,13 +80,13 @@ namespace Stimulsoft.Server
 
                                 var parentDataSource = report.Dictionary.DataSources.ToList().FirstOrDefault(source => source.Name == relation.ParentSourceName);
                                 var childDataSource = report.Dictionary.DataSources.ToList().FirstOrDefault(source => source.Name == relation.ChildSourceName);
+                                if (parentDataSource == null)
+                                    return;
 
                                 // The relation name is passed as both name and alias, and the
                                 // parent source's Name is passed where the alias and source-name
-                                // arguments go; a relation whose parent or child name matches no
-                                // data source in the dictionary makes parentDataSource null and
-                                // throws a NullReferenceException here, which the
-                                // StiServerException handler below does not catch.
+                                // arguments go; a relation whose parent name matches no data
+                                // source in the dictionary is skipped above.
                                 var rel = new Stimulsoft.Report.Dictionary.StiDataRelation(relation.Name, parentDataSource.Name, parentDataSource.Name, parentDataSource, childDataSource, relation.ParentColumns.ToArray(), relation.ChildColumns.ToArray());
                                 rel.IsCloud = true;
                                 report.Dictionary.Relations.Add(rel);

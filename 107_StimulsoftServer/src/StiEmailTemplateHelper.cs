@@ -80,8 +80,8 @@ namespace Stimulsoft.Server
             }
 
             // On any failure, including a missing resource, it retries with English; if the
-            // English resource itself fails, this recursion never ends.
-            return GetFromAssembly(type, "en");
+            // English resource itself fails, null is returned.
+            return culture == "en" ? null : GetFromAssembly(type, "en");
         }
         /// <summary>
         /// Keys are lower-case, e.g. type Welcome, culture "DE", workspace "Ab1" gives

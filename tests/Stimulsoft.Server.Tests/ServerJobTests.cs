@@ -209,6 +209,22 @@ namespace Stimulsoft.Server.Tests
         }
 
         /// <summary>
+        /// The e-mail templates are in no part: one asked for with its content, in any language, comes without it.
+        /// </summary>
+        [Fact]
+        public void AnEmailTemplateThatIsInNoPartComesWithoutContent()
+        {
+            var connection = server.Login(server.NewUser());
+            var result = (StiEmailTemplateCommands.Get)connection.RunCommand(new StiEmailTemplateCommands.Get
+            {
+                Type = StiEmailTemplateType.UserInvite,
+                Culture = "de",
+                IncludeContent = true
+            });
+            Assert.Null(result.ResultEmailTemplate.Content);
+        }
+
+        /// <summary>
         /// A scheduler that mails a report to a contact list fails (here for want of the e-mail templates, else of SMTP);
         /// the task's notice, kept with its manifest, reaches the client.
         /// </summary>

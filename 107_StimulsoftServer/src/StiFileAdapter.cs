@@ -103,11 +103,14 @@ namespace Stimulsoft.Server
                 try
                 {
                     // FileMode.Create truncates an existing file, and SetLength then fills it with
-                    // zero bytes up to size. The .crc file is left in place.
+                    // zero bytes up to size. The .crc file is removed.
                     using (var stream = new FileStream(GetFilePath(partitionKey, key), FileMode.Create, FileAccess.Write))
                     {
                         stream.SetLength(size);
                     }
+
+                    var checkSumPath = GetCheckSumFilePath(partitionKey, key);
+                    if (File.Exists(checkSumPath)) File.Delete(checkSumPath);
                 }
                 catch (UnauthorizedAccessException ex)
                 {
@@ -439,8 +442,8 @@ namespace Stimulsoft.Server
                     if (content == null) return;
 
                     var path = GetFilePath(partitionKey, key);
-                    // Put does not delete the .crc file, so a cached checksum can outlast the
-                    // change.
+                    // Put deletes the .crc file, so GetCheckSum recomputes it for the changed
+                    // content.
                     if (!File.Exists(path))
                     {
                         if (offset == 0) File.WriteAllBytes(path, content);
@@ -456,6 +459,9 @@ namespace Stimulsoft.Server
                             stream.Write(content, 0, content.Length);
                         }
                     }
+
+                    var checkSumPath = GetCheckSumFilePath(partitionKey, key);
+                    if (File.Exists(checkSumPath)) File.Delete(checkSumPath);
                 }
                 catch (UnauthorizedAccessException ex)
                 {

@@ -242,7 +242,7 @@ namespace Stimulsoft.Server
                                     var sw = Stopwatch.StartNew();
                                     try
                                     {
-                                        var page = manifest.IsBlocks ? manifest.GetFromResourceAsPage(Command.ReportSnapshotItemKey, index, Command.VersionKey) : Command.ReportSnapshotItemKey.GetFromResourceAsPage(index, Command.VersionKey);
+                                        var page = manifest != null && manifest.IsBlocks ? manifest.GetFromResourceAsPage(Command.ReportSnapshotItemKey, index, Command.VersionKey) : Command.ReportSnapshotItemKey.GetFromResourceAsPage(index, Command.VersionKey);
                                         if (page == null)
                                             return StiFindResult.MakeWrong(StiNotice.IsNotFound(string.Format("Page {0}", index)));
 
@@ -295,7 +295,7 @@ namespace Stimulsoft.Server
                                     var sw = Stopwatch.StartNew();
                                     try
                                     {
-                                        var page = manifest.IsBlocks ? manifest.GetFromResourceAsPage(Command.ReportSnapshotItemKey, index, Command.VersionKey) : Command.ReportSnapshotItemKey.GetFromResourceAsPage(index, Command.VersionKey);
+                                        var page = manifest != null && manifest.IsBlocks ? manifest.GetFromResourceAsPage(Command.ReportSnapshotItemKey, index, Command.VersionKey) : Command.ReportSnapshotItemKey.GetFromResourceAsPage(index, Command.VersionKey);
                                         if (page == null)
                                             return StiFindResult.MakeWrong(StiNotice.IsNotFound(string.Format("Page {0}", index)));
 
@@ -657,7 +657,7 @@ namespace Stimulsoft.Server
                     if (item != null)
                     {
                         var ticks = TimeSpan.Zero;
-                        var manifest = StiReportManifests.Table.Get(item.Key, null);
+                        var manifest = StiReportManifests.Table.Get(item.Key, Command.VersionKey);
                         var isPagination = StiReportManifestHelper.GetPagination(manifest, item.Key, Command.VersionKey);
                         // The engine type is read once and passed to each page match.
                         var engine = StiReportManifestHelper.GetEngineType(manifest, item.Key, Command.VersionKey);
@@ -671,7 +671,7 @@ namespace Stimulsoft.Server
                                 var sw = Stopwatch.StartNew();
                                 try
                                 {
-                                    var page = manifest.IsBlocks ? manifest.GetFromResourceAsPage(Command.ReportSnapshotItemKey, index, Command.VersionKey) : Command.ReportSnapshotItemKey.GetFromResourceAsPage(index, Command.VersionKey);
+                                    var page = manifest != null && manifest.IsBlocks ? manifest.GetFromResourceAsPage(Command.ReportSnapshotItemKey, index, Command.VersionKey) : Command.ReportSnapshotItemKey.GetFromResourceAsPage(index, Command.VersionKey);
                                     if (page == null)
                                         return StiFindResult.MakeWrong(StiNotice.IsNotFound(string.Format("Page {0}", index)));
 

@@ -23,10 +23,9 @@ namespace Stimulsoft.Server
             if (itemKeys == null || itemKeys.Count == 0)
                 return StiDeleteItemResult.MakeWrong(StiNotice.IsNotSpecified("ItemKeys"));
 
-            // When allowFetchChilds is true only the listed items are loaded, with children
-            // expanded later by the list overload; when false the children are fetched here. The
-            // call passes false so they are not fetched twice.
-            var items = allowFetchChilds
+            // When allowFetchChilds is false only the listed items are loaded; when true the
+            // children are fetched here. The call passes false so they are not fetched twice.
+            var items = !allowFetchChilds
                 ? itemKeys.AsParallel().Select(itemKey => StiItems.Table.Get(itemKey, true, false)).ToList()
                 : itemKeys.AsParallel().SelectMany(itemKey => StiItems.Table.FetchAllWithChilds(itemKey, true, true, true)).ToList();
             return Delete(items, allowSkipUndeletable, allowMoveToRecycleBin, false, userKey, progress);

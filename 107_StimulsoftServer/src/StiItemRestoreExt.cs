@@ -9,7 +9,7 @@ namespace Stimulsoft.Server
     internal static class StiItemRestoreExt
     {
         /// <summary>
-        /// Same rule as delete: when allowFetchChilds is false, children are fetched here; the list
+        /// Same rule as delete: when allowFetchChilds is true, children are fetched here; the list
         /// overload is then told not to fetch them again.
         /// </summary>
         internal static StiRestoreItemResult Restore(this List<string> itemKeys,
@@ -22,7 +22,7 @@ namespace Stimulsoft.Server
                 return StiRestoreItemResult.MakeWrong(StiNotice.IsNotSpecified("ItemKeys"));
             }
 
-            var items = allowFetchChilds
+            var items = !allowFetchChilds
                 ? itemKeys.AsParallel().Select(itemKey => StiItems.Table.Get(itemKey, true, false)).ToList()
                 : itemKeys.AsParallel().SelectMany(itemKey => StiItems.Table.FetchAllWithChilds(itemKey, true, true, true)).ToList();
             return Restore(items, false, userKey, progress);

@@ -17,12 +17,10 @@ namespace Stimulsoft.Server
 
             try
             {
-                using (var stream = new MemoryStream(bytes))
-                {
-                    // Image.FromStream reads the stream lazily, so disposing the stream here can
-                    // break later use of the image.
-                    return Image.FromStream(stream);
-                }
+                // Image.FromStream reads the stream lazily, so the stream is left open for the
+                // lifetime of the image.
+                var stream = new MemoryStream(bytes);
+                return Image.FromStream(stream);
             }
             catch (Exception e)
             {

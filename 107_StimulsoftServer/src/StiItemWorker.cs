@@ -107,6 +107,8 @@ namespace Stimulsoft.Server
 
                     var runResult = RunInternal();
 
+                    lock (progressSync) finished = true;
+
                     if (Command.AllowNotifications && !StiKeyHelper.IsEmptyKey(Command.NotificationKey))
                     {
                         var notification = StiNotifications.Table.Get(Command.NotificationKey);
@@ -165,7 +167,11 @@ namespace Stimulsoft.Server
                     // Maximum 1 and 0.4 raw give 0.5 + 0.5 * 0.4 = 0.7.
                     var progress = ApplyMinMaxRangeToProgress(progressValue);   // ex 0 + (1 - 0) * 0.45 = 0.45
 
-                    Command.MakeRunning(progress);
+                    lock (progressSync)
+                    {
+                        if (finished) return;
+                        Command.MakeRunning(progress);
+                    }
 
                     var signals = new List<StiSignal>();
 
@@ -187,20 +193,23 @@ namespace Stimulsoft.Server
 
                     if (signals.Count > 0) StiSignalWorker.SendToUser(Command.UserKey, signals);
 
-                    if (Command.AllowNotifications && !StiKeyHelper.IsEmptyKey(Command.NotificationKey))
+                    lock (progressSync)
+                    if (!finished && Command.AllowNotifications && !StiKeyHelper.IsEmptyKey(Command.NotificationKey))
                     {
-                        // Unlike the completion path in Run, there is no null check here; the
-                        // notification is expected to have been created earlier, and a failure
-                        // would only surface inside the background task.
+                        // As in the completion path in Run, a missing notification skips the
+                        // update.
                         var notification = StiNotifications.Table.Get(Command.NotificationKey);
-                        // Kept locked while the job runs; Run unlocks it once the operation
-                        // finishes.
-                        notification.Locked = true;
-                        notification.Message = StiNotice.Create(NotificationProgressIdent);
-                        notification.Type = StiNotificationType.Processing;
-                        notification.Progress = progress;
-                        notification.UserKey = Command.UserKey;
-                        StiNotificationCommandExt.Save(Command.SessionKey, notification);
+                        if (notification != null)
+                        {
+                            // Kept locked while the job runs; Run unlocks it once the operation
+                            // finishes.
+                            notification.Locked = true;
+                            notification.Message = StiNotice.Create(NotificationProgressIdent);
+                            notification.Type = StiNotificationType.Processing;
+                            notification.Progress = progress;
+                            notification.UserKey = Command.UserKey;
+                            StiNotificationCommandExt.Save(Command.SessionKey, notification);
+                        }
                     }
 
                     // Only queued tasks have an owner whose message lock must be renewed.
@@ -235,6 +244,9 @@ namespace Stimulsoft.Server
             /// between them.
             /// </summary>
             private DateTime? latestRenewLockTime;
+
+            private readonly object progressSync = new object();
+            private bool finished;
         }
         
         /// <summary>

@@ -26,7 +26,7 @@ namespace Stimulsoft.Server
             // When allowFetchChilds is false only the listed items are loaded; when true the
             // children are fetched here. The call passes false so they are not fetched twice.
             var items = !allowFetchChilds
-                ? itemKeys.AsParallel().Select(itemKey => StiItems.Table.Get(itemKey, true, false)).ToList()
+                ? itemKeys.AsParallel().Select(itemKey => StiItems.Table.Get(itemKey, true, false)).Where(item => item != null).ToList()
                 : itemKeys.AsParallel().SelectMany(itemKey => StiItems.Table.FetchAllWithChilds(itemKey, true, true, true)).ToList();
             return Delete(items, allowSkipUndeletable, allowMoveToRecycleBin, false, userKey, progress);
         }

@@ -23,7 +23,7 @@ namespace Stimulsoft.Server
             }
 
             var items = !allowFetchChilds
-                ? itemKeys.AsParallel().Select(itemKey => StiItems.Table.Get(itemKey, true, false)).ToList()
+                ? itemKeys.AsParallel().Select(itemKey => StiItems.Table.Get(itemKey, true, false)).Where(item => item != null).ToList()
                 : itemKeys.AsParallel().SelectMany(itemKey => StiItems.Table.FetchAllWithChilds(itemKey, true, true, true)).ToList();
             return Restore(items, false, userKey, progress);
         }

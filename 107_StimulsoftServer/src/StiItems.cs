@@ -153,7 +153,7 @@ namespace Stimulsoft.Server
                 // the tree is not expanded twice.
                 var items = includeChilds
                     ? itemKeys.AsParallel().SelectMany(itemKey => FetchAllWithChilds(itemKey, true, true, true)).ToList()
-                    : itemKeys.AsParallel().Select(itemKey => Get(itemKey, true, true)).ToList();
+                    : itemKeys.AsParallel().Select(itemKey => Get(itemKey, true, true)).Where(item => item != null).ToList();
 
                 return Delete(items, allowSkipUndeletable, allowMoveToRecycleBin, false, progress);
             }
@@ -199,8 +199,10 @@ namespace Stimulsoft.Server
 
                 var itemIndex = 0;
                 var timeSpan = TimeSpan.Zero;
+                var cancelled = false;
                 itemsToDelete.ForEach(item =>
                 {
+                    if (cancelled) return;
                     Stopwatch stopwatch = progress != null ? Stopwatch.StartNew() : null;
                     try
                     {
@@ -243,11 +245,13 @@ namespace Stimulsoft.Server
                             {
                                 timeSpan = TimeSpan.Zero;
                                 // The fraction divides by items.Count, not itemsToDelete.Count, so
-                                // it can stay below 1 when used items are skipped. Because this is
-                                // a lambda body, returning on cancel only skips itemIndex++ for
-                                // this item, and ForEach carries on with the rest.
+                                // it can stay below 1 when used items are skipped. On cancel, the
+                                // flag makes ForEach skip all remaining items.
                                 if (progress(((float)itemIndex / (float)items.Count)))
+                                {
+                                    cancelled = true;
                                     return;
+                                }
                             }
                         }
                         itemIndex++;
@@ -267,7 +271,7 @@ namespace Stimulsoft.Server
                 // for F; if F is deleted too, that entry is removed.
                 changedFolders = changedFolders.Where(item =>
                 {
-                    return deletedItemsHash[item.Key] == null;
+                    return deletedItemsHash[item.FolderKey] == null;
                 }).ToList();
 
                 var result = StiDeleteItemResult.MakeFine(workspaceKey);
@@ -330,7 +334,7 @@ namespace Stimulsoft.Server
             {
                 var items = includeChilds
                     ? itemKeys.AsParallel().SelectMany(itemKey => FetchAllWithChilds(itemKey, true, true, true)).ToList()
-                    : itemKeys.AsParallel().Select(itemKey => Get(itemKey, true, true)).ToList();
+                    : itemKeys.AsParallel().Select(itemKey => Get(itemKey, true, true)).Where(item => item != null).ToList();
 
                 // As with Delete, children are expanded here once, so the inner call gets
                 // includeChilds false.
@@ -493,9 +497,9 @@ namespace Stimulsoft.Server
                     .FetchAll<StiItem>();
 
                 // Expired items are deleted for good together with their children, and usage
-                // checks are skipped. This still fails as a whole when the expired items span more
-                // than one workspace.
-                Delete(items.ToList(), true, false, true);
+                // checks are skipped. They are deleted one workspace at a time.
+                foreach (var workspaceItems in items.GroupBy(e => e.WorkspaceKey))
+                    Delete(workspaceItems.ToList(), true, false, true);
             }
 
             public List<StiCloudStorageItem> FetchAllCloudStorages()

@@ -156,6 +156,24 @@ namespace Stimulsoft.Server.Tests
         }
 
         [Fact]
+        public void ExpiredItemsOfTwoWorkspacesArePurged()
+        {
+            var keys = new[] { server.NewUser(), server.NewUser() }.Select(userName =>
+            {
+                var folder = server.Login(userName).Items.Root.NewFolder("Expiring");
+                folder.Save();
+                var item = StiItems.Table.Get(folder.Key);
+                item.Expires = DateTime.UtcNow.AddMinutes(-1);
+                StiItems.Table.Save(item);
+                return folder.Key;
+            }).ToList();
+
+            StiItems.Table.DeleteAllExpired();
+
+            Assert.All(keys, key => Assert.Null(StiItems.Table.Get(key, true, true)));
+        }
+
+        [Fact]
         public void AnHourlySchedulerSavedAtMinuteZeroComesBackAtMinuteZero()
         {
             var connection = server.Login(server.NewUser());

@@ -139,7 +139,7 @@ namespace Stimulsoft.Server
 
             return new StiLocResource
             {
-                Key = culture,
+                Key = Path.GetFileNameWithoutExtension(file),
                 Name = name,
                 LocalizedName = localizedName,
                 Culture = culture
@@ -247,7 +247,12 @@ namespace Stimulsoft.Server
             if (name == "be")
                 return GetServerLocalization("ru");
 
-            var file = Path.Combine(GetLocFolder(), string.Format("server-{0}.xml", name));
+            var folder = GetLocFolder();
+
+            if (folder == null)
+                return null;
+
+            var file = Path.Combine(folder, string.Format("server-{0}.xml", name));
 
             if (!File.Exists(file))
                 return null;
@@ -260,9 +265,14 @@ namespace Stimulsoft.Server
 
         private static XElement GetReportsLocalization(string name)
         {
+            var folder = GetLocFolder();
+
+            if (folder == null)
+                return null;
+
             // Unlike the other sets this has no existence check, so a missing file throws and the
             // executor reports it as a failure.
-            using (var stream = File.OpenRead(Path.Combine(GetLocFolder(), string.Format("{0}.xml", name))))
+            using (var stream = File.OpenRead(Path.Combine(folder, string.Format("{0}.xml", name))))
             {
                 return XElement.Load(stream);
             }
@@ -270,7 +280,8 @@ namespace Stimulsoft.Server
 
         private static XElement GetExtendedLocalization(string name)
         {
-            var file = Path.Combine(GetLocFolder(), string.Format("{0}.ext.xml", name));
+            var folder = GetLocFolder();
+            var file = folder == null ? null : Path.Combine(folder, string.Format("{0}.ext.xml", name));
 
             if (File.Exists(file))
             {

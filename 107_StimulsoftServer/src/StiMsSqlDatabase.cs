@@ -157,7 +157,7 @@ namespace Stimulsoft.Server
                     .Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
                     .Select(x => x.Split(new[] { '=' }))
                     .ToDictionary(y => y[0], y => y[1])
-                    .Where(e => e.Key.ToLowerInvariant() != "initial catalog" && e.Key.ToLowerInvariant() != "database");
+                    .Where(e => e.Key.ToLowerInvariant().Trim() != "initial catalog" && e.Key.ToLowerInvariant().Trim() != "database");
 
                 prevGetConnectionStringWODatabaseValue = string.Join(";", items.Select(e => e.Key + " = " + e.Value).ToArray());
                 return prevGetConnectionStringWODatabaseValue;
@@ -226,9 +226,9 @@ namespace Stimulsoft.Server
                     var dt = new DataTable();
                     using (var adapter = new SqlDataAdapter("SELECT name FROM sys.columns WHERE object_id = OBJECT_ID(@name) ", connection as SqlConnection))
                     {
-                        // OBJECT_ID parses its argument as a multipart name, so each dot in the
-                        // table name is doubled before the lookup.
-                        adapter.SelectCommand.Parameters.AddWithValue("@name", Table.Name.Replace(".", ".."));
+                        // OBJECT_ID parses its argument as a multipart name, so the table name is
+                        // bracket-quoted before the lookup.
+                        adapter.SelectCommand.Parameters.AddWithValue("@name", "[" + Table.Name.Replace("]", "]]") + "]");
                         adapter.Fill(dt);
                     }
 
@@ -316,7 +316,7 @@ namespace Stimulsoft.Server
                 {
                     using (var adapter = new SqlDataAdapter("SELECT * FROM sys.indexes WHERE object_id = OBJECT_ID(@name) ", connection as SqlConnection))
                     {
-                        adapter.SelectCommand.Parameters.AddWithValue("@name", Table.Name);
+                        adapter.SelectCommand.Parameters.AddWithValue("@name", "[" + Table.Name.Replace("]", "]]") + "]");
                         adapter.Fill(dt);
                     }
                 }

@@ -59,7 +59,7 @@ namespace Stimulsoft.Server
                 {
                     if (command.MakeWrong().IsNotCorrectKey(command.UserKey).IsNotCorrect("UserKey")) return;
 
-                    var userKey = SessionKey.Do(command).UserKey;
+                    var userKey = StiKeyHelper.IsEmptyKey(command.UserKey) ? SessionKey.Do(command).UserKey : command.UserKey;
 
                     var notificationsForDelete = StiNotifications.Table.FetchAllNotLocked(userKey);
 

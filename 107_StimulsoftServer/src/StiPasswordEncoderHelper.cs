@@ -4,9 +4,9 @@ namespace Stimulsoft.Server
     {
         #region Fields.Const.Private
         /// <summary>
-        /// The BCrypt work factor: 2^7 rounds.
+        /// The BCrypt work factor: 2^12 rounds.
         /// </summary>
-        private const int DefaultHashWorkFactor = 7;
+        private const int DefaultHashWorkFactor = 12;
         #endregion
 
         #region Methods.Public

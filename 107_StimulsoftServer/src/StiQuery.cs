@@ -743,9 +743,9 @@ namespace Stimulsoft.Server
             if (this.where != null)
                 sb = sb.AppendFormat("{0} {1} ", this.where, this.isOrMode ? "or" : "and");
 
-            // This text is not wrapped in outer parentheses, so when it is joined with "and", the
-            // "and" binds only to the first like.
-            sb = sb.AppendFormat("({0} like @{1}) or ({2} like @{3})", this.GetQueryParameter(columnName1), this.AddLikeParameter(value1), this.GetQueryParameter(columnName2), this.AddLikeParameter(value2));
+            // This text is wrapped in outer parentheses, so when it is joined with "and", the
+            // "and" binds to both likes.
+            sb = sb.AppendFormat("(({0} like @{1}) or ({2} like @{3}))", this.GetQueryParameter(columnName1), this.AddLikeParameter(value1), this.GetQueryParameter(columnName2), this.AddLikeParameter(value2));
 
             this.where = sb.ToString();
 
@@ -758,7 +758,7 @@ namespace Stimulsoft.Server
             if (this.where != null)
                 sb = sb.AppendFormat("{0} {1} ", this.where, this.isOrMode ? "or" : "and");
 
-            sb = sb.AppendFormat("({0} like @{1}) or ({2} like @{3}) or ({4} like @{5})", this.GetQueryParameter(columnName1), this.AddLikeParameter(value1), this.GetQueryParameter(columnName2), this.AddLikeParameter(value2), this.GetQueryParameter(columnName3), this.AddLikeParameter(value3));
+            sb = sb.AppendFormat("(({0} like @{1}) or ({2} like @{3}) or ({4} like @{5}))", this.GetQueryParameter(columnName1), this.AddLikeParameter(value1), this.GetQueryParameter(columnName2), this.AddLikeParameter(value2), this.GetQueryParameter(columnName3), this.AddLikeParameter(value3));
 
             this.where = sb.ToString();
 

@@ -35,10 +35,10 @@ namespace Stimulsoft.Server.Tests
             ServerSetup.Init();
         }
 
-        public string NewUser()
+        public string NewUser(string lastName = "User")
         {
             var name = $"user{Guid.NewGuid():N}@example.com";
-            var result = StiUserCommandExecutors.SignUp.UserSignUp(null, "Test", "User", name, Password, null, null, out _, false, "tests", null, false, "tests");
+            var result = StiUserCommandExecutors.SignUp.UserSignUp(null, "Test", lastName, name, Password, null, null, out _, false, "tests", null, false, "tests");
             Assert.True(result.ResultSuccess, result.ResultNotice?.ToString());
             return name;
         }
@@ -183,6 +183,18 @@ namespace Stimulsoft.Server.Tests
 
             var stored = connection.Items.Root.FetchChilds().OfType<StiSchedulerItem>().Single(i => i.Key == scheduler.Key);
             Assert.Equal(0, ((StiHourlyScheduler)stored.Scheduler).RunAtMinute);
+        }
+
+        [Fact]
+        public void AUserSearchLeavesOutDeletedUsers()
+        {
+            var lastName = $"Search{Guid.NewGuid():N}";
+            var kept = server.NewUser(lastName);
+            var gone = StiUsers.Table.GetByName(server.NewUser(lastName), false);
+            gone.Deleted = DateTime.UtcNow;
+            StiUsers.Table.Save(gone);
+
+            Assert.Equal(new[] { kept }, StiUsers.Table.Search(lastName).Select(u => u.UserName));
         }
     }
 

@@ -996,6 +996,7 @@ namespace Stimulsoft.Server
                     string could = null;
 
                     if (command.MakeWrong().IsNotCorrectKey(command.ReportTemplateItemKey).IsNotCorrect("ReportTemplateItemKey")) return;
+                    if (command.MakeWrong().IsNotCorrectKey(command.ReportSnapshotItemKey).IsNotCorrect("ReportSnapshotItemKey")) return;
                     if (command.MakeWrong().IsNotCorrectKey(command.TaskKey).IsNotCorrect("TaskKey")) return;
                     if (command.MakeWrong().IsNotCorrectKey(command.UserKey).IsNotCorrect("UserKey")) return;
                     if (command.MakeWrong().IsNotCorrectKey(command.VersionKey).IsNotCorrect("VersionKey")) return;
@@ -1009,6 +1010,9 @@ namespace Stimulsoft.Server
                     if (command.MakeWrong().IsNull(reportTemplate).SpecifiedItemIsNot("ReportTemplateItem")) return;
                     
                     could = ((StiItem)reportTemplate).Name;
+
+                    StiItem existingSnapshot = StiKeyHelper.IsEmptyKey(command.ReportSnapshotItemKey) ? null : StiItems.Table.Get(command.ReportSnapshotItemKey);
+                    if (command.MakeWrong().IsTrue(existingSnapshot != null && (!(existingSnapshot is StiReportSnapshotItem) || existingSnapshot.WorkspaceKey != reportTemplate.WorkspaceKey)).Get("Cannot create report snapshot with specified key because item already exists!")) return;
                     
                     string itemVersionKey = StiKeyHelper.GenerateKey();
                     string reportSnapshotItemKey = StiKeyHelper.GetOrGeneratedKey(command.ReportSnapshotItemKey);

@@ -155,7 +155,7 @@ namespace Stimulsoft.Server
                 element.Key = StiKeyHelper.GetOrGeneratedKey(element.Key);
 
                 if (!newKey)
-                    element.IsStored = Exists(element.Key, element.PageIndex);
+                    element.IsStored = Exists(element.Key);
 
                 if (!newKey && element.IsStored.Value)
                     PriviVel.UpdateQuery(this)

@@ -15,8 +15,8 @@ namespace Stimulsoft.Server
         {
             var manifest = StiReportManifests.Table.Get(itemKey, versionKey);
 
-            // A missing manifest yields false without falling back to the content check.
-            return manifest != null && GetPagination(manifest, itemKey, versionKey);
+            // A missing manifest falls back to the content check.
+            return GetPagination(manifest, itemKey, versionKey);
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace Stimulsoft.Server
         /// </summary>
         public static StiEngineType GetEngineType(string itemKey, string versionKey = null)
         {
-            // Unlike GetPagination, a missing manifest still falls through to inspecting the
+            // As in GetPagination, a missing manifest still falls through to inspecting the
             // content.
             return GetEngineType(StiReportManifests.Table.Get(itemKey, versionKey), itemKey, versionKey);
         }

@@ -63,7 +63,7 @@ namespace Stimulsoft.Server
                 element.Key = StiKeyHelper.GetOrGeneratedKey(element.Key);
 
                 if (!isNew)
-                    element.IsStored = Exists(element.Key, element.PageIndex);
+                    element.IsStored = Get(element.Key) != null;
 
                 if (!isNew && element.IsStored.Value)
                     PriviVel.UpdateQuery(this).SetValues(element).Where("Key", element.Key).Execute();

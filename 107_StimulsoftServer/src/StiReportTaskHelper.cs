@@ -85,12 +85,12 @@ namespace Stimulsoft.Server
 
                 // A same-named item of a different file type is not reused, so a new item is made
                 // beside it instead of overwriting a file of another format.
-                if (item != null && item.FileType == task.FileType)
+                if (item != null && item.FileType == GetExportFileType(task.FileType, task.ExportSet))
                     return item;
             }
 
-            // The stored file type is the resolved export type, while the reuse check above
-            // compares against the raw task.FileType.
+            // The stored file type is the resolved export type, the same type the reuse check
+            // above compares against.
             var fileItem = StiItems.Table.GetOrCreateFileItem(fileItemKey, GetExportFileType(task.FileType, task.ExportSet));
             fileItem.FolderKey = folderKey;
             fileItem.Name = task.FileItemName;

@@ -60,8 +60,9 @@ namespace Stimulsoft.Server
             var itemKey = StiReportCacheWorker.FindLast(item.Key);
 
             StiReportThumbnail thumbnail;
-            if(!StiKeyHelper.IsEmptyKey(itemKey) && StiItems.Table.Get(itemKey) != null)
-                thumbnail = CreateFromSnapshot(item, type);
+            var snapshotItem = StiKeyHelper.IsEmptyKey(itemKey) ? null : StiItems.Table.Get(itemKey);
+            if(snapshotItem != null)
+                thumbnail = CreateFromSnapshot(snapshotItem, type);
             else
                 thumbnail = CreateFromTemplate(item, type);
 

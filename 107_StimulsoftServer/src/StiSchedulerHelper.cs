@@ -351,7 +351,7 @@ namespace Stimulsoft.Server
                             if ((scheduler.DaysOfWeek & StiDaysOfWeekHelper.Convert(nextTime.DayOfWeek)) != 
                                 StiDaysOfWeek.None)
                             {
-                                if (scheduler.NumberOfDays == StiNumberOfDays.Last && IsLastOfMonth(nextTime))
+                                if ((scheduler.NumberOfDays & StiNumberOfDays.Last) == StiNumberOfDays.Last && IsLastOfMonth(nextTime))
                                     return nextTime;
 
                                 if ((scheduler.NumberOfDays & GetNumberOfDaysFromIndex(DayOccurrence(nextTime))) > 0)
@@ -425,6 +425,7 @@ namespace Stimulsoft.Server
                 // candidate keeps that day as it is moved forward by years.
                 if ((Int64)scheduler.RunAtDay == 2147483648)
                     day = DateTime.DaysInMonth(fromTime.Value.Year, month);
+                day = Math.Min(day, DateTime.DaysInMonth(fromTime.Value.Year, month));
 
                 var nextDate = new DateTimeOffset(fromTime.Value.Year, month, day, scheduler.RunAtHour, scheduler.RunAtMinute, 0, GetTimeZoneSpan(scheduler));
                 while (nextDate < fromTime || StiDateHelper.Compare(nextDate, fromTime))
@@ -475,9 +476,9 @@ namespace Stimulsoft.Server
                         var nextTime = new DateTimeOffset(date.Year, date.Month, date.Day, scheduler.RunAtHour,
                             scheduler.RunAtMinute, 0, GetTimeZoneSpan(scheduler));
                         // Only a date strictly after the start counts, so a run set at exactly the
-                        // start time is skipped. Each date is compared with dateFrom, which does
+                        // start time is skipped. Each date is compared with fromTime, which does
                         // not move between loops.
-                        if (dateFrom < nextTime)
+                        if (fromTime.Value < nextTime)
                             return nextTime;
                     }
 

@@ -186,6 +186,16 @@ namespace Stimulsoft.Server.Tests
         }
 
         [Fact]
+        public void AYearlySchedulerOnADayAfterTheMonthsEndRunsOnItsLastDay()
+        {
+            var scheduler = new StiYearlyScheduler { RunAtDay = StiDays.Day30, RunAtMonth = StiMonths.February, RunAtHour = 9 };
+
+            var next = StiSchedulerHelper.GetNextFireTime(scheduler, new DateTimeOffset(2025, 1, 10, 0, 0, 0, TimeSpan.Zero));
+
+            Assert.Equal(new DateTimeOffset(2025, 2, 28, 9, 0, 0, TimeSpan.Zero), next);
+        }
+
+        [Fact]
         public void AUserSearchLeavesOutDeletedUsers()
         {
             var lastName = $"Search{Guid.NewGuid():N}";

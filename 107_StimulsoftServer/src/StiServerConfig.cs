@@ -284,13 +284,13 @@ namespace Stimulsoft.Server
             /// Gets or sets value which indicates that a 'Schedulers' link is displayed.
             /// </summary>
             [global::System.ComponentModel.DefaultValue(true)]
-            public static bool ShowSchedulers { get; set; }
+            public static bool ShowSchedulers { get; set; } = true;
 
             /// <summary>
             /// Gets or sets value which indicates that a 'Users' link is displayed.
             /// </summary>
             [global::System.ComponentModel.DefaultValue(true)]
-            public static bool ShowUsers { get; set; }
+            public static bool ShowUsers { get; set; } = true;
         }
         #endregion
 

@@ -188,9 +188,9 @@ namespace Stimulsoft.Server
 
         private static string GetString(string key, string defaultValue = "")
         {
-            // Unlike the other getters, an empty or whitespace value is returned as is and
-            // replaces the current string. Only null falls back.
-            return RoleEnvironment.GetConfigurationSettingValue(key) ?? defaultValue;
+            // Like the other getters, a null, empty or whitespace value falls back to the default.
+            var value = RoleEnvironment.GetConfigurationSettingValue(key);
+            return string.IsNullOrWhiteSpace(value) ? defaultValue : value;
         }
 
         private static TEnum GetEnum<TEnum>(string key, TEnum defaultValue) where TEnum : struct 

@@ -137,9 +137,10 @@ namespace Stimulsoft.Server
                 {
                     if (command.MakeWrong().IsNull(command.Config).IsNotSpecified(nameof(command.Config))) return;
 
-                    StiServerConfigFromFileLoader.LoadFromString(command.Config);
-
                     command.MakeWrong(StiNotice.AccessDenied(), true);
+                    return;
+
+                    StiServerConfigFromFileLoader.LoadFromString(command.Config);
                 }
                 catch (Exception ex)
                 {

@@ -691,6 +691,8 @@ namespace Stimulsoft.Server
                     user.Activated = true;
                     StiUsers.Table.Save(user);
 
+                    StiUserActivations.Table.DeleteAll(user.Key);
+
                     var result = Login.UserLogin(user, null, null, command.MachineName, true);
                     if (command.MakeWrong().IsFalse(result.ResultSuccess).Get(result.ResultNotice)) return;
 
@@ -865,6 +867,9 @@ namespace Stimulsoft.Server
 
                         var role = StiRoles.Table.Get(user.RoleKey);
                         if (command.MakeWrong().IsNull(role).IsNotFound("Role")) return;
+
+                        if (command.MakeWrong().IsTrue(user.RoleKey != findedUser.RoleKey && !SessionKey.Do(context.Command).IsAdministrator && !isSupervisor)
+                            .AccessDenied("Only administrator can change a role of the user!")) return;
 
                         if (command.MakeWrong().IsTrue(!findedUser.IsSupervisor && user.IsSupervisor && !currentUser.IsSupervisor)
                             .AccessDenied("You cannot change a role of the user to supervisor if you not a supervisor!")) return;
@@ -1898,6 +1903,7 @@ namespace Stimulsoft.Server
             {
                 StiUserCommands.Destroy command = context.Command as StiUserCommands.Destroy;
                 command.MakeWrong(StiNotice.AccessDenied(), true); //do not remove and not modify!
+                return;
 
                 try
                 {
@@ -2136,7 +2142,8 @@ namespace Stimulsoft.Server
 
                     foreach (StiItem item in items)
                     {
-                        item.FolderKey = folderItem.Key;
+                        if (StiKeyHelper.IsEmptyKey(item.FolderKey))
+                            item.FolderKey = folderItem.Key;
                         item.WorkspaceKey = toWorkspaceKey;
                         item.Modified = DateTime.UtcNow;
 

@@ -311,6 +311,20 @@ namespace Stimulsoft.Server.Tests
         }
 
         [Fact]
+        public void AnActivationKeyOpensOneSession()
+        {
+            var user = StiUsers.Table.GetByName(server.NewUser());
+            var activation = StiUserActivations.Table.Create(new StiUserActivation { UserKey = user.Key });
+
+            var first = StiCommandToServer.RunCommand(new StiUserCommands.ActivationComplete { ActivationKey = activation.Key });
+            Assert.True(first.ResultSuccess, first.ResultNotice?.ToString());
+
+            var again = StiCommandToServer.RunCommand(new StiUserCommands.ActivationComplete { ActivationKey = activation.Key });
+            Assert.False(again.ResultSuccess);
+            Assert.Null(((StiUserCommands.ActivationComplete)again).ResultSessionKey);
+        }
+
+        [Fact]
         public void AnItemOfAnotherWorkspaceIsRefused()
         {
             var owner = server.Login(server.NewUser());

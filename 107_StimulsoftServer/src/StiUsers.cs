@@ -345,7 +345,7 @@ namespace Stimulsoft.Server
             var lowerUserName = userName.ToLowerInvariant().Trim();
             // The query narrows by lowered name, and the in-memory check below then picks the
             // first user whose lowered name equals the trimmed input.
-            var query = PriviVel.SelectQuery(this).WhereLower(StiNameH.UserName, userName);
+            var query = PriviVel.SelectQuery(this).WhereLower(StiNameH.UserName, lowerUserName);
             if (!includeDeleted)
                 query = query.Where(StiNameH.Deleted, null);
 

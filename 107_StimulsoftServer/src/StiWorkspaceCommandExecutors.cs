@@ -106,7 +106,8 @@ namespace Stimulsoft.Server
 
                     foreach (var fromItem in fromItems)
                     {
-                        fromItem.FolderKey = topFolder.Key;
+                        if (fromItem.FolderKey.IsEmptyKey())
+                            fromItem.FolderKey = topFolder.Key;
                         fromItem.WorkspaceKey = toWorkspaceKey;
                         fromItem.Modified = DateTime.UtcNow;
 
@@ -155,6 +156,7 @@ namespace Stimulsoft.Server
                     if (!get.ResultSuccess)
                     {
                         command.MakeWrong(get.ResultNotice);
+                        return;
                     }
                     else
                     {

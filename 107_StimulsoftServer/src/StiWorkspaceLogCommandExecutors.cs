@@ -45,6 +45,7 @@ namespace Stimulsoft.Server
 					var key = StiKeyHelper.IsKey(command.WorkspaceKey)
 						? command.WorkspaceKey
 						: SessionKey.Do(command).WorkspaceKey;
+					if (command.MakeWrong().IsTrue(key != SessionKey.Do(command).WorkspaceKey && !SessionKey.Do(command).IsSupervisor && !context.IsCore).AccessDenied("You can fetch log items only from your workspace!")) return;
 
 					command.ResultLogs = StiWorkspaceLogs.Table.FetchAll(key);
 				}

@@ -339,6 +339,17 @@ namespace Stimulsoft.Server.Tests
             Assert.False(delete.ResultSuccess);
             Assert.NotNull(owner.Items.GetByKey(folder.Key));
         }
+
+        [Fact]
+        public void TheLogOfAnotherWorkspaceIsRefused()
+        {
+            var owner = server.Login(server.NewUser());
+            var other = server.Login(server.NewUser());
+
+            var fetch = (StiWorkspaceLogCommands.FetchAll)StiCommandToServer.RunCommand(new StiWorkspaceLogCommands.FetchAll { SessionKey = other.SessionKey, WorkspaceKey = owner.Workspaces.Current.Key });
+            Assert.False(fetch.ResultSuccess);
+            Assert.Null(fetch.ResultLogs);
+        }
     }
 }
 

@@ -23,6 +23,8 @@ namespace Stimulsoft.Server
 					if (command.MakeWrong().IsNull(item).WithSpecifiedKeyIsNotFound("DataQueryItem")) return;
 					if (command.MakeWrong().IsFalse(item is StiDataQueryItem).SpecifiedItemIsNot("DataQueryItem")) return;
 
+					if (command.IsDenied(item, context.IsCore, "You can run data query only from your workspace!")) return;
+
 					//Get Sql Data Query Item for this Item Key
 					var dataQueryItem = item as StiDataQueryItem;
 					if (command.MakeWrong().IsNullOrEmpty(dataQueryItem.Query).IsNotSpecified("Query")) return;

@@ -94,6 +94,8 @@ namespace Stimulsoft.Server
 					if (command.MakeWrong().IsNull(item).WithSpecifiedKeyIsNotFound("DataSourceItem")) return;
 					if (command.MakeWrong().IsFalse(item is StiDataSourceItem).SpecifiedItemIsNot("DataSourceItem")) return;
 
+					if (command.IsDenied(item, context.IsCore, "You can retrieve schema only from the item in your workspace!")) return;
+
 					//Get Data Source Connection Helper for this Item
 					var helper = StiDataSourceConnectionHelper.GetDataSourceHelper(item);
 					if (command.MakeWrong().IsNull(helper).IsNotFound(item.Ident + "Data Source Connection Helper")) return;

@@ -76,6 +76,8 @@ namespace Stimulsoft.Server
 					if (command.MakeWrong().IsNull(item).WithSpecifiedKeyIsNotFound("DataTableItem")) return;
 					if (command.MakeWrong().IsFalse(item is StiDataTableItem).SpecifiedItemIsNot("DataTableItem")) return;
 
+					if (command.IsDenied(item, context.IsCore, "You can retrieve schema only from the item in your workspace!")) return;
+
 					var dataTableItem = item as StiDataTableItem;
 
 					//Get Data Source Connection Helper for this Item

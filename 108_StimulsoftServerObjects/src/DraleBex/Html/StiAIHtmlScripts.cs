@@ -260,9 +260,9 @@ namespace Stimulsoft.Server.Objects.DraleBex.Html
                                 sb.AppendLine();
 
                                 sb.AppendLine("if (skipAnimation) {");
-                                sb.AppendFormat("divAnimName{0}.className = \"{0} fadeInZero\";", i + 1, StiAIHtmlStyles.GlobalDiv.StyleName);
+                                sb.AppendFormat("divAnimName{0}.className = \"{1} fadeInZero\";", i + 1, StiAIHtmlStyles.GlobalDiv.StyleName);
                                 sb.AppendLine("} else {");
-                                sb.AppendFormat("divAnimName{0}.className = \"{0} fadeIn\";", i + 1, StiAIHtmlStyles.GlobalDiv.StyleName);
+                                sb.AppendFormat("divAnimName{0}.className = \"{1} fadeIn\";", i + 1, StiAIHtmlStyles.GlobalDiv.StyleName);
                                 sb.AppendLine("}");
 
                                 sb.AppendLine("if (autoScroll) { scrollToBottom(); }");
@@ -326,9 +326,9 @@ namespace Stimulsoft.Server.Objects.DraleBex.Html
                                 sb.AppendLine();
 
                                 sb.AppendLine("if (skipAnimation) {");
-                                sb.AppendFormat("divAnimName{0}.className = \"{0} fadeInZero\";", i + 1, StiAIHtmlStyles.GlobalDiv.StyleName);
+                                sb.AppendFormat("divAnimName{0}.className = \"{1} fadeInZero\";", i + 1, StiAIHtmlStyles.GlobalDiv.StyleName);
                                 sb.AppendLine("} else {");
-                                sb.AppendFormat("divAnimName{0}.className = \"{0} fadeIn\";", i + 1, StiAIHtmlStyles.GlobalDiv.StyleName);
+                                sb.AppendFormat("divAnimName{0}.className = \"{1} fadeIn\";", i + 1, StiAIHtmlStyles.GlobalDiv.StyleName);
                                 sb.AppendLine("}");
                                 sb.AppendLine();
 

@@ -33,7 +33,7 @@ namespace Stimulsoft.Server.Objects
             catch
             {
                 // Failures to start or join the thread yield an empty string; an exception thrown
-                // inside the worker thread is not caught here.
+                // inside the worker thread is caught there and yields an empty string too.
                 return string.Empty;
             }
 
@@ -47,11 +47,18 @@ namespace Stimulsoft.Server.Objects
         private void ConvertRtfInSTAThread(object rtf)
         {
             var threadData = rtf as ConvertRtfThreadData;
-            // The saved XAML fragment is wrapped in a FlowDocument root so the XAML-to-HTML step
-            // gets a complete document.
-            var xaml = string.Format(FlowDocumentFormat, ConvertRtfToXaml(threadData.RtfText));
+            try
+            {
+                // The saved XAML fragment is wrapped in a FlowDocument root so the XAML-to-HTML step
+                // gets a complete document.
+                var xaml = string.Format(FlowDocumentFormat, ConvertRtfToXaml(threadData.RtfText));
 
-            threadData.HtmlText = HtmlFromXamlConverter.ConvertXamlToHtml(xaml, false);
+                threadData.HtmlText = HtmlFromXamlConverter.ConvertXamlToHtml(xaml, false);
+            }
+            catch
+            {
+                threadData.HtmlText = string.Empty;
+            }
         }
 
         /// <summary>

@@ -206,6 +206,15 @@ namespace Stimulsoft.Server.Tests
 
             Assert.Equal(new[] { kept }, StiUsers.Table.Search(lastName).Select(u => u.UserName));
         }
+
+        /// <summary>
+        /// The licence command's HTML format and the mobile designer's rich texts convert RTF on a worker thread.
+        /// </summary>
+        [Fact]
+        public void TextThatIsNoRtfConvertsToNoHtml()
+        {
+            Assert.Equal("", new RtfToHtmlConverter().ConvertRtfToHtml("Plain text"));
+        }
     }
 
     /// <summary>

@@ -3,8 +3,7 @@ using System.ComponentModel;
 namespace Stimulsoft.Server.Objects
 {
     /// <summary>
-    /// AI chat quota for a workspace; MaxAIChatTokens starts at 0 in a new object, not at the
-    /// declared 100.
+    /// AI chat quota for a workspace; MaxAIChatTokens starts at the declared 100 in a new object.
     /// </summary>
     public class StiAIInfo : Base.StiKeyObject
     {
@@ -16,7 +15,7 @@ namespace Stimulsoft.Server.Objects
         public bool AIChatEnabled { get; set; } = true;
 
         [DefaultValue(100)]
-        public long MaxAIChatTokens { get; set; }
+        public long MaxAIChatTokens { get; set; } = 100;
 
         [DefaultValue(0)]
         public long UsedAIChatTokens { get; set; }

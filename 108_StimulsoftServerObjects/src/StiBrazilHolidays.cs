@@ -20,7 +20,7 @@ namespace Stimulsoft.Server.Objects
                 new StiHoliday("New Year's Day (Ano Novo)", StiDays.Day1, StiMonths.January, 1),
                 new StiHoliday("Tiradentes' Day (Dia de Tiradentes)", StiDays.Day21, StiMonths.April, 1),
                 new StiHoliday("Labour Day (Dia do Trabalhador)", StiDays.Day1, StiMonths.May, 1),
-                new StiHoliday("Independence Day (Dia da Independência)", StiDays.Day1, StiMonths.September, 1),
+                new StiHoliday("Independence Day (Dia da Independência)", StiDays.Day7, StiMonths.September, 1),
                 new StiHoliday("Our Lady of Aparecida (Nossa Senhora Aparecida)", StiDays.Day12, StiMonths.October, 1),
                 new StiHoliday("Day of the Dead (Dia de Finados)", StiDays.Day2, StiMonths.November, 1),
                 new StiHoliday("Republic Day (Proclamação da República)", StiDays.Day15, StiMonths.November, 1),

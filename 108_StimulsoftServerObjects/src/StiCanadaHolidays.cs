@@ -23,7 +23,6 @@ namespace Stimulsoft.Server.Objects
                 new StiHoliday("Good Friday (Vendredi saint)", -2),
                 new StiHoliday("Easter Monday (Lundi de Pâques)", 1),
                 new StiHoliday("Canada Day (Fête du Canada)", StiDays.Day1, StiMonths.July, 1),
-                new StiHoliday("Labour Day (Fête du travail)", StiDays.Day1, StiMonths.May, 1),
                 new StiHoliday("August Civic Public Holiday (Premier lundi d'août)", StiNumberOfDays.First, StiDaysOfWeek.Monday, StiMonths.August, 1),
                 new StiHoliday("Labour Day (Fête du travail)", StiNumberOfDays.First, StiDaysOfWeek.Monday, StiMonths.September, 1),
                 new StiHoliday("Thanksgiving (Action de grâce)", StiNumberOfDays.Second, StiDaysOfWeek.Monday, StiMonths.October, 1),

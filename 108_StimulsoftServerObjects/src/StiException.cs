@@ -33,9 +33,9 @@ namespace Stimulsoft.Server.Objects
         }
 
         /// <summary>
-        /// Created is not set here, so it keeps the default DateTime value.
+        /// Created is set to the current UTC time by the default constructor.
         /// </summary>
-        public StiException(Exception exception)
+        public StiException(Exception exception) : this()
         {
             if (exception == null) return;
 

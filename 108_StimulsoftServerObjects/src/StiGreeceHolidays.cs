@@ -19,7 +19,7 @@ namespace Stimulsoft.Server.Objects
                 new StiHoliday("New Year's Day (Πρωτοχρονιά)", StiDays.Day1, StiMonths.January, 1),
                 new StiHoliday("Epiphany (Θεοφάνεια)", StiDays.Day6, StiMonths.January, 1),
                 new StiHoliday("Independence Day (Εικοστή Πέμπτη Μαρτιου)", StiDays.Day25, StiMonths.March, 1),
-                new StiHoliday("Clean Monday (Καθαρά Δευτέρα)", -41),
+                new StiHoliday("Clean Monday (Καθαρά Δευτέρα)", -48),
                 new StiHoliday("Good Friday (Μεγάλη Παρασκευή)", -2),
                 new StiHoliday("Easter Monday (Δευτέρα του Πάσχα)", 1),
                 new StiHoliday("Labor Day (Εργατική Πρωτομαγιά)", StiDays.Day1, StiMonths.May, 1),

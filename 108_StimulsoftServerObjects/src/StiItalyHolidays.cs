@@ -15,7 +15,7 @@ namespace Stimulsoft.Server.Objects
                 new StiHoliday("New Year's Day (Capodanno)", StiDays.Day1, StiMonths.January, 1),
                 new StiHoliday("Epiphany (Epifania)", StiDays.Day6, StiMonths.January, 1),
                 new StiHoliday("Monday after Easter (Lunedì dell'Angelo, Pasquetta)", 1),
-                new StiHoliday("Liberation Day (Festa della Liberazione)", StiDays.Day26, StiMonths.April, 1),
+                new StiHoliday("Liberation Day (Festa della Liberazione)", StiDays.Day25, StiMonths.April, 1),
                 new StiHoliday("International Workers' Day (Festa del Lavoro)", StiDays.Day1, StiMonths.May, 1),
                 new StiHoliday("Republic Day (Festa della Repubblica)", StiDays.Day2, StiMonths.June, 1),
                 new StiHoliday("Assumption Day (Ferragosto and Assunzione)", StiDays.Day15, StiMonths.August, 1),

@@ -26,9 +26,9 @@ namespace Stimulsoft.Server.Objects
         MailingListItem,
 
         /// <summary>
-        /// Shares the XML name of MailingListItem, so XML output does not tell the two apart.
+        /// Has its own XML name, distinct from MailingListItem.
         /// </summary>
-        [XmlEnum("MailingListItem")]
+        [XmlEnum("MailingItem")]
         MailingItem,
 
         FileItem,

@@ -223,7 +223,7 @@ namespace Stimulsoft.Server.Objects
 
             // The range type must resolve to a creatable Range; otherwise range is null and the
             // next line throws.
-            Range range = StiActivator.CreateObject(rType) as Range;
+            Range range = rType != null && typeof(Range).IsAssignableFrom(rType) ? StiActivator.CreateObject(rType) as Range : null;
             // A missing type gives a null end value, whatever the stored value text is.
             range.FromObject = fType == null ? null : StiTypeValueConverter.ConvertStringToValue(fType, fromValueStr);
             range.ToObject = tType == null ? null : StiTypeValueConverter.ConvertStringToValue(tType, toValueStr);
@@ -239,7 +239,7 @@ namespace Stimulsoft.Server.Objects
             Type lType = StiTypeValueConverter.ConvertStringToType(listType);
             // The list type must resolve to an IStiList; otherwise list is null and adding
             // elements throws.
-            IStiList list = StiActivator.CreateObject(lType) as IStiList;
+            IStiList list = lType != null && typeof(IStiList).IsAssignableFrom(lType) ? StiActivator.CreateObject(lType) as IStiList : null;
             JToken values = jsonObject.FirstOrDefault(x => x.Key == "Values").Value;
 
             // Expects a "Values" array; if it is absent, values is null and the loop throws.

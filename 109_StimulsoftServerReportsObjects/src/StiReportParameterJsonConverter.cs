@@ -173,7 +173,7 @@ namespace Stimulsoft.Server.Reports.Objects
             var typeFrom = StiTypeValueConverter.ConvertStringToType(fromType);
             var typeTo = StiTypeValueConverter.ConvertStringToType(toType);
 
-            var range = StiActivator.CreateObject(typeRange) as Range;
+            var range = typeRange != null && typeof(Range).IsAssignableFrom(typeRange) ? StiActivator.CreateObject(typeRange) as Range : null;
             range.FromObject = typeFrom == null ? null : StiTypeValueConverter.ConvertStringToValue (typeFrom, fromValue);
             range.ToObject = typeTo == null ? null : StiTypeValueConverter.ConvertStringToValue (typeTo, toValue);
 
@@ -183,7 +183,8 @@ namespace Stimulsoft.Server.Reports.Objects
         private static void ReadList(System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<string, JToken>> jsonObject, StiReportParameter parameter)
         {
             parameter.Name = ReadValue(jsonObject, "Name") as string;
-            var valueList = StiActivator.CreateObject(StiTypeValueConverter.ConvertStringToType(ReadValue(jsonObject, "ListType") as string)) as IStiList;
+            var typeList = StiTypeValueConverter.ConvertStringToType(ReadValue(jsonObject, "ListType") as string);
+            var valueList = typeList != null && typeof(IStiList).IsAssignableFrom(typeList) ? StiActivator.CreateObject(typeList) as IStiList : null;
 
             var valuesArray = jsonObject.FirstOrDefault(a => a.Key == "Values").Value;
             foreach (JToken value in valuesArray)

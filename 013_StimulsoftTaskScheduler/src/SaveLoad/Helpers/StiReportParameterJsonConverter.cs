@@ -173,9 +173,9 @@ namespace Stimulsoft.TaskScheduler.SaveLoad.Helpers
             var fromType2 = StiTypeValueConverter.ConvertStringToType(fromType);
             var toType2 = StiTypeValueConverter.ConvertStringToType(toType);
 
-            // The range object is created from its stored type name, so the name must resolve to a
-            // Range subclass with a constructor StiActivator can call.
-            var range = StiActivator.CreateObject(rangeType2) as Range;
+            // The range object is created from its stored type name only when the name resolves to
+            // a Range subclass; any other type is not created.
+            var range = rangeType2 != null && typeof(Range).IsAssignableFrom(rangeType2) ? StiActivator.CreateObject(rangeType2) as Range : null;
             // A missing or unresolved bound type gives a null bound rather than an error.
             range.FromObject = (fromType2 != null) ? StiTypeValueConverter.ConvertStringToValue(fromType2, fromValue) : null;
             range.ToObject = (toType2 != null) ? StiTypeValueConverter.ConvertStringToValue(toType2, toValue) : null;
@@ -188,9 +188,9 @@ namespace Stimulsoft.TaskScheduler.SaveLoad.Helpers
             var listType = ReadValue(jsonObject, "ListType") as string;
             var listType2 = StiTypeValueConverter.ConvertStringToType(listType);
 
-            // The list object is created from its stored type name, so the name must resolve to a
-            // type implementing IStiList.
-            var list = StiActivator.CreateObject(listType2) as IStiList;
+            // The list object is created from its stored type name only when the name resolves to a
+            // type implementing IStiList; any other type is not created.
+            var list = listType2 != null && typeof(IStiList).IsAssignableFrom(listType2) ? StiActivator.CreateObject(listType2) as IStiList : null;
             var valuesToken = jsonObject.FirstOrDefault(a => a.Key == "Values").Value;
 
             foreach (var valueToken in valuesToken)

@@ -4,8 +4,7 @@ namespace Stimulsoft.Server.Objects
 {
     /// <summary>
     /// Public holidays of Slovenia. Durations greater than one spread a holiday over consecutive
-    /// days. New Year covers Jan 1 and 2, May Day covers May 1 and 2, and the February entry runs
-    /// eight days, from Feb 1 to 8.
+    /// days. New Year covers Jan 1 and 2, and May Day covers May 1 and 2.
     /// </summary>
     public class StiSloveniaRepublicHolidays : StiHolidayList
     {
@@ -14,7 +13,7 @@ namespace Stimulsoft.Server.Objects
             return new List<StiHoliday>
             {
                 new StiHoliday("New Year (Novo leto)", StiDays.Day1, StiMonths.January, 2),
-                new StiHoliday("Slovenian Cultural Holiday (Prešernov dan)", StiDays.Day1, StiMonths.February, 8),
+                new StiHoliday("Slovenian Cultural Holiday (Prešernov dan)", StiDays.Day8, StiMonths.February, 1),
                 new StiHoliday("Easter Monday (Velikonočni ponedeljek)", 1),
                 new StiHoliday("Day of Uprising Against Occupation (Dan upora proti okupatorju)", StiDays.Day27, StiMonths.April, 1),
                 new StiHoliday("May Day Holiday (Praznik dela)", StiDays.Day1, StiMonths.May, 2),

@@ -18,7 +18,7 @@ namespace Stimulsoft.Server.Objects
                 new StiHoliday("Easter Monday", 1),
                 new StiHoliday("Freedom Day", StiDays.Day27, StiMonths.April, 1),
                 new StiHoliday("Workers' Day", StiDays.Day1, StiMonths.May, 1),
-                new StiHoliday("Youth Day", StiDays.Day18, StiMonths.June, 1),
+                new StiHoliday("Youth Day", StiDays.Day16, StiMonths.June, 1),
                 new StiHoliday("National Women's Day", StiDays.Day9, StiMonths.August, 1),
                 new StiHoliday("Heritage Day", StiDays.Day24, StiMonths.September, 1),
                 new StiHoliday("Day of Reconciliation", StiDays.Day16, StiMonths.December, 1),

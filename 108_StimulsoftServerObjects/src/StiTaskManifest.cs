@@ -127,8 +127,8 @@ namespace Stimulsoft.Server.Objects
             hash = (13 * hash) + IsRunning.GetHashCode();
             hash = (13 * hash) + IsStopped.GetHashCode();
             hash = (13 * hash) + IsWaiting.GetHashCode();
-            // Throws NullReferenceException when Notice is null.
-            hash = (13 * hash) + Notice.GetHashCode();
+            // A null Notice contributes 0.
+            hash = (13 * hash) + (Notice?.GetHashCode() ?? 0);
             hash = (13 * hash) + Progress.GetHashCode();
             hash = (13 * hash) + Status.GetHashCode();
 

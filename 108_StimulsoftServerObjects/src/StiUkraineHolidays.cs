@@ -11,7 +11,7 @@ namespace Stimulsoft.Server.Objects
         {
             return new List<StiHoliday>
             {
-                new StiHoliday("New Year's Day (Новий рік)", StiDays.Day1, StiMonths.January, 5),
+                new StiHoliday("New Year's Day (Новий рік)", StiDays.Day1, StiMonths.January, 1),
                 new StiHoliday("Orthodox Christmas (Різдво Христове)", StiDays.Day7, StiMonths.January, 1),
                 new StiHoliday("International Women's Day (Міжнародний жіночий день)", StiDays.Day8, StiMonths.March, 1),
                 new StiHoliday("Labour Days (День міжнародної солідарності трудящих)", StiDays.Day1, StiMonths.May, 2),

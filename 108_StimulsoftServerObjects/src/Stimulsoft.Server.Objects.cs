@@ -144,7 +144,7 @@ namespace Stimulsoft.Server.Objects
         FormsPhp = 0x80000,
         AppsWin = 0x100000,
         AppsWeb = 0x200000,
-        AppsJs = 0x200000,
+        AppsJs = 0x100000000,
         AppsPhp = 0x800000,
         Python = 0x400000,
         DashboardsPython = 0x1000000,

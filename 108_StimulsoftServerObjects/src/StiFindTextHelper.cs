@@ -54,23 +54,23 @@ namespace Stimulsoft.Server.Objects
 
                             if (matchWholeWord)
                             {
-                                // Only the first occurrence in each component is tested. If that
-                                // occurrence sits inside a word, the component is skipped even
-                                // when a later occurrence would stand alone.
-                                var pos = text.IndexOf(value, System.StringComparison.InvariantCulture);
+                                // Every occurrence in each component is tested. The component
+                                // matches when any occurrence stands alone.
+                                for (var pos = text.IndexOf(value, System.StringComparison.InvariantCulture); pos != -1;
+                                    pos = pos < text.Length ? text.IndexOf(value, pos + 1, System.StringComparison.InvariantCulture) : -1)
+                                {
+                                    if (pos > 0 && char.IsLetterOrDigit(text, pos - 1))
+                                        continue;
 
-                                if (pos == -1 ||
-                                    (pos > 0 && char.IsLetterOrDigit(text, pos - 1)))
-                                    continue;
+                                    var pos2 = pos + value.Length;
 
-                                var pos2 = pos + value.Length;
+                                    // The character after the match must not be a letter or digit.
+                                    // Matches at the very end of the text pass.
+                                    if (pos2 < text.Length && char.IsLetterOrDigit(text, pos2))
+                                        continue;
 
-                                // The character after the match must not be a letter or digit.
-                                // Matches at the very end of the text pass.
-                                if (pos2 < text.Length && char.IsLetterOrDigit(text, pos2))
-                                    continue;
-
-                                return true;
+                                    return true;
+                                }
                             }
                             else
                             {

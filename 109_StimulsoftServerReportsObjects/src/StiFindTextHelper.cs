@@ -49,20 +49,22 @@ namespace Stimulsoft.Server.Reports.Objects
                             if (!matchCase)
                                 textLine = textLine.ToUpper(System.Globalization.CultureInfo.InvariantCulture);
 
-                            // Only the first occurrence is tested. If that occurrence touches a
-                            // letter or digit, the component is skipped even when a later
-                            // occurrence would be a whole word. For example, "cat" in "concat cat"
-                            // is not found.
+                            // Every occurrence is tested. The component matches when any
+                            // occurrence has no letter or digit directly on either side.
                             if (matchWholeWord)
                             {
                                 int index = textLine.IndexOf(value, StringComparison.InvariantCulture);
-                                if (index == -1) continue;
-                                if (index > 0 && Char.IsLetterOrDigit(textLine, index - 1)) continue;
+                                while (index != -1)
+                                {
+                                    int nextIndex = index + value.Length;
+                                    if ((index == 0 || !Char.IsLetterOrDigit(textLine, index - 1)) &&
+                                        (nextIndex >= textLine.Length || !Char.IsLetterOrDigit(textLine, nextIndex)))
+                                        return true;
 
-                                int nextIndex = index + value.Length;
-                                if (nextIndex < textLine.Length && Char.IsLetterOrDigit(textLine, nextIndex)) continue;
-
-                                return true;
+                                    if (index >= textLine.Length) break;
+                                    index = textLine.IndexOf(value, index + 1, StringComparison.InvariantCulture);
+                                }
+                                continue;
                             }
 
                             if (textLine.IndexOf(value, StringComparison.InvariantCulture) >= 0) return true;

@@ -155,6 +155,17 @@ namespace Stimulsoft.Server.Tests
             Assert.Equal("PK", Encoding.ASCII.GetString(excel.DownloadToArray(), 0, 2));
         }
 
+        /// <summary>
+        /// The client's find command is refused in this build (see the rules below); the server's find worker matches
+        /// each page through this helper.
+        /// </summary>
+        [Fact]
+        public void AWholeWordIsFoundAfterTheSameLettersInsideAWord()
+        {
+            Assert.True(StiFindTextHelper.Find("cat", NewReport("concat cat").Pages[0], false, true));
+            Assert.False(StiFindTextHelper.Find("cat", NewReport("concat").Pages[0], false, true));
+        }
+
         [Fact]
         public void ExpiredItemsOfTwoWorkspacesArePurged()
         {

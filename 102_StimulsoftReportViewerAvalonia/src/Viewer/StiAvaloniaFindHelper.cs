@@ -121,11 +121,10 @@ internal sealed class StiAvaloniaFindHelper
 
                         if (matchWholeWord)
                         {
-                            // Only the first occurrence is tested for word boundaries; if it sits
-                            // inside a word the component does not count, even when a later
-                            // occurrence would.
+                            // Every occurrence is tested for word boundaries; the component
+                            // counts when any occurrence stands alone.
                             int index = textToFind.IndexOf(findText, StringComparison.InvariantCulture);
-                            if (index != -1)
+                            while (index != -1)
                             {
                                 // A match counts as a whole word when the neighbouring characters
                                 // on both sides, if present, are not letters or digits.
@@ -140,9 +139,10 @@ internal sealed class StiAvaloniaFindHelper
                                             fPage = new List<StiComponent>();
 
                                         fPage.Add(c);
-                                        continue;
+                                        break;
                                     }
                                 }
+                                index = index < textToFind.Length ? textToFind.IndexOf(findText, index + 1, StringComparison.InvariantCulture) : -1;
                             }
                         }
                         else

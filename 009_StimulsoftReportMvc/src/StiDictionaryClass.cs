@@ -121,6 +121,7 @@ namespace Stimulsoft.Report.Mvc
                 StiDataStoreSource dataStoreSource = source as StiDataStoreSource;
                 if (dataStoreSource == null || dataStoreSource.NameInSource == null || dataStoreSource.NameInSource.Trim().Length == 0)
                 {
+                    dictionary.Disconnect();
                     return "ServerError:Unknown Data Source";
                 }
 
@@ -161,6 +162,7 @@ namespace Stimulsoft.Report.Mvc
                     }
                     catch (Exception ex)
                     {
+                        dictionary.Disconnect();
                         return "ServerError:" + ex.Message;
                     }
                 }

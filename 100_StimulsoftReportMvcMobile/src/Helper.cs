@@ -119,7 +119,10 @@ namespace Stimulsoft.Report.MvcMobile
                 StiDataStoreSource dataSourceOld = dataSource as StiDataStoreSource;                
 
                 if (dataSourceOld == null || dataSourceOld.NameInSource == null || dataSourceOld.NameInSource.Trim().Length == 0)
+                {
+                    dictionary.Disconnect();
                     return "ServerError:Unknown Data Source";
+                }
                
                 if (null != StiDataAdapterService.GetDataAdapter(dataSource))
                 {
@@ -151,6 +154,7 @@ namespace Stimulsoft.Report.MvcMobile
                     }
                     catch (Exception ex)
                     {
+                        dictionary.Disconnect();
                         return "ServerError:" + ex.Message;                        
                     }
                 }

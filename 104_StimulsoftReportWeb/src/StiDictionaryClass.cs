@@ -113,7 +113,11 @@ namespace Stimulsoft.Report.Web
             if (dataSource is StiSqlSource)
             {
                 StiDataStoreSource databaseSource = dataSource as StiDataStoreSource;
-                if ((databaseSource == null) || (databaseSource.NameInSource == null) || (databaseSource.NameInSource.Trim().Length == 0)) return "ServerError:Unknown Data Source";
+                if ((databaseSource == null) || (databaseSource.NameInSource == null) || (databaseSource.NameInSource.Trim().Length == 0))
+                {
+                    dictionary.Disconnect();
+                    return "ServerError:Unknown Data Source";
+                }
 
                 StiDataAdapterService dataAdapterService = StiDataAdapterService.GetDataAdapter(dataSource);
                 if (dataAdapterService != null)
@@ -143,6 +147,7 @@ namespace Stimulsoft.Report.Web
                     }
                     catch (Exception e)
                     {
+                        dictionary.Disconnect();
                         return "ServerError:" + e.Message;
                     }
                 }
@@ -240,8 +245,8 @@ namespace Stimulsoft.Report.Web
   </DataSources>
 </StiSerializer>";
 
-            xmlDictionary = string.Format(xmlDictionary, connectionType, System.Security.SecurityElement.Escape(connectionString),
-                connectionType.Replace("Database", "Source"), System.Security.SecurityElement.Escape(query));
+            xmlDictionary = string.Format(xmlDictionary, System.Security.SecurityElement.Escape(connectionType), System.Security.SecurityElement.Escape(connectionString),
+                System.Security.SecurityElement.Escape(connectionType.Replace("Database", "Source")), System.Security.SecurityElement.Escape(query));
 
             Stream stream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(xmlDictionary));
             StiDictionary dictionary = new StiDictionary();

@@ -263,6 +263,10 @@ namespace Stimulsoft.Report.Mvc
                     googleDocs.Delete(entry);
                     googleDocs.Logout();
                 }
+                else
+                {
+                    exception = "GoogleDocs login failed.";
+                }
             }
             catch (Exception ex)
             {
@@ -342,6 +346,10 @@ namespace Stimulsoft.Report.Mvc
                 {
                     redb = googleDocs.Download(entry);
                     googleDocs.Logout();
+                }
+                else
+                {
+                    exception = "GoogleDocs login failed.";
                 }
             }
             catch (Exception ex)
@@ -472,6 +480,10 @@ namespace Stimulsoft.Report.Mvc
                 {
                     entryNewDoc = googleDocs.Upload(entryNewDoc, entryOldCollection, content, title);
                     googleDocs.Logout();
+                }
+                else
+                {
+                    exception = "GoogleDocs login failed.";
                 }
             }
             catch (Exception ex)

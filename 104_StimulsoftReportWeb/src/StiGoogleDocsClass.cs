@@ -228,6 +228,10 @@ namespace Stimulsoft.Report.Web
                     provider.Delete(obj);
                     provider.Logout();
                 }
+                else
+                {
+                    error = "GoogleDocs login failed.";
+                }
             }
             catch (Exception ex)
             {
@@ -297,6 +301,10 @@ namespace Stimulsoft.Report.Web
                 {
                     doc = provider.Download(obj);
                     provider.Logout();
+                }
+                else
+                {
+                    error = "GoogleDocs login failed.";
                 }
             }
             catch (Exception ex)
@@ -420,6 +428,10 @@ namespace Stimulsoft.Report.Web
                     // message reaches the caller.
                     remove = provider.Upload(remove, parent, content, title);
                     provider.Logout();
+                }
+                else
+                {
+                    error = "GoogleDocs login failed.";
                 }
             }
             catch (Exception ex)

@@ -31,14 +31,16 @@ namespace Stimulsoft.Report.Viewer
         int filterIndex;
         bool isStoped;
         bool saveFailed;
+        Exception saveError;
         #endregion
 
         #region Methods
         public void Save()
         {
             // The lock is held for the whole call and released in finally, even when saving is
-            // cancelled or throws.
-            viewerControl.lockRefreshViewer = true;
+            // cancelled or throws. Clear drops viewerControl, so the viewer is kept here.
+            StiWpfViewerControl viewer = viewerControl;
+            viewer.lockRefreshViewer = true;
             try
             {
                 isStoped = false;
@@ -89,8 +91,6 @@ namespace Stimulsoft.Report.Viewer
 
                         fileName = sfd.FileName;
                         filterIndex = sfd.FilterIndex;
-                        // FileMode.Create truncates an existing file of that name.
-                        file = new System.IO.FileStream(fileName, FileMode.Create);
                         // An .mdx name takes the password path. The prompt is shown modelessly,
                         // and saving continues in window_Closed.
                         if (sfd.FileName.Substring(sfd.FileName.Length - 4, 4) == ".mdx")
@@ -108,12 +108,16 @@ namespace Stimulsoft.Report.Viewer
             }
             finally
             {
-                viewerControl.lockRefreshViewer = false;
+                viewer.lockRefreshViewer = false;
             }
         }
 
         private void SaveDocument()
         {
+            // A read-only file of that name is made writable, and FileMode.Create truncates it.
+            StiFileUtils.ProcessReadOnly(fileName);
+            file = new System.IO.FileStream(fileName, FileMode.Create);
+
             // FilterIndex is 1-based. This relies on the services being listed in the same order
             // as the filters.
             this.service = StiSLService.GetDocumentSLServices(StiSLActions.Save)[this.filterIndex - 1] as StiDocumentSLService;
@@ -140,7 +144,6 @@ namespace Stimulsoft.Report.Viewer
             this.viewerControl.progress = StiGuiOptions.GetProgressInformation(StiWindowHelper.FindWindow(this.viewerControl), Base.StiGuiMode.Wpf);
             this.viewerControl.progress.IsMarquee = true;
 
-            StiFileUtils.ProcessReadOnly(path);
             this.service.Saving += this.OnSaving;
             // The save runs on a worker while this loop pumps messages, so the progress window
             // stays responsive and its stop request is seen. The method still returns only after
@@ -161,8 +164,8 @@ namespace Stimulsoft.Report.Viewer
                 this.file.Flush();
                 this.file.Close();
 
-                // A stopped save leaves a partial file, so it is deleted.
-                if (isStoped) File.Delete(fileName);
+                // A stopped or failed save leaves a partial file, so it is deleted.
+                if (isStoped || saveFailed) File.Delete(fileName);
 
                 viewerControl.progress.Close();
                 viewerControl.progress = null;
@@ -176,13 +179,19 @@ namespace Stimulsoft.Report.Viewer
             }
 
             Clear();
+
+            if (saveError != null)
+            {
+                Exception error = saveError;
+                saveError = null;
+                throw error;
+            }
         }
 
         private void window_Closed(object sender, EventArgs e)
         {
             var window = sender as StiSavePasswordWindow;
-            // Cancelling the password window still runs Clear, which closes the file opened in
-            // Save.
+            // Cancelling the password window runs Clear; no file has been opened yet.
             if (window.DialogResult == true)
             {
                 this.key = window.Password;
@@ -196,7 +205,8 @@ namespace Stimulsoft.Report.Viewer
 
         /// <summary>
         /// Runs on the worker thread. A stop ends quietly through StopProgressException. Other
-        /// errors are logged and rethrown unless HideExceptions is set.
+        /// errors are logged and, unless HideExceptions is set, kept to be rethrown on the calling
+        /// thread once saving has been cleaned up.
         /// </summary>
         private void worker_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -212,7 +222,7 @@ namespace Stimulsoft.Report.Viewer
                 saveFailed = true;
                 StiLogService.Write(this.viewerControl.GetType(), "Save document...ERROR");
                 StiLogService.Write(this.viewerControl.GetType(), ex);
-                if (!StiOptions.Engine.HideExceptions) throw;
+                if (!StiOptions.Engine.HideExceptions) saveError = ex;
             }
         }
 

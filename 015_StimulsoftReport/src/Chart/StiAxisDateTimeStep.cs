@@ -16,8 +16,7 @@ namespace Stimulsoft.Report.Chart
         #region ICloneable
         public virtual object Clone()
         {
-            var obj = (StiAxisDateTimeStep)MemberwiseClone();
-            return obj;
+            return MemberwiseClone();
         }
         #endregion
 

@@ -9,14 +9,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiBoxAndWhiskerArea : StiAxisArea
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiBoxAndWhiskerArea)base.Clone();
-            return obj;
-        }
-        #endregion
-
         public override Type GetDefaultSeriesType()
         {
             return typeof(StiClusteredColumnSeries);

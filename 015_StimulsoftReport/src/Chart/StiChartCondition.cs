@@ -15,14 +15,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiChartCondition : StiChartFilter, IStiChartCondition
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiChartCondition)base.Clone();
-            return obj;
-        }
-        #endregion
-
         #region Properties
         [StiSerializable]
         public Color Color { get; set; } = Color.Red;

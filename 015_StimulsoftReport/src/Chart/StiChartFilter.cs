@@ -17,8 +17,7 @@ namespace Stimulsoft.Report.Chart
         #region ICloneable
         public virtual object Clone()
         {
-            var obj = (StiChartFilter)MemberwiseClone();
-            return obj;
+            return MemberwiseClone();
         }
         #endregion
 

@@ -13,8 +13,7 @@ namespace Stimulsoft.Report.Chart
         #region ICloneable
         public override object Clone()
         {
-            var style = (StiChartStyle)MemberwiseClone();
-            return style;
+            return MemberwiseClone();
         }
         #endregion
 

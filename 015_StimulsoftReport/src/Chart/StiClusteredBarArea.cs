@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiClusteredBarArea : StiClusteredColumnArea
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiClusteredBarArea)base.Clone();
-            return obj;
-        }
-        #endregion
-
         public override bool IsHorizontal => true;
 
         public override Type GetDefaultSeriesType()

@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiClusteredColumnArea : StiAxisArea, IStiClusteredColumnArea
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiClusteredColumnArea)base.Clone();
-            return obj;
-        }
-        #endregion
-
         #region Properties
         [StiSerializable]
         [DefaultValue(false)]

@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiDoughnutArea : StiPieArea
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiDoughnutArea)base.Clone();
-            return obj;
-        }
-        #endregion
-
         public override Type GetDefaultSeriesType()
         {
             return typeof(StiDoughnutSeries);

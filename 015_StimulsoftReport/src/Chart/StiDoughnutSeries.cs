@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiDoughnutSeries : StiPieSeries, IStiDoughnutSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiDoughnutSeries)base.Clone();
-            return obj;
-        }
-        #endregion
-
         #region Properties
         [StiSerializable]
         [DefaultValue(0.5f)]

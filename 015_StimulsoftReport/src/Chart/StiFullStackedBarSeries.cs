@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiFullStackedBarSeries : StiFullStackedColumnSeries, IStiStackedBarSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiFullStackedBarSeries)base.Clone();
-            return obj;
-        }
-        #endregion
-
         public override Type GetDefaultAreaType()
         {
             return typeof(StiStackedBarArea);

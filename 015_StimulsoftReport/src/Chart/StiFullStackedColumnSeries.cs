@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiFullStackedColumnSeries : StiStackedColumnSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiFullStackedColumnSeries)base.Clone();
-            return obj;
-        }
-        #endregion
-
         protected override StiSeriesCoreXF CreateCore(StiSeries series)
         {
             return new StiFullStackedColumnSeriesCoreXF(series);

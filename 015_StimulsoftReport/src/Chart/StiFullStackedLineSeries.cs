@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiFullStackedLineSeries : StiStackedLineSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiFullStackedLineSeries)base.Clone();
-            return obj;
-        }
-        #endregion
-
         protected override StiSeriesCoreXF CreateCore(StiSeries series)
         {
             return new StiFullStackedLineSeriesCoreXF(series);

@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiFullStackedSplineAreaSeries : StiFullStackedAreaSeries, IStiStackedSplineAreaSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiFullStackedSplineAreaSeries)base.Clone();
-            return obj;
-        }
-        #endregion
-
         #region Properties
         [StiSerializable]
         [DefaultValue(0.55f)]

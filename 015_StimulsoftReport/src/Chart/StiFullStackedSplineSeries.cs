@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiFullStackedSplineSeries : StiFullStackedLineSeries, IStiStackedSplineSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiFullStackedSplineSeries)base.Clone();
-            return obj;
-        }
-        #endregion
-
         #region Properties
         [StiSerializable]
         [DefaultValue(0.55f)]

@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiFunnelArea : StiArea
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiFunnelArea)base.Clone();
-            return obj;
-        }
-        #endregion
-
         protected override StiAreaCoreXF CreateCore()
         {
             return new StiFunnelAreaCoreXF(this);

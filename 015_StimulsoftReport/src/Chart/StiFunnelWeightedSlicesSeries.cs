@@ -13,12 +13,5 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiFunnelWeightedSlicesSeries : StiFunnelSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiFunnelWeightedSlicesSeries)base.Clone();
-            return obj;
-        }
-        #endregion
     }
 }

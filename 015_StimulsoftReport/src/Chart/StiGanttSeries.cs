@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiGanttSeries : StiRangeBarSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiGanttSeries)base.Clone();
-            return obj;
-        }
-        #endregion
-
         public override Type GetDefaultAreaType()
         {
             return typeof(StiClusteredBarArea);

@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiHeatmapSeries : StiSeries, IStiHeatmapSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiHeatmapSeries)base.Clone();
-            return obj;
-        }
-        #endregion
-
         #region Properties
         [StiSerializable]
         public Color BorderColor { get; set; } = Color.White;

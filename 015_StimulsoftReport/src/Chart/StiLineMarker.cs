@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiLineMarker : StiMarker, IStiLineMarker
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiLineMarker)base.Clone();
-            return obj;
-        }
-        #endregion
-
         #region Properties
         [StiSerializable]
         [DefaultValue(10d)]

@@ -13,12 +13,5 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiLineSeries : StiBaseLineSeries, IStiLineSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiLineSeries)base.Clone();
-            return obj;
-        }
-        #endregion
     }
 }

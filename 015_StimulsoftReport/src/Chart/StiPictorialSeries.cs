@@ -13,12 +13,5 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiPictorialSeries : StiClusteredColumnSeries, IStiPictorialSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiPictorialSeries)base.Clone();
-            return obj;
-        }
-        #endregion
     }
 }

@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiPie3dSeries : StiPieSeries, IStiPie3dSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiPie3dSeries)base.Clone();
-            return obj;
-        }
-        #endregion
-
         #region Properties
         [StiSerializable(StiSerializationVisibility.Class)]
         public StiPie3dOptions Options3D { get; set; } = new StiPie3dOptions();

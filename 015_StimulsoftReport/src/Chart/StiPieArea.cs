@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiPieArea : StiArea, IStiPieArea
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiPieArea)base.Clone();
-            return obj;
-        }
-        #endregion
-
         protected override StiAreaCoreXF CreateCore()
         {
             return new StiPieAreaCoreXF(this);

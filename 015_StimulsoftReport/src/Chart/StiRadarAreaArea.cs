@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiRadarAreaArea : StiRadarArea
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiRadarAreaArea)base.Clone();
-            return obj;
-        }
-        #endregion
-
         public override Type GetDefaultSeriesType()
         {
             return typeof(StiRadarAreaSeries);

@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiRadarLineArea : StiRadarArea
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiRadarLineArea)base.Clone();
-            return obj;
-        }
-        #endregion
-
         public override Type GetDefaultSeriesType()
         {
             return typeof(StiRadarLineSeries);

@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiRadarLineSeries : StiRadarSeries, IStiRadarLineSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiRadarLineSeries)base.Clone();
-            return obj;
-        }
-        #endregion
-
         #region Properties
         [StiSerializable]
         public Color LineColor { get; set; } = Color.Black;

@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiRadarPointSeries : StiRadarSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiRadarPointSeries)base.Clone();
-            return obj;
-        }
-        #endregion
-
         public override Type GetDefaultAreaType()
         {
             return typeof(StiRadarPointArea);

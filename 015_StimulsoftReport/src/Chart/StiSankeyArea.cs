@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiSankeyArea : StiArea, IStiSankeyArea
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiSankeyArea)base.Clone();
-            return obj;
-        }
-        #endregion
-
         protected override StiAreaCoreXF CreateCore()
         {
             return new StiSankeyAreaCoreXF(this);

@@ -13,12 +13,5 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiScatterLineSeries : StiScatterSeries, IStiScatterLineSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiScatterLineSeries)base.Clone();
-            return obj;
-        }
-        #endregion
     }
 }

@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiScatterSeries : StiBaseLineSeries, IStiScatterSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiScatterSeries)base.Clone();
-            return obj;
-        }
-        #endregion
-
         protected override StiSeriesCoreXF CreateCore(StiSeries series)
         {
             return new StiScatterSeriesCoreXF(series);

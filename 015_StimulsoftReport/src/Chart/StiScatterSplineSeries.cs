@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiScatterSplineSeries : StiScatterLineSeries, IStiScatterSplineSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiScatterSplineSeries)base.Clone();
-            return obj;
-        }
-        #endregion
-
         #region Properties
         [StiSerializable]
         [DefaultValue(0.55f)]

@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiSplineAreaSeries : StiAreaSeries, IStiSplineAreaSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiSplineAreaSeries)base.Clone();
-            return obj;
-        }
-        #endregion
-
         #region Properties
         [StiSerializable]
         [DefaultValue(0.55f)]

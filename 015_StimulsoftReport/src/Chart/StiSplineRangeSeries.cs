@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiSplineRangeSeries : StiRangeSeries, IStiSplineRangeSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiSplineRangeSeries)base.Clone();
-            return obj;
-        }
-        #endregion
-
         #region Properties
         [StiSerializable]
         [DefaultValue(0.55f)]

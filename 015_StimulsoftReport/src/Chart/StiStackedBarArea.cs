@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiStackedBarArea : StiClusteredBarArea
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiStackedBarArea)base.Clone();
-            return obj;
-        }
-        #endregion
-
         public override Type GetDefaultSeriesType()
         {
             return typeof(StiStackedBarSeries);

@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiStackedBarSeries : StiStackedColumnSeries, IStiStackedBarSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiStackedBarSeries)base.Clone();
-            return obj;
-        }
-        #endregion
-
         public override Type GetDefaultAreaType()
         {
             return typeof(StiStackedBarArea);

@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public abstract class StiStackedBaseLineSeries : StiBaseLineSeries, IStiStackedBaseLineSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiStackedBaseLineSeries)base.Clone();
-            return obj;
-        }
-        #endregion
-
         protected override StiSeriesCoreXF CreateCore(StiSeries series)
         {
             return new StiStackedLineSeriesCoreXF(series);

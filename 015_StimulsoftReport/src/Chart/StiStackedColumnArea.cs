@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiStackedColumnArea : StiClusteredColumnArea
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiStackedColumnArea)base.Clone();
-            return obj;
-        }
-        #endregion
-
         public override Type GetDefaultSeriesType()
         {
             return typeof(StiStackedColumnSeries);

@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiStackedColumnSeries : StiClusteredColumnSeries, IStiStackedColumnSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiStackedColumnSeries)base.Clone();
-            return obj;
-        }
-        #endregion
-
         public override Type GetDefaultAreaType()
         {
             return typeof(StiStackedColumnArea);

@@ -13,12 +13,5 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiStackedLineSeries : StiStackedBaseLineSeries, IStiStackedLineSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiStackedLineSeries)base.Clone();
-            return obj;
-        }
-        #endregion
     }
 }

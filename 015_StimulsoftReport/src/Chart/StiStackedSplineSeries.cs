@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiStackedSplineSeries : StiStackedLineSeries, IStiStackedSplineSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiStackedSplineSeries)base.Clone();
-            return obj;
-        }
-        #endregion
-
         #region Properties
         [StiSerializable]
         [DefaultValue(0.55f)]

@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiSteppedAreaSeries : StiAreaSeries, IStiSteppedAreaSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiSteppedAreaSeries)base.Clone();
-            return obj;
-        }
-        #endregion
-
         #region Properties
         [StiSerializable]
         [DefaultValue(false)]

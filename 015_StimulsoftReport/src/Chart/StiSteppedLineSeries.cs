@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiSteppedLineSeries : StiLineSeries, IStiSteppedLineSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiSteppedLineSeries)base.Clone();
-            return obj;
-        }
-        #endregion
-
         #region Properties
         [StiSerializable]
         [DefaultValue(false)]

@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiSteppedRangeSeries : StiRangeSeries, IStiSteppedRangeSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiSteppedRangeSeries)base.Clone();
-            return obj;
-        }
-        #endregion
-
         #region Properties
         [StiSerializable]
         [DefaultValue(false)]

@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiStockSeries : StiFinancialSeries, IStiStockSeries
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiStockSeries)base.Clone();
-            return obj;
-        }
-        #endregion
-
         #region Properties
         [StiSerializable]
         public Color LineColor { get; set; } = Color.Black;

@@ -8,14 +8,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiTreemapArea : StiArea
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiTreemapArea)base.Clone();
-            return obj;
-        }
-        #endregion
-
         protected override StiAreaCoreXF CreateCore()
         {
             return new StiPieAreaCoreXF(this);

@@ -10,14 +10,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiWaterfallArea : StiAxisArea
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiWaterfallArea)base.Clone();
-            return obj;
-        }
-        #endregion
-
         public override Type GetDefaultSeriesType()
         {
             return typeof(StiClusteredColumnSeries);

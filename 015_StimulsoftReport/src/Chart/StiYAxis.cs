@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiYAxis : StiAxis, IStiYAxis
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiYAxis)base.Clone();
-            return obj;
-        }
-        #endregion
-
         [Browsable(false)]
         public bool IsDefault => Visible && Range.IsDefault && string.IsNullOrEmpty(Title.Text);
 

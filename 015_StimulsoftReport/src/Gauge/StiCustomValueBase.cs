@@ -16,8 +16,7 @@ namespace Stimulsoft.Report.Gauge
         #region ICloneable
         public virtual object Clone()
         {
-            var obj = (StiCustomValueBase)MemberwiseClone();
-            return obj;
+            return MemberwiseClone();
         }
         #endregion
 

@@ -16,14 +16,6 @@ namespace Stimulsoft.Report.Gauge
     {
         public override StiGaugeElemenType ElementType => StiGaugeElemenType.Linear;
 
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiLinearBar)base.Clone();
-            return obj;
-        }
-        #endregion
-
         public override void DrawElement(StiGaugeContextPainter context)
         {
             var linear = Scale as StiLinearScale;

@@ -13,12 +13,5 @@ namespace Stimulsoft.Report.Gauge
     /// </summary>
     public class StiLinearRange : StiRangeBase
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiLinearRange)base.Clone();
-            return obj;
-        }
-        #endregion
     }
 }

@@ -14,14 +14,6 @@ namespace Stimulsoft.Report.Gauge
     /// </summary>
     public class StiLinearScale : StiScaleBase
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiLinearScale)base.Clone();
-            return obj;
-        }
-        #endregion
-
         #region Properties
         [StiSerializable]
         [DefaultValue(Orientation.Vertical)]

@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Gauge
     /// </summary>
     public class StiLinearTickLabelCustomValue : StiCustomValueBase
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiLinearTickLabelCustomValue)base.Clone();
-            return obj;
-        }
-        #endregion
-
         #region Properties
         [StiSerializable]
         [DefaultValue("")]

@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Gauge
     /// </summary>
     public class StiLinearTickMarkCustomValue : StiCustomValueBase
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiLinearTickMarkCustomValue)base.Clone();
-            return obj;
-        }
-        #endregion
-
         public StiLinearTickMarkCustomValue()
         {
         }

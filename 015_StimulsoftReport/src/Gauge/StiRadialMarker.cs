@@ -16,14 +16,6 @@ namespace Stimulsoft.Report.Gauge
     {
         public override StiGaugeElemenType ElementType => StiGaugeElemenType.Radial;
 
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiRadialMarker)base.Clone();
-            return obj;
-        }
-        #endregion
-
         public override void DrawElement(StiGaugeContextPainter context)
         {
             var radial = Scale as StiRadialScale;

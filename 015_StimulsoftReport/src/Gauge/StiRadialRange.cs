@@ -13,12 +13,5 @@ namespace Stimulsoft.Report.Gauge
     /// </summary>
     public class StiRadialRange : StiRangeBase
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiRadialRange)base.Clone();
-            return obj;
-        }
-        #endregion
     }
 }

@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Gauge
     /// </summary>
     public class StiRadialScale : StiScaleBase
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiRadialScale)base.Clone();
-            return obj;
-        }
-        #endregion
-
         #region Properties
         [StiSerializable]
         public PointF Center { get; set; } = new PointF(0.5f, 0.5f);

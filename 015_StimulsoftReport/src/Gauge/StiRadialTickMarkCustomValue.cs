@@ -13,14 +13,6 @@ namespace Stimulsoft.Report.Gauge
     /// </summary>
     public class StiRadialTickMarkCustomValue : StiCustomValueBase
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiRadialTickMarkCustomValue)base.Clone();
-            return obj;
-        }
-        #endregion
-
         public StiRadialTickMarkCustomValue()
         {
         }

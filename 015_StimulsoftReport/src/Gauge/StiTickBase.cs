@@ -16,14 +16,6 @@ namespace Stimulsoft.Report.Gauge
     /// </summary>
     public abstract class StiTickBase : StiGaugeElement
     {
-        #region ICloneable
-        public override object Clone()
-        {
-            var obj = (StiTickBase)base.Clone();
-            return obj;
-        }
-        #endregion
-
         #region Properties
         [StiSerializable]
         [DefaultValue(0f)]

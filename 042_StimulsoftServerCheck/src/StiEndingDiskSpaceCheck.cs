@@ -17,7 +17,7 @@ namespace Stimulsoft.Server.Check
         public override object ProcessCheck(object obj)
         {
             this.Element = obj;
-            if (!(IsEnding())) return null;
+            if (!IsEnding()) return null;
 
             var check = new StiEndingDiskSpaceCheck { Element = obj };
             check.Actions.Add(new StiRunDiskCleanerAction());

@@ -17,10 +17,9 @@ namespace Stimulsoft.Server.Check
         public override object ProcessCheck(object obj)
         {
             this.Element = obj;
-            if (!(!IsIisInstalled())) return null;
+            if (IsIisInstalled()) return null;
 
-            var check = new StiIisIsNotInstalledCheck { Element = obj };
-            return check;
+            return new StiIisIsNotInstalledCheck { Element = obj };
         }
 
         internal static bool IsIisInstalled()

@@ -19,8 +19,7 @@ namespace Stimulsoft.Server.Check
             this.Element = obj;
             if (!(StiIisIsNotInstalledCheck.IsIisInstalled() && !StiWindowsServiceIsNotRunningCheck.IsRunning("W3SVC"))) return null;
 
-            var check = new StiIisIsNotRunningCheck { Element = obj };
-            return check;
+            return new StiIisIsNotRunningCheck { Element = obj };
         }
     }
 }

@@ -17,7 +17,7 @@ namespace Stimulsoft.Server.Check
         public override object ProcessCheck(object obj)
         {
             this.Element = obj;
-            if (!(IsLow())) return null;
+            if (!IsLow()) return null;
 
             var check = new StiLowDiskSpaceCheck { Element = obj };
             check.Actions.Add(new StiRunDiskCleanerAction());

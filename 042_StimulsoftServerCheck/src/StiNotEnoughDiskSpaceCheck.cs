@@ -17,7 +17,7 @@ namespace Stimulsoft.Server.Check
         public override object ProcessCheck(object obj)
         {
             this.Element = obj;
-            if (!(IsNotEnough())) return null;
+            if (!IsNotEnough()) return null;
 
             var check = new StiNotEnoughDiskSpaceCheck { Element = obj };
             check.Actions.Add(new StiRunDiskCleanerAction());

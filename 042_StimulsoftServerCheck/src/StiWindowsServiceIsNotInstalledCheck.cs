@@ -17,7 +17,7 @@ namespace Stimulsoft.Server.Check
         public override object ProcessCheck(object obj)
         {
             this.Element = obj;
-            if (!(!StiWindowsServiceIsNotRunningCheck.IsInstalled(StiWindowsServiceIsNotRunningCheck.ServiceName))) return null;
+            if (StiWindowsServiceIsNotRunningCheck.IsInstalled(StiWindowsServiceIsNotRunningCheck.ServiceName)) return null;
 
             var check = new StiWindowsServiceIsNotInstalledCheck { Element = obj };
             check.Actions.Add(new StiInstallServiceAction());

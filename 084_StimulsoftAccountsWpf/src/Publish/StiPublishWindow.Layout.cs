@@ -2,7 +2,7 @@ namespace Stimulsoft.Accounts.Wpf.Publish
 {
     /// <summary>
     /// The fields of the named elements of StiPublishWindow.xaml and the loading of the layout: the part of the
-    /// generated code that StiPublishWindow.2.cs (its connector, which fills these fields) does not hold.
+    /// generated code that StiPublishWindow.Connector.cs (its connector, which fills these fields) does not hold.
     /// </summary>
     public partial class StiPublishWindow
     {

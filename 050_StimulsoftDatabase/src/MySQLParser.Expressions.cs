@@ -5,7 +5,7 @@ namespace Stimulsoft.Database
     /// the tails of a predicate (IS, LIKE, BETWEEN, IN), the comparison and set operators, the
     /// additive and multiplicative chains, prefix operators, terms, constants, column names and
     /// aggregates. Each records the way nodes in the order in which the building rules of
-    /// MySQLParser.5.cs read them back.
+    /// MySQLParser.BuildingRules.cs read them back.
     /// </summary>
     internal partial class MySQLParser
     {

@@ -260,7 +260,7 @@ namespace Stimulsoft.Controls
             if (e.KeyCode == Keys.Delete && !IsCurrentCellInEditMode && DataTable != null)
             {
                 foreach (DataGridViewCell cell in SelectedCells.Cast<DataGridViewCell>().Where(c => !c.ReadOnly && c.RowIndex >= 0).ToList())
-                    cell.Value = cell is DataGridViewCheckBoxCell ? (object)false : DBNull.Value;
+                    cell.Value = cell is DataGridViewCheckBoxCell ? false : DBNull.Value;
                 e.Handled = true;
                 return;
             }

@@ -30,7 +30,7 @@ namespace Stimulsoft.Database
                 if (!command.Parameters.Contains(name)) continue;
 
                 var text = grid.Rows[index].Cells[1].Value as string;
-                ((IDataParameter)command.Parameters[name]).Value = string.IsNullOrEmpty(text) ? (object)DBNull.Value : text;
+                ((IDataParameter)command.Parameters[name]).Value = string.IsNullOrEmpty(text) ? DBNull.Value : text;
             }
             this.DialogResult = DialogResult.OK;
         }

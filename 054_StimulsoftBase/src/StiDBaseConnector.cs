@@ -149,14 +149,14 @@ namespace Stimulsoft.Base
                 {
                     var text = Encoding.ASCII.GetString(content, start, length).Trim();
                     decimal value;
-                    return decimal.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? (object)value : null;
+                    return decimal.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : null;
                 }
 
                 case 'D':
                 {
                     var text = Encoding.ASCII.GetString(content, start, length).Trim();
                     DateTime value;
-                    return DateTime.TryParseExact(text, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out value) ? (object)value : null;
+                    return DateTime.TryParseExact(text, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out value) ? value : null;
                 }
 
                 case 'T':

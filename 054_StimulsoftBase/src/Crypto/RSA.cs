@@ -11,7 +11,7 @@ namespace Stimulsoft.Base.Crypto
     {
         public static HashAlgorithm GetHashAlgorithm(string name)
         {
-            return name == "SHA256" ? (HashAlgorithm)SHA256.Create() : SHA1.Create();
+            return name == "SHA256" ? SHA256.Create() : SHA1.Create();
         }
 
         public void SetPublic(byte[] modulus, byte[] exponent)

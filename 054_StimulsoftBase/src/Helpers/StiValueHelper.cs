@@ -69,7 +69,7 @@ namespace Stimulsoft.Base.Helpers
 
         public static decimal? TryToNullableDecimal(this object value)
         {
-            return IsEmpty(value) ? (decimal?)null : TryToNullable<decimal>(value);
+            return IsEmpty(value) ? null : TryToNullable<decimal>(value);
         }
 
         public static DateTime TryToDateTime(this object value)
@@ -79,7 +79,7 @@ namespace Stimulsoft.Base.Helpers
 
         public static DateTime? TryToNullableDateTime(object value)
         {
-            return IsEmpty(value) ? (DateTime?)null : TryToNullable<DateTime>(value);
+            return IsEmpty(value) ? null : TryToNullable<DateTime>(value);
         }
 
         public static DateTimeOffset TryToDateTimeOffset(object value)
@@ -144,7 +144,7 @@ namespace Stimulsoft.Base.Helpers
         private static T? TryToNullable<T>(object value) where T : struct
         {
             T result;
-            return TryConvert(value, out result) ? result : (T?)null;
+            return TryConvert(value, out result) ? result : null;
         }
 
         private static T TryTo<T>(object value)

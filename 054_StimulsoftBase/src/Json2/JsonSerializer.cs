@@ -101,7 +101,7 @@ namespace Stimulsoft.Base.Json2
         private static object ToNumber(object value)
         {
             if (value is BigInteger big)
-                return big >= (BigInteger)decimal.MinValue && big <= (BigInteger)decimal.MaxValue ? (object)(decimal)big : (double)big;
+                return big >= (BigInteger)decimal.MinValue && big <= (BigInteger)decimal.MaxValue ? (decimal)big : (double)big;
 
             return Convert.ToDecimal(value);
         }

@@ -80,7 +80,7 @@ namespace Stimulsoft.Data.Expressions
                 var rows = currentRows.ToList();
                 if (args.Parameters.Count() == 0)
                 {
-                    args.Result = function == "count" ? rows.Count : (object)null;
+                    args.Result = function == "count" ? rows.Count : null;
                     return;
                 }
 
@@ -131,7 +131,7 @@ namespace Stimulsoft.Data.Expressions
                     return values.Sum(v => Convert.ToDecimal(v, CultureInfo.InvariantCulture));
 
                 case "avg":
-                    return values.Count == 0 ? (object)null : values.Average(v => Convert.ToDecimal(v, CultureInfo.InvariantCulture));
+                    return values.Count == 0 ? null : values.Average(v => Convert.ToDecimal(v, CultureInfo.InvariantCulture));
 
                 case "median":
                     return Median(values.Select(v => Convert.ToDecimal(v, CultureInfo.InvariantCulture)).OrderBy(v => v).ToList());

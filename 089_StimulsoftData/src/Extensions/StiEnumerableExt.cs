@@ -52,11 +52,11 @@ namespace Stimulsoft.Data.Extensions
         {
             if (value == null || value == DBNull.Value) return null;
             if (value is string str)
-                return double.TryParse(str, NumberStyles.Any, CultureInfo.InvariantCulture, out var result) ? result : (double?)null;
+                return double.TryParse(str, NumberStyles.Any, CultureInfo.InvariantCulture, out var result) ? result : null;
 
             try
             {
-                return value is IConvertible ? Convert.ToDouble(value, CultureInfo.InvariantCulture) : (double?)null;
+                return value is IConvertible ? Convert.ToDouble(value, CultureInfo.InvariantCulture) : null;
             }
             catch (FormatException)
             {

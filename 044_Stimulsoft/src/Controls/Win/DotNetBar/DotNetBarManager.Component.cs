@@ -109,7 +109,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 
 		private Control Parent
 		{
-			get {return (Control)m_ParentUserControl ?? m_ParentForm;}
+			get {return m_ParentUserControl ?? m_ParentForm;}
 		}
 		#endregion
 

@@ -39,7 +39,7 @@ namespace Stimulsoft.Report
         public CodeDomProvider CreateCodeProvider()
         {
             return languageType == StiReportLanguageType.VB
-                ? (CodeDomProvider)new VBCodeProvider()
+                ? new VBCodeProvider()
                 : new CSharpCodeProvider();
         }
         #endregion

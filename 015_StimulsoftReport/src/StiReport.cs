@@ -45,7 +45,7 @@ namespace Stimulsoft.Report
         #region IStiApp
         IStiAppDictionary IStiApp.GetDictionary()
         {
-            return Dictionary as IStiAppDictionary;
+            return Dictionary;
         }
         #endregion
 
@@ -1222,7 +1222,7 @@ namespace Stimulsoft.Report
         /// </summary>
         public void RegData(DataSet dataSet, bool synchronize)
         {
-            RegData((object)dataSet);
+            RegData(dataSet);
             if (synchronize)
                 Dictionary.Synchronize();
         }

@@ -318,7 +318,7 @@ namespace Stimulsoft.Report.Chart
             if (atArgument && !NumericArguments)
             {
                 var index = Arguments.IndexOf(text);
-                return index < 0 ? (float?)null : GetArgumentCoord(index);
+                return index < 0 ? null : GetArgumentCoord(index);
             }
             var value = StiSeries.ToValue(text);
             if (value == null) return null;

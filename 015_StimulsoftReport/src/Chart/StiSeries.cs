@@ -403,7 +403,7 @@ namespace Stimulsoft.Report.Chart
             {
                 double result;
                 return double.TryParse(text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out result)
-                    || double.TryParse(text, out result) ? result : (double?)null;
+                    || double.TryParse(text, out result) ? result : null;
             }
             try
             {

@@ -11,7 +11,7 @@ namespace Stimulsoft.Report.Chart
         public override Func<double, double> Fit(double[] x, double[] y)
         {
             double a, b;
-            return FitLine(x, y, out a, out b) ? (Func<double, double>)(v => a + b * v) : null;
+            return FitLine(x, y, out a, out b) ? (v => a + b * v) : null;
         }
 
         /// <summary>

@@ -240,7 +240,7 @@ namespace Stimulsoft.Report.CodeDom
 
                 // Where a column hides a property of the data source, the properties are set through the type of the data source.
                 fields[dataSource] = hidesMember
-                    ? (CodeExpression)new CodeCastExpression(type, This(name))
+                    ? new CodeCastExpression(type, This(name))
                     : This(name);
             }
         }
@@ -553,7 +553,7 @@ namespace Stimulsoft.Report.CodeDom
 
                     rest &= ~flagNumber;
                     var flagExpr = new CodeFieldReferenceExpression(typeExpr, flag.ToString());
-                    result = result == null ? (CodeExpression)flagExpr : new CodeBinaryOperatorExpression(result, CodeBinaryOperatorType.BitwiseOr, flagExpr);
+                    result = result == null ? flagExpr : new CodeBinaryOperatorExpression(result, CodeBinaryOperatorType.BitwiseOr, flagExpr);
                 }
                 if (rest == 0 && result != null) return result;
             }

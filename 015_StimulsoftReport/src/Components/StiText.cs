@@ -453,7 +453,7 @@ namespace Stimulsoft.Report.Components
             }
             set
             {
-                TextFormat = string.IsNullOrEmpty(value) ? (StiFormatService)new StiGeneralFormatService() : new StiCustomFormatService(value);
+                TextFormat = string.IsNullOrEmpty(value) ? new StiGeneralFormatService() : new StiCustomFormatService(value);
             }
         }
         #endregion

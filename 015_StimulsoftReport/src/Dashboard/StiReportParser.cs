@@ -72,7 +72,7 @@ namespace Stimulsoft.Report.Dashboard
             var value = Parse(text, report, true, null, false, false);
             return decimal.TryParse(value, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out var number) ||
                    decimal.TryParse(value, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture, out number)
-                ? number : (decimal?)null;
+                ? number : null;
         }
 
         /// <summary>

@@ -250,7 +250,7 @@ namespace Stimulsoft.Report.Dictionary
                 StiDialogInfoItem item;
                 if (IsExpression(key) || IsExpression(keyTo))
                 {
-                    item = isRange ? new StiExpressionRangeDialogInfoItem() : (StiDialogInfoItem)new StiExpressionDialogInfoItem();
+                    item = isRange ? new StiExpressionRangeDialogInfoItem() : new StiExpressionDialogInfoItem();
                     item.KeyObject = key;
                     item.KeyObjectTo = keyTo;
                 }
@@ -326,7 +326,7 @@ namespace Stimulsoft.Report.Dictionary
             if (items == null || SortDirection == StiVariableSortDirection.None) return items;
 
             Func<StiDialogInfoItem, object> sortKey = SortField == StiVariableSortField.Keys
-                ? (Func<StiDialogInfoItem, object>)(item => item.KeyObject)
+                ? (item => item.KeyObject)
                 : item => string.IsNullOrEmpty(item.Value) ? item.KeyObject?.ToString() : item.Value;
 
             var comparer = Comparer<object>.Create(StiDataFilterHelper.CompareValues);
@@ -348,26 +348,26 @@ namespace Stimulsoft.Report.Dictionary
             valueType = valueType == null ? typeof(string) : Nullable.GetUnderlyingType(valueType) ?? valueType;
 
             if (valueType == typeof(DateTime))
-                return isRange ? new StiDateTimeRangeDialogInfoItem() : (StiDialogInfoItem)new StiDateTimeDialogInfoItem();
+                return isRange ? new StiDateTimeRangeDialogInfoItem() : new StiDateTimeDialogInfoItem();
 
             if (valueType == typeof(TimeSpan))
-                return isRange ? new StiTimeSpanRangeDialogInfoItem() : (StiDialogInfoItem)new StiTimeSpanDialogInfoItem();
+                return isRange ? new StiTimeSpanRangeDialogInfoItem() : new StiTimeSpanDialogInfoItem();
 
             if (valueType == typeof(char))
-                return isRange ? new StiCharRangeDialogInfoItem() : (StiDialogInfoItem)new StiCharDialogInfoItem();
+                return isRange ? new StiCharRangeDialogInfoItem() : new StiCharDialogInfoItem();
 
             if (valueType == typeof(double) || valueType == typeof(float))
-                return isRange ? new StiDoubleRangeDialogInfoItem() : (StiDialogInfoItem)new StiDoubleDialogInfoItem();
+                return isRange ? new StiDoubleRangeDialogInfoItem() : new StiDoubleDialogInfoItem();
 
             if (valueType == typeof(decimal))
-                return isRange ? new StiDecimalRangeDialogInfoItem() : (StiDialogInfoItem)new StiDecimalDialogInfoItem();
+                return isRange ? new StiDecimalRangeDialogInfoItem() : new StiDecimalDialogInfoItem();
 
             if (valueType == typeof(Guid))
-                return isRange ? new StiGuidRangeDialogInfoItem() : (StiDialogInfoItem)new StiGuidDialogInfoItem();
+                return isRange ? new StiGuidRangeDialogInfoItem() : new StiGuidDialogInfoItem();
 
             if (valueType == typeof(long) || valueType == typeof(int) || valueType == typeof(short) || valueType == typeof(byte) ||
                 valueType == typeof(ulong) || valueType == typeof(uint) || valueType == typeof(ushort) || valueType == typeof(sbyte))
-                return isRange ? new StiLongRangeDialogInfoItem() : (StiDialogInfoItem)new StiLongDialogInfoItem();
+                return isRange ? new StiLongRangeDialogInfoItem() : new StiLongDialogInfoItem();
 
             if (valueType == typeof(bool) && !isRange)
                 return new StiBoolDialogInfoItem();
@@ -375,7 +375,7 @@ namespace Stimulsoft.Report.Dictionary
             if (typeof(Image).IsAssignableFrom(valueType) && !isRange)
                 return new StiImageDialogInfoItem();
 
-            return isRange ? new StiStringRangeDialogInfoItem() : (StiDialogInfoItem)new StiStringDialogInfoItem();
+            return isRange ? new StiStringRangeDialogInfoItem() : new StiStringDialogInfoItem();
         }
 
         /// <summary>

@@ -95,7 +95,7 @@ namespace Stimulsoft.Report.Dictionary
         #region IStiAppDictionary
         IStiApp IStiAppDictionary.GetApp()
         {
-            return Report as IStiApp;
+            return Report;
         }
 
         public IEnumerable<IStiAppDataSource> FetchDataSources()

@@ -122,7 +122,7 @@ namespace Stimulsoft.Report.Dictionary
                 if (feature["properties"] is JObject properties)
                 {
                     foreach (var property in properties.Properties())
-                        row[property.Name] = property.Value.Type == JTokenType.Null ? (object)System.DBNull.Value : property.Value.ToString();
+                        row[property.Name] = property.Value.Type == JTokenType.Null ? System.DBNull.Value : property.Value.ToString();
                 }
                 row[geometryName] = feature["geometry"]?.ToString(Newtonsoft.Json.Formatting.None);
                 table.Rows.Add(row);

@@ -270,7 +270,7 @@ namespace Stimulsoft.Report.Engine
 
             var indexes = Enumerable.Range(0, series.Values.Length).ToList();
             Func<int, object> key = series.SortBy == StiSeriesSortType.Value
-                ? i => (object)(series.Values[i] ?? double.MinValue)
+                ? i => series.Values[i] ?? double.MinValue
                 : i => i < series.Arguments.Length ? series.Arguments[i]?.ToString() : null;
             indexes = series.SortDirection == StiSeriesSortDirection.Descending
                 ? indexes.OrderByDescending(key).ToList()

@@ -149,15 +149,15 @@ namespace Stimulsoft.Report.Engine
             {
                 case StiFilterDataType.Numeric:
                     if (text == null) return value;
-                    return decimal.TryParse(text, NumberStyles.Any, CultureInfo.InvariantCulture, out var number) ? (object)number : null;
+                    return decimal.TryParse(text, NumberStyles.Any, CultureInfo.InvariantCulture, out var number) ? number : null;
 
                 case StiFilterDataType.DateTime:
                     if (text == null) return value;
-                    return DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) ? (object)date : null;
+                    return DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) ? date : null;
 
                 case StiFilterDataType.Boolean:
                     if (text == null) return Convert.ToBoolean(value, CultureInfo.InvariantCulture);
-                    return bool.TryParse(text, out var flag) ? (object)flag : null;
+                    return bool.TryParse(text, out var flag) ? flag : null;
 
                 case StiFilterDataType.String:
                     return value.ToString();

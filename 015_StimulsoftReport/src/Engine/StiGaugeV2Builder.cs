@@ -68,7 +68,7 @@ namespace Stimulsoft.Report.Engine
             expression = expression.Trim();
             var value = StiParser.ParseTextValue(expression.Contains("{") ? expression : "{" + expression + "}", gauge);
             var number = Chart.StiSeries.ToValue(value);
-            return number == null ? null : (object)(float)number.Value;
+            return number == null ? null : (float)number.Value;
         }
         #endregion
     }

@@ -923,7 +923,7 @@ namespace Stimulsoft.Report.Engine
                         sb.Append(c);
                     }
                     token.Type = quote == '"' ? TokenType.String : TokenType.Char;
-                    token.Value = quote == '"' ? (object)sb.ToString() : (sb.Length > 0 ? sb[0] : '\0');
+                    token.Value = quote == '"' ? sb.ToString() : (sb.Length > 0 ? sb[0] : '\0');
                 }
                 else if (char.IsLetter(ch) || ch == '_')
                 {

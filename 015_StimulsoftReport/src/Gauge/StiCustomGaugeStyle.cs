@@ -12,7 +12,7 @@ namespace Stimulsoft.Report.Gauge
         public new StiCustomGaugeStyleCoreXF Core => CustomCore;
         #endregion
 
-        public StiCustomGaugeStyle() : this((StiGaugeStyle)null)
+        public StiCustomGaugeStyle() : this(null)
         {
         }
 

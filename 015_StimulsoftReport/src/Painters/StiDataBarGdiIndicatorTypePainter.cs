@@ -36,7 +36,7 @@ namespace Stimulsoft.Report.Painters
 
             var color = indicator.Value >= 0 ? indicator.PositiveColor : indicator.NegativeColor;
             using (Brush brush = indicator.BrushType == Stimulsoft.Report.Components.StiBrushType.Gradient
-                ? (Brush)new LinearGradientBrush(bar, color, Color.White, rightToLeft ^ indicator.Value < 0 ? 180f : 0f)
+                ? new LinearGradientBrush(bar, color, Color.White, rightToLeft ^ indicator.Value < 0 ? 180f : 0f)
                 : new SolidBrush(color))
             {
                 g.FillRectangle(brush, bar);

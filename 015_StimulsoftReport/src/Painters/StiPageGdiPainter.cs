@@ -50,7 +50,7 @@ namespace Stimulsoft.Report.Painters
                 }
 
                 // Everything after this is relative to the margins; whole pixels keep the lines sharp.
-                g.TranslateTransform((float)(int)(left * zoom), (float)(int)(top * zoom));
+                g.TranslateTransform((int)(left * zoom), (int)(top * zoom));
 
                 if (!e.Cancel)
                 {

@@ -46,7 +46,7 @@ namespace Stimulsoft.Form.Fonts
 
         public IEnumerable<char> GetCharacters(Font font)
         {
-            return staticFonts.TryGetValue(font, out var chars) ? chars : (IEnumerable<char>)new char[0];
+            return staticFonts.TryGetValue(font, out var chars) ? chars : new char[0];
         }
 
         /// <summary>

@@ -427,7 +427,7 @@ namespace Stimulsoft.Report.CrossTab.Core
             if (type == StiSummaryType.None) return list.FirstOrDefault();
             var numbers = list.Select(v => decimal.TryParse(Convert.ToString(v, CultureInfo.InvariantCulture), NumberStyles.Any, CultureInfo.InvariantCulture, out var d) ? (decimal?)d : null)
                 .Where(d => d != null).Select(d => d.Value).ToList();
-            if (numbers.Count == 0) return type == StiSummaryType.Sum ? (object)0m : null;
+            if (numbers.Count == 0) return type == StiSummaryType.Sum ? 0m : null;
             switch (type)
             {
                 case StiSummaryType.Average: return numbers.Average();

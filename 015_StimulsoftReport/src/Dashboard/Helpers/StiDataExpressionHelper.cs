@@ -18,7 +18,7 @@ namespace Stimulsoft.Report.Dashboard
         #region Methods
         public static IStiAppDataColumn GetDataColumnFromExpression(IStiDashboard dashboard, string expression)
         {
-            return GetDataColumnFromExpression((dashboard as StiComponent)?.Report?.Dictionary as IStiAppDictionary, expression);
+            return GetDataColumnFromExpression((dashboard as StiComponent)?.Report?.Dictionary, expression);
         }
 
         /// <summary>
@@ -40,7 +40,7 @@ namespace Stimulsoft.Report.Dashboard
         /// </summary>
         public static IStiAppDataColumn GetDataColumnFromExpression(IStiQueryObject query, string expression)
         {
-            return GetDataColumnFromExpression((query as StiComponent)?.Report?.Dictionary as IStiAppDictionary, expression);
+            return GetDataColumnFromExpression((query as StiComponent)?.Report?.Dictionary, expression);
         }
 
         public static bool IsNumericDataColumnInExpression(IStiQueryObject query, string expression)
@@ -83,7 +83,7 @@ namespace Stimulsoft.Report.Dashboard
         /// </summary>
         public static bool IsDateDataColumnInExpression(IStiElement element, string expression)
         {
-            return GetDataColumnFromExpression((element as StiComponent)?.Report?.Dictionary as IStiAppDictionary, expression).IsDateType();
+            return GetDataColumnFromExpression((element as StiComponent)?.Report?.Dictionary, expression).IsDateType();
         }
 
         public static bool IsTimeDataColumnInExpression(IStiDashboard dashboard, string expression)

@@ -190,7 +190,7 @@ namespace Stimulsoft.Report.Dashboard.Styles
         public static Stimulsoft.Report.Gauge.IStiGaugeStyle GetGaugeStyle(IStiElement element)
         {
             return IsDarkStyle(element)
-                ? (Stimulsoft.Report.Gauge.IStiGaugeStyle)new Stimulsoft.Report.Gauge.StiGaugeStyleXF27()
+                ? new Stimulsoft.Report.Gauge.StiGaugeStyleXF27()
                 : new Stimulsoft.Report.Gauge.StiGaugeStyleXF25();
         }
 
@@ -254,7 +254,7 @@ namespace Stimulsoft.Report.Dashboard.Styles
         /// </summary>
         public static StiTableElementStyle GetStyleForDataViewTable(IStiElement element)
         {
-            return GetTableStyle((object)element);
+            return GetTableStyle(element);
         }
 
         /// <summary>

@@ -114,7 +114,7 @@ namespace Stimulsoft.Report.Export
                 {
                     if (font.Face != null)
                     {
-                        var glyph = font.Face.GetGlyph(ToWinAnsi((char)winAnsi.GetChars(new[] { code })[0]));
+                        var glyph = font.Face.GetGlyph(ToWinAnsi(winAnsi.GetChars(new[] { code })[0]));
                         if (!font.Face.UsedGlyphs.ContainsKey(glyph)) font.Face.UsedGlyphs[glyph] = string.Empty;
                     }
                     sb.Append(code.ToString("X2"));

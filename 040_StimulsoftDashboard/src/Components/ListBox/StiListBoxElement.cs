@@ -256,10 +256,10 @@ namespace Stimulsoft.Dashboard.Components.ListBox
 
             // UserFilters and the rule lists are assumed non-null here; a null list throws.
             element.UserFilters = this.UserFilters.Select(c => c.Clone() as StiDataFilterRule).ToList();
-            element.TransformActions = this.TransformActions.Select(c => (c as StiDataRule).Clone() as StiDataActionRule).ToList();
-            element.TransformFilters = this.TransformFilters.Select(c => (c as StiDataRule).Clone() as StiDataFilterRule).ToList();
-            element.TransformSorts = this.TransformSorts.Select(c => (c as StiDataRule).Clone() as StiDataSortRule).ToList();
-            element.DataFilters = this.DataFilters.Select(c => (c as StiDataRule).Clone() as StiDataFilterRule).ToList();
+            element.TransformActions = this.TransformActions.Select(c => c.Clone() as StiDataActionRule).ToList();
+            element.TransformFilters = this.TransformFilters.Select(c => c.Clone() as StiDataFilterRule).ToList();
+            element.TransformSorts = this.TransformSorts.Select(c => c.Clone() as StiDataSortRule).ToList();
+            element.DataFilters = this.DataFilters.Select(c => c.Clone() as StiDataFilterRule).ToList();
 
             element.DashboardInteraction = (this.DashboardInteraction as ICloneable)?.Clone() as StiDashboardInteraction;
             // TextFormat is dereferenced without a null check, unlike Shadow and CornerRadius.

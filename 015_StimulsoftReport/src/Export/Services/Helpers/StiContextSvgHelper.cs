@@ -221,7 +221,7 @@ namespace Stimulsoft.Report.Export.Services.Helpers
             else
                 return null;
 
-            return color.A == 0 ? (Color?)null : color;
+            return color.A == 0 ? null : color;
         }
 
         private static RectangleF GetRect(object rect)

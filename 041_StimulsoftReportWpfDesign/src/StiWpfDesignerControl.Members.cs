@@ -778,25 +778,25 @@ namespace Stimulsoft.Report.WpfDesign
 
         private void biQuickInfoNone_Click(object sender, RoutedEventArgs e)
         {
-            ((MenuItem)this.biQuickInfoNone).IsChecked = true;
-            ((MenuItem)this.biQuickInfoShowComponentsNames).IsChecked = false;
-            ((MenuItem)this.biQuickInfoShowAliases).IsChecked = false;
-            ((MenuItem)this.biQuickInfoShowContent).IsChecked = false;
-            ((MenuItem)this.biQuickInfoShowFields).IsChecked = false;
-            ((MenuItem)this.biQuickInfoShowFieldsOnly).IsChecked = false;
-            ((MenuItem)this.biQuickInfoShowEvents).IsChecked = false;
+            biQuickInfoNone.IsChecked = true;
+            biQuickInfoShowComponentsNames.IsChecked = false;
+            biQuickInfoShowAliases.IsChecked = false;
+            biQuickInfoShowContent.IsChecked = false;
+            biQuickInfoShowFields.IsChecked = false;
+            biQuickInfoShowFieldsOnly.IsChecked = false;
+            biQuickInfoShowEvents.IsChecked = false;
             StiActions.ViewOptions.InvokeQuickInfoNone(this);
         }
 
         private void biQuickInfoShowComponentsNames_Click(object sender, RoutedEventArgs e)
         {
-            ((MenuItem)this.biQuickInfoNone).IsChecked = false;
-            ((MenuItem)this.biQuickInfoShowComponentsNames).IsChecked = true;
-            ((MenuItem)this.biQuickInfoShowAliases).IsChecked = false;
-            ((MenuItem)this.biQuickInfoShowContent).IsChecked = false;
-            ((MenuItem)this.biQuickInfoShowFields).IsChecked = false;
-            ((MenuItem)this.biQuickInfoShowFieldsOnly).IsChecked = false;
-            ((MenuItem)this.biQuickInfoShowEvents).IsChecked = false;
+            biQuickInfoNone.IsChecked = false;
+            biQuickInfoShowComponentsNames.IsChecked = true;
+            biQuickInfoShowAliases.IsChecked = false;
+            biQuickInfoShowContent.IsChecked = false;
+            biQuickInfoShowFields.IsChecked = false;
+            biQuickInfoShowFieldsOnly.IsChecked = false;
+            biQuickInfoShowEvents.IsChecked = false;
             StiActions.ViewOptions.InvokeQuickInfoShowComponentsNames(this);
         }
 

@@ -31,7 +31,7 @@ namespace Stimulsoft.Report.Design
 
             // Once the window is shown: the wizard that the start names ("-runwizard=") runs once, and a style file
             // given to the start (".sts") opens the style designer.
-            BeginInvoke((Action)(() =>
+            BeginInvoke(() =>
             {
                 var wizardType = StiOptions.Designer.RunSpecificWizardAfterLoad;
                 StiOptions.Designer.RunSpecificWizardAfterLoad = null;
@@ -39,7 +39,7 @@ namespace Stimulsoft.Report.Design
                 if (newReport != null) StiActions.MainMenu.InvokeRegNewReport(this, newReport);
 
                 if (StiOptions.Designer.ShowDesignerInStylesMode) StiActions.Style.InvokeStyleDesigner(this);
-            }));
+            });
         }
 
         private void TimerAutoSave_Tick(object sender, EventArgs e)

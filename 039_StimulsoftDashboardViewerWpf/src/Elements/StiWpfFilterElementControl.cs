@@ -84,7 +84,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements
         /// </summary>
         protected virtual void RefreshAllChilds()
         {
-            var dashboard = (Element as StiComponent)?.Page as StiPage;
+            var dashboard = (Element as StiComponent)?.Page;
             if (dashboard == null || Viewer == null) return;
 
             dashboard.GetComponents().ToList()

@@ -30,7 +30,7 @@ namespace Stimulsoft.Report.WpfDesign.Chart
         #region Methods
         private void ShowPage(bool typesPage)
         {
-            presenter.Content = typesPage ? (object)typesControl : stylesControl;
+            presenter.Content = typesPage ? typesControl : stylesControl;
             buttonBack.IsEnabled = !typesPage;
             buttonNext.IsEnabled = typesPage;
         }

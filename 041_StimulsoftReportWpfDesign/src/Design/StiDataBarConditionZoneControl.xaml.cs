@@ -54,7 +54,7 @@ namespace Stimulsoft.Report.WpfDesign.Design
         {
             var color = this.colorBoxPositiveColor.SelectedColor;
             this.sample.Background = this.comboBoxBrush.SelectedIndex == 0
-                ? (Brush)new SolidColorBrush(color)
+                ? new SolidColorBrush(color)
                 : new LinearGradientBrush(color, Color.FromArgb(0, color.R, color.G, color.B), 0);
             this.sample.BorderBrush = this.comboBoxBorders.SelectedIndex != 0
                 ? new SolidColorBrush(this.colorBoxPositiveBorderColor.SelectedColor)

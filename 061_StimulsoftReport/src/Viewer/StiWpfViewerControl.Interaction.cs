@@ -264,7 +264,7 @@ namespace Stimulsoft.Report.Viewer
             var tab = new StiTopTabItem
             {
                 Header = string.IsNullOrEmpty(drillDownReport.ReportAlias) ? drillDownReport.ReportName : drillDownReport.ReportAlias,
-                Tag = comp as IStiInteraction
+                Tag = comp
             };
 
             if (this.tabStripReports.Items.Count == 0)

@@ -82,7 +82,7 @@ namespace Stimulsoft.Report.Viewer
             if (type == null || !typeof(IStiList).IsAssignableFrom(type)) return null;
 
             StiListType listType;
-            return Enum.TryParse(type.Name, out listType) ? listType : (StiListType?)null;
+            return Enum.TryParse(type.Name, out listType) ? listType : null;
         }
 
         private static bool IsNumber(Type type)

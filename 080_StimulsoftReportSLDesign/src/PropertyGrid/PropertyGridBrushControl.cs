@@ -53,7 +53,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
             checkBoxEmpty.CheckedChanged += (s, e) =>
             {
                 if (isUpdating) return;
-                OnBrushChanged(s.IsChecked ? (StiBrush)new StiEmptyBrush() : new StiSolidBrush(StiBrush.ToColor(brush)));
+                OnBrushChanged(s.IsChecked ? new StiEmptyBrush() : new StiSolidBrush(StiBrush.ToColor(brush)));
             };
             colorButton.SelectedColorChanged += (s, e) => OnBrushChanged(new StiSolidBrush(e.Color.ToGdiColor()));
             Children.Add(checkBoxEmpty);

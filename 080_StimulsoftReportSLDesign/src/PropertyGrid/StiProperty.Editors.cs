@@ -115,17 +115,17 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
 
         protected void AddTextBoxInt(ref StackPanel panel, object obj, string propName, int value, Action update = null)
         {
-            AddTextBox(panel, obj, propName, value.ToString(), text => int.TryParse(text, out var v) ? (object)v : null, update);
+            AddTextBox(panel, obj, propName, value.ToString(), text => int.TryParse(text, out var v) ? v : null, update);
         }
 
         protected void AddTextBoxFloat(ref StackPanel panel, object obj, string propName, float value, Action update = null)
         {
-            AddTextBox(panel, obj, propName, value.ToString(), text => float.TryParse(text, out var v) ? (object)v : null, update);
+            AddTextBox(panel, obj, propName, value.ToString(), text => float.TryParse(text, out var v) ? v : null, update);
         }
 
         protected void AddTextBoxDouble(ref StackPanel panel, object obj, string propName, double value, Action update = null)
         {
-            AddTextBox(panel, obj, propName, value.ToString(), text => double.TryParse(text, out var v) ? (object)v : null, update);
+            AddTextBox(panel, obj, propName, value.ToString(), text => double.TryParse(text, out var v) ? v : null, update);
         }
 
         /// <summary>A size as "width;height" in whole numbers (a legend marker's size).</summary>

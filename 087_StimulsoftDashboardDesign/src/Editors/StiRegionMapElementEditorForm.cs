@@ -119,7 +119,7 @@ namespace Stimulsoft.Dashboard.Design.Editors
             // The button of the box (the mouse over the box) gets the box's menu, a list's right click the lists' menu.
             AddExpressionBox(list => TextBoxField.ClientRectangle.Contains(TextBoxField.PointToClient(Cursor.Position))
                 ? new Menu.StiRegionMapExpressionMenu(MenuExpression, textBoxField, this, list)
-                : (Menu.StiExpressionMenu)new Menu.StiRegionMapColumnsExpressionMenu(MenuExpression, TextBoxField, this, list), creators.Keys.ToArray());
+                : new Menu.StiRegionMapColumnsExpressionMenu(MenuExpression, TextBoxField, this, list), creators.Keys.ToArray());
             TextBoxField.TextChanged += (sender, args) => textBoxField.Text = TextBoxField.Text;
 
             ReadPropertiesFromElement();

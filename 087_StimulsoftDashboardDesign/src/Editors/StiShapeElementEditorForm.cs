@@ -70,7 +70,7 @@ namespace Stimulsoft.Dashboard.Design.Editors
             comboBoxShapeType.Items.AddRange(typeof(StiShapeTypeService).Assembly.GetTypes()
                 .Where(t => typeof(StiShapeTypeService).IsAssignableFrom(t) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null)
                 .OrderBy(t => t.Name)
-                .Select(t => (object)Activator.CreateInstance(t)).ToArray());
+                .Select(t => Activator.CreateInstance(t)).ToArray());
             comboBoxShapeType.SelectedIndexChanged += OnChanged;
 
             numericUpDownSize = new NumericUpDown { Dock = DockStyle.Top, Minimum = 1, Maximum = 100, DecimalPlaces = 1 };

@@ -94,7 +94,7 @@ namespace Stimulsoft.Report.MobileDesign
             var report = subReport.Report;
             var page = new StiPage(report);
             report.Pages.Add(page);
-            page.Name = StiNameCreation.CreateName(report, StiNameCreation.GenerateName((StiComponent)page));
+            page.Name = StiNameCreation.CreateName(report, StiNameCreation.GenerateName(page));
             if (string.IsNullOrEmpty(page.Guid)) page.NewGuid();
             subReport.SubReportPage = page;
 

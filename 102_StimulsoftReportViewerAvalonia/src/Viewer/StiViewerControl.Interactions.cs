@@ -138,7 +138,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
                 return;
 
             Reports.Add(report);
-            tabStripReports.Items.Add(new TabItem { Header = GetReportTabHeader(report), Tag = comp as IStiInteraction });
+            tabStripReports.Items.Add(new TabItem { Header = GetReportTabHeader(report), Tag = comp });
         }
 
         private static string GetReportTabHeader(StiReport report)

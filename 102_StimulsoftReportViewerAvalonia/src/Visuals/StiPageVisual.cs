@@ -240,7 +240,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals
         {
             for (var index = marks.Children.Count - 1; index >= 0; index--)
             {
-                if ((marks.Children[index] as Control)?.Tag as string == tag)
+                if (marks.Children[index]?.Tag as string == tag)
                     marks.Children.RemoveAt(index);
             }
         }

@@ -127,7 +127,7 @@ namespace Stimulsoft.Report.Chart.Design
             // A category without types of its own is the button of its one type.
             var name = button.Name.StartsWith("type") ? button.Name.Substring(4) :
                 button.Name.StartsWith("category") && button.SubItems.Count == 0 ? button.Name.Substring(8) : null;
-            return name != null && Enum.TryParse(name, true, out StiChartSeriesType type) ? type : (StiChartSeriesType?)null;
+            return name != null && Enum.TryParse(name, true, out StiChartSeriesType type) ? type : null;
         }
 
         private static string GetColumn(StiSeries series, string name)

@@ -158,7 +158,7 @@ namespace Stimulsoft.Report.Design.Controls
             {
                 var selRect = StiConvert.RectangleToScreen(designer, selectRect);
                 selRect.X += (int)Math.Ceiling(20 * StiScaleUI.X);
-                return new Rectangle(selRect.Left - ((ScrollBarAdv)PageView.HScrollBar).Value,
+                return new Rectangle(selRect.Left - PageView.HScrollBar.Value,
                     Top + (int)Math.Ceiling(2 * StiScaleUI.Y),
                     selRect.Width, (int)Math.Ceiling(14 * StiScaleUI.Y));
             }

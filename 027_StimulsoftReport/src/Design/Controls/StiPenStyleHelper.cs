@@ -47,7 +47,7 @@ namespace Stimulsoft.Report.Design.Controls
 
             using (var pen = new Pen(e.ForeColor, 2))
             {
-                pen.DashStyle = (DashStyle)StiPenUtils.GetPenStyle(style);
+                pen.DashStyle = StiPenUtils.GetPenStyle(style);
                 var y = r.Top + r.Height / 2;
                 if (style == StiPenStyle.Double)
                 {

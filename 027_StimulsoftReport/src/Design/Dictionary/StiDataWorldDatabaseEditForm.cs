@@ -191,8 +191,8 @@ namespace Stimulsoft.Report.Design.Dictionary
             this.labelAlias.TabIndex = 7;
             this.labelAlias.Text = "Alias";
             this.labelAlias.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.tbAlias.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.tbAlias.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.tbAlias.Location = new System.Drawing.Point(304, 88);
             this.tbAlias.Margin = new System.Windows.Forms.Padding(6);
             this.tbAlias.Name = "tbAlias";
@@ -205,8 +205,8 @@ namespace Stimulsoft.Report.Design.Dictionary
             this.labelName.TabIndex = 6;
             this.labelName.Text = "Name";
             this.labelName.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.tbName.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.tbName.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.tbName.Location = new System.Drawing.Point(304, 24);
             this.tbName.Margin = new System.Windows.Forms.Padding(6);
             this.tbName.Name = "tbName";
@@ -221,8 +221,8 @@ namespace Stimulsoft.Report.Design.Dictionary
             this.labelOwner.TabIndex = 8;
             this.labelOwner.Text = "Owner";
             this.labelOwner.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.textBoxOwner.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.textBoxOwner.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.textBoxOwner.Location = new System.Drawing.Point(304, 152);
             this.textBoxOwner.Margin = new System.Windows.Forms.Padding(6);
             this.textBoxOwner.Name = "textBoxOwner";
@@ -235,8 +235,8 @@ namespace Stimulsoft.Report.Design.Dictionary
             this.labelDatabase.TabIndex = 9;
             this.labelDatabase.Text = "Database";
             this.labelDatabase.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.textBoxDatabase.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.textBoxDatabase.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.textBoxDatabase.Location = new System.Drawing.Point(304, 216);
             this.textBoxDatabase.Margin = new System.Windows.Forms.Padding(6);
             this.textBoxDatabase.Name = "textBoxDatabase";
@@ -249,8 +249,8 @@ namespace Stimulsoft.Report.Design.Dictionary
             this.labelToken.TabIndex = 10;
             this.labelToken.Text = "Token";
             this.labelToken.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.textBoxToken.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.textBoxToken.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.textBoxToken.Location = new System.Drawing.Point(304, 280);
             this.textBoxToken.Margin = new System.Windows.Forms.Padding(6);
             this.textBoxToken.Name = "textBoxToken";
@@ -263,7 +263,7 @@ namespace Stimulsoft.Report.Design.Dictionary
             this.checkBoxOAuthv2.Text = "OAuth 2.0";
             this.errorProvider.ContainerControl = this;
             this.errorProvider.DataMember = "";
-            this.errorProvider.Icon = ((System.Drawing.Icon)(Stimulsoft.Base.Drawing.StiIconUtils.GetIcon("Stimulsoft.Report.Design", "Stimulsoft.Report.Design.Resources.ErrorProvider.ico")));
+            this.errorProvider.Icon = Stimulsoft.Base.Drawing.StiIconUtils.GetIcon("Stimulsoft.Report.Design", "Stimulsoft.Report.Design.Resources.ErrorProvider.ico");
             this.AcceptButton = this.btOk;
             this.AutoScaleDimensions = new System.Drawing.SizeF(12F, 25F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;

@@ -206,8 +206,8 @@ namespace Stimulsoft.Report.Design.Dictionary
             this.labelAlias.TabIndex = 7;
             this.labelAlias.Text = "Alias";
             this.labelAlias.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.tbAlias.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.tbAlias.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.tbAlias.Location = new System.Drawing.Point(304, 88);
             this.tbAlias.Margin = new System.Windows.Forms.Padding(6);
             this.tbAlias.Name = "tbAlias";
@@ -220,8 +220,8 @@ namespace Stimulsoft.Report.Design.Dictionary
             this.labelName.TabIndex = 6;
             this.labelName.Text = "Name";
             this.labelName.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.tbName.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.tbName.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.tbName.Location = new System.Drawing.Point(304, 24);
             this.tbName.Margin = new System.Windows.Forms.Padding(6);
             this.tbName.Name = "tbName";
@@ -236,8 +236,8 @@ namespace Stimulsoft.Report.Design.Dictionary
             this.labelUrl.TabIndex = 8;
             this.labelUrl.Text = "URL";
             this.labelUrl.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.textBoxUrl.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.textBoxUrl.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.textBoxUrl.Location = new System.Drawing.Point(304, 152);
             this.textBoxUrl.Margin = new System.Windows.Forms.Padding(6);
             this.textBoxUrl.Name = "textBoxUrl";
@@ -250,8 +250,8 @@ namespace Stimulsoft.Report.Design.Dictionary
             this.labelQuery.TabIndex = 9;
             this.labelQuery.Text = "Query";
             this.labelQuery.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.textBoxQuery.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.textBoxQuery.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.textBoxQuery.Location = new System.Drawing.Point(304, 216);
             this.textBoxQuery.Margin = new System.Windows.Forms.Padding(6);
             this.textBoxQuery.Multiline = true;
@@ -265,8 +265,8 @@ namespace Stimulsoft.Report.Design.Dictionary
             this.labelHeaders.TabIndex = 10;
             this.labelHeaders.Text = "Headers";
             this.labelHeaders.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.textBoxHeaders.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.textBoxHeaders.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.textBoxHeaders.Location = new System.Drawing.Point(304, 352);
             this.textBoxHeaders.Margin = new System.Windows.Forms.Padding(6);
             this.textBoxHeaders.Name = "textBoxHeaders";
@@ -274,7 +274,7 @@ namespace Stimulsoft.Report.Design.Dictionary
             this.textBoxHeaders.TabIndex = 4;
             this.errorProvider.ContainerControl = this;
             this.errorProvider.DataMember = "";
-            this.errorProvider.Icon = ((System.Drawing.Icon)(Stimulsoft.Base.Drawing.StiIconUtils.GetIcon("Stimulsoft.Report.Design", "Stimulsoft.Report.Design.Resources.ErrorProvider.ico")));
+            this.errorProvider.Icon = Stimulsoft.Base.Drawing.StiIconUtils.GetIcon("Stimulsoft.Report.Design", "Stimulsoft.Report.Design.Resources.ErrorProvider.ico");
             this.AcceptButton = this.btOk;
             this.AutoScaleDimensions = new System.Drawing.SizeF(12F, 25F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;

@@ -180,8 +180,8 @@ namespace Stimulsoft.Report.Design.Dictionary
             this.labelAlias.TabIndex = 7;
             this.labelAlias.Text = "Alias";
             this.labelAlias.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.tbAlias.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.tbAlias.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.tbAlias.Location = new System.Drawing.Point(304, 88);
             this.tbAlias.Margin = new System.Windows.Forms.Padding(6);
             this.tbAlias.Name = "tbAlias";
@@ -194,8 +194,8 @@ namespace Stimulsoft.Report.Design.Dictionary
             this.labelName.TabIndex = 6;
             this.labelName.Text = "Name";
             this.labelName.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.tbName.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.tbName.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.tbName.Location = new System.Drawing.Point(304, 24);
             this.tbName.Margin = new System.Windows.Forms.Padding(6);
             this.tbName.Name = "tbName";
@@ -206,7 +206,7 @@ namespace Stimulsoft.Report.Design.Dictionary
 
             this.errorProvider.ContainerControl = this;
             this.errorProvider.DataMember = "";
-            this.errorProvider.Icon = ((System.Drawing.Icon)(Stimulsoft.Base.Drawing.StiIconUtils.GetIcon("Stimulsoft.Report.Design", "Stimulsoft.Report.Design.Resources.ErrorProvider.ico")));
+            this.errorProvider.Icon = Stimulsoft.Base.Drawing.StiIconUtils.GetIcon("Stimulsoft.Report.Design", "Stimulsoft.Report.Design.Resources.ErrorProvider.ico");
             this.AcceptButton = this.btOk;
             this.AutoScaleDimensions = new System.Drawing.SizeF(12F, 25F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;

@@ -183,7 +183,7 @@ namespace Stimulsoft.Report.Design.Wizards
                 zone.tbValue2.Text = filter.Value2;
 
                 // The expression is kept in braces; the row shows it without them.
-                var expression = ((string)filter.Expression ?? string.Empty).Trim();
+                var expression = (filter.Expression ?? string.Empty).Trim();
                 if (expression.StartsWith("{")) expression = expression.Substring(1);
                 if (expression.EndsWith("}")) expression = expression.Substring(0, expression.Length - 1);
                 zone.tbExpression.Text = expression;

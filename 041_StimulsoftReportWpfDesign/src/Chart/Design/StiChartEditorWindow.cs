@@ -44,7 +44,7 @@ namespace Stimulsoft.Report.WpfDesign.Chart.Design
                     var typeIndex = typesControl.SelectedIndex;
                     if (typeIndex >= 0 && typeIndex < areas.Length && areas[typeIndex].GetType() != chart.Area?.GetType())
                     {
-                        chart.Area = (StiArea)((StiArea)areas[typeIndex]).Clone();
+                        chart.Area = (StiArea)areas[typeIndex].Clone();
                         var count = System.Math.Max(1, chart.Series.Count);
                         chart.Series.Clear();
                         for (var index = 0; index < count; index++)

@@ -21,7 +21,7 @@ namespace Stimulsoft.Controls.Wpf.Themes.ThemeStyles
         {
             var appTheme = StiUXTheme.ActualAppTheme;
             StiSystemThemeStyle style = appTheme == StiAppThemeAppearance.Light || appTheme == StiAppThemeAppearance.Colorful
-                ? (StiSystemThemeStyle)new StiLightSystemThemeStyle(StiUXTheme.ActualColor)
+                ? new StiLightSystemThemeStyle(StiUXTheme.ActualColor)
                 : new StiDarkSystemThemeStyle(StiUXTheme.ActualColor);
 
             this.brushes = style.GetBrushes();

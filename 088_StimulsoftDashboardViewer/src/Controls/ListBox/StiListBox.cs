@@ -38,7 +38,7 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.ListBox
             }
             set
             {
-                if ((object)value != (object)colors)
+                if (value != colors)
                 {
                     colors = value;
                     colors.Control = this;

@@ -846,6 +846,8 @@ namespace Stimulsoft.Server
 
                     StiItem item = StiItems.Table.Get(command.ItemKey);
                     if (command.MakeWrong().IsNull(item).IsNotFound("Item")) return;
+                    if (item.IsDenied(command, context.IsCore, "You can refresh share url only for the item in your workspace!")) return;
+                    if (!context.Permissions.Check(item, StiPermissions.Modify, command)) return;
 
                     var sharedItem = item as IStiSharedItem;
                     if (command.MakeWrong().IsNull(sharedItem).SpecifiedItemIsNot("IStiSharedItem")) return;

@@ -361,6 +361,21 @@ namespace Stimulsoft.Server.Tests
         }
 
         [Fact]
+        public void AnotherWorkspacesShareLinkIsNotRefreshed()
+        {
+            var owner = server.Login(server.NewUser());
+            var data = owner.Items.Root.NewFile("Data", StiFileType.Json);
+            data.Save();
+            var url = ((StiItemCommands.GetShareInfo)StiCommandToServer.RunCommand(new StiItemCommands.GetShareInfo { ItemKey = data.Key })).ResultUrl;
+
+            var other = server.Login(server.NewUser());
+            var refresh = (StiItemCommands.RefreshShareUrl)StiCommandToServer.RunCommand(new StiItemCommands.RefreshShareUrl { SessionKey = other.SessionKey, ItemKey = data.Key });
+            Assert.False(refresh.ResultSuccess);
+            Assert.Null(refresh.ResultUrl);
+            Assert.Equal(url, ((StiItemCommands.GetShareInfo)StiCommandToServer.RunCommand(new StiItemCommands.GetShareInfo { ItemKey = data.Key })).ResultUrl);
+        }
+
+        [Fact]
         public void TheLogOfAnotherWorkspaceIsRefused()
         {
             var owner = server.Login(server.NewUser());

@@ -10,6 +10,7 @@ using System.Messaging;
 using Stimulsoft.Server.Objects;
 using Stimulsoft.Base;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 using System.Data;
 using Microsoft.WindowsAzure.ServiceRuntime;
 using Microsoft.WindowsAzure.Storage.Blob;
@@ -26,8 +27,24 @@ namespace Stimulsoft.Server
     {
         private static readonly JsonSerializerSettings DefaultSerializerSettings = new JsonSerializerSettings
         {
-            TypeNameHandling = TypeNameHandling.Objects
+            TypeNameHandling = TypeNameHandling.Objects,
+            SerializationBinder = new ProgramTypesBinder()
         };
+
+        /// <summary>
+        /// Binds the type names a message carries only to the program's own types.
+        /// </summary>
+        private class ProgramTypesBinder : DefaultSerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = base.BindToType(assemblyName, typeName);
+                if (!type.Assembly.GetName().Name.StartsWith("Stimulsoft."))
+                    throw new JsonSerializationException($"Type '{typeName}' is not a type of this program.");
+
+                return type;
+            }
+        }
 
         private readonly JsonSerializerSettings serializerSettings;
 

@@ -57,5 +57,20 @@ namespace Stimulsoft.Server.Tests
             Assert.False(StiSessions.Table.Exists(session.Key));
             Assert.Equal(0, StiSessions.Table.Count());
         }
+
+        /// <summary>
+        /// A queue message names the types of its objects; the formatter makes only the program's own.
+        /// </summary>
+        [Fact]
+        public void AQueueMessageIsReadOnlyAsTheProgramsTypes()
+        {
+            var formatter = new JsonMessageFormatter();
+            var message = new System.Messaging.Message();
+            formatter.Write(message, new StiSession { MachineName = "test" });
+            Assert.Equal("test", Assert.IsType<StiSession>(formatter.Read(message)).MachineName);
+
+            formatter.Write(message, new System.Text.StringBuilder("Orders"));
+            Assert.Throws<Newtonsoft.Json.JsonSerializationException>(() => formatter.Read(message));
+        }
     }
 }

@@ -74,6 +74,27 @@ namespace Stimulsoft.Form.Tests
         }
 
         [Fact]
+        public void AnExternalParameterBeforeAQuoteStaysOneTextInTheLabelScript()
+        {
+            var form = StiForm.GetEmpty();
+            var label = new StiLabelElement { Name = "Title", Geometry = new StiRectangleGeometry(40, 40, 300, 40) };
+            label.Text.Expression = "{External('name')}'s order";
+            form.Pages[0].Elements.Add(label);
+
+            var pdf = new ElledorPdfExporter(new ElledorPdfExporterSettings { ExternalParameterGetter = name => "Ann" }).ExportForm(form);
+
+            using (var document = PdfDocument.Open(pdf))
+            {
+                var text = Encoding.GetEncoding("ISO-8859-1").GetString(pdf);
+                var scripts = Regex.Matches(text, @"(?m)^(\d+) 0 obj").Cast<Match>()
+                    .Select(m => document.Structure.GetObject(new IndirectReference(long.Parse(m.Groups[1].Value), 0)).Data)
+                    .OfType<DictionaryToken>().Where(d => d.ContainsKey(NameToken.Create("JS")))
+                    .Select(d => d.Data["JS"]).OfType<StringToken>().Select(t => t.Data);
+                Assert.Contains(scripts, s => s.Contains("('Ann\\'s order')"));
+            }
+        }
+
+        [Fact]
         public void ANumberBoxWithItsRangeOffTakesAnyValue()
         {
             var form = StiForm.GetEmpty();

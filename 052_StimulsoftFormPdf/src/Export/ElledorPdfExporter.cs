@@ -53,9 +53,9 @@ namespace Stimulsoft.Form.Pdf.Export
                     return value ?? string.Empty;
                 });
 
-                // The result becomes a quoted expression literal. A value containing a single
-                // quote is inserted as is.
-                label.Text.Expression = $"{{'{newValue}'}}";
+                // The result becomes a quoted expression literal, its backslashes, quotes and line
+                // ends escaped as the script reads them.
+                label.Text.Expression = $"{{'{newValue.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n")}'}}";
             }
         }
 

@@ -61,7 +61,7 @@ namespace Stimulsoft.Form.Export.Pdf
                 // The substituted text is wrapped as a quoted literal expression, e.g. "Hi
                 // {External('n')}" with n = "Ann" becomes "{'Hi Ann'}"; this runs for every label,
                 // even one with no placeholder.
-                labelElem.Expression = "{'" + externalParameterSubstitutedText + "'}";
+                labelElem.Expression = "{'" + externalParameterSubstitutedText.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n") + "'}";
             }
         }
 

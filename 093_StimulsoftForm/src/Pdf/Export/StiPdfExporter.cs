@@ -47,7 +47,7 @@ namespace Stimulsoft.Form.Pdf.Export
                 });
                 // The substituted text is wrapped as a quoted expression, e.g. "Hi
                 // {External('name')}" with getter returning "Bob" becomes "{'Hi Bob'}".
-                label.Expression = $"{{'{text}'}}";
+                label.Expression = $"{{'{text.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n")}'}}";
             }
         }
 

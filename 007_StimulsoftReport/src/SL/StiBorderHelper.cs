@@ -90,8 +90,8 @@ namespace Stimulsoft.Report.SL
                         rectIn = rect;
                         rectOut = rect;
                         
-                        StiRectHelper.Inflate(rectIn, -1, -1);
-                        StiRectHelper.Inflate(rectOut, 1, 1);
+                        StiRectHelper.Inflate(ref rectIn, -1, -1);
+                        StiRectHelper.Inflate(ref rectOut, 1, 1);
 
                         borderPen.Thickness = 1d;
                     }
@@ -133,8 +133,8 @@ namespace Stimulsoft.Report.SL
                         rectIn = rect;
                         rectOut = rect;
 
-                        StiRectHelper.Inflate(rectIn, -1, -1);
-                        StiRectHelper.Inflate(rectOut, 1, 1);
+                        StiRectHelper.Inflate(ref rectIn, -1, -1);
+                        StiRectHelper.Inflate(ref rectOut, 1, 1);
 
                         borderPen.Thickness = 1d;
                     }
@@ -172,8 +172,8 @@ namespace Stimulsoft.Report.SL
                         rectIn = rect;
                         rectOut = rect;
 
-                        StiRectHelper.Inflate(rectIn, -1, -1);
-                        StiRectHelper.Inflate(rectOut, 1, 1);
+                        StiRectHelper.Inflate(ref rectIn, -1, -1);
+                        StiRectHelper.Inflate(ref rectOut, 1, 1);
 
                         borderPen.Thickness = 1d;
                     }
@@ -211,8 +211,8 @@ namespace Stimulsoft.Report.SL
                         rectIn = rect;
                         rectOut = rect;
 
-                        StiRectHelper.Inflate(rectIn, -1, -1);
-                        StiRectHelper.Inflate(rectOut, 1, 1);
+                        StiRectHelper.Inflate(ref rectIn, -1, -1);
+                        StiRectHelper.Inflate(ref rectOut, 1, 1);
 
                         borderPen.Thickness = 1;
                     }
@@ -260,8 +260,8 @@ namespace Stimulsoft.Report.SL
                 Rect rectOut = rect;
                 if (border.Style == StiPenStyle.Double)
                 {
-                    StiRectHelper.Inflate(rectIn, -1, -1);
-                    StiRectHelper.Inflate(rectOut, 1, 1);
+                    StiRectHelper.Inflate(ref rectIn, -1, -1);
+                    StiRectHelper.Inflate(ref rectOut, 1, 1);
                     borderPen.Thickness = 1d;
                 }
                 double startX = 0;

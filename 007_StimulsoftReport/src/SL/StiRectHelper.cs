@@ -7,7 +7,7 @@ namespace Stimulsoft.Report.SL
     public static class StiRectHelper
     {
         #region Methods
-        public static void Inflate(Rect rect, double width, double height)
+        public static void Inflate(ref Rect rect, double width, double height)
         {
             rect.X -= width;
             rect.Y -= height;

@@ -318,6 +318,10 @@ namespace ObtaFen.Dictionary
         /// </summary>
         public static WinForms.DialogResult UniversalDatabaseEdit(StiDesignerControl designer, StiReport report, StiSqlDatabase database, bool newDatabase, System.Windows.Window ownerWindow)
         {
+            // A database that is no SQL one (e.g. an undefined database) has nothing this window
+            // edits, so nothing opens and the edit is cancelled.
+            if (database == null) return WinForms.DialogResult.Cancel;
+
             var parentWindow = ownerWindow ?? designer.Parameters.GetRootWindow();
 
             // The initializer sets the root window as owner. The line below replaces it with the

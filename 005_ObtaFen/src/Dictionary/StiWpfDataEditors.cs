@@ -351,6 +351,10 @@ namespace ObtaFen.Dictionary
         /// </summary>
         public static DialogResult UniversalDatabaseEdit(StiDesignerControl designer, StiReport report, StiSqlDatabase database, bool newDatabase, Window ownerWindow)
         {
+            // A database that is no SQL one (e.g. an undefined database) has nothing this window
+            // edits, so nothing opens and the edit is cancelled.
+            if (database == null) return DialogResult.Cancel;
+
             var ownerWpfWindow = ownerWindow ?? designer.Parameters.GetRootWindow();
             var wpfForm = new StiSqlDatabaseEditWindow(designer, database, newDatabase ? null : database.Name) { Owner = designer.Parameters.GetRootWindow() };
             if (ownerWpfWindow != null)

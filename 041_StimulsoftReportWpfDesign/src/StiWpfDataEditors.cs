@@ -671,6 +671,10 @@ namespace Stimulsoft.Report.WpfDesign {
         /// window and sets its title from the runtime type name.
         /// </summary>
         public System.Windows.Forms.DialogResult UniversalDatabaseEdit(Stimulsoft.Report.Dictionary.StiSqlDatabase database, bool newDatabase, StiWpfDesignerControl designer, Stimulsoft.Report.StiReport report, System.Windows.Window ownerWindow = null) {
+            // A database that is no SQL one (e.g. an undefined database) has nothing this window
+            // edits, so nothing opens and the edit is cancelled.
+            if (database == null) return System.Windows.Forms.DialogResult.Cancel;
+
             var editForm = new StiSqlDatabaseEditWindow(designer, database);
 
             // Owner lookup goes through DependencyObject here, unlike the FrameworkElement casts

@@ -32,8 +32,8 @@ namespace Stimulsoft.Report.Chart.Design
         /// <summary>
         /// The order matters here. InitializeComponent creates the pages that Localize and
         /// BuildArea touch, and BuildArea must set the Tags before the grid is loaded.
-        /// chartWindow.Chart.Area must be non-null at this point, because BuildArea calls GetType
-        /// on it.
+        /// chartWindow.Chart.Area must be non-null at this point, because BuildArea builds the
+        /// pages for it.
         /// </summary>
         public StiCloudAreaControl(StiCloudChartForm chartWindow)
         {
@@ -118,21 +118,20 @@ namespace Stimulsoft.Report.Chart.Design
         }
 
         /// <summary>
-        /// Starts as null, so the first BuildArea call always builds, since GetType never returns
-        /// null.
+        /// Starts as null, so the first BuildArea call always builds.
         /// </summary>
-        private System.Type lastAreaType = null;
+        private object lastArea = null;
         /// <summary>
         /// This is internal so the owning chart form can call it again when the chart's area may
         /// have changed.
         /// </summary>
         internal void BuildArea()
         {
-            // Pages and Tags are rebuilt only when the area's type changes. Replacing the area
-            // with another instance of the same type leaves the Tags as they were.
-            if (this.lastAreaType == this.chartWindow.Chart.Area.GetType()) return;
+            // Pages and Tags are rebuilt only when the area changes. A new area instance, even of
+            // the same type, rebinds the Tags to its own sub-objects.
+            if (this.lastArea == (object)this.chartWindow.Chart.Area) return;
 
-            this.lastAreaType = this.chartWindow.Chart.Area.GetType();
+            this.lastArea = this.chartWindow.Chart.Area;
 
             // Selection moves to Common before any page is hidden, so the selected tab is never
             // one that is about to disappear.
@@ -360,7 +359,7 @@ namespace Stimulsoft.Report.Chart.Design
         {
             // Index 0 is the Common page, which never gets a Tag, so the area itself is shown.
             // Every other page carries the sub-object that BuildArea stored in its Tag for the
-            // current area type.
+            // current area.
             if (this.TabControl.SelectedIndex == 0)
             {
                 this.chartWindow.PropertyGrid.SelectedObject = this.chartWindow.Chart.Area;

@@ -269,6 +269,13 @@ namespace ObtaFen
             else if (this.comboBoxReportCacheMode.Text == StiLocalization.Get("PropertyEnum", "StiReportCacheModeAuto"))
                 report.ReportCacheMode = StiReportCacheMode.Auto;
 
+            // Compilation is taken only where the designer's compilation access allows it without
+            // asking, as in the property grid; otherwise the mode is left as it was.
+            if (this.comboBoxCalculationMode.Text == StiLocalization.Get("PropertyEnum", "StiCalculationModeCompilation") && StiOptions.Designer.CompilationAccess == StiCompilationAccess.Allow)
+                report.CalculationMode = StiCalculationMode.Compilation;
+            else if (this.comboBoxCalculationMode.Text == StiLocalization.Get("PropertyEnum", "StiCalculationModeInterpretation"))
+                report.CalculationMode = StiCalculationMode.Interpretation;
+
             // An indeterminate (null) check state is stored as false.
             report.ConvertNulls = this.checkBoxConvertNulls.IsChecked.GetValueOrDefault();
             report.CacheAllData = this.checkBoxCacheAllData.IsChecked.GetValueOrDefault();

@@ -438,8 +438,8 @@ namespace ObtaFen
         {            
             var treeView = sender as TreeView;
             var item = treeView.SelectedItem as StiTreeViewItem;
-            // Double-clicking a node that is not a column leaves the map's columns unchanged and
-            // shows the no-column text on the button.
+            // Double-clicking a node that is not a column clears the map's column and shows the
+            // no-column text on the button.
             var dataColumnName = StiCloudDataBuilderEx.NoColumn;
 
             if (item.Tag is StiDataColumn)
@@ -461,14 +461,15 @@ namespace ObtaFen
                     // whole path is kept.
                     dataColumnName = columnPath.Substring(tempIndex + 1);
                 }
-
-                // Any tree not matched here is taken to be the colour tree.
-                if (treeView == this.treeViewColumnKey) this.map.KeyDataColumn = dataColumnName;
-                else if (treeView == this.treeViewColumnName) this.map.NameDataColumn = dataColumnName;
-                else if (treeView == this.treeViewColumnValue) this.map.ValueDataColumn = dataColumnName;
-                else if (treeView == this.treeViewColumnGroup) this.map.GroupDataColumn = dataColumnName;
-                else this.map.ColorDataColumn = dataColumnName;             
             }
+
+            var mapColumn = item.Tag is StiDataColumn ? dataColumnName : null;
+            // Any tree not matched here is taken to be the colour tree.
+            if (treeView == this.treeViewColumnKey) this.map.KeyDataColumn = mapColumn;
+            else if (treeView == this.treeViewColumnName) this.map.NameDataColumn = mapColumn;
+            else if (treeView == this.treeViewColumnValue) this.map.ValueDataColumn = mapColumn;
+            else if (treeView == this.treeViewColumnGroup) this.map.GroupDataColumn = mapColumn;
+            else this.map.ColorDataColumn = mapColumn;
 
             var dropButton = treeView.Tag as DropDownButtonWithBorder;
             dropButton.Header = dataColumnName;

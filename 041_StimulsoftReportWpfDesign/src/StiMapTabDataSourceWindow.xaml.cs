@@ -413,32 +413,32 @@ namespace Stimulsoft.Report.WpfDesign
                 {
                     path = newPath.Substring(index + 1);
                 }
+            }
 
-                if (treeView == this.treeViewColumnKey)
-                {
-                    this.map.KeyDataColumn = path;
-                }
-                else if (treeView == this.treeViewColumnName)
-                {
-                    this.map.NameDataColumn = path;
-                }
-                else if (treeView == this.treeViewColumnValue)
-                {
-                    this.map.ValueDataColumn = path;
-                }
-                else if (treeView == this.treeViewColumnGroup)
-                {
-                    this.map.GroupDataColumn = path;
-                }
-                else
-                {
-                    this.map.ColorDataColumn = path;
-                }
+            string column = item.Tag is StiDataColumn ? path : null;
+            if (treeView == this.treeViewColumnKey)
+            {
+                this.map.KeyDataColumn = column;
+            }
+            else if (treeView == this.treeViewColumnName)
+            {
+                this.map.NameDataColumn = column;
+            }
+            else if (treeView == this.treeViewColumnValue)
+            {
+                this.map.ValueDataColumn = column;
+            }
+            else if (treeView == this.treeViewColumnGroup)
+            {
+                this.map.GroupDataColumn = column;
+            }
+            else
+            {
+                this.map.ColorDataColumn = column;
             }
 
             // Each column tree's Tag holds its drop button. For a node that is not a column, the
-            // header shows the no-column text and the popup closes, but the map property is not
-            // assigned.
+            // header shows the no-column text, the map property is cleared and the popup closes.
             btn = treeView.Tag as DropDownButtonWithBorder;
             btn.Header = path;
             btn.IsChecked = false;

@@ -31,10 +31,11 @@ namespace ObtaFen
         private void Localize()
         {
             this.labelMapType.Text = StiLocalization.Get("PropertyMain", "MapType") + ":";
-            // The four items are added in the order of StiMapType, because the selected index is
+            // The five items are added in the order of StiMapType, because the selected index is
             // cast straight to and from that enum; reordering them changes which map type gets
             // picked.
             this.comboBoxMapType.Items.Add(StiLocalization.Get("PropertyEnum", "StiMapTypeNone"));
+            this.comboBoxMapType.Items.Add(StiLocalization.Get("PropertyEnum", "StiMapTypeIndividual"));
             this.comboBoxMapType.Items.Add(StiLocalization.Get("PropertyEnum", "StiMapTypeGroup"));
             this.comboBoxMapType.Items.Add(StiLocalization.Get("PropertyEnum", "StiMapTypeHeatmap"));
             this.comboBoxMapType.Items.Add(StiLocalization.Get("PropertyEnum", "StiMapTypeHeatmapWithGroup"));
@@ -69,6 +70,7 @@ namespace ObtaFen
             this.checkBoxShowValue.Checked += OnShowValueCheckedChanged;
             this.checkBoxShowValue.Unchecked += OnShowValueCheckedChanged;
 
+            this.Localize();
             // The index is set before the SelectionChanged handler is attached, so loading the
             // current map type neither writes it back nor repaints.
             this.comboBoxMapType.SelectedIndex = (int)this.map.MapType;
@@ -105,8 +107,6 @@ namespace ObtaFen
                 this.iconLinkData.Opacity = 0.6;
                 this.buttonLinkDataLabel.Text = StiLocalization.Get("Map", "LinkDataForm");
             }
-
-            this.Localize();
 
             this.Loaded += OnLoaded;
         }

@@ -31,6 +31,7 @@ namespace Stimulsoft.Report.WpfDesign
         {
             this.labelMapType.Text = StiLocalization.Get("PropertyMain", "MapType") + ":";
             this.comboBoxMapType.Items.Add(StiLocalization.Get("PropertyEnum", "StiMapTypeNone"));
+            this.comboBoxMapType.Items.Add(StiLocalization.Get("PropertyEnum", "StiMapTypeIndividual"));
             this.comboBoxMapType.Items.Add(StiLocalization.Get("PropertyEnum", "StiMapTypeGroup"));
             this.comboBoxMapType.Items.Add(StiLocalization.Get("PropertyEnum", "StiMapTypeHeatmap"));
             this.comboBoxMapType.Items.Add(StiLocalization.Get("PropertyEnum", "StiMapTypeHeatmapWithGroup"));
@@ -129,6 +130,7 @@ namespace Stimulsoft.Report.WpfDesign
             this.checkBoxShowValue.Checked += this.OnShowValueCheckedChanged;
             this.checkBoxShowValue.Unchecked += this.OnShowValueCheckedChanged;
 
+            this.Localize();
             // The initial index is set before the handler is attached, so opening the control
             // neither writes MapType back nor redraws the painter.
             this.comboBoxMapType.SelectedIndex = (int)this.map.MapType;
@@ -161,7 +163,6 @@ namespace Stimulsoft.Report.WpfDesign
                 this.buttonLinkDataLabel.Text = StiLocalization.Get("Map", "LinkDataForm");
             }
 
-            this.Localize();
             // The grid is filled on Loaded, not here, so it waits until the control is in the
             // visual tree.
             this.Loaded += OnLoaded;

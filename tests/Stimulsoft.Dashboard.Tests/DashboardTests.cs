@@ -443,6 +443,28 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         [Fact]
+        public void TableHeaderRightClickHandlerGetsTheStoredPoint()
+        {
+            // A handler of the header's right click reads the point stored for the click; it is cleared afterwards.
+            var table = new StiTableElement { Name = "Table1" };
+            PointD? seen = null;
+            StiTableElementClickEventHandler handler = (sender, e) => seen = Stimulsoft.Report.Dashboard.Helpers.StiTableElementClickRightHelper.GetPointClick(table);
+            Stimulsoft.Report.Dashboard.Helpers.StiTableElementClickRightHelper.TableHeaderClickRight += handler;
+            try
+            {
+                Stimulsoft.Report.Dashboard.Helpers.StiTableElementClickRightHelper.SetPointClick(table, new PointD(10, 20));
+                Stimulsoft.Report.Dashboard.Helpers.StiTableElementClickRightHelper.InvokeTableHeaderClickRight(table, null, "c", new RectangleD(0, 0, 10, 10));
+            }
+            finally
+            {
+                Stimulsoft.Report.Dashboard.Helpers.StiTableElementClickRightHelper.TableHeaderClickRight -= handler;
+            }
+
+            Assert.NotNull(seen);
+            Assert.Null(Stimulsoft.Report.Dashboard.Helpers.StiTableElementClickRightHelper.GetPointClick(table));
+        }
+
+        [Fact]
         public void TableElementIsPaintedByItsPainterWithItsHeaderAndRows()
         {
             SalesDashboard(out var dashboard, out var table);

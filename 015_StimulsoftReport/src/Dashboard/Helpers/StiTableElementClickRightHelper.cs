@@ -16,10 +16,6 @@ namespace Stimulsoft.Report.Dashboard.Helpers
 
         public static void InvokeTableHeaderClickRight(IStiTableElement table, StiDataTable dataTable, string columnKey, RectangleD rect)
         {
-            // The stored point is cleared before raising the event, so handlers calling
-            // GetPointClick for this table get null.
-            ResetClick(table);
-
             if (TableHeaderClickRight != null)
 			{
                 TableHeaderClickRight(table, new StiTableElementClickEventArgs
@@ -29,6 +25,10 @@ namespace Stimulsoft.Report.Dashboard.Helpers
                     Rect = rect
                 });
             }
+
+            // The stored point is cleared after raising the event, so handlers calling
+            // GetPointClick for this table still get it.
+            ResetClick(table);
         }
 
         public static void SetPointClick(IStiTableElement table, PointD point)

@@ -320,6 +320,30 @@ namespace Stimulsoft.Report.Tests
         }
 
         [Fact]
+        public void DataRowComparerOrdersRowsByTheDimensionColumns()
+        {
+            // Rows sorted by the customer, then by the year of the date, come out in that order.
+            var table = new DataTable();
+            table.Columns.Add("Customer", typeof(string));
+            table.Columns.Add("Date", typeof(DateTime));
+            table.Rows.Add("Boris", new DateTime(2021, 1, 1));
+            table.Rows.Add("Anna", new DateTime(2023, 1, 1));
+            table.Rows.Add("Anna", new DateTime(2022, 1, 1));
+
+            var rows = table.Rows.Cast<DataRow>().ToList();
+            rows.Sort(new Stimulsoft.Report.Data.XDataRowComparer
+            {
+                Dimensions = new System.Collections.Generic.List<Stimulsoft.Report.Data.XDimensionField>
+                {
+                    new Stimulsoft.Report.Data.XDimensionField("Orders", "Customer", typeof(string), Stimulsoft.Report.Data.XDimensionFunction.None),
+                    new Stimulsoft.Report.Data.XDimensionField("Orders", "Date", typeof(DateTime), Stimulsoft.Report.Data.XDimensionFunction.Year)
+                }
+            });
+
+            Assert.Equal(new[] { "Anna:2022", "Anna:2023", "Boris:2021" }, rows.Select(r => $"{r[0]}:{((DateTime)r[1]).Year}").ToArray());
+        }
+
+        [Fact]
         public void DataTransformationGroupsFiltersAndSortsItsSource()
         {
             // The data engine joins Orders, drops the rows the filter fails, groups by the customer and totals the

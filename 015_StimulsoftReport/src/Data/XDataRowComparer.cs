@@ -11,11 +11,11 @@ namespace Stimulsoft.Report.Data
 
         public int Compare(DataRow x, DataRow y)
         {
-            // Each dimension compares the whole rows, not a column value, so every pass sees the
-            // same inputs.
+            // Each dimension compares its column's value, after the dimension's function; the first
+            // difference decides.
             foreach (XDimensionField item in Dimensions)
             {
-                var compare = XObjectComparer.Compare(x, y, item.Type);
+                var compare = XObjectComparer.Compare(item.GetValue(x[item.DataColumn]), item.GetValue(y[item.DataColumn]), item.Type);
 
                 if (compare != 0) return compare;
             }

@@ -315,14 +315,16 @@ namespace Stimulsoft.Report.Dictionary.Design
 			gzo.cbOrder.SelectedIndex = 0;
 
 			// Strips the four-character prefix written by GetResults and selects the matching
-			// direction; with no prefix the level stays ascending.
-			if (column.StartsWith("DESC"))
+			// direction; with no prefix, or when the whole name is a column of the data source and
+			// the name without the prefix is not, the level stays ascending.
+			bool isColumn = column.Length >= 4 && this.DataSource != null && this.DataSource.Columns[column] != null && this.DataSource.Columns[column.Substring(4)] == null;
+			if (column.StartsWith("DESC") && !isColumn)
 			{
 				gzo.cbOrder.SelectedIndex = 1;
 				column = column.Substring(4);
 			}
             
-            else if (column.StartsWith("NONE"))
+            else if (column.StartsWith("NONE") && !isColumn)
 			{
 				gzo.cbOrder.SelectedIndex = 2;
 				column = column.Substring(4);

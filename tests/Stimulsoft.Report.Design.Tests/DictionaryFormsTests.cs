@@ -172,6 +172,26 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// An ascending group level on a column whose name starts with "NONE" loads back as that column, ascending.
+        /// </summary>
+        [Fact]
+        public void AscendingGroupOnAColumnStartingWithTheMarkerLoadsBack()
+        {
+            var source = new StiDataTableSource("Staff", "Staff");
+            source.Columns.Add(new StiDataColumn("NONEXEMPT", typeof(bool)));
+
+            using (var group = new Stimulsoft.Report.Dictionary.Design.StiColumnsGroup { DataSource = source })
+            {
+                group.SetResults(new[] { "NONEXEMPT" });
+                var zones = (Control)typeof(Stimulsoft.Report.Dictionary.Design.StiColumnsGroup).GetField("zsGroups", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(group);
+                var zone = (Stimulsoft.Report.Dictionary.Design.StiGroupZoneControl)zones.Controls[0];
+
+                Assert.Equal("NONEXEMPT", zone.comboBoxColumn.Text);
+                Assert.Equal(0, zone.cbOrder.SelectedIndex);
+            }
+        }
+
+        /// <summary>
         /// A virtual source's group path that ends on a relation (a node with columns below it) selects that node.
         /// </summary>
         [Fact]

@@ -146,9 +146,9 @@ namespace Stimulsoft.Report.Dictionary.Design
             // depend on that order.
             zone.cbOrder.SelectedIndex = 0;
 
-            // A leading "DESC" marks a descending level, but a real column name may itself start
-            // with "DESC". The prefix is stripped only when there is no data source, the full name
-            // is not a column, or the name without the prefix is a column.
+            // A leading "DESC" or "NONE" marks a descending or unsorted level, but a real column
+            // name may itself start with it. The prefix is stripped only when there is no data
+            // source, the full name is not a column, or the name without the prefix is a column.
             if (column.StartsWith("DESC", StringComparison.InvariantCulture))
             {
                 //checking that DESC exists in DataSource
@@ -159,7 +159,7 @@ namespace Stimulsoft.Report.Dictionary.Design
                     column = column.Substring(4);
                 }
             }
-            else if (column.StartsWith("NONE", StringComparison.InvariantCulture))
+            else if (column.StartsWith("NONE", StringComparison.InvariantCulture) && (this.DataSource == null || this.DataSource.Columns[column] == null || this.DataSource.Columns[column.Substring(4)] != null))
             {
                 zone.cbOrder.SelectedIndex = 2;
                 column = column.Substring(4);

@@ -301,6 +301,24 @@ namespace Stimulsoft.Report.Tests
         }
 
         [Fact]
+        public void VirtualSourceGroupsAscendingOnAColumnThatStartsWithTheMarker()
+        {
+            var lines = new DataTable("Lines");
+            lines.Columns.Add("DESCRIPTION", typeof(string));
+            lines.Rows.Add("Bolt");
+            lines.Rows.Add("Anchor");
+            var report = new StiReport();
+            report.RegData("Lines", lines);
+            report.Dictionary.Synchronize();
+            var groups = new StiVirtualSource("Lines", "Groups") { GroupColumns = new[] { "DESCRIPTION" } };
+            groups.Columns.Add(new StiDataColumn("DESCRIPTION", typeof(string)));
+            report.Dictionary.DataSources.Add(groups);
+            report.Dictionary.Connect();
+
+            Assert.Equal(new[] { "Anchor", "Bolt" }, groups.Rows.Select(r => (string)r["DESCRIPTION"]).ToArray());
+        }
+
+        [Fact]
         public void DataEngineAveragesAWholeNumberColumnInEachGroup()
         {
             // The infographics' data engine groups the rows by the customer and averages the quantities, an int column.

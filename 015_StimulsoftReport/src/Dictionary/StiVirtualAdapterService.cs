@@ -110,7 +110,7 @@ namespace Stimulsoft.Report.Dictionary
         private static void FillGroups(DataTable table, List<StiDataColumn> columns, StiVirtualSource virtualSource, StiDataSource baseSource, List<int> indexes)
         {
             var groupColumns = virtualSource.GroupColumns
-                .Select(g => g.StartsWith("DESC") || g.StartsWith("NONE") ? new { Name = g.Substring(4), Order = g.Substring(0, 4) } : new { Name = g, Order = "ASC" })
+                .Select(g => (g.StartsWith("DESC") || g.StartsWith("NONE")) && (baseSource.Columns[g] == null || baseSource.Columns[g.Substring(4)] != null) ? new { Name = g.Substring(4), Order = g.Substring(0, 4) } : new { Name = g, Order = "ASC" })
                 .ToList();
 
             var groups = new List<List<int>>();

@@ -553,10 +553,13 @@ namespace Stimulsoft.Report.Dictionary.Design
             {
                 string str = groupColumn;
                 // A group entry can carry a four-character "DESC" or "NONE" prefix. It is removed
-                // to get the bare column name, so "DESCCity" becomes "City".
-                if (str.StartsWith("DESC"))
+                // to get the bare column name, so "DESCCity" becomes "City", unless the whole name is
+                // a column of the data source and the name without the prefix is not.
+                var source = this.columnsGroup.DataSource;
+                bool isColumn = str.Length >= 4 && source != null && source.Columns[str] != null && source.Columns[str.Substring(4)] == null;
+                if (str.StartsWith("DESC") && !isColumn)
                     str = str.Substring(4);
-                else if (str.StartsWith("NONE"))
+                else if (str.StartsWith("NONE") && !isColumn)
                     str = str.Substring(4);
 
                 StiDataColumn dataColumn = new StiDataColumn(str);

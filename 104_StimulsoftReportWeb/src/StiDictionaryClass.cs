@@ -29,6 +29,19 @@ namespace Stimulsoft.Report.Web
     {
         #region Retrieve columns
 
+        /// <summary>
+        /// The full path of a data or schema file that the client names, kept inside the application's folder
+        /// (a relative path is taken from there).
+        /// </summary>
+        private static string GetPathInAppFolder(string path)
+        {
+            string folder = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            string fullPath = Path.GetFullPath(Path.Combine(folder, path));
+            if (!fullPath.StartsWith(folder, StringComparison.OrdinalIgnoreCase))
+                throw new UnauthorizedAccessException("The data file must be located in the application directory.");
+            return fullPath;
+        }
+
         private static string RetrieveColumnsFromXmlDatabase(XmlNode dataNode)
         {
             try
@@ -50,8 +63,8 @@ namespace Stimulsoft.Report.Web
                 }
 
                 DataSet data = new DataSet();
-                if (!string.IsNullOrEmpty(schemaPath)) data.ReadXmlSchema(schemaPath);
-                else data.ReadXml(dataPath);
+                if (!string.IsNullOrEmpty(schemaPath)) data.ReadXmlSchema(GetPathInAppFolder(schemaPath));
+                else data.ReadXml(GetPathInAppFolder(dataPath));
 
                 XmlDocument xml = new XmlDocument();
                 XmlDeclaration xmldecl;

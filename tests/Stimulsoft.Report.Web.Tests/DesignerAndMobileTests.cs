@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
@@ -53,6 +54,24 @@ namespace Stimulsoft.Report.Web.Tests
             var other = WebHost.Instance.Request("designer.axd", "dorlarel_component=Designer&dorlarel_action=GetReport&dorlarel_id=other&dorlarel_clientguid=x", null);
             Assert.DoesNotContain("<ReportTemplate>", other.Text);
             Assert.Contains("stiDesignerInit", other.Text);
+        }
+
+        private static string[] WriteSiteData()
+        {
+            File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Customers.xml"),
+                "<Data><Customers><Name>Nobody</Name><City>Paris</City></Customers></Data>");
+            return new string[0];
+        }
+
+        [Fact]
+        public void TheFlashDesignerRetrievesTheColumnsOfAnXmlFileOfTheSite()
+        {
+            WebHost.Instance.Run(WriteSiteData);
+            var data = "<Data><ConnectionType>StiXmlDatabase</ConnectionType><DataPath>Customers.xml</DataPath></Data>";
+            var columns = WebHost.Instance.Request("designerfx.axd",
+                "dorlarel_component=DesignerFx&dorlarel_action=RetrieveColumns&dorlarel_id=designerFx&dorlarel_clientguid=" + Guid.NewGuid().ToString("N"),
+                "dorlarel_data=" + Uri.EscapeDataString(Convert.ToBase64String(Encoding.UTF8.GetBytes(data))));
+            Assert.Contains("<Customers><Name type=\"System.String\" /><City type=\"System.String\" /></Customers>", columns.Text);
         }
 
         [Fact]

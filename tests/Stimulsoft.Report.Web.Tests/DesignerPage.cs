@@ -33,4 +33,18 @@ namespace Stimulsoft.Report.Web.Tests
             base.OnInit(e);
         }
     }
+
+    /// <summary>
+    /// A web form with the Flash designer, whose client asks the page for the columns of its data (RetrieveColumns).
+    /// </summary>
+    public class DesignerFxPage : Page
+    {
+        protected override void OnInit(EventArgs e)
+        {
+            var form = new HtmlForm { ID = "form1" };
+            Controls.Add(form);
+            form.Controls.Add(new DorlaRelDesignerFx { ID = "designerFx" });
+            base.OnInit(e);
+        }
+    }
 }

@@ -63,6 +63,7 @@ namespace Stimulsoft.Report.Web.Tests
                     "<httpHandlers>" +
                     $"<add verb=\"*\" path=\"viewer.axd\" type=\"Stimulsoft.Report.Web.Tests.ViewerPage, {assembly}\" />" +
                     $"<add verb=\"*\" path=\"designer.axd\" type=\"Stimulsoft.Report.Web.Tests.DesignerPage, {assembly}\" />" +
+                    $"<add verb=\"*\" path=\"designerfx.axd\" type=\"Stimulsoft.Report.Web.Tests.DesignerFxPage, {assembly}\" />" +
                     $"<add verb=\"*\" path=\"mobiledesigner.axd\" type=\"Stimulsoft.Report.Web.Tests.MobileDesignerPage, {assembly}\" />" +
                     $"<add verb=\"*\" path=\"mobile.axd\" type=\"Stimulsoft.Report.Web.Tests.MobileViewerPage, {assembly}\" />" +
                     "<add verb=\"*\" path=\"1/*\" type=\"Navigator.Web.RestV1Handler, Navigator.Web\" />" +

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Globalization;
+using System.IO;
 using System.Xml;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Dialogs;
@@ -11,6 +12,21 @@ namespace Stimulsoft.Report.Mvc
     internal class StiDictionaryClass
     {
         #region XmlDB connection method
+        /// <summary>
+        /// The full path of a data or schema file that the client names, kept inside the application's folder
+        /// (a relative path is taken from there).
+        /// </summary>
+        private static string GetPathInAppFolder(string path)
+        {
+            string folder = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            string fullPath = Path.GetFullPath(Path.Combine(folder, path));
+            if (!fullPath.StartsWith(folder, StringComparison.OrdinalIgnoreCase))
+            {
+                throw new UnauthorizedAccessException("The data file must be located in the application directory.");
+            }
+            return fullPath;
+        }
+
         private static string RetrieveColumnsFromXmlDatabase(XmlNode dataNode)
         {
             string dataPath = string.Empty;
@@ -38,11 +54,11 @@ namespace Stimulsoft.Report.Mvc
                 DataSet ds = new DataSet();
                 if (!string.IsNullOrEmpty(schemaPath))
                 {
-                    ds.ReadXmlSchema(schemaPath);
+                    ds.ReadXmlSchema(GetPathInAppFolder(schemaPath));
                 }
                 else
                 {
-                    ds.ReadXml(dataPath);
+                    ds.ReadXml(GetPathInAppFolder(dataPath));
                 }
 
                 XmlDocument doc = new XmlDocument();

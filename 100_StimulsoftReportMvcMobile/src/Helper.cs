@@ -17,6 +17,19 @@ namespace Stimulsoft.Report.MvcMobile
 {
     internal class StiDictionaryClass
     {
+        /// <summary>
+        /// The full path of a data or schema file that the client names, kept inside the application's folder
+        /// (a relative path is taken from there).
+        /// </summary>
+        private static string GetPathInAppFolder(string path)
+        {
+            string folder = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            string fullPath = Path.GetFullPath(Path.Combine(folder, path));
+            if (!fullPath.StartsWith(folder, StringComparison.OrdinalIgnoreCase))
+                throw new UnauthorizedAccessException("The data file must be located in the application directory.");
+            return fullPath;
+        }
+
         private static string RetrieveColumnsFromXmlDatabase(XmlNode dataNode)
         {
             var retrieveColumns = string.Empty;
@@ -45,9 +58,9 @@ namespace Stimulsoft.Report.MvcMobile
                 DataSet DataSet = new DataSet();
 
                 if (!string.IsNullOrEmpty(schemaFile))
-                    DataSet.ReadXmlSchema(schemaFile);
+                    DataSet.ReadXmlSchema(GetPathInAppFolder(schemaFile));
                 else
-                    DataSet.ReadXml(dataFile);
+                    DataSet.ReadXml(GetPathInAppFolder(dataFile));
 
                 XmlDocument xmlDocument = new XmlDocument();
                 XmlDeclaration xmlDecl = xmlDocument.CreateXmlDeclaration("1.0", "utf-8", null);

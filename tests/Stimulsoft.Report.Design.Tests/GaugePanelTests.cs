@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
@@ -105,6 +106,31 @@ namespace Stimulsoft.Report.Design.Tests
             Assert.NotSame(gauge, edited);
             Assert.Single(edited.Scales[0].Items.Cast<StiGaugeElement>().OfType<StiStateIndicator>());
             Assert.Empty(gauge.Scales[0].Items.Cast<StiGaugeElement>().OfType<StiStateIndicator>());
+        }
+
+        /// <summary>
+        /// The gauge editor: the mode set on the gauge in its property grid is the mode of the gauge that OK puts in the page.
+        /// </summary>
+        [Fact]
+        public void TheGaugeEditorKeepsTheModeSetInItsPropertyGridOnOk()
+        {
+            var report = new StiReport();
+            var gauge = new StiGauge(new RectangleD(0, 0, 3, 3)) { Name = "Gauge1", Mode = StiScaleMode.V1 };
+            report.Pages[0].Components.Add(gauge);
+
+            using (var form = new StiCloudGaugeForm(gauge))
+                ModalDialog.Run<StiCloudGaugeForm, DialogResult>(() => form.ShowDialog(), f =>
+                {
+                    // The user goes to the styles tab and back, which shows the gauge (the tree's root) in the grid.
+                    var tabs = DesignerDialogs.Field<Stimulsoft.Controls.StiTabulator>(f, "tabControl");
+                    tabs.SelectedTab = DesignerDialogs.Field<Stimulsoft.Controls.StiTabulatorPage>(f, "pageStyles");
+                    tabs.SelectedTab = DesignerDialogs.Field<Stimulsoft.Controls.StiTabulatorPage>(f, "pageGauge");
+                    var grid = f.PropertyGrid;
+                    TypeDescriptor.GetProperties(grid.SelectedObject)["Mode"].SetValue(grid.SelectedObject, StiScaleMode.V2);
+                    DesignerDialogs.Field<Button>(f, "btOk").PerformClick();
+                });
+
+            Assert.Equal(StiScaleMode.V2, ((StiGauge)report.Pages[0].Components[0]).Mode);
         }
 
         /// <summary>

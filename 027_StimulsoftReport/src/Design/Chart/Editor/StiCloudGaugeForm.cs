@@ -134,8 +134,6 @@ namespace Stimulsoft.Report.Design.Chart.Editor
             // position and z-order; the original is dropped from that list.
             var index = this.OriginalGauge.Parent.Components.IndexOf(this.OriginalGauge);
             this.OriginalGauge.Parent.Components[index] = this.Gauge;
-            // The clone's mode is reset to V1 (the older gauges' mode) before it becomes the page's gauge.
-            this.Gauge.Mode = StiScaleMode.V1;
 
             this.Gauge.Select();
 

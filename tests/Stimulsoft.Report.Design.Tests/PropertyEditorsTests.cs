@@ -416,6 +416,28 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// The simple image editor of a picture kept as bytes (a report's icon): Cancel gives back the bytes as they were.
+        /// </summary>
+        [Fact]
+        public void TheSimpleImageEditorOfAPictureKeptAsBytesGivesTheBytesBackOnCancel()
+        {
+            var report = new StiReport();
+            using (var bitmap = new Bitmap(4, 4))
+            using (var stream = new System.IO.MemoryStream())
+            {
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Bmp);
+                report.ReportIcon = stream.ToArray();
+            }
+            var property = TypeDescriptor.GetProperties(report)["ReportIcon"];
+
+            var value = ModalDialog.Run<StiSimpleImageEditorForm, object>(
+                () => new StiSimpleImageEditor().EditValue(new EditorContext(report, property), null, report.ReportIcon),
+                form => DesignerDialogs.Field<Button>(form, "buttonCancel").PerformClick());
+
+            Assert.Same(report.ReportIcon, value);
+        }
+
+        /// <summary>
         /// The relation row of several selected bands: the dialog edits the first band; OK gives its relation to
         /// every selected band, Cancel leaves each band its own.
         /// </summary>

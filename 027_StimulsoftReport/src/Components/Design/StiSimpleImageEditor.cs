@@ -11,7 +11,7 @@ namespace Stimulsoft.Report.Components.Design
 {
     /// <summary>
     /// Modal editor for image properties typed either as Image or as byte[]; byte arrays are
-    /// decoded for editing and re-encoded as PNG on return.
+    /// decoded for editing and re-encoded as PNG on OK.
     /// </summary>
     public class StiSimpleImageEditor : UITypeEditor
     {
@@ -58,23 +58,9 @@ namespace Stimulsoft.Report.Components.Design
                 }
                 else
                 {
-                    // On cancel a byte[] property is re-encoded from the decoded image, so the
-                    // returned bytes are PNG even when nothing was changed.
+                    // On cancel a byte[] property keeps its bytes as they were.
                     if (context.PropertyDescriptor.PropertyType == typeof(byte[]))
-                    {
-                        if (img != null)
-                        {
-                            using (var stream = new MemoryStream())
-                            {
-                                img.ConvertAndSave(stream, System.Drawing.Imaging.ImageFormat.Png);
-                                return stream.ToArray();
-                            }
-                        }
-                        else
-                        {
-                            return null;
-                        }
-                    }
+                        return value;
 
                     return img;
                 }

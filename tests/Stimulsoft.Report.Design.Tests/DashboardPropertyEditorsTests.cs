@@ -261,5 +261,22 @@ namespace Stimulsoft.Report.Design.Tests
                 form.Close();
             }
         }
+
+        /// <summary>
+        /// OK in the custom filter form of a column (the data transformation's column menu) writes back its rows and keeps
+        /// the column's map rule, which it shows no row for.
+        /// </summary>
+        [Fact]
+        public void TheCustomFilterFormKeepsTheColumnsMapRuleItShowsNoRowFor()
+        {
+            var rules = new List<Stimulsoft.Data.Engine.StiDataFilterRule>
+            {
+                new Stimulsoft.Data.Engine.StiDataFilterRule { Key = "Region", Path = "Sales.Region", Condition = Stimulsoft.Data.Engine.StiDataFilterCondition.MapEqualTo, Value = "North" }
+            };
+            using (var form = new Stimulsoft.Report.Design.Dashboard.Table.StiTableElementFiltersForm(null, rules, "Region", "Sales.Region", typeof(string), new List<string>()))
+                form.WriteColumnFilters();
+
+            Assert.Equal("North", Assert.Single(rules).Value);
+        }
     }
 }

@@ -78,7 +78,7 @@ namespace Stimulsoft.Report.Design.Dashboard.Table
 
         /// <summary>
         /// This overload reads no existing rules and shows a single row with the given condition.
-        /// On OK, that row replaces all of the column's rules.
+        /// On OK, that row replaces all of the column's rules but its MapEqualTo rules.
         /// </summary>
         public StiTableElementFiltersForm(IStiDesignerBase designer, List<StiDataFilterRule> filterRules, string columnKey,
             string columnPath, Type columnType, List<string> items, StiDataFilterCondition condition) 
@@ -131,8 +131,8 @@ namespace Stimulsoft.Report.Design.Dashboard.Table
         {
             // Every rule for this column is removed before the rows are written back, so a removed
             // row disappears from the list. The match must stay identical to the one in
-            // ReadColumnFilters.
-            filterRules.RemoveAll(r => r.Key == columnKey || (r.Key == null && r.Path == columnPath));
+            // ReadColumnFilters. MapEqualTo rules get no row, so they stay.
+            filterRules.RemoveAll(r => r.Condition != StiDataFilterCondition.MapEqualTo && (r.Key == columnKey || (r.Key == null && r.Path == columnPath)));
 
             foreach (StiTableElementFilterZoneControl element in zoneFilters.Controls)
             {
@@ -204,8 +204,7 @@ namespace Stimulsoft.Report.Design.Dashboard.Table
 
         private void AddFilter(StiDataFilterCondition condition, string value, string value2, bool isExpression) 
         {
-            // MapEqualTo rules get no row. WriteColumnFilters still removes every rule of the
-            // column, so such a rule is not written back on OK.
+            // MapEqualTo rules get no row. WriteColumnFilters leaves them in the list.
             if (condition == StiDataFilterCondition.MapEqualTo) return;
 
             var panel = new StiTableElementFilterZoneControl(designer, this.columnType);

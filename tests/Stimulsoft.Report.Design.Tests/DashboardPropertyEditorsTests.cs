@@ -278,5 +278,23 @@ namespace Stimulsoft.Report.Design.Tests
 
             Assert.Equal("North", Assert.Single(rules).Value);
         }
+
+        /// <summary>
+        /// Ctrl+C in the column list of a data transformation puts the selected column on the clipboard as its JSON,
+        /// which Ctrl+V pastes back as a column of the same expression.
+        /// </summary>
+        [Fact]
+        public void ACopiedTransformationColumnPastesBackFromTheClipboard()
+        {
+            var list = new Stimulsoft.Report.Design.DataTransformation.Controls.StiDataTransformationColumnListBox();
+            list.Items.Add(new Stimulsoft.Report.Dictionary.StiDataTransformationColumn { Name = "Total", Expression = "Sum(Sales.Amount)" });
+            list.SelectedIndex = 0;
+
+            list.CopyItemToClipboard();
+
+            var pasted = new Stimulsoft.Report.Dictionary.StiDataTransformationColumn();
+            pasted.LoadFromJsonObject(Newtonsoft.Json.Linq.JObject.Parse(Clipboard.GetText()));
+            Assert.Equal("Sum(Sales.Amount)", pasted.Expression);
+        }
     }
 }

@@ -824,7 +824,7 @@ namespace Stimulsoft.Report.Design.DataTransformation.Controls
         public void CopyItemToClipboard()
         {
             if (this.SelectedDataColumnItem == null) return;
-            var text = this.SelectedDataColumnItem.SaveToJsonObject(StiJsonSaveMode.Report).ToObject<string>();
+            var text = this.SelectedDataColumnItem.SaveToJsonObject(StiJsonSaveMode.Report).ToString();
             Clipboard.SetText(text);
         }
 

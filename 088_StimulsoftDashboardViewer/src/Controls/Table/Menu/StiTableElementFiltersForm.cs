@@ -47,10 +47,10 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.Table.Menu
 
         public void WriteColumnFilters()
         {
-            // Clears every rule for this column, matched by key or, for keyless rules, by path.
-            // The zones then become the column's only rules, and removing all zones removes the
-            // column's filters.
-            this.filterRules.RemoveAll(r => r.Key == this.columnKey || (r.Key == null && r.Path == this.columnPath));
+            // Clears every rule for this column, matched by key or, for keyless rules, by path,
+            // but its map rules, which have no zone. The zones then become the column's other
+            // rules, and removing all zones removes the column's filters.
+            this.filterRules.RemoveAll(r => r.Condition != StiDataFilterCondition.MapEqualTo && (r.Key == this.columnKey || (r.Key == null && r.Path == this.columnPath)));
 
             foreach (StiTableElementFilterZoneControl filter in this.zoneFilters.Controls)
             {
@@ -134,7 +134,7 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.Table.Menu
         private void AddFilter(StiDataFilterCondition condition, string value, string value2, bool isExpression)
         {
             // Map conditions have no editor row here. Those rules are not shown, and
-            // WriteColumnFilters then drops them on OK, because it removes the column's rules.
+            // WriteColumnFilters keeps them on OK.
             if (condition == StiDataFilterCondition.MapEqualTo) return;
 
             var filter = new StiTableElementFilterZoneControl(this.designer, this.columnType);
@@ -254,7 +254,7 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.Table.Menu
 
         /// <summary>
         /// Starts from a single new row with the given condition and does not load the column's
-        /// existing rules. On OK those existing rules are still replaced.
+        /// existing rules. On OK those existing rules, but the map rules, are still replaced.
         /// </summary>
         public StiTableElementFiltersForm(IStiDesignerBase designer, List<StiDataFilterRule> filterRules, string columnKey, string columnPath, Type columnType, List<string> items, StiDataFilterCondition condition)
         {

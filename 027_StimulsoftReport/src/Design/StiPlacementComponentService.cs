@@ -40,9 +40,9 @@ namespace Stimulsoft.Report.Design
             this.labelComponent = draggingLabelComponent;
             this.component = comp;
             this.container = comp.Parent as StiBand;
-            // Tables, containers and primitives get no popup, so IsOpen stays unchanged and
-            // popupWindow keeps any earlier value.
-            if (this.container is StiTable || comp is StiContainer || comp is StiPrimitive)
+            // Components outside a band, tables, containers and primitives get no popup, so IsOpen
+            // stays unchanged and popupWindow keeps any earlier value.
+            if (this.container == null || this.container is StiTable || comp is StiContainer || comp is StiPrimitive)
                 return;
 
             this.popupWindow = new StiPopupForm { IsDrawShadowInPopupWindow = false };

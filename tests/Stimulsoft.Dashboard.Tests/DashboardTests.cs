@@ -687,5 +687,15 @@ namespace Stimulsoft.Dashboard.Tests
             EditInDesigner(table, "PageTurnTime", list => ClickItem(list, 3));
             Assert.Equal(30, table.PageTurnTime);
         }
+
+        /// <summary>
+        /// The property grid finds the dashboards' expression editor for the expression of a table's column.
+        /// </summary>
+        [Fact]
+        public void TheExpressionOfAColumnNamesTheDashboardsExpressionEditor()
+        {
+            var property = TypeDescriptor.GetProperties(new StiDimensionColumn())["Expression"];
+            Assert.IsType<Stimulsoft.Report.Components.Design.StiDashboardExpressionEditor>(property.GetEditor(typeof(UITypeEditor)));
+        }
     }
 }

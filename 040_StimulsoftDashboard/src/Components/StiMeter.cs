@@ -72,7 +72,7 @@ namespace Stimulsoft.Dashboard.Components
         /// </summary>
         [StiCategory("Main")]
         [StiSerializable(StiSerializeTypes.SerializeToAll)]
-        [Editor("Stimulsoft.Report.Components.Design.StiDashboardExpressionEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Graphics))]
+        [Editor("Stimulsoft.Report.Components.Design.StiDashboardExpressionEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(UITypeEditor))]
         [DefaultValue("")]
         public string Expression { get; set; } = string.Empty;
 

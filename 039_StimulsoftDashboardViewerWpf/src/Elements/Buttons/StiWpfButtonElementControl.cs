@@ -105,10 +105,17 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Buttons
 
             base.OnMouseLeftButtonDown(e);
 
-            // Turns on viewer refresh processing before the click so the viewer can react to
-            // changes made by the click action.
+            // Turns on viewer refresh processing for the click so the viewer can react to changes
+            // made by the click action; it is switched off again even if the click throws.
             StiWpfDashboardViewerHelper.EnableRefreshViewerProcessing(this.Viewer);
-            this.ButtonElement?.InvokeClick(this.ButtonElement, e);
+            try
+            {
+                this.ButtonElement?.InvokeClick(this.ButtonElement, e);
+            }
+            finally
+            {
+                StiWpfDashboardViewerHelper.DisableRefreshViewerProcessing(this.Viewer);
+            }
         }
 
         /// <summary>

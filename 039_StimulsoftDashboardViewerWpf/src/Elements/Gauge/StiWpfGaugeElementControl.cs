@@ -56,15 +56,15 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Gauge
 
             this.GaugeControl?.RefreshChild(dataTable);
 
-            // Several iterations place the control directly; exactly one wraps it in the scroll
-            // viewer; zero keeps the current layout.
+            // Several iterations wrap the control in the scroll viewer; exactly one places it
+            // directly; zero keeps the current layout.
             if (this.GaugeControl.Atom.Iterations.Count > 1)
             {
-                SwitchToSingleControl();
+                SwitchToScrollableContainer();
             }
             else if (this.GaugeControl.Atom.Iterations.Count > 0)
             {
-                SwitchToScrollableContainer();
+                SwitchToSingleControl();
             }
         }
 

@@ -14,8 +14,8 @@ using Stimulsoft.Report.Dashboard.Styles;
 namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Indicator
 {
     /// <summary>
-    /// Hosts an indicator control, placed directly when the atom has several iterations and inside
-    /// a scroll viewer when it has exactly one.
+    /// Hosts an indicator control, placed inside a scroll viewer when the atom has several
+    /// iterations and directly when it has exactly one.
     /// </summary>
     [ToolboxItem(false)]
     public class StiWpfIndicatorElementControl : StiWpfElementControl, IStiRefreshControl
@@ -69,15 +69,15 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Indicator
 
             IndicatorControl?.RefreshChild(dataTable);
 
-            // Several iterations place the control directly; exactly one wraps it in the scroll
-            // viewer; zero keeps whatever content was there before.
+            // Several iterations wrap the control in the scroll viewer; exactly one places it
+            // directly; zero keeps whatever content was there before.
             if (IndicatorControl.IndicatorAtom.Iterations.Count > 1)
             {
-                SwitchToSingleControl();
+                SwitchToScrollableContainer();
             }
             else if (IndicatorControl.IndicatorAtom.Iterations.Count > 0)
             {
-                SwitchToScrollableContainer();
+                SwitchToSingleControl();
             }
 
             RecalculateSize();

@@ -62,15 +62,15 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Progress
 
             this.ProgressControl?.RefreshChild(dataTable);
 
-            // More than one iteration shows the control directly. Exactly one iteration wraps it
-            // in the scroll viewer. Zero iterations keep the current content.
+            // More than one iteration wraps the control in the scroll viewer. Exactly one
+            // iteration shows it directly. Zero iterations keep the current content.
             if (this.ProgressControl.Atom.Iterations.Count > 1)
             {
-                SwitchToSingleControl();
+                SwitchToScrollableContainer();
             }
             else if (this.ProgressControl.Atom.Iterations.Count > 0)
             {
-                SwitchToScrollableContainer();
+                SwitchToSingleControl();
             }
         }
 

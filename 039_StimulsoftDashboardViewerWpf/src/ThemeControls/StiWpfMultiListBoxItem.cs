@@ -62,10 +62,11 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls
                 legacyItem.Checked = node.IsChecked ?? false;
             }
 
-            // Only an enclosing StiWpfListBox is notified; inside StiWpfMultiListBox no owner
-            // event fires from here.
-            var checkedBox = node.GetListBox();
+            // The enclosing StiWpfListBox or StiWpfMultiListBox, whichever hosts the item, is
+            // notified.
+            var checkedBox = node.GetListBox<StiWpfListBox>();
             checkedBox?.InvokeCheckedChanged(node);
+            node.GetListBox<StiWpfMultiListBox>()?.InvokeCheckedChanged(node);
         }
 
         public string Label { get; set; }
@@ -81,7 +82,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls
 
         #region Methods
 
-        private StiWpfListBox GetListBox()
+        private T GetListBox<T>() where T : ListBox
         {
             // Walks logical parents, not visual ones, so items created by a generator with no
             // logical parent find no list box.
@@ -91,7 +92,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls
                 if (parent == null)
                     return null;
 
-                var treeView = parent as StiWpfListBox;
+                var treeView = parent as T;
                 if (treeView != null)
                     return treeView;
 

@@ -394,7 +394,7 @@ namespace Stimulsoft.Report.WpfDesign
             this.buttonBullet.IsChecked = true;
 
             //Type
-            this.gauge.Type = StiGaugeType.Linear;
+            this.gauge.Type = StiGaugeType.Bullet;
             StiGaugeV2InitHelper.Init(this.gauge, StiGaugeType.Bullet);
 
             this.IndicatorColumn = this.textBoxExpression.Text;

@@ -81,6 +81,7 @@ namespace Stimulsoft.Database
                 {
                     rbDumpFile.Checked = true;
                     rbOutFile_CheckedChanged(this, EventArgs.Empty);
+                    eFileName.Text = e.IntoFile.FileName.Token.Trim(new char[] {'\'', '"'});
                 }
             }
             cbGroupByWithRollup.Checked = ge.WithRollup;

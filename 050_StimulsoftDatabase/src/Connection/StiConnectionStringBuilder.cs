@@ -32,6 +32,16 @@ namespace Stimulsoft.Database.Connection
             this.items.Remove(keyword);
         }
 
+        /// <summary>
+        /// The copy holds its own list, so adding to or removing from it leaves this one as it is.
+        /// </summary>
+        public StiConnectionStringBuilder Clone()
+        {
+            StiConnectionStringBuilder builder = new StiConnectionStringBuilder();
+            builder.items = (System.Collections.Hashtable)this.items.Clone();
+            return builder;
+        }
+
         public override string ToString()
         {
             System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();

@@ -298,6 +298,16 @@ namespace Stimulsoft.Database.Tests
         }
 
         [Fact]
+        public void AChangeOnACloneOfTheSqlServerSettingsLeavesTheOriginalsStringAsItWas()
+        {
+            var settings = new Connection.StiSqlConnectionString { DataSource = "one" };
+            var clone = (Connection.StiSqlConnectionString)settings.Clone();
+            clone.DataSource = "two";
+            Assert.Equal("Data Source=one", settings.ToString());
+            Assert.Equal("Data Source=two", clone.ToString());
+        }
+
+        [Fact]
         public void WrongPasswordShowsTheServersError()
         {
             var builder = new NpgsqlConnectionStringBuilder(ConnectionString) { Password = "wrong-password" };

@@ -74,13 +74,14 @@ namespace Stimulsoft.Database.Connection
 
 		#region ICloneable
 		/// <summary>
-		/// The copy is shallow, so the clone and the original share one connectionString instance.
-		/// Setting a property on either one changes the string that both of them return, while only
-		/// that object's own field changes.
+		/// The clone gets its own copy of the keyword list, so setting a property on either one
+		/// changes only that object's field and string.
 		/// </summary>
 		public object Clone()
 		{
-			return this.MemberwiseClone();
+			StiSqlConnectionString clone = (StiSqlConnectionString)this.MemberwiseClone();
+			clone.connectionString = this.connectionString.Clone();
+			return clone;
 		}
 		#endregion
 

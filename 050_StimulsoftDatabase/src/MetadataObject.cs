@@ -717,11 +717,11 @@ namespace Stimulsoft.Database
 				= new SQLQualifiedName(SyntaxProvider);
 			if (ADatabase && SyntaxProvider.IsSupportDatabases())
             {
-                // With None or SkipDatabase, the database part is left out when it equals the
-                // container's default database. With SkipAll, StandAlone is false here, so a
+                // With SkipDatabase or SkipAll, the database part is left out when it equals the
+                // container's default database. With SkipNothing, StandAlone is false here, so a
                 // non-empty database is always added. When the dialect has no databases,
                 // StandAlone is true.
-                StandAlone = (APrefixSkipping == ObjectPrefixSkippingEnum.SkipNothing || APrefixSkipping == ObjectPrefixSkippingEnum.SkipDatabase) && SyntaxProvider.IsQualifiedNamesEqual(Database, MetadataContainer.DefaultDatabaseName);
+                StandAlone = (APrefixSkipping == ObjectPrefixSkippingEnum.SkipAll || APrefixSkipping == ObjectPrefixSkippingEnum.SkipDatabase) && SyntaxProvider.IsQualifiedNamesEqual(Database, MetadataContainer.DefaultDatabaseName);
 				// if database is applied then the current database is on
 				// the same database ?
 				if (!StandAlone && !Helpers.IsQualifiedNameEmpty(Database))

@@ -307,6 +307,26 @@ namespace Stimulsoft.Database.Tests
             Assert.Equal("Data Source=two", clone.ToString());
         }
 
+        private class SyntaxProviderWithDatabases : SQL92SyntaxProvider
+        {
+            public override bool IsSupportDatabases() { return true; }
+        }
+
+        /// <summary>
+        /// SkipNothing writes every prefix, SkipDatabase leaves out the current database, SkipAll the default schema too.
+        /// </summary>
+        [Fact]
+        public void AnObjectsNameLeavesOutThePrefixesThatTheSkippingSettingNames()
+        {
+            var container = new MetadataContainer(null) { SyntaxProvider = new SyntaxProviderWithDatabases() };
+            container.DefaultDatabaseNameStr = "sales";
+            container.DefaultSchemaNamesStr = "dbo";
+            var table = container.AddTable("dbo", "orders", false, "sales");
+            Assert.Equal(new[] { "sales.dbo.orders", "dbo.orders", "orders" },
+                new[] { ObjectPrefixSkippingEnum.SkipNothing, ObjectPrefixSkippingEnum.SkipDatabase, ObjectPrefixSkippingEnum.SkipAll }
+                    .Select(s => table.GetNameAsString(true, true, true, IdentQuotation.None, s)));
+        }
+
         [Fact]
         public void WrongPasswordShowsTheServersError()
         {

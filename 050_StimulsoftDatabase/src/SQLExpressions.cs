@@ -564,14 +564,14 @@ namespace Stimulsoft.Database
         /// <summary>
         /// An operator counts as logical only if its name is in the syntax provider's comparison
         /// operator list. List&lt;string&gt;.IndexOf uses exact ordinal string equality, so the
-        /// name must match the provider's spelling and case. OperatorObj is read directly, so it
-        /// must be set before this is called.
+        /// name must match the provider's spelling and case. A node without an operator object is
+        /// not logical.
         /// </summary>
         public override bool IsLogical()
         {
             List<string> l = new List<string>();
             SyntaxProvider.GetComparisonOperators(l);
-            return l.IndexOf(this.OperatorObj.OperatorName) != -1;
+            return this.OperatorObj != null && l.IndexOf(this.OperatorObj.OperatorName) != -1;
         }
     }
     #endregion

@@ -328,6 +328,13 @@ namespace Stimulsoft.Database.Tests
         }
 
         [Fact]
+        public void ABinaryOperatorMadeWithOnlyItsLeftSideIsNotLogical()
+        {
+            var syntaxProvider = new SQL92SyntaxProvider();
+            Assert.False(new SQLExpressionOperatorBinary(syntaxProvider, syntaxProvider.ParseExpression("amount")).IsLogical());
+        }
+
+        [Fact]
         public void WrongPasswordShowsTheServersError()
         {
             var builder = new NpgsqlConnectionStringBuilder(ConnectionString) { Password = "wrong-password" };

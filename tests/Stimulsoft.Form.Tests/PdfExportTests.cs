@@ -104,5 +104,29 @@ namespace Stimulsoft.Form.Tests
 
             Assert.DoesNotContain("AFRange_Validate", Encoding.GetEncoding("ISO-8859-1").GetString(pdf));
         }
+
+        [Fact]
+        public void AnImageAndAPageBackgroundWriteEachMaskWithOneLength()
+        {
+            byte[] png;
+            using (var bitmap = new System.Drawing.Bitmap(4, 4))
+            using (var stream = new System.IO.MemoryStream())
+            {
+                bitmap.SetPixel(1, 1, System.Drawing.Color.FromArgb(128, 255, 0, 0));
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                png = stream.ToArray();
+            }
+            var form = StiForm.GetEmpty();
+            form.Pages[0].BackgroundImage = png;
+            form.Pages[0].Elements.Add(new StiImageElement { Name = "Logo", Image = png, PreserveAspectRatio = false, Geometry = new StiRectangleGeometry(40, 40, 100, 100) });
+
+            var pdf = new ElledorPdfExporter().ExportForm(form);
+
+            // Each alpha mask (a DeviceGray image) states only the length of the bytes it stores.
+            var masks = Regex.Matches(Encoding.GetEncoding("ISO-8859-1").GetString(pdf), @"(?s)\d+ 0 obj\s*<<((?:(?!>>).)*/ColorSpace /DeviceGray(?:(?!>>).)*)>>\s*stream")
+                .Cast<Match>().Select(m => m.Groups[1].Value).ToList();
+            Assert.True(masks.Count >= 2);
+            Assert.All(masks, mask => Assert.Single(Regex.Matches(mask, @"/Length\s")));
+        }
     }
 }

@@ -30,10 +30,6 @@ namespace Stimulsoft.Form.Pdf.Export.Image
             // A soft mask must be single channel, so it uses DeviceGray at 8 bits per component.
             StiPdfUtils.AddTextLine("/ColorSpace /DeviceGray", startData);
             StiPdfUtils.AddTextLine($"/Height {byteArrayToImage.Height}", startData);
-            if (image.ImageByte != null)
-            {
-                StiPdfUtils.AddTextLine($"/Length {bytes.Length}", startData);
-            }
             StiPdfUtils.AddTextLine("/Name /X", startData);
             StiPdfUtils.AddTextLine("/Subtype /Image", startData);
             StiPdfUtils.AddTextLine($"/Width {byteArrayToImage.Width}", startData);

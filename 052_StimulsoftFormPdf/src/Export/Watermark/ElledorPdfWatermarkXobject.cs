@@ -35,8 +35,6 @@ namespace Stimulsoft.Form.Pdf.Export.Watermark
                 StiPdfUtils.AddTextLine("/ColorSpace /DeviceGray", result);
                 StiPdfUtils.AddTextLine($"/Height {image.Height}", result);
                 StiPdfUtils.AddTextLine($"/Interpolate true", result);
-                // This line is written before StoreMemoryStream2 adds its own /Length.
-                StiPdfUtils.AddTextLine($"/Length {imageAlphaDataConverted.Length}", result);
                 StiPdfUtils.AddTextLine("/Subtype /Image", result);
                 StiPdfUtils.AddTextLine($"/Width {image.Width}", result);
 

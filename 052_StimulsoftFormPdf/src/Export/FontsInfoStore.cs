@@ -77,18 +77,18 @@ namespace Stimulsoft.Form.Pdf.Export
                 data = new byte[14];
                 ReadFully(gs, data, 14);
 
-                // Bytes 6 to 9 of the 14-byte header hold one flag per style, in the order
-                // regular, bold, italic, bold italic, matching the index built below. A flag of
-                // '1' marks both synthetic bold and synthetic italic for that style.
+                // Bytes 6 to 9 of the 14-byte header hold the synthetic bold flag of each style and
+                // bytes 10 to 13 its synthetic italic flag, in the order regular, bold, italic, bold
+                // italic, matching the index built below. A flag of '1' marks it as set.
                 fontInfo.StylesInfo[0].NeedSyntBold = data[6] == '1';
                 fontInfo.StylesInfo[1].NeedSyntBold = data[7] == '1';
                 fontInfo.StylesInfo[2].NeedSyntBold = data[8] == '1';
                 fontInfo.StylesInfo[3].NeedSyntBold = data[9] == '1';
 
-                fontInfo.StylesInfo[0].NeedSyntItalic = data[6] == '1';
-                fontInfo.StylesInfo[1].NeedSyntItalic = data[7] == '1';
-                fontInfo.StylesInfo[2].NeedSyntItalic = data[8] == '1';
-                fontInfo.StylesInfo[3].NeedSyntItalic = data[9] == '1';
+                fontInfo.StylesInfo[0].NeedSyntItalic = data[10] == '1';
+                fontInfo.StylesInfo[1].NeedSyntItalic = data[11] == '1';
+                fontInfo.StylesInfo[2].NeedSyntItalic = data[12] == '1';
+                fontInfo.StylesInfo[3].NeedSyntItalic = data[13] == '1';
 
                 ReadFontStyle(gs, fontInfo, 0);
                 ReadFontStyle(gs, fontInfo, 1);

@@ -76,8 +76,8 @@ namespace Stimulsoft.Form.Pdf.Export.Fonts
                 var ms = new MemoryStream(data);
                 var gs = new GZipStream(ms, CompressionMode.Decompress, true);
 
-                // The stream opens with a 14-byte header. Bytes 6..9 are per-style flags, where
-                // the character '1' marks that style as synthesized.
+                // The stream opens with a 14-byte header. Bytes 6..9 are the per-style bold flags
+                // and bytes 10..13 the italic ones, where the character '1' marks it as synthesized.
                 data = new byte[14];
                 ReadBlock(gs, data, 14);
                 fontInfo.StylesInfo[0].NeedSyntBold = data[6] == '1';
@@ -85,11 +85,10 @@ namespace Stimulsoft.Form.Pdf.Export.Fonts
                 fontInfo.StylesInfo[2].NeedSyntBold = data[8] == '1';
                 fontInfo.StylesInfo[3].NeedSyntBold = data[9] == '1';
 
-                // The italic flags come from the same header bytes as the bold flags.
-                fontInfo.StylesInfo[0].NeedSyntItalic = data[6] == '1';
-                fontInfo.StylesInfo[1].NeedSyntItalic = data[7] == '1';
-                fontInfo.StylesInfo[2].NeedSyntItalic = data[8] == '1';
-                fontInfo.StylesInfo[3].NeedSyntItalic = data[9] == '1';
+                fontInfo.StylesInfo[0].NeedSyntItalic = data[10] == '1';
+                fontInfo.StylesInfo[1].NeedSyntItalic = data[11] == '1';
+                fontInfo.StylesInfo[2].NeedSyntItalic = data[12] == '1';
+                fontInfo.StylesInfo[3].NeedSyntItalic = data[13] == '1';
 
                 // The styles must be read in order 0..3 because they lie one after another in a
                 // single stream.

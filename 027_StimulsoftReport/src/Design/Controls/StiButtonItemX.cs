@@ -24,8 +24,8 @@ namespace Stimulsoft.Report.Design.Controls
 		{
 			get
 			{
-                // The arrow is shown only while the item has an expand part, not just because
-                // ShowArrow is set.
+                // The arrow is shown while the item has an expand part: ShowArrow is set, or it
+                // has visible sub-items and is not on a menu.
                 return this.HasExpandPart;
 			}
 		}

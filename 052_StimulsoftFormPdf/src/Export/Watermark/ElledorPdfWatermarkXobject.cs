@@ -47,7 +47,7 @@ namespace Stimulsoft.Form.Pdf.Export.Watermark
                 }
                 else
                 {
-                    StiPdfUtils.StoreMemoryStream2(result, imageAlphaDataConverted, "/Length {0} /Filter [/FlateDecode] /Length1 " + imageAlphaDataConverted.ToArray().Length);
+                    StiPdfUtils.StoreMemoryStream2(result, imageAlphaDataConverted, "/Length {0} /Filter [] /Length1 " + imageAlphaDataConverted.ToArray().Length);
                 }
 
                 // Ends the stream data with a line break before "endstream".

@@ -34,8 +34,7 @@ namespace Stimulsoft.Form.Pdf.Export.Image
             StiPdfUtils.AddTextLine("/Subtype /Image", startData);
             StiPdfUtils.AddTextLine($"/Width {byteArrayToImage.Width}", startData);
 
-            // Both branches declare FlateDecode, so with compression off the mask helper is
-            // expected to return bytes that are already deflated.
+            // The mask bytes are deflated, and declared /FlateDecode, only when the document is compressed.
             if (page.Document.IsCompressed)
             {
                 var stream = StiPdfUtils.MakePdfDeflateStream(bytes.ToList());
@@ -45,7 +44,7 @@ namespace Stimulsoft.Form.Pdf.Export.Image
             }
             else
             {
-                StiPdfUtils.StoreMemoryStream2(startData, bytes, "/Length {0} /Filter [/FlateDecode] /Length1 " + bytes.ToArray().Length);
+                StiPdfUtils.StoreMemoryStream2(startData, bytes, "/Length {0} /Filter [] /Length1 " + bytes.ToArray().Length);
             }
 
             StiPdfUtils.AddTextLine("endstream", startData);

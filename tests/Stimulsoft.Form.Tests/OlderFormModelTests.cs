@@ -1,5 +1,6 @@
 using System.IO;
 using Stimulsoft.Form.Export.Services.HTML;
+using Stimulsoft.Form.Export.Services.HTML.AngularJS;
 using Stimulsoft.Form.Properties;
 using Xunit;
 using OlderModel = Stimulsoft.Form.Elements;
@@ -52,6 +53,20 @@ namespace Stimulsoft.Form.Tests
             Assert.Matches("<input [^>]*\\bchecked\\b[^>]*id=\"Ticked\"", html);
             Assert.Matches("<input type=\"checkbox\" id=\"Unticked\"", html);
             Assert.DoesNotMatch("<input [^>]*\\bchecked\\b[^>]*id=\"Unticked\"", html);
+        }
+
+        [Fact]
+        public void TheAngularJSExportKeepsALeftLabelledTextBoxInOneTemplateString()
+        {
+            var form = OlderModel.StiFormElement.GetEmpty();
+            form.Pages[0].Elements.Add(new OlderModel.StiTextBoxElement { Label = "First name", LabelAlignment = StiLabelAlignment.Left });
+
+            new ExportToAngularJS(form).Save("AngularJS.html");
+
+            var html = File.ReadAllText("AngularJS.html");
+            File.Delete("AngularJS.html");
+            // The directive's template is one double-quoted script string that ends only after its markup.
+            Assert.Matches("template: \"[^\"]*<input type='text' id='First_name'[^\"]*</div>\",", html);
         }
 
         [Fact]

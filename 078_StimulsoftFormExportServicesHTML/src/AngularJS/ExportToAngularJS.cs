@@ -667,9 +667,7 @@ template: ""<div style ='position: absolute;left:{{left}};top:{{top}};width:{{wi
                 }
                 else if (textBox.LabelAlignment == StiLabelAlignment.Left)
                 {
-                    // This branch uses double-quoted attributes, which Encode turns into entities,
-                    // so the JavaScript string stays intact.
-                    renderController.Add($"<span ng-non-bindable>{Encode(textBox.Label)}</span>" + $"<input type=\"text\" id=\"{Encode(newLabel)}\" name=\"{Encode(newLabel)}\" value=\"{Encode($"{textBox.InitialValue}")}\" ng-non-bindable>");
+                    renderController.Add($"<span ng-non-bindable>{Encode(textBox.Label)}</span>" + $"<input type='text' id='{Encode(newLabel)}' name='{Encode(newLabel)}' value='{Encode($"{textBox.InitialValue}")}' ng-non-bindable>");
                 }
                 else
                 {

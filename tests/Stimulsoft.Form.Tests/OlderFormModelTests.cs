@@ -1,6 +1,9 @@
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Stimulsoft.Form.Export.Services.HTML;
 using Stimulsoft.Form.Export.Services.HTML.AngularJS;
+using Stimulsoft.Form.Export.Services.HTML.ReactJS;
 using Stimulsoft.Form.Properties;
 using Xunit;
 using OlderModel = Stimulsoft.Form.Elements;
@@ -67,6 +70,23 @@ namespace Stimulsoft.Form.Tests
             File.Delete("AngularJS.html");
             // The directive's template is one double-quoted script string that ends only after its markup.
             Assert.Matches("template: \"[^\"]*<input type='text' id='First_name'[^\"]*</div>\",", html);
+        }
+
+        [Fact]
+        public void TheReactJSExportMountsEachOfTwoTextBoxesWithItsOwnLabel()
+        {
+            var form = OlderModel.StiFormElement.GetEmpty();
+            form.Pages[0].Elements.Add(new OlderModel.StiTextBoxElement { Label = "First name", Geometry = new StiRectangleGeometry(10, 10, 200, 40) });
+            form.Pages[0].Elements.Add(new OlderModel.StiTextBoxElement { Label = "Last name", Geometry = new StiRectangleGeometry(10, 60, 200, 40) });
+
+            new ExportToReactJS(form).Save("ReactJS.html");
+
+            var html = File.ReadAllText("ReactJS.html");
+            File.Delete("ReactJS.html");
+            var ids = Regex.Matches(html, "<div id=\"([^\"]+)\" style=\"position: absolute;").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
+            Assert.Equal(2, ids.Distinct().Count());
+            Assert.All(ids, id => Assert.Contains($"document.getElementById(\"{id}\")", html));
+            Assert.Contains("Last name", html);
         }
 
         [Fact]

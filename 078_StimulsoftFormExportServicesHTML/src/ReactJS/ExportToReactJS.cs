@@ -125,12 +125,13 @@ namespace Stimulsoft.Form.Export.Services.HTML.ReactJS
             // Options are one per line. A trailing newline produces an empty last option, and any
             // '\r' stays part of the option text.
             string[] options = comboBox.Options.Split('\n');
-            // The class and its ReactDOM.render call are emitted only once for each kind of
-            // element. Their content comes from the first element of that kind. Every later
-            // element of the kind only adds another placeholder.
-            if (!addedCompoment.Contains("comboBox"))
+            // Each element emits its own class, from its own content, and the ReactDOM.render call
+            // that mounts it into its own placeholder. Both sit in a script block of their own, so
+            // the class name may repeat, and the id is numbered by the placeholder's place.
+            var id = "sti-combo-box-" + renderComponent.Count;
+            if (!addedCompoment.Contains(id))
             {
-                renderController.Add("class StiComboBox extends React.Component {" + "\r\n" +
+                renderController.Add("{" + "\r\n" + "class StiComboBox extends React.Component {" + "\r\n" +
                 "render() {" + "\r\n" +
                 "return (" + "\r\n" +
                 "<div>" + "\r\n");
@@ -150,14 +151,14 @@ namespace Stimulsoft.Form.Export.Services.HTML.ReactJS
                 // below. The two ids must stay identical.
                 renderController.Add("ReactDOM.render(" + "\r\n" +
                     "<StiComboBox />," + "\r\n" +
-                    "document.getElementById(\"sti-combo-box\")" + "\r\n" +
-                " ) " + "\r\n");
-                addedCompoment.Add("comboBox");
+                    "document.getElementById(\"" + id + "\")" + "\r\n" +
+                " ) " + "\r\n" + "}" + "\r\n");
+                addedCompoment.Add(id);
             }
 
             // The placeholder is absolutely positioned at the computed spot. The component mounted
             // into it supplies the visible field.
-            renderComponent.Add(string.Format("<div id=\"sti-combo-box\" style=\"position: absolute;" + "left:{0}px;top:{1}px;width:{2}px;height:{3}px;\"></div>", left, top, width, height));
+            renderComponent.Add(string.Format("<div id=\"" + id + "\" style=\"position: absolute;" + "left:{0}px;top:{1}px;width:{2}px;height:{3}px;\"></div>", left, top, width, height));
         }
 
         protected override void AddDatepicker(StiDateTimeBoxElement datePicker, StiRectangleGeometry geometry, Point offset)
@@ -167,10 +168,11 @@ namespace Stimulsoft.Form.Export.Services.HTML.ReactJS
             var width = Convert.ToInt32(geometry.Width);
             var height = Convert.ToInt32(geometry.Height);
 
-            // Emitted once, from the first date picker only. See the combo box for the rule.
-            if (!addedCompoment.Contains("datePicker"))
+            // Emitted for each date picker. See the combo box for the rule.
+            var id = "sti-date-picker-" + renderComponent.Count;
+            if (!addedCompoment.Contains(id))
             {
-                renderController.Add("class StiDatePicker extends React.Component {" + "\r\n" +
+                renderController.Add("{" + "\r\n" + "class StiDatePicker extends React.Component {" + "\r\n" +
                     "render() {" + "\r\n" +
                     "return (" + "\r\n" +
                     "<div>" + "\r\n");
@@ -182,12 +184,12 @@ namespace Stimulsoft.Form.Export.Services.HTML.ReactJS
                 renderController.Add("</div>" + "\r\n);" + "\r\n } \r\n }" + "\r\n");
                 renderController.Add("ReactDOM.render(" + "\r\n" +
                     "<StiDatePicker />," + "\r\n" +
-                    "document.getElementById(\"sti-date-picker\")" + "\r\n" +
-                " ) " + "\r\n");
-                addedCompoment.Add("datePicker");
+                    "document.getElementById(\"" + id + "\")" + "\r\n" +
+                " ) " + "\r\n" + "}" + "\r\n");
+                addedCompoment.Add(id);
             }
 
-            renderComponent.Add(string.Format("<div id=\"sti-date-picker\" style=\"position: absolute;" + "left:{0}px;top:{1}px;width:{2}px;height:{3}px;\"></div>", left, top, width, height));
+            renderComponent.Add(string.Format("<div id=\"" + id + "\" style=\"position: absolute;" + "left:{0}px;top:{1}px;width:{2}px;height:{3}px;\"></div>", left, top, width, height));
         }
 
         protected override void AddDescription(StiLineElement description, StiRectangleGeometry geometry, Point offset)
@@ -196,10 +198,11 @@ namespace Stimulsoft.Form.Export.Services.HTML.ReactJS
             var top = offset.Y + Convert.ToInt32(geometry.Y);
             var width = Convert.ToInt32(geometry.Width);
             var height = Convert.ToInt32(geometry.Height);
-            // Emitted once, from the first description element only.
-            if (!addedCompoment.Contains("Description"))
+            // Emitted for each description element, as for the combo box.
+            var id = "sti-description-" + renderComponent.Count;
+            if (!addedCompoment.Contains(id))
             {
-                renderController.Add("class StiDescription extends React.Component {" + "\r\n" +
+                renderController.Add("{" + "\r\n" + "class StiDescription extends React.Component {" + "\r\n" +
                 "render() {" + "\r\n" +
                 "return (" + "\r\n" +
                 "<div>" + "\r\n");
@@ -212,12 +215,12 @@ namespace Stimulsoft.Form.Export.Services.HTML.ReactJS
                 renderController.Add("</div>" + "\r\n);" + "\r\n } \r\n }" + "\r\n");
                 renderController.Add("ReactDOM.render(" + "\r\n" +
                     "<StiDescription />," + "\r\n" +
-                    "document.getElementById(\"sti-description\")" + "\r\n" +
-                " ) " + "\r\n");
-                addedCompoment.Add("Description");
+                    "document.getElementById(\"" + id + "\")" + "\r\n" +
+                " ) " + "\r\n" + "}" + "\r\n");
+                addedCompoment.Add(id);
             }
 
-            renderComponent.Add(string.Format("<div id=\"sti-description\" style=\"position: absolute;" + "left:{0}px;top:{1}px;width:{2}px;height:{3}px;\"></div>", left, top, width, height));
+            renderComponent.Add(string.Format("<div id=\"" + id + "\" style=\"position: absolute;" + "left:{0}px;top:{1}px;width:{2}px;height:{3}px;\"></div>", left, top, width, height));
         }
 
         protected override void AddListbox(StiListBoxElement listBox, StiRectangleGeometry geometry, Point offset)
@@ -228,10 +231,11 @@ namespace Stimulsoft.Form.Export.Services.HTML.ReactJS
             var height = Convert.ToInt32(geometry.Height);
 
             string[] options = listBox.Options.Split('\n');
-            // Emitted once, from the first list box only.
-            if (!addedCompoment.Contains("listBox"))
+            // Emitted for each list box, as for the combo box.
+            var id = "sti-list-box-" + renderComponent.Count;
+            if (!addedCompoment.Contains(id))
             {
-                renderController.Add("class StiListBox extends React.Component {" + "\r\n" +
+                renderController.Add("{" + "\r\n" + "class StiListBox extends React.Component {" + "\r\n" +
                 "render() {" + "\r\n" +
                 "return (" + "\r\n" +
                 "<div>" + "\r\n");
@@ -276,12 +280,12 @@ namespace Stimulsoft.Form.Export.Services.HTML.ReactJS
                 renderController.Add("</div>" + "\r\n);" + "\r\n } \r\n }");
                 renderController.Add("ReactDOM.render(" + "\r\n" +
                     "<StiListBox />," + "\r\n" +
-                    "document.getElementById(\"sti-list-box\")" + "\r\n" +
-                " ) " + "\r\n");
-                addedCompoment.Add("listBox");
+                    "document.getElementById(\"" + id + "\")" + "\r\n" +
+                " ) " + "\r\n" + "}" + "\r\n");
+                addedCompoment.Add(id);
             }
 
-            renderComponent.Add(string.Format("<div id=\"sti-list-box\" style=\"position: absolute;" + "left:{0}px;top:{1}px;width:{2}px;height:{3}px;\"></div>", left, top, width, height));
+            renderComponent.Add(string.Format("<div id=\"" + id + "\" style=\"position: absolute;" + "left:{0}px;top:{1}px;width:{2}px;height:{3}px;\"></div>", left, top, width, height));
         }
 
         protected override void AddMultipleselection(StiMultipleSelectionElement multipleSelection, StiRectangleGeometry geometry, Point offset)
@@ -291,10 +295,11 @@ namespace Stimulsoft.Form.Export.Services.HTML.ReactJS
             var width = Convert.ToInt32(geometry.Width);
             var height = Convert.ToInt32(geometry.Height);
 
-            // Emitted once, from the first multiple selection element only.
-            if (!addedCompoment.Contains("multipleSelection"))
+            // Emitted for each multiple selection element, as for the combo box.
+            var id = "sti-multiple-selection-" + renderComponent.Count;
+            if (!addedCompoment.Contains(id))
             {
-                renderController.Add("class StiMultipleSelection extends React.Component {" + "\r\n" +
+                renderController.Add("{" + "\r\n" + "class StiMultipleSelection extends React.Component {" + "\r\n" +
                 "render() {" + "\r\n" +
                 "return (" + "\r\n" +
                 "<div>" + "\r\n");
@@ -315,12 +320,12 @@ namespace Stimulsoft.Form.Export.Services.HTML.ReactJS
                 renderController.Add("</div>" + "\r\n);" + "\r\n } \r\n }" + "\r\n");
                 renderController.Add("ReactDOM.render(" + "\r\n" +
                     "<StiMultipleSelection />," + "\r\n" +
-                    "document.getElementById(\"sti-multiple-selection\")" + "\r\n" +
-                " ) " + "\r\n");
-                addedCompoment.Add("multipleSelection");
+                    "document.getElementById(\"" + id + "\")" + "\r\n" +
+                " ) " + "\r\n" + "}" + "\r\n");
+                addedCompoment.Add(id);
             }
 
-            renderComponent.Add(string.Format("<div id=\"sti-multiple-selection\" style=\"position: absolute;" + "left:{0}px;top:{1}px;width:{2}px;height:{3}px;\"></div>", left, top, width, height));
+            renderComponent.Add(string.Format("<div id=\"" + id + "\" style=\"position: absolute;" + "left:{0}px;top:{1}px;width:{2}px;height:{3}px;\"></div>", left, top, width, height));
         }
 
         protected override void AddNumberbox(StiNumberBoxElement numberBox, StiRectangleGeometry geometry, Point offset)
@@ -334,10 +339,11 @@ namespace Stimulsoft.Form.Export.Services.HTML.ReactJS
             // For example, "Total amount" gives "Total_amount". The raw label is still shown as
             // the visible text.
             string label = Encode(numberBox.Label.Replace(" ", "_"));
-            // Emitted once, from the first number box only.
-            if (!addedCompoment.Contains("numberBox"))
+            // Emitted for each number box, as for the combo box.
+            var id = "sti-number-box-" + renderComponent.Count;
+            if (!addedCompoment.Contains(id))
             {
-                renderController.Add("class StiNumberBox extends React.Component {" + "\r\n" +
+                renderController.Add("{" + "\r\n" + "class StiNumberBox extends React.Component {" + "\r\n" +
                 "render() {" + "\r\n" +
                 "return (" + "\r\n" +
                 "<div>" + "\r\n");
@@ -364,12 +370,12 @@ namespace Stimulsoft.Form.Export.Services.HTML.ReactJS
                 renderController.Add("</div>" + "\r\n);" + "\r\n } \r\n }" + "\r\n");
                 renderController.Add("ReactDOM.render(" + "\r\n" +
                     "<StiNumberBox />," + "\r\n" +
-                    "document.getElementById(\"sti-number-box\")" + "\r\n" +
-                " ) " + "\r\n");
-                addedCompoment.Add("numberBox");
+                    "document.getElementById(\"" + id + "\")" + "\r\n" +
+                " ) " + "\r\n" + "}" + "\r\n");
+                addedCompoment.Add(id);
             }
 
-            renderComponent.Add(string.Format("<div id=\"sti-number-box\" style=\"position: absolute;" + "left:{0}px;top:{1}px;width:{2}px;height:{3}px;\"></div>", left, top, width, height));
+            renderComponent.Add(string.Format("<div id=\"" + id + "\" style=\"position: absolute;" + "left:{0}px;top:{1}px;width:{2}px;height:{3}px;\"></div>", left, top, width, height));
         }
 
         protected override void AddPanel(StiPanelElement panel, StiRectangleGeometry geometry, Point offset)
@@ -378,11 +384,12 @@ namespace Stimulsoft.Form.Export.Services.HTML.ReactJS
             var top = offset.Y + Convert.ToInt32(geometry.Y);
             var width = Convert.ToInt32(geometry.Width);
             var height = Convert.ToInt32(geometry.Height);
-            // Emitted once, from the first panel only. The fieldset is sized from that panel's
-            // width and height, while each placeholder below keeps its own size.
-            if (!addedCompoment.Contains("Panel"))
+            // Emitted for each panel, as for the combo box. The fieldset is sized from the panel's
+            // width and height.
+            var id = "sti-panel-" + renderComponent.Count;
+            if (!addedCompoment.Contains(id))
             {
-                renderController.Add("class StiPanel extends React.Component {" + "\r\n" +
+                renderController.Add("{" + "\r\n" + "class StiPanel extends React.Component {" + "\r\n" +
                  "render() {" + "\r\n" +
                  "return (" + "\r\n" +
                  "<div>" + "\r\n");
@@ -395,12 +402,12 @@ namespace Stimulsoft.Form.Export.Services.HTML.ReactJS
                 renderController.Add("</div>" + "\r\n);" + "\r\n } \r\n }" + "\r\n");
                 renderController.Add("ReactDOM.render(" + "\r\n" +
                     "<StiPanel />," + "\r\n" +
-                    "document.getElementById(\"sti-panel\")" + "\r\n" +
-                " ) " + "\r\n");
-                addedCompoment.Add("Panel");
+                    "document.getElementById(\"" + id + "\")" + "\r\n" +
+                " ) " + "\r\n" + "}" + "\r\n");
+                addedCompoment.Add(id);
             }
 
-            renderComponent.Add(string.Format("<div id=\"sti-panel\" style=\"position: absolute;" + "left:{0}px;top:{1}px;width:{2}px;height:{3}px;\"></div>", left, top, width, height));
+            renderComponent.Add(string.Format("<div id=\"" + id + "\" style=\"position: absolute;" + "left:{0}px;top:{1}px;width:{2}px;height:{3}px;\"></div>", left, top, width, height));
         }
 
         protected override void AddSignature(StiSignatureElement signature, StiRectangleGeometry geometry, Point offset)
@@ -418,10 +425,11 @@ namespace Stimulsoft.Form.Export.Services.HTML.ReactJS
             var width = Convert.ToInt32(geometry.Width);
             var height = Convert.ToInt32(geometry.Height);
 
-            // Emitted once, from the first single selection element only.
-            if (!addedCompoment.Contains("singleSelection"))
+            // Emitted for each single selection element, as for the combo box.
+            var id = "sti-single-selection-" + renderComponent.Count;
+            if (!addedCompoment.Contains(id))
             {
-                renderController.Add("class StiSingleSelection extends React.Component {" + "\r\n" +
+                renderController.Add("{" + "\r\n" + "class StiSingleSelection extends React.Component {" + "\r\n" +
                 "render() {" + "\r\n" +
                 "return (" + "\r\n" +
                 "<div>" + "\r\n");
@@ -441,12 +449,12 @@ namespace Stimulsoft.Form.Export.Services.HTML.ReactJS
                 renderController.Add("</div>" + "\r\n);" + "\r\n } \r\n }" + "\r\n");
                 renderController.Add("ReactDOM.render(" + "\r\n" +
                     "<StiSingleSelection />," + "\r\n" +
-                    "document.getElementById(\"sti-single-selection\")" + "\r\n" +
-                " ) " + "\r\n");
-                addedCompoment.Add("singleSelection");
+                    "document.getElementById(\"" + id + "\")" + "\r\n" +
+                " ) " + "\r\n" + "}" + "\r\n");
+                addedCompoment.Add(id);
             }
 
-            renderComponent.Add(string.Format("<div id=\"sti-single-selection\" style=\"position: absolute;" + "left:{0}px;top:{1}px;width:{2}px;height:{3}px;\"></div>", left, top, width, height));
+            renderComponent.Add(string.Format("<div id=\"" + id + "\" style=\"position: absolute;" + "left:{0}px;top:{1}px;width:{2}px;height:{3}px;\"></div>", left, top, width, height));
         }
 
         protected override void AddTextbox(StiTextBoxElement textBox, StiRectangleGeometry geometry, Point offset)
@@ -457,10 +465,11 @@ namespace Stimulsoft.Form.Export.Services.HTML.ReactJS
             var height = Convert.ToInt32(geometry.Height);
             // Spaces become underscores so the label can serve as the input's id and name.
             string label = Encode(textBox.Label.Replace(" ", "_"));
-            // Emitted once, from the first text box only.
-            if (!addedCompoment.Contains("textBox"))
+            // Emitted for each text box, as for the combo box.
+            var id = "sti-text-box-" + renderComponent.Count;
+            if (!addedCompoment.Contains(id))
             {
-                renderController.Add("class StiTextBox extends React.Component {" + "\r\n" +
+                renderController.Add("{" + "\r\n" + "class StiTextBox extends React.Component {" + "\r\n" +
                 "render() {" + "\r\n" +
                 "return (" + "\r\n" +
                 "<div>" + "\r\n");
@@ -484,12 +493,12 @@ namespace Stimulsoft.Form.Export.Services.HTML.ReactJS
                 renderController.Add("</div>" + "\r\n);" + "\r\n } \r\n }" + "\r\n");
                 renderController.Add("ReactDOM.render(" + "\r\n" +
                     "<StiTextBox />," + "\r\n" +
-                    "document.getElementById(\"sti-text-box\")" + "\r\n" +
-                " ) " + "\r\n");
-                addedCompoment.Add("textBox");
+                    "document.getElementById(\"" + id + "\")" + "\r\n" +
+                " ) " + "\r\n" + "}" + "\r\n");
+                addedCompoment.Add(id);
             }
 
-            renderComponent.Add(string.Format("<div id=\"sti-text-box\" style=\"position: absolute;" + "left:{0}px;top:{1}px;width:{2}px;height:{3}px;\"></div>", left, top, width, height));
+            renderComponent.Add(string.Format("<div id=\"" + id + "\" style=\"position: absolute;" + "left:{0}px;top:{1}px;width:{2}px;height:{3}px;\"></div>", left, top, width, height));
         }
 
         /// <summary>

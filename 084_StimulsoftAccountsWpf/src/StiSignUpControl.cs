@@ -437,7 +437,7 @@ namespace Stimulsoft.Accounts.Wpf
 
                     // Registration must finish before logging in with the same e-mail and
                     // password.
-                    await StiUserInfo.Connection.Accounts.Users.SignUpAsync(
+                    var signUpResult = await StiUserInfo.Connection.Accounts.Users.SignUpAsync(
                         this.textBoxUserName.Text,
                         this.textBoxPassword.Password,
                         this.textBoxFirstName.Text,
@@ -448,7 +448,7 @@ namespace Stimulsoft.Accounts.Wpf
                     var loginResult = await StiUserInfo.Connection.Accounts.Users.LoginAsync(this.textBoxUserName.Text, this.textBoxPassword.Password, null, null, true);
                     this.ProcesLogin(loginResult);
 
-                    if (signUpCommand.ResultActivationByEmail)
+                    if (signUpResult.ActivationByEmail)
                     {
                         string title = string.Empty;
                         string message = string.Empty;

@@ -169,7 +169,7 @@ namespace Stimulsoft.Accounts.Wpf.Profile
             }
         }
 
-        internal async Task ProcessOKAsync()
+        internal async Task<bool> ProcessOKAsync()
         {
             this.progress.IsActive = true;
 
@@ -178,10 +178,10 @@ namespace Stimulsoft.Accounts.Wpf.Profile
                 // Invalid input returns before anything changes, and finally still clears the
                 // progress indicator.
                 if (!this.CheckUserData())
-                    return;
+                    return false;
 
                 if (this.user == null)
-                    return;
+                    return true;
 
                 bool needUpdate = false;
 
@@ -221,12 +221,14 @@ namespace Stimulsoft.Accounts.Wpf.Profile
             catch (StiServerException ex)
             {
                 ErrorProviderHelper.ShowError2(this, ex.Message, PlacementMode.Right);
+                return false;
             }
             finally
             {
                 this.IsEnabled = true;
                 this.progress.IsActive = false;
             }
+            return true;
         }
         
         #region Handlers

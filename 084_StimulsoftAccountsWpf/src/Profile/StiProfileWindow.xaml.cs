@@ -68,14 +68,18 @@ namespace Stimulsoft.Accounts.Wpf.Profile
         /// <summary>
         /// The window is disabled first so the OK button cannot be pressed again while the profile
         /// save is awaited. The theme is applied before the save, and the window closes only after
-        /// the save finishes.
+        /// the save succeeds; invalid input or a server error leaves it open with the message shown.
         /// </summary>
         private async void This_OKClick(object sender, RoutedEventArgs e)
         {
             this.IsEnabled = false;
 
             this.themesControl?.ApplyTheme();
-            await this.profileControl?.ProcessOKAsync();
+            if (this.profileControl != null && !await this.profileControl.ProcessOKAsync())
+            {
+                this.IsEnabled = true;
+                return;
+            }
 
             this.Close();
         }

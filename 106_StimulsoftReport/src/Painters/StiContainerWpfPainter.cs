@@ -251,6 +251,9 @@ namespace Stimulsoft.Report.Painters
             }
             visual = new DrawingVisual();
             context = visual.RenderOpen();
+            // The fill, caption, borders and Paint all draw in page coordinates, so the origin is
+            // moved to the rectangle's corner first to fit the bitmap.
+            context.PushTransform(new TranslateTransform(-r.Left, -r.Top));
             // In the designer, a transparent solid fill is replaced by semi-transparent white
             // (alpha 150) when FillComponent is on, so the block stays visible.
             if (((container.Brush is StiSolidBrush) && (((StiSolidBrush)container.Brush).Color == System.Drawing.Color.Transparent)) && (container.Report.Info.FillComponent && container.IsDesigning))
@@ -287,9 +290,6 @@ namespace Stimulsoft.Report.Painters
             {
                 PaintBorder(container, context, r);
             }
-            // Paint draws in page coordinates, so the origin is moved to the rectangle's corner to
-            // fit the bitmap.
-            context.PushTransform(new TranslateTransform(-r.Left, -r.Top));
             // An empty clip rectangle is passed to this nested Paint call.
             StiPaintEventArgs pe = new StiPaintEventArgs(context, RectangleD.Empty);
             this.Paint(component, pe);

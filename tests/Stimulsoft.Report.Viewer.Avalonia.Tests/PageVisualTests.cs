@@ -229,6 +229,34 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Tests
             }
         }
 
+        [AvaloniaFact]
+        public void ABarCodeTurnedByNinetyDegreesKeepsItsBarsInsideItsBox()
+        {
+            var report = new StiReport();
+            var title = new StiReportTitleBand(new RectangleD(0, 0, 10, 5));
+            title.Components.Add(new Stimulsoft.Report.BarCodes.StiBarCode(new RectangleD(0, 0, 1, 4)) { Name = "BarCode1", Angle = StiAngle.Angle90 });
+            report.Pages[0].Components.Add(title);
+            report.Render(false);
+            var page = report.RenderedPages[0];
+
+            var visual = new StiPageVisual(null, new StiPageInfo(page, 10), 10);
+            visual.RenderPageContent();
+            new global::Avalonia.Controls.Window { Content = visual }.Show();
+
+            var barCodeVisual = visual.Visuals[page.GetComponents().OfType<Stimulsoft.Report.BarCodes.StiBarCode>().Single()];
+            var bars = barCodeVisual.GetVisualDescendants().OfType<Rectangle>().ToList();
+            Assert.NotEmpty(bars);
+            foreach (var bar in bars)
+            {
+                foreach (var corner in new[] { new global::Avalonia.Point(0, 0), new global::Avalonia.Point(bar.Width, bar.Height) })
+                {
+                    var point = global::Avalonia.VisualExtensions.TranslatePoint(bar, corner, barCodeVisual).Value;
+                    Assert.InRange(point.X, -0.5, barCodeVisual.Width + 0.5);
+                    Assert.InRange(point.Y, -0.5, barCodeVisual.Height + 0.5);
+                }
+            }
+        }
+
         private static StiComponentVisual RenderSparkline(System.Data.DataTable table, StiSparkline sparkline)
         {
             var report = new StiReport();

@@ -47,13 +47,14 @@ internal sealed class StiBarCodeDrawing : IStiBarCodePainter
         if (this.allowTransform)
         {
             var group = new TransformGroup();
-            group.Children.Add(new TranslateTransform(this.transformX, this.transformY));
-            // Rotation is about (0,0) after the first translate, so it turns around the stored
-            // origin point; moving this translate after the rotation would change the pivot.
-            group.Children.Add(new RotateTransform(this.transformAngle, 0, 0));
-            // The element's own x/y is added here, after the rotation, so element offsets are
-            // measured in the rotated frame.
+            // The children apply to the element's points first to last (each element takes its
+            // top-left corner as the transform origin): the element's own x/y and dx/dy are added
+            // first, so element offsets are measured in the rotated frame.
             group.Children.Add(new TranslateTransform(this.transformDx + x, this.transformDy + y));
+            // Rotation is about (0,0) before the last translate, so it turns around the stored
+            // origin point; moving that translate before the rotation would change the pivot.
+            group.Children.Add(new RotateTransform(this.transformAngle, 0, 0));
+            group.Children.Add(new TranslateTransform(this.transformX, this.transformY));
 
             return group;
         }
@@ -95,6 +96,7 @@ internal sealed class StiBarCodeDrawing : IStiBarCodePainter
         var shape = new global::Avalonia.Controls.Shapes.Rectangle
         {
             RenderTransform = GetTransform(x, y),
+            RenderTransformOrigin = RelativePoint.TopLeft,
             Width = width,
             Height = height,
             Fill = StiBrushHelper.ToBrush(brush, false),
@@ -109,6 +111,7 @@ internal sealed class StiBarCodeDrawing : IStiBarCodePainter
         var shape = new global::Avalonia.Controls.Shapes.Rectangle
         {
             RenderTransform = GetTransform(x, y),
+            RenderTransformOrigin = RelativePoint.TopLeft,
             Width = width,
             Height = height,
             Fill = StiBrushHelper.ToBrush(brush, false),
@@ -143,6 +146,7 @@ internal sealed class StiBarCodeDrawing : IStiBarCodePainter
             // The polygon points already hold absolute coordinates, so only the base transform is
             // applied, with no extra offset.
             RenderTransform = GetTransform(0, 0),
+            RenderTransformOrigin = RelativePoint.TopLeft,
             Data = pathGeometry,
             Fill = StiBrushHelper.ToBrush(brush, false),
         };
@@ -184,6 +188,7 @@ internal sealed class StiBarCodeDrawing : IStiBarCodePainter
         var pathControl = new global::Avalonia.Controls.Shapes.Path
         {
             RenderTransform = GetTransform(0, 0),
+            RenderTransformOrigin = RelativePoint.TopLeft,
             Data = path,
             Fill = StiBrushHelper.ToBrush(brush, false),
         };
@@ -196,6 +201,7 @@ internal sealed class StiBarCodeDrawing : IStiBarCodePainter
         var shape = new Ellipse
         {
             RenderTransform = GetTransform(x, y),
+            RenderTransformOrigin = RelativePoint.TopLeft,
             Width = width,
             Height = height,
             Fill = StiBrushHelper.ToBrush(brush, false),
@@ -210,6 +216,7 @@ internal sealed class StiBarCodeDrawing : IStiBarCodePainter
         var shape = new global::Avalonia.Controls.Shapes.Rectangle
         {
             RenderTransform = GetTransform(x, y),
+            RenderTransformOrigin = RelativePoint.TopLeft,
             Width = width,
             Height = height,
             StrokeThickness = penSize,
@@ -234,6 +241,7 @@ internal sealed class StiBarCodeDrawing : IStiBarCodePainter
             var img = new global::Avalonia.Controls.Image
             {
                 RenderTransform = GetTransform(x, y),
+                RenderTransformOrigin = RelativePoint.TopLeft,
                 Width = width,
                 Height = height,
                 Source = new global::Avalonia.Media.Imaging.Bitmap(stream),
@@ -249,6 +257,7 @@ internal sealed class StiBarCodeDrawing : IStiBarCodePainter
         var text = new TextBlock
         {
             RenderTransform = GetTransform(rect.X, rect.Y),
+            RenderTransformOrigin = RelativePoint.TopLeft,
             Width = rect.Width,
             Height = rect.Height,
             Text = st,

@@ -4,6 +4,7 @@ using Avalonia.Headless.XUnit;
 using Avalonia.VisualTree;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Components.ShapeTypes;
 using Stimulsoft.Report.Viewer.Avalonia.Visuals;
 using Stimulsoft.Report.Viewer.Avalonia.Visuals.Info;
 using Xunit;
@@ -254,6 +255,33 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Tests
                     Assert.InRange(point.X, -0.5, barCodeVisual.Width + 0.5);
                     Assert.InRange(point.Y, -0.5, barCodeVisual.Height + 0.5);
                 }
+            }
+        }
+
+        [AvaloniaFact]
+        public void AnOffPageConnectorPointsItsTipToTheLeftOrDownAsItsDirectionSays()
+        {
+            var report = new StiReport();
+            var title = new StiReportTitleBand(new RectangleD(0, 0, 10, 2));
+            title.Components.Add(new StiShape(new RectangleD(0, 0, 4, 2)) { Name = "Left", ShapeType = new StiFlowchartOffPageConnectorShapeType(StiShapeDirection.Left) });
+            title.Components.Add(new StiShape(new RectangleD(5, 0, 4, 2)) { Name = "Down", ShapeType = new StiFlowchartOffPageConnectorShapeType(StiShapeDirection.Down) });
+            report.Pages[0].Components.Add(title);
+            report.Render(false);
+            var page = report.RenderedPages[0];
+
+            var visual = new StiPageVisual(null, new StiPageInfo(page, 10), 10);
+            visual.RenderPageContent();
+
+            foreach (var shape in page.GetComponents().OfType<StiShape>())
+            {
+                var shapeVisual = visual.Visuals[shape];
+                var figure = ((global::Avalonia.Media.PathGeometry)Assert.Single(shapeVisual.GetVisualDescendants().OfType<Path>()).Data).Figures[0];
+                var points = figure.Segments.Cast<global::Avalonia.Media.LineSegment>().Select(segment => segment.Point).ToList();
+                // The tip is the one corner in the middle of a side: of the left side, or of the bottom.
+                var tip = shape.Name == "Left"
+                    ? new global::Avalonia.Point(0, shapeVisual.Height / 2)
+                    : new global::Avalonia.Point(shapeVisual.Width / 2, shapeVisual.Height);
+                Assert.Contains(tip, points);
             }
         }
 

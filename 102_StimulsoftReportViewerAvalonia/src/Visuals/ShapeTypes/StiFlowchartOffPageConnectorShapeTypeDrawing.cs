@@ -27,9 +27,9 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals.ShapeTypes
             Point p1, p2, p3, p4, p5, p6;
             switch (shapeType.Direction)
             {
-                // Left points the tip down at the bottom centre and Up points it up at the top
+                // Down points the tip down at the bottom centre and Up points it up at the top
                 // centre, both using h.
-                case StiShapeDirection.Left:
+                case StiShapeDirection.Down:
                     p1 = new Point(r.X, r.Y);
                     p2 = new Point(r.Right, r.Y);
                     p3 = new Point(r.Right, r.Bottom - h);
@@ -47,8 +47,8 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals.ShapeTypes
                     p6 = new Point(r.X, r.Bottom);
                     break;
 
-                // Down places the point on the left, with its tip at the left middle, using w.
-                case StiShapeDirection.Down:
+                // Left places the point on the left, with its tip at the left middle, using w.
+                case StiShapeDirection.Left:
                     p1 = new Point(r.X + w, r.Y);
                     p2 = new Point(r.Right, r.Y);
                     p3 = new Point(r.Right, r.Bottom);

@@ -1,9 +1,12 @@
+using System.Linq;
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
 using Avalonia.Interactivity;
 using Avalonia.Threading;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Dictionary;
+using Stimulsoft.Report.Viewer.Avalonia.Parameters.List;
 using Stimulsoft.Report.Viewer.Avalonia.Viewer;
 using Stimulsoft.Report.Viewer.Avalonia.Visuals;
 using Xunit;
@@ -61,6 +64,22 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Tests
             viewer.sliderZoom.Value = 50;
             Assert.Equal(0.5, report.Info.Zoom, 3);
             window.Close();
+        }
+
+        [AvaloniaFact]
+        public void ARowAddedToACharListParameterAndLeftEmptyGivesTheEmptyChar()
+        {
+            var report = new StiReport();
+            var variable = new StiVariable("", "Chars", "Chars", typeof(CharList), "", false);
+            report.Dictionary.Variables.Add(variable);
+            var control = new StiListButtonXControl(StiListType.CharList, variable, report);
+
+            // The user opens the list, adds a row, types nothing and closes it.
+            var buttonAdd = ((Grid)((Flyout)control.mainButton.Flyout).Content).Children.OfType<MenuItem>().First();
+            buttonAdd.RaiseEvent(new RoutedEventArgs(MenuItem.ClickEvent));
+
+            var list = Assert.IsType<CharList>(control.GetResult());
+            Assert.Equal(new[] { '\0' }, list);
         }
 
         [AvaloniaFact]

@@ -27,10 +27,9 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.List
         {
             get
             {
-                // An empty box yields an empty char array rather than a char, so callers get a
-                // non-char object here.
+                // An empty box yields null, which the typed list takes as the empty char.
                 if (string.IsNullOrEmpty(textBox.Text))
-                    return new char[0];
+                    return null;
 
                 // MaxLength is 1 in the markup, but only the first character is ever read, even if
                 // Text is set longer in code.
@@ -85,7 +84,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.List
 
             this.textBox.IsReadOnly = !isEnabled;
             // Any info item that is not a char item leaves the box empty, which Value reports as
-            // an empty array.
+            // null.
             if (infoItem is StiCharDialogInfoItem)
                 this.textBox.Text = ((StiCharDialogInfoItem)infoItem).Key.ToString();
             else this.textBox.Text = "";

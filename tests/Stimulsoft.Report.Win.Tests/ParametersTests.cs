@@ -79,6 +79,29 @@ namespace Stimulsoft.Report.Win.Tests
         }
 
         [Fact]
+        public void RequestFromUserCharListWithARowAddedAndLeftEmptyRendersWithThatRow()
+        {
+            var report = new StiReport();
+            var chars = new StiVariable("", "Chars", "Chars", "", typeof(CharList), "", false, StiVariableInitBy.Value, true);
+            chars.ValueObject = new CharList();
+            report.Dictionary.Variables.Add(chars);
+            report.Pages[0].Components.Add(new StiText(new RectangleD(1, 1, 10, 2), "{Chars.Count}") { Name = "Text1" });
+            report.Render(false);
+            Assert.Equal("0", RenderedText(report));
+
+            using (var form = ViewerTests.ShowForm(report))
+            {
+                var viewer = form.ViewerControl;
+                var input = viewer.Parameters.Controls.Single();
+                ViewerTests.Field<ButtonItem>(input, "buttonAdd").RaiseClick();
+
+                viewer.Parameters.Submit();
+
+                Assert.Equal("1", RenderedText(viewer.Report));
+            }
+        }
+
+        [Fact]
         public void RequestFromUserDateRangeRendersWithTheEnteredDates()
         {
             var report = new StiReport();

@@ -23,7 +23,7 @@ namespace Stimulsoft.Report.Win.Parameters.List
         public string GetValueStr()
         {
             var value = this.Value;
-            // Value is either a char or an empty char array. Only a non-empty array gets its first
+            // Value is either a char or null. Only a non-empty char array would give its first
             // element, so an empty box reads back as "".
             if (value is char)
                 return ((char)value).ToString();
@@ -39,9 +39,9 @@ namespace Stimulsoft.Report.Win.Parameters.List
         {
             get
             {
-                // An empty box returns an empty char array instead of a char, so "no value" stays
-                // distinct from any real character.
-                if (this.textBox.Text.Length == 0) return new char[0];
+                // An empty box returns null instead of a char, so "no value" stays distinct from
+                // any real character; the typed list takes it as the empty char.
+                if (this.textBox.Text.Length == 0) return null;
                 return this.textBox.Text[0];
             }
         }

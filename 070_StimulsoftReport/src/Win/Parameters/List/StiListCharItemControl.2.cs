@@ -100,10 +100,10 @@ namespace Stimulsoft.Report.Win.Parameters.List
         {
             get
             {
-                // An empty box yields an empty char array instead of a char, so callers must
-                // handle both types.
+                // An empty box yields null instead of a char, which the typed list takes as the
+                // empty char.
                 if (this.textBox.Text.Length == 0)
-                    return new char[0];
+                    return null;
 
                 return this.textBox.Text[0];
             }

@@ -570,9 +570,9 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser.List
             {
                 if (this.textBox.Text.Length == 0)
                 {
-                    // With no text, this returns an empty char array instead of a char. ToString
-                    // returns an empty string for the same case.
-                    return new char[0];
+                    // With no text, this returns null, which the typed list takes as the empty
+                    // char. ToString returns an empty string for the same case.
+                    return null;
                 }
                 return this.textBox.Text[0];
             }

@@ -31,13 +31,13 @@ namespace Stimulsoft.Install
                 #endregion
 
                 #region Try to read local machine value (registry WOW6432)
-                string res = RegistryWOW6432.GetRegKey32(RegHive.HKEY_LOCAL_MACHINE, @"SOFTWARE\Stimulsoft\\Stimulsoft Reports", name);
+                string res = RegistryWOW6432.GetRegKey32(RegHive.HKEY_LOCAL_MACHINE, @"SOFTWARE\Stimulsoft\Stimulsoft Reports", name);
                 if (res != null)
                     return res;
                 #endregion
 
                 #region Try to read local machine value (64-bit registry)
-                string res2 = RegistryWOW6432.GetRegKey64(RegHive.HKEY_LOCAL_MACHINE, @"SOFTWARE\Stimulsoft\\Stimulsoft Reports", name);
+                string res2 = RegistryWOW6432.GetRegKey64(RegHive.HKEY_LOCAL_MACHINE, @"SOFTWARE\Stimulsoft\Stimulsoft Reports", name);
                 return res2;
                 #endregion
             }

@@ -317,11 +317,11 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
 					false);
         }
         /// <summary>
-        /// Reuses the same id and flag set as Locked.
+        /// Uses the same flag set as Locked.
         /// </summary>
         public Stimulsoft.Report.SL.PropertyGrid.StiPropertyObject LogarithmicScale()
         {
-            return new StiBoolPropertyObject(Stimulsoft.Report.SL.PropertyGrid.StiPropertyObjectId.Locked, false, true, false, 
+            return new StiBoolPropertyObject(Stimulsoft.Report.SL.PropertyGrid.StiPropertyObjectId.LogarithmicScale, false, true, false, 
 					false);
         }
         public Stimulsoft.Report.SL.PropertyGrid.StiPropertyObject Antialiasing()

@@ -250,6 +250,7 @@ namespace Stimulsoft.Report.SL.PropertyGrid
         public static readonly StiPropertyObjectId ListOfValuesOpen = new StiPropertyObjectId("ListOfValuesOpen");
         public static readonly StiPropertyObjectId ListOfWeights = new StiPropertyObjectId("ListOfWeights");
         public static readonly StiPropertyObjectId Locked = new StiPropertyObjectId("Locked");
+        public static readonly StiPropertyObjectId LogarithmicScale = new StiPropertyObjectId("LogarithmicScale");
         public static readonly StiPropertyObjectId LongDialogInfoKey = new StiPropertyObjectId("LongDialogInfoKey");
         public static readonly StiPropertyObjectId MajorInterval = new StiPropertyObjectId("MajorInterval");
         public static readonly StiPropertyObjectId Map = new StiPropertyObjectId("Map");

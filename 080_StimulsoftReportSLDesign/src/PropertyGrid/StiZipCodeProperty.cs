@@ -20,6 +20,10 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
     /// </summary>
     public class StiZipCodeProperty : StiProperty
     {
+        #region Fields
+        private PropertyGridTextBox valueEditor;
+        #endregion
+
         #region Methods
 
         private void btn_Click(object sender, RoutedEventArgs e)
@@ -57,6 +61,8 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
                 objPropertyValue.Value = val;
                 objProperty.SetValue(this.objs[index], objPropertyValue, null);
             }
+            this.valueEditor.Text = val;
+            UpdateReport();
         }
 
         private string CheckValue()
@@ -76,7 +82,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
 
         private void CreateEditor(Grid rootGrid)
         {
-            var valueEditor = new PropertyGridTextBox()
+            valueEditor = new PropertyGridTextBox()
             {
                 Margin = new Thickness(3, 0, 2, 0)
             };

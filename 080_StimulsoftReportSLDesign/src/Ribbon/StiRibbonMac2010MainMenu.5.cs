@@ -462,8 +462,9 @@ namespace Stimulsoft.Report.SLDesign.Ribbon
 			else if (designer.Report.Unit is Stimulsoft.Report.Units.StiInchesUnit) unit = "in";
 			else if (designer.Report.Unit is Stimulsoft.Report.Units.StiHundredthsOfInchUnit) unit = "hi";
 
-			// The value is converted from hundredths of an inch into the report's unit. It is cast
-			// to decimal so Round below works in decimal.
+			// The Normal margin, converted from hundredths of an inch into the report's unit; Narrow
+			// shows half of it and Wide twice it, as the margin actions set them. It is cast to
+			// decimal so Round below works in decimal.
 			decimal narrowMarging = (decimal)designer.Report.Unit.ConvertFromHInches(39);
 			// Decimal Math.Round uses banker's rounding by default. For example, 0.25 becomes 0.2
 			// and 0.35 becomes 0.4, so a value exactly halfway goes to the even digit.
@@ -477,14 +478,14 @@ namespace Stimulsoft.Report.SLDesign.Ribbon
 				Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Top"), narrowMarging, unit, Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Bottom"), narrowMarging, unit);
 
 			biMarginsNarrowLabel2.Text = string.Format("{0}: {1}{2},  {3}: {4}{5}",
-				Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Left"), narrowMarging, unit, Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Right"), narrowMarging, unit);
+				Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Left"), narrowMarging / 2, unit, Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Right"), narrowMarging / 2, unit);
 			biMarginsNarrowLabel3.Text = string.Format("{0}: {1}{2},  {3}: {4}{5}",
-				Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Top"), narrowMarging, unit, Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Bottom"), narrowMarging, unit);
+				Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Top"), narrowMarging / 2, unit, Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Bottom"), narrowMarging / 2, unit);
 
 			biMarginsWideLabel2.Text = string.Format("{0}: {1}{2},  {3}: {4}{5}",
-				Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Left"), narrowMarging, unit, Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Right"), narrowMarging, unit);
+				Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Left"), narrowMarging * 2, unit, Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Right"), narrowMarging * 2, unit);
 			biMarginsWideLabel3.Text = string.Format("{0}: {1}{2},  {3}: {4}{5}",
-				Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Top"), narrowMarging, unit, Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Bottom"), narrowMarging, unit);
+				Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Top"), narrowMarging * 2, unit, Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Bottom"), narrowMarging * 2, unit);
 		}
 
 		/// <summary>

@@ -42,17 +42,6 @@ namespace Stimulsoft.Report.SLDesign.Ribbon
 		private void biDockStyleLeft_Click(object sender, RoutedEventArgs e)
 		{
 			this.biDockStyleFill.IsChecked = false;
-			this.biDockStyleNone.IsChecked = true;
-			this.biDockStyleTop.IsChecked = false;
-			this.biDockStyleLeft.IsChecked = false;
-			this.biDockStyleBottom.IsChecked = false;
-			this.biDockStyleRight.IsChecked = false;
-			StiActions.DockStyle.InvokeDockStyleNone(this.designer);
-		}
-
-		private void biDockStyleRight_Click(object sender, RoutedEventArgs e)
-		{
-			this.biDockStyleFill.IsChecked = false;
 			this.biDockStyleNone.IsChecked = false;
 			this.biDockStyleTop.IsChecked = false;
 			this.biDockStyleLeft.IsChecked = true;
@@ -61,7 +50,7 @@ namespace Stimulsoft.Report.SLDesign.Ribbon
 			StiActions.DockStyle.InvokeDockStyleLeft(this.designer);
 		}
 
-		private void biDockStyleNone_Click(object sender, RoutedEventArgs e)
+		private void biDockStyleRight_Click(object sender, RoutedEventArgs e)
 		{
 			this.biDockStyleFill.IsChecked = false;
 			this.biDockStyleNone.IsChecked = false;
@@ -70,6 +59,17 @@ namespace Stimulsoft.Report.SLDesign.Ribbon
 			this.biDockStyleBottom.IsChecked = false;
 			this.biDockStyleRight.IsChecked = true;
 			StiActions.DockStyle.InvokeDockStyleRight(this.designer);
+		}
+
+		private void biDockStyleNone_Click(object sender, RoutedEventArgs e)
+		{
+			this.biDockStyleFill.IsChecked = false;
+			this.biDockStyleNone.IsChecked = true;
+			this.biDockStyleTop.IsChecked = false;
+			this.biDockStyleLeft.IsChecked = false;
+			this.biDockStyleBottom.IsChecked = false;
+			this.biDockStyleRight.IsChecked = false;
+			StiActions.DockStyle.InvokeDockStyleNone(this.designer);
 		}
 
 		private void biDockStyleTop_Click(object sender, RoutedEventArgs e)

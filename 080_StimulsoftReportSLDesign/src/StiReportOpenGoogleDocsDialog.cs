@@ -46,10 +46,6 @@ namespace Stimulsoft.Report.SLDesign
         #region Support Methods
         static void OpenReport()
         {
-            // History is cleared before the dialog shows, so it is gone even when the user then
-            // cancels the open.
-            if (designerControl.UndoRedo != null) designerControl.UndoRedo.Clear();
-            
             StiCloudDialogWindow dialog = new StiCloudDialogWindow(StiCloudDialogMode.Open, designerControl.WebUri);
             dialog.Closed += new System.EventHandler(DialogClosed);
             dialog.Show();

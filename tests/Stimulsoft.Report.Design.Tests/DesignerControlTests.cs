@@ -516,6 +516,24 @@ namespace Stimulsoft.Report.Design.Tests
             Assert.Equal("Sales", report.Pages[0].Components.OfType<StiText>().Single().Text.Value);
         }
 
+        /// <summary>
+        /// The cloud open cancelled in its window leaves the report that is still open with its undo history.
+        /// </summary>
+        [Fact]
+        public void TheCloudOpenCancelledKeepsTheUndoHistory()
+        {
+            using (var form = new StiRibbonDesigner(ReportWithTitle()))
+            {
+                var designer = Show(form);
+                designer.UndoRedoSave("Title");
+                designer.Report.IsModified = false;
+
+                Assert.False(ModalDialog.Run<Stimulsoft.Cloud.GoogleDocs.StiCloudDialogForm, bool>(
+                    () => StiReportOpenGoogleDocsDialog.OpenReport(designer), f => Field<Button>(f, "buttonCancel").PerformClick()));
+                Assert.True(designer.UndoRedo.CanUndo);
+            }
+        }
+
         private static IEnumerable<Control> Controls(Control control) =>
             control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
 

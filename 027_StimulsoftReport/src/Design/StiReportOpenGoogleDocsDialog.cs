@@ -36,9 +36,6 @@ namespace Stimulsoft.Report.Design
                 // false.
                 if ((designer == null) || !designer.TestReportSave())
                 {
-                    if ((designer != null) && (designer.UndoRedo != null))
-                        designer.UndoRedo.Clear();
-
                     // A designer without a report gets a fresh one, so the cloud dialog always has
                     // a report to load into.
                     if ((designer != null) && (designer.Report == null))

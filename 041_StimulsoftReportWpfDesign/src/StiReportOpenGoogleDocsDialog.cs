@@ -33,9 +33,6 @@ namespace Stimulsoft.Report.WpfDesign
                 // false; otherwise nothing is loaded and false is returned.
                 if ((designer == null) || !designer.TestReportSave())
                 {
-                    if ((designer != null) && (designer.UndoRedo != null))
-                        designer.UndoRedo.Clear();
-
                     // A designer without a report gets a new one, and report is re-pointed to it
                     // so the loaded content lands in the designer's report rather than in null.
                     if (designer != null && designer.Report == null)

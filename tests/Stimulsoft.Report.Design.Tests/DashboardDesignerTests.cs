@@ -758,8 +758,9 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
-        /// The region map element's designer opens its editor; a column dropped on its key list becomes the map's key, and
-        /// New Field of its columns menu on the value list gives the map a value meter.
+        /// The region map element's designer opens its editor; a column dropped on its key list becomes the map's key,
+        /// New Field of its columns menu on the value list gives the map a value meter, and New Field of the box's menu on
+        /// the name list a name meter.
         /// </summary>
         [Fact]
         public void TheRegionMapDesignerOpensItsEditorWhereItsKeyAndValueAreSet()
@@ -778,9 +779,13 @@ namespace Stimulsoft.Report.Design.Tests
                 var menu = new ButtonItem();
                 new Stimulsoft.Dashboard.Design.Editors.Menu.StiRegionMapColumnsExpressionMenu(menu, editor.Controls.OfType<TextBox>().Single(), editor, lists[2]).CreateItems();
                 ((BaseItem)menu.SubItems[0]).RaiseClick();
+                var boxMenu = new Stimulsoft.Report.Design.Controls.StiButtonItemX();
+                new Stimulsoft.Dashboard.Design.Editors.Menu.StiRegionMapExpressionMenu(boxMenu, editor.Controls.OfType<TextBox>().Single(), editor, lists[3]).CreateItems();
+                ((BaseItem)boxMenu.SubItems[0]).RaiseClick();
 
                 Assert.Equal("Sales.Region", element.KeyMeter.Expression);
                 Assert.NotNull(element.ValueMeter);
+                Assert.NotNull(element.NameMeter);
                 editor.Close();
             }
         }

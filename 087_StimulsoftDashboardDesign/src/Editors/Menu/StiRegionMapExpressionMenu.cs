@@ -32,8 +32,25 @@ namespace Stimulsoft.Dashboard.Design.Editors.Menu
 
             item.Click += (s, e) =>
             {
-                // The click adds nothing to the element; it only reloads the form and selects the
-                // last meter in the list.
+                // The meter is chosen by which of the map's lists this menu is bound to; the new
+                // meter replaces the one that list held.
+                var columnsControl = this.RegionMapEditorForm.RegionControl.ColumnsControl;
+                if (columnsControl.listBoxKey == this.MeterList)
+                    this.MapElement.KeyMeter = new StiKeyMapMeter();
+
+                else if (columnsControl.listBoxName == this.MeterList)
+                    this.MapElement.NameMeter = new StiNameMapMeter();
+
+                else if (columnsControl.listBoxValue == this.MeterList)
+                    this.MapElement.ValueMeter = new StiValueMapMeter();
+
+                else if (columnsControl.listBoxGroup == this.MeterList)
+                    this.MapElement.GroupMeter = new StiGroupMapMeter();
+
+                else if (columnsControl.listBoxColor == this.MeterList)
+                    this.MapElement.ColorMeter = new StiColorMapMeter();
+
+                // Reload before selecting LastItem, which is the new meter.
                 this.EditorForm.ReadPropertiesFromElement();
 
                 this.MeterList.SelectedMeterItem = this.MeterList.LastItem();

@@ -8,6 +8,9 @@ using Castle.MicroKernel.Registration;
 using Castle.Windsor;
 using PRIRONOR.CertificatePrintouts;
 using PRIRONOR.CertificatePrintouts.Common.Facade;
+using PRIRONOR.CertificatePrintouts.Impl;
+using PRIRONOR.CertificatePrintouts.Impl.DefRepo;
+using PRIRONOR.CertificatePrintouts.MetaInfo.Manifest;
 using PRIRONOR.CertificatePrintouts.WindsorInstallers;
 using PRIRONOR.Certificates;
 using Stimulsoft.Base.Drawing;
@@ -95,6 +98,21 @@ namespace Samples.Tests
                 File.Delete(template);
                 File.Delete(data);
             }
+        }
+
+        /// <summary>
+        /// The packages of one printout are found by its name among the packages of other printouts.
+        /// </summary>
+        [Fact]
+        public void PackagesAreFoundByTheirPrintoutsName()
+        {
+            var repository = new PackagesInfoRepository();
+            var calibration = new PrintoutPackageInfo(new PrintoutManifest { PrintoutName = "Calibration" }, "Calibration");
+            var inspection = new PrintoutPackageInfo(new PrintoutManifest { PrintoutName = "Inspection" }, "Inspection");
+            repository.GetOrCreatePrintoutPackageInfos("CAL").Add(calibration);
+            repository.GetOrCreatePrintoutPackageInfos("INS").Add(inspection);
+
+            Assert.Equal(new[] { inspection }, repository.GetAllPackagesByName("Inspection"));
         }
     }
 }

@@ -60,7 +60,7 @@ namespace PRIRONOR.CertificatePrintouts.Impl.DefRepo
 			}
 			// A package that serves several certificate codes sits in several lists. Distinct with
 			// PrintoutPackageInfoComparer yields it once.
-			return _printoutDefinitions.SelectMany(x => x.Value).Distinct(PrintoutPackageInfoComparer.Instance);
+			return _printoutDefinitions.SelectMany(x => x.Value).Where(x => x.Manifest.PrintoutName == packageName).Distinct(PrintoutPackageInfoComparer.Instance);
 		}
 
 		/// <summary>

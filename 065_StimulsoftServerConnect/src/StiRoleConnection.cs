@@ -136,14 +136,13 @@ namespace Stimulsoft.Server.Connect
         }
 
         /// <summary>
-        /// Copies the base role's permission object into the new role; baseRole must not be null or
+        /// Gives the new role a copy of the base role's permissions; baseRole must not be null or
         /// this throws.
         /// </summary>
         public StiRole New(string name, StiRole baseRole, string description = null)
         {
-            // The permissions are assigned, not cloned here, so the new role refers to the same
-            // permissions object as the base role.
-            return New(name, baseRole.Permissions, description);
+            // The permissions are cloned, so editing the new role leaves the base role as it is.
+            return New(name, baseRole.Permissions.Clone() as StiCommandPermissions, description);
         }
 
         public async Task RestoreByKeyAsync(string roleKey)

@@ -197,6 +197,17 @@ namespace Stimulsoft.Server.Tests
         }
 
         [Fact]
+        public void ARoleMadeFromABuiltInRoleGetsItsOwnPermissions()
+        {
+            var connection = server.Login(server.NewUser());
+
+            var role = connection.Roles.New("Editors", connection.Roles.UserRole);
+            role.Permissions.ItemFiles = StiPermissions.All;
+
+            Assert.Equal(StiPermissions.View, connection.Roles.UserRole.Permissions.ItemFiles);
+        }
+
+        [Fact]
         public void AYearlySchedulerOnADayAfterTheMonthsEndRunsOnItsLastDay()
         {
             var scheduler = new StiYearlyScheduler { RunAtDay = StiDays.Day30, RunAtMonth = StiMonths.February, RunAtHour = 9 };

@@ -132,6 +132,9 @@ namespace Stimulsoft.Report.Painters
 
             var drawingVisual = new DrawingVisual();
             var dc = drawingVisual.RenderOpen();
+            // The translation moves drawing done in component coordinates (the primitive below
+            // and Paint) into the bitmap's origin.
+            dc.PushTransform(new TranslateTransform(-rect.Left, -rect.Top));
 
             // PaintPrimitive is skipped for an empty rectangle, but Paint below still runs.
             if (rect.Width > 0 && rect.Height > 0)
@@ -139,9 +142,6 @@ namespace Stimulsoft.Report.Painters
                 PaintPrimitive(shape, dc, rect);
             }
            
-            // The translation moves drawing done in component coordinates into the bitmap's
-            // origin.
-            dc.PushTransform(new TranslateTransform(-rect.Left, -rect.Top));
             var e = new Stimulsoft.Report.Events.StiPaintEventArgs(dc, Stimulsoft.Base.Drawing.RectangleD.Empty);
             this.Paint(component, e);
             dc.Pop();

@@ -185,13 +185,13 @@ namespace Stimulsoft.Report.Painters
                 }
             }
 
+            // Moves the report position to the image origin for the fill, the indicator and Paint,
+            // which draw in report coordinates. Pop must come before Close. The image origin comes
+            // from the full paint rectangle rather than the one narrowed by the indicator.
+            dc.PushTransform(new TranslateTransform(-rectD.Left, -rectD.Top));
             StiWpfDrawing.DrawRectangle(dc, StiBrushHelper.BrushToWpfBrush(text.Brush), null, rect);
-            // The image origin comes from the full paint rectangle, so the translation below uses
-            // that rectangle's corner rather than the one narrowed by the indicator.
             rect = StiRectangleHelper.RectangleDToRect(this.PaintIndicator(text, dc, rectD));
 
-            // Moves the report position to the image origin. Pop must come before Close.
-            dc.PushTransform(new TranslateTransform(-rectD.Left, -rectD.Top));
             StiPaintEventArgs e = new StiPaintEventArgs(dc, RectangleD.Empty);
             this.Paint(component, e);
             dc.Pop();

@@ -182,10 +182,10 @@ namespace Stimulsoft.Report.Painters
                 }
             }
 
-            StiWpfDrawing.DrawRectangle(dc, StiBrushHelper.BrushToWpfBrush(text.Brush), null, rect);
-            // The component paints at its report position. Shifting by minus its top-left moves it
-            // to the image origin, and Pop must come before Close.
+            // The fill and the component paint at its report position. Shifting by minus its
+            // top-left moves them to the image origin, and Pop must come before Close.
             dc.PushTransform(new TranslateTransform(-rect.Left, -rect.Top));
+            StiWpfDrawing.DrawRectangle(dc, StiBrushHelper.BrushToWpfBrush(text.Brush), null, rect);
             StiPaintEventArgs e = new StiPaintEventArgs(dc, RectangleD.Empty);
             this.Paint(component, e);
             dc.Pop();

@@ -415,6 +415,10 @@ namespace Stimulsoft.Report.Painters
             DrawingVisual visual = new DrawingVisual();
             DrawingContext dc = visual.RenderOpen();
 
+            // Shifts painting so the element's top-left corner maps to the bitmap origin. It must
+            // be pushed before the line and Paint draw and popped before Close.
+            dc.PushTransform(new TranslateTransform(-wpfRect.Left, -wpfRect.Top));
+
             // A zero or negative width or height draws nothing, but the image is still produced
             // from the empty visual.
             if (wpfRect.Width > 0 && wpfRect.Height > 0)
@@ -437,10 +441,6 @@ namespace Stimulsoft.Report.Painters
                 else
                     StiWpfDrawing.DrawLine(dc, pen, new Point(wpfRect.X, y), new Point(wpfRect.Right, y));
             }
-
-            // Shifts painting so the element's top-left corner maps to the bitmap origin. It must
-            // be pushed before Paint and popped before Close.
-            dc.PushTransform(new TranslateTransform(-wpfRect.Left, -wpfRect.Top));
 
             // An empty clip rectangle is passed with the context. Paint takes its geometry from
             // the component itself.

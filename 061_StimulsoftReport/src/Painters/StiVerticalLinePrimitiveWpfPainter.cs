@@ -39,6 +39,11 @@ namespace Stimulsoft.Report.Painters
 
             var drawingVisual = new DrawingVisual();
             var dc = drawingVisual.RenderOpen();
+
+            // The line and Paint draw in page coordinates, so this shift maps the component's
+            // top-left corner to the bitmap origin. The Pop after Paint must stay paired with this
+            // push.
+            dc.PushTransform(new TranslateTransform(-components.Left, -components.Top));
                         
             // A zero-size rectangle skips this direct stroke, but Paint below still runs.
             if (components.Width > 0 && components.Height > 0)
@@ -64,10 +69,6 @@ namespace Stimulsoft.Report.Painters
                 else
                     StiWpfDrawing.DrawLine(dc, pen, new Point(offsetX, components.Y), new Point(offsetX, components.Bottom));
             }
-
-            // Paint draws in page coordinates, so this shift maps the component's top-left corner
-            // to the bitmap origin. The Pop after Paint must stay paired with this push.
-            dc.PushTransform(new TranslateTransform(-components.Left, -components.Top));
 
             // RectangleD.Empty is passed as the event's rectangle.
             var e = new StiPaintEventArgs(dc, RectangleD.Empty);

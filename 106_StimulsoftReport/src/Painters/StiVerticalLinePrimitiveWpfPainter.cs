@@ -62,6 +62,11 @@ namespace Stimulsoft.Report.Painters
             DrawingVisual visual = new DrawingVisual();
             DrawingContext dc = visual.RenderOpen();
 
+            // The line and Paint work in page coordinates. Translating by the negative top-left
+            // maps the paint rectangle onto the bitmap origin. The push must be popped before the
+            // context is closed.
+            dc.PushTransform(new TranslateTransform(-paintRect.Left, -paintRect.Top));
+
             // A zero or negative size in either direction skips the direct stroke, but Paint below
             // still runs.
             if ((paintRect.Width > 0) && (paintRect.Height > 0))
@@ -101,10 +106,6 @@ namespace Stimulsoft.Report.Painters
                 }
             }
 
-            // Paint works in page coordinates. Translating by the negative top-left maps the paint
-            // rectangle onto the bitmap origin. The push must be popped before the context is
-            // closed.
-            dc.PushTransform(new TranslateTransform(-paintRect.Left, -paintRect.Top));
             // An empty clip rectangle is passed because the bitmap itself bounds the output.
             StiPaintEventArgs paintEventArgs = new StiPaintEventArgs(dc, RectangleD.Empty);
             Paint(component, paintEventArgs);

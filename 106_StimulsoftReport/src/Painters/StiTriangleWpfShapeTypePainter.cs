@@ -39,12 +39,12 @@ namespace Stimulsoft.Report.Painters
 					case StiShapeDirection.Down:
 						pathFigure = new PathFigure(new Point(rect.X, rect.Y), new List<PathSegment>() { new LineSegment(new Point(rect.X + rect.Width, rect.Y), true), new LineSegment(new Point(rect.X + (rect.Width / 2), rect.Y + rect.Height), true) }, true);
 					    break;
-					// Right puts the base along the right edge and the apex at the middle of the
-					// left edge; Left mirrors this horizontally.
-					case StiShapeDirection.Right:
+					// Left puts the base along the right edge and the apex at the middle of the
+					// left edge; Right mirrors this horizontally.
+					case StiShapeDirection.Left:
 					    pathFigure = new PathFigure(new Point(rect.X + rect.Width, rect.Y), new List<PathSegment>() { new LineSegment(new Point(rect.X + rect.Width, rect.Y + rect.Height), true), new LineSegment(new Point(rect.X, rect.Y + (rect.Height / 2)), true) }, true);
 						break;
-					case StiShapeDirection.Left:
+					case StiShapeDirection.Right:
 						pathFigure = new PathFigure(new Point(rect.X, rect.Y), new List<PathSegment>() { new LineSegment(new Point(rect.X, rect.Y + rect.Height), true), new LineSegment(new Point(rect.X + rect.Width, rect.Y + (rect.Height / 2)), true) }, true);
 						break;
 				}

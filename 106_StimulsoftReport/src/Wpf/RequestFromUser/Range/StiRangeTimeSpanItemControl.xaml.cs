@@ -35,13 +35,13 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser.Range
         #region Events
         void dropDownButton_ItemChanged(object sender, StiRequestFromUserInfoValueEventArgs e)
         {
-            // Only a Range payload is applied here. Both of its ends must be TimeSpan values, or
-            // the casts throw.
-            var range = e.NewValue as Stimulsoft.Report.Range;
+            // Presets arrive as the StiDialogInfoRange objects built in the constructor. Both of
+            // its ends must be TimeSpan values, or the casts throw.
+            var range = e.NewValue as StiDialogInfoRange;
             if (range != null)
             {
-                this.dateTimeFrom.SelectedTime = (TimeSpan)range.FromObject;
-                this.dateTimeTo.SelectedTime = (TimeSpan)range.ToObject;
+                this.dateTimeFrom.SelectedTime = (TimeSpan)range.From;
+                this.dateTimeTo.SelectedTime = (TimeSpan)range.To;
             }
         }
         #endregion

@@ -65,11 +65,18 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser.Value
 
             if (openDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                // Image.FromFile throws on a file it cannot read as an image, and that exception
-                // is not caught here.
-                image = Image.FromFile(openDialog.FileName);
+                // Image.FromFile throws on a file it cannot read as an image; the error is shown
+                // and the previous image stays.
+                try
+                {
+                    image = Image.FromFile(openDialog.FileName);
 
-                pictureBox.Source = StiImageHelper.GetBitmapImageFromImage(image);                
+                    pictureBox.Source = StiImageHelper.GetBitmapImageFromImage(image);                
+                }
+                catch (System.Exception ex)
+                {
+                    Stimulsoft.Base.StiExceptionProvider.Show(ex);
+                }
             }
         }
 

@@ -90,17 +90,17 @@ namespace Stimulsoft.Report.Wpf
         public static TextWrapping GetTextWrapping(Alg.StringFormat sf)
         {
             if ((sf.FormatFlags & Alg.StringFormatFlags.NoWrap) > 0)
-                return TextWrapping.Wrap;
-            else
                 return TextWrapping.NoWrap;
+            else
+                return TextWrapping.Wrap;
         }
 
         public static TextWrapping GetTextWrapping(Alg.StringFormatFlags flags)
         {
             if ((flags & Alg.StringFormatFlags.NoWrap) > 0)
-                return TextWrapping.Wrap;
-            else
                 return TextWrapping.NoWrap;
+            else
+                return TextWrapping.Wrap;
         }
 
         public static TextAlignment GetTextAlignment(Alg.StringFormat sf)

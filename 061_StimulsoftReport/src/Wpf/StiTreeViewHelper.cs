@@ -218,15 +218,15 @@ namespace Stimulsoft.Report.Wpf
         }
 
         /// <summary>
-        /// IsMouseOver is also true when the pointer is over a visual descendant, so a parent item
-        /// can be returned before its hovered child.
+        /// IsMouseOver is also true when the pointer is over a visual descendant, so the children
+        /// of a hovered item are searched before the item itself is returned.
         /// </summary>
         public static StiTreeViewItem GetTreeViewItemUnderMouse(ItemCollection items)
         {
             foreach (StiTreeViewItem item in items)
             {
                 if (item.IsMouseOver)
-                    return item;
+                    return GetTreeViewItemUnderMouse(item.Items) ?? item;
 
                 var subItem = GetTreeViewItemUnderMouse(item.Items);
                 if (subItem != null)

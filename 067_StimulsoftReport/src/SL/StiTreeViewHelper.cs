@@ -20,15 +20,15 @@ namespace Stimulsoft.Report.SL
         }
 
         /// <summary>
-        /// Walks the whole subtree depth-first and returns the first item the mouse is over. An item
-        /// is checked before its children, so a hovered parent is returned first. An empty
-        /// collection returns null.
+        /// Walks the whole subtree depth-first and returns the deepest item the mouse is over. A
+        /// parent is also over the mouse while a child is, so the children of a hovered item are
+        /// searched before it is returned. An empty collection returns null.
         /// </summary>
         public static StiTreeViewItem GetTreeViewItemUnderMouse(ItemCollection items)
         {
             foreach (StiTreeViewItem item in items)
             {
-                if (item.IsMouseOver) return item;
+                if (item.IsMouseOver) return GetTreeViewItemUnderMouse(item.Items) ?? item;
                 StiTreeViewItem fromItem = GetTreeViewItemUnderMouse(item.Items);
                 if (fromItem != null) return fromItem;
             }

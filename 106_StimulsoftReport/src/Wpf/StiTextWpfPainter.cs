@@ -532,11 +532,11 @@ namespace Stimulsoft.Report.Wpf
         public static System.Windows.Controls.TreeViewItem GetTreeViewItemUnderMouse(System.Windows.Controls.ItemCollection items)
         {
             // Assumes every item is a TreeViewItem; data-bound items make the cast throw. A parent
-            // reporting mouse-over is returned before its children.
+            // also reports mouse-over while the mouse is on a child, so the child is sought first.
             foreach (System.Windows.Controls.TreeViewItem node in items)
             {
                 if (node.IsMouseOver)
-                    return node;
+                    return GetTreeViewItemUnderMouse(node.Items) ?? node;
 
                 var item = GetTreeViewItemUnderMouse(node.Items);
                 if (item != null)

@@ -121,7 +121,7 @@ namespace Stimulsoft.Server
         }
 
         /// <summary>
-        /// Sends the completion signal to the requesting user and saves the information of the current processors as a task resource
+        /// Saves the information of the current processors as a task resource and sends the completion signal to the requesting user
         /// </summary>
         internal class RetrieveProcessors : StiTaskExecutor
         {
@@ -133,30 +133,26 @@ namespace Stimulsoft.Server
                 {
                     var processors = context.Core.Processors.Select(e => e.GetProcessorInfo()).ToList();
 
-                    var userKey = task.UserKey;
-
-                    // The completion signal carries the task's current result fields, which are
-                    // set before MakeFine runs at the end of this method.
-                    RetrieveProcessorsComplete response = new RetrieveProcessorsComplete();
-                    response.TaskKey = task.Key;
-                    response.OwnerUserKey = task.UserKey;
-                    response.ResultSuccess = task.ResultSuccess;
-                    response.ResultNotice = task.ResultNotice;
-
-                    // The user is signalled before the resource is saved, so a failure while
-                    // saving still marks the task wrong after the signal has been sent.
-                    StiSignalWorker.SendToUser(userKey, response);
-
                     SaveProcessors(context, processors);
 
+                    task.MakeFine();
                 }
                 catch (Exception ex)
                 {
                     task.MakeWrong(ex);
-                    return;
                 }
 
-                task.MakeFine();
+                var userKey = task.UserKey;
+
+                // The completion signal goes out after the resource is saved and carries the
+                // task's final result fields, on failure too.
+                RetrieveProcessorsComplete response = new RetrieveProcessorsComplete();
+                response.TaskKey = task.Key;
+                response.OwnerUserKey = task.UserKey;
+                response.ResultSuccess = task.ResultSuccess;
+                response.ResultNotice = task.ResultNotice;
+
+                StiSignalWorker.SendToUser(userKey, response);
             }
 
             private void SaveProcessors(StiTaskContext context, List<StiProcessorInfo> processors)

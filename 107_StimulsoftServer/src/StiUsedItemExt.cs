@@ -19,15 +19,14 @@ namespace Stimulsoft.Server
         }
 
         /// <summary>
-        /// Returns the stored list itself when it has entries, so appending child results also
-        /// changes the cached list. With includeChilds, usage of every descendant of a folder is
-        /// added recursively.
+        /// Returns a copy of the stored list, so appending child results leaves the cached list as
+        /// it is. With includeChilds, usage of every descendant of a folder is added recursively.
         /// </summary>
         internal List<StiKeyObject> UsedBy(string itemKey, bool includeChilds = false)
         {
             var usedItems = elementsHash[itemKey] as List<StiKeyObject>;
-            // An absent or empty entry gives a new list, never null.
-            if (usedItems == null || usedItems.Count == 0) usedItems = new List<StiKeyObject>();
+            // An absent entry gives a new list, never null.
+            usedItems = usedItems == null ? new List<StiKeyObject>() : new List<StiKeyObject>(usedItems);
 
             if (includeChilds && StiItems.Table.Get(itemKey) is IStiFolder)
             { 

@@ -237,6 +237,30 @@ namespace Stimulsoft.Server.Tests
         {
             Assert.Equal("", new RtfToHtmlConverter().ConvertRtfToHtml("Plain text"));
         }
+
+        /// <summary>
+        /// The usages of a folder with its childs' (the user whose root it is, the template that the image in it is attached to).
+        /// </summary>
+        [Fact]
+        public void AFoldersUsagesWithItsChildsComeTheSameTwice()
+        {
+            var userName = server.NewUser();
+            var connection = server.Login(userName);
+            var folder = connection.Items.Root.NewFolder("Used");
+            folder.Save();
+            var user = StiUsers.Table.GetByName(userName);
+            user.RootFolderKey = folder.Key;
+            StiUsers.Table.Save(user);
+            var template = folder.NewReportTemplate("Orders");
+            template.Save();
+            var image = folder.NewFile("Logo.png", StiFileType.Image);
+            image.Save();
+            template.AttachItem(image);
+
+            var usedItems = StiUsedItemExt.Get(connection.Workspaces.Current.Key);
+            Assert.Equal(2, usedItems.UsedBy(folder.Key, true).Count);
+            Assert.Equal(2, usedItems.UsedBy(folder.Key, true).Count);
+        }
     }
 
     /// <summary>

@@ -583,6 +583,8 @@ namespace ObtaFen.Editors
             this.EditorSummary.PreviewDragEnter -= this.Editor_PreviewDragOver;
             this.EditorSummary.PreviewDrop -= this.Editor_PreviewDrop;
 
+            this.timerRunExpressionChecker.Stop();
+
             this.designerControl.Unlock(this.windowState);
         }
 

@@ -792,6 +792,8 @@ namespace ObtaFen.Editors
             this.EditorSummary.PreviewDragEnter -= this.Editor_PreviewDragOver;
             this.EditorSummary.PreviewDrop -= this.Editor_PreviewDrop;
 
+            this.timerRunExpressionChecker.Stop();
+
             // This restores the state captured in the constructor, whatever tab-driven lock was
             // active at the time of closing.
             this.designerControl.Unlock(this.windowState);

@@ -726,13 +726,12 @@ namespace ObtaFen.Components
 
         private void ButtonEditConditionRunClosed(object sender, EventArgs e)
         {
-            this.ShowDialog();
-
             StiCloudTextEditorWindow wind = (StiCloudTextEditorWindow)sender;
             if (wind.ResDialogResult)
             {
                 this.textBoxWatermarkEnabledExpression.Text = wind.TextValue;
             }
+            this.ShowDialog();
         }
 
         private async void ButtonOK_Click(object sender, RoutedEventArgs e)

@@ -193,7 +193,8 @@ namespace ObtaFen.Globalization
 				if (result == MessageBoxResult.Yes)
 				{
                     // Suppresses the selection handler while the list is changed by hand, so
-                    // BuildWords runs once from Build instead of against a half-updated index.
+                    // BuildWords never runs against a half-updated index; it runs again once the
+                    // final selection is set.
                     locked = true;
                     int currIndex = this.listBoxCultures.SelectedIndex;
 					// The report containers and the list rows share indexes, so both are removed
@@ -206,6 +207,7 @@ namespace ObtaFen.Globalization
 					if (currIndex >= this.listBoxCultures.Items.Count) currIndex = this.listBoxCultures.Items.Count - 1;
 					Build();
 					this.listBoxCultures.SelectedIndex = currIndex;
+					BuildWords();
 					locked = false;
 				}
 			}

@@ -361,8 +361,11 @@ namespace ObtaFen
             {
                 this.designerWindow.DesignerControl.DictionaryPanelService.InvokeBusinessObjectNew();
 
-                // Rebuilt so the new business object shows in the tree.
+                // Rebuilt so the new business object shows in the tree. The selection handler is
+                // detached meanwhile, as on the first build, so the map keeps its source and columns.
+                this.tvDataSources.SelectedItemChanged -= this.OnDataSourcesSelectedItemChanged;
                 this.BuildDataSources();
+                this.tvDataSources.SelectedItemChanged += this.OnDataSourcesSelectedItemChanged;
             }
         }
 
@@ -370,17 +373,19 @@ namespace ObtaFen
         {
             if (this.map.Report.Designer != null)
             {
-                // The tree is rebuilt only after the new data source has been created.
+                // The tree is rebuilt only after the new data source has been created, with the
+                // selection handler detached as on the first build.
                 await this.designerWindow.DesignerControl.DictionaryPanelService.InvokeDataSourceNewAsync();
 
+                this.tvDataSources.SelectedItemChanged -= this.OnDataSourcesSelectedItemChanged;
                 this.BuildDataSources();
+                this.tvDataSources.SelectedItemChanged += this.OnDataSourcesSelectedItemChanged;
             }
         }
 
         private void OnDataSourcesSelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
-            // A null item occurs when the selection is lost, for example while the tree is being
-            // cleared.
+            // A null item occurs when the selection is lost.
             var itemForSelect = this.tvDataSources.SelectedItem as StiTreeViewItem;
             if (itemForSelect == null)
             {

@@ -295,9 +295,11 @@ namespace Stimulsoft.Report.WpfDesign
                 var panelService = StiWpfDictionaryPanelService.GetService(this.map.Report.Designer.DesignerControl as StiWpfDesignerControl);
                 panelService.InvokeBusinessObjectNew();
                 // The tree is rebuilt after the designer's own dialog so the new object appears.
-                // The selection handler is attached by now, so selection changes made during the
-                // rebuild pass through it.
+                // The selection handler is detached meanwhile, as on the first build, so the
+                // rebuild keeps the map's source and columns.
+                this.tvDataSources.SelectedItemChanged -= OnDataSourcesSelectedItemChanged;
                 this.BuildDataSources();
+                this.tvDataSources.SelectedItemChanged += OnDataSourcesSelectedItemChanged;
             }
         }
 
@@ -309,7 +311,9 @@ namespace Stimulsoft.Report.WpfDesign
                 // This uses the dictionary panel of the hosting designer. Without a designer, the
                 // button does nothing.
                 panelService.InvokeDataSourceNew();
+                this.tvDataSources.SelectedItemChanged -= OnDataSourcesSelectedItemChanged;
                 this.BuildDataSources();
+                this.tvDataSources.SelectedItemChanged += OnDataSourcesSelectedItemChanged;
             }
         }
 

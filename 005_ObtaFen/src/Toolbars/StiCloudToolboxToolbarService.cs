@@ -1193,10 +1193,10 @@ namespace ObtaFen.Toolbars
                         else if (info.ItemType == StiInfographicsItemType.Gauge)
                         {
                             var gauge = new StiGauge();
-                            if (button.Tag is StiGaugeType)
+                            if (info.Tag is StiGaugeType)
                             {
-                                gauge.Type = (StiGaugeType)button.Tag;
-                                StiGaugeV2InitHelper.Init(gauge, (StiGaugeType)button.Tag, true);
+                                gauge.Type = (StiGaugeType)info.Tag;
+                                StiGaugeV2InitHelper.Init(gauge, (StiGaugeType)info.Tag, true);
                             }
                             else if ((StiGaugeElemenType)info.Tag == StiGaugeElemenType.Linear)
                                 StiGaugeHelper.DefaultLinearGauge(gauge, Designer.Report);
@@ -1265,10 +1265,10 @@ namespace ObtaFen.Toolbars
                         else if (info.ItemType == StiInfographicsItemType.Gauge)
                         {
                             var gauge = new StiGauge();
-                            if (button.Tag is StiGaugeType)
+                            if (info.Tag is StiGaugeType)
                             {
-                                gauge.Type = (StiGaugeType)button.Tag;
-                                StiGaugeV2InitHelper.Init(gauge, (StiGaugeType)button.Tag, true);
+                                gauge.Type = (StiGaugeType)info.Tag;
+                                StiGaugeV2InitHelper.Init(gauge, (StiGaugeType)info.Tag, true);
                             }
                             else if ((StiGaugeElemenType)info.Tag == StiGaugeElemenType.Linear)
                                 StiGaugeHelper.DefaultLinearGauge(gauge, Designer.Report);

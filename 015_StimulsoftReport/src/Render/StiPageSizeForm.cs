@@ -233,7 +233,6 @@ namespace Stimulsoft.Report.Render
             // btOk
             // 
             this.btOk.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.btOk.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btOk.Location = new System.Drawing.Point(142, 8);
             this.btOk.Name = "btOk";
             this.btOk.TabIndex = 0;
@@ -634,15 +633,15 @@ namespace Stimulsoft.Report.Render
 
 		private void btOk_Click(object sender, System.EventArgs e)
 		{			
-			// All six fields are parsed before the page is touched. A value double.Parse rejects
-			// throws here and leaves the page unchanged. Parsing follows the current culture.
+			// All six fields are parsed before the page is touched. A value double.TryParse rejects
+			// keeps the dialog open and leaves the page unchanged. Parsing follows the current culture.
 			double dummy;
-			dummy = double.Parse(tbWidth.Text);
-			dummy = double.Parse(tbHeight.Text);
-			dummy = double.Parse(ebLeft.Text);
-			dummy = double.Parse(ebRight.Text);
-			dummy = double.Parse(ebTop.Text);
-			dummy = double.Parse(ebBottom.Text);
+			if (!double.TryParse(tbWidth.Text, out dummy) || !double.TryParse(tbHeight.Text, out dummy) ||
+				!double.TryParse(ebLeft.Text, out dummy) || !double.TryParse(ebRight.Text, out dummy) ||
+				!double.TryParse(ebTop.Text, out dummy) || !double.TryParse(ebBottom.Text, out dummy))
+			{
+				return;
+			}
 			if (rbPortrait.Checked)
 				page.Orientation = StiPageOrientation.Portrait;
 			else
@@ -655,6 +654,7 @@ namespace Stimulsoft.Report.Render
 			page.Margins.Right = double.Parse(ebRight.Text);
 			page.Margins.Top = double.Parse(ebTop.Text);
 			page.Margins.Bottom = double.Parse(ebBottom.Text);
+			this.DialogResult = DialogResult.OK;
 			this.Close();
 		}
 

@@ -37,13 +37,13 @@ namespace Stimulsoft.TaskScheduler.UI
             // only, because the amount boxes are editable and the text is parsed when it is read.
             this.comboBoxRepeatTaskEvery1.ItemsSource = new string[] { "0.25", "0.5", "0.75", "1", "5", "10", "15", "30" };
             this.comboBoxRandomDelay1.ItemsSource = new string[] { "0.25", "0.5", "0.75", "1", "5", "10", "15", "30" };
-            // The interval list alone offers "Indefinitely", which is read back as a zero span and
-            // skips number validation.
+            // The duration list (comboBoxInterval1, beside "for a duration of") alone offers
+            // "Indefinitely", which is read back as a zero span and skips number validation.
             this.comboBoxInterval1.ItemsSource = new string[] { "Indefinitely", "0.25", "0.5", "0.75", "1", "5", "10", "15", "30" };
             this.comboBoxExecutionTimeLimit1.ItemsSource = new string[] { "0.25", "0.5", "0.75", "1", "5", "10", "15", "30" };
 
             // Index 3 selects "1" in the three lists without the extra first entry; in the
-            // interval list index 4 also selects "1", because "Indefinitely" shifts every entry by
+            // duration list index 4 also selects "1", because "Indefinitely" shifts every entry by
             // one.
             this.comboBoxRepeatTaskEvery1.SelectedIndex = 3;
             this.comboBoxRandomDelay1.SelectedIndex = 3;
@@ -100,37 +100,37 @@ namespace Stimulsoft.TaskScheduler.UI
         }
 
         /// <summary>
-        /// Converts the repeat amount and its unit to a span. Text that does not parse leaves the
+        /// Converts the duration amount and its unit to a span, with "Indefinitely" matched
+        /// case-insensitively and mapped to a zero span. Text that does not parse leaves the
         /// value at 0, so the result is a zero span, not an exception; for example, "0.25" with
         /// hours gives 15 minutes.
         /// </summary>
         TimeSpan GetRepetitionDuration()
         {
             double value;
-            TryParseAmount(this.comboBoxRepeatTaskEvery1.Text, out value);
-
-            if (this.comboBoxRepeatTaskEvery1.Text.ToLowerInvariant() == "indefinitely")
-                value = 0.0;
-
-            if (this.comboBoxRepeatTaskEvery2.SelectedIndex == 0) return TimeSpan.FromMinutes(value);
-            if (this.comboBoxRepeatTaskEvery2.SelectedIndex == 1) return TimeSpan.FromHours(value);
-            return TimeSpan.FromDays(value);
-        }
-
-        /// <summary>
-        /// Same conversion for the repetition interval, with "Indefinitely" matched
-        /// case-insensitively and mapped to a zero span.
-        /// </summary>
-        TimeSpan GetRepetitionInternal()
-        {
-            double value;
-            TryParseAmount(comboBoxInterval1.Text, out value);
+            TryParseAmount(this.comboBoxInterval1.Text, out value);
 
             if (this.comboBoxInterval1.Text.ToLowerInvariant() == "indefinitely")
                 value = 0.0;
 
             if (this.comboBoxInterval2.SelectedIndex == 0) return TimeSpan.FromMinutes(value);
             if (this.comboBoxInterval2.SelectedIndex == 1) return TimeSpan.FromHours(value);
+            return TimeSpan.FromDays(value);
+        }
+
+        /// <summary>
+        /// Same conversion for the repeat-every amount, the repetition interval.
+        /// </summary>
+        TimeSpan GetRepetitionInternal()
+        {
+            double value;
+            TryParseAmount(comboBoxRepeatTaskEvery1.Text, out value);
+
+            if (this.comboBoxRepeatTaskEvery1.Text.ToLowerInvariant() == "indefinitely")
+                value = 0.0;
+
+            if (this.comboBoxRepeatTaskEvery2.SelectedIndex == 0) return TimeSpan.FromMinutes(value);
+            if (this.comboBoxRepeatTaskEvery2.SelectedIndex == 1) return TimeSpan.FromHours(value);
             return TimeSpan.FromDays(value);
         }
 
@@ -169,37 +169,37 @@ namespace Stimulsoft.TaskScheduler.UI
             if (schedulerItem.RepetitionPattern != null)
             {
                 this.checkBoxRepeat.IsChecked = true;
-                if (schedulerItem.RepetitionPattern.Duration.Days > 0)
+                if (schedulerItem.RepetitionPattern.Interval.Days > 0)
                 {
                     this.comboBoxRepeatTaskEvery2.SelectedIndex = 2;
-                    this.comboBoxRepeatTaskEvery1.Text = schedulerItem.RepetitionPattern.Duration.Days.ToString();
+                    this.comboBoxRepeatTaskEvery1.Text = schedulerItem.RepetitionPattern.Interval.Days.ToString();
                 }
-                else if (schedulerItem.RepetitionPattern.Duration.Hours > 0)
+                else if (schedulerItem.RepetitionPattern.Interval.Hours > 0)
                 {
                     this.comboBoxRepeatTaskEvery2.SelectedIndex = 1;
-                    this.comboBoxRepeatTaskEvery1.Text = schedulerItem.RepetitionPattern.Duration.Hours.ToString();
+                    this.comboBoxRepeatTaskEvery1.Text = schedulerItem.RepetitionPattern.Interval.Hours.ToString();
                 }
                 else
                 {
                     // Spans under one minute fall through to minutes and show as "0".
                     this.comboBoxRepeatTaskEvery2.SelectedIndex = 0;
-                    this.comboBoxRepeatTaskEvery1.Text = schedulerItem.RepetitionPattern.Duration.Minutes.ToString();
+                    this.comboBoxRepeatTaskEvery1.Text = schedulerItem.RepetitionPattern.Interval.Minutes.ToString();
                 }
 
-                if (schedulerItem.RepetitionPattern.Interval.Days > 0)
+                if (schedulerItem.RepetitionPattern.Duration.Days > 0)
                 {
                     this.comboBoxInterval2.SelectedIndex = 2;
-                    this.comboBoxInterval1.Text = schedulerItem.RepetitionPattern.Interval.Days.ToString();
+                    this.comboBoxInterval1.Text = schedulerItem.RepetitionPattern.Duration.Days.ToString();
                 }
-                else if (schedulerItem.RepetitionPattern.Interval.Hours > 0)
+                else if (schedulerItem.RepetitionPattern.Duration.Hours > 0)
                 {
                     this.comboBoxInterval2.SelectedIndex = 1;
-                    this.comboBoxInterval1.Text = schedulerItem.RepetitionPattern.Interval.Hours.ToString();
+                    this.comboBoxInterval1.Text = schedulerItem.RepetitionPattern.Duration.Hours.ToString();
                 }
                 else
                 {
                     this.comboBoxInterval2.SelectedIndex = 0;
-                    this.comboBoxInterval1.Text = schedulerItem.RepetitionPattern.Interval.Minutes.ToString();
+                    this.comboBoxInterval1.Text = schedulerItem.RepetitionPattern.Duration.Minutes.ToString();
                 }
             }            
             #endregion

@@ -488,5 +488,31 @@ namespace Stimulsoft.Dashboard.Tests
             var indicator = (StiIndicatorElement)loaded.GetComponentByName("Indicator1");
             Assert.IsType<Stimulsoft.Report.Components.TextFormats.StiGeneralFormatService>(indicator.TargetFormat);
         }
+
+        /// <summary>
+        /// An element of an application screen asked for its summary and then for its full data gets the rows that its
+        /// transformation's filter keeps the second time.
+        /// </summary>
+        [Fact]
+        public void ScreenElementAskedForItsSummaryThenItsFullDataGetsItsTransformFilters()
+        {
+            SalesReport(out var dashboard);
+            var progress = new ScreenProgressElement
+            {
+                Name = "Progress1",
+                Value = new StiValueProgressMeter("Sum(Sales.Amount)", "Amount"),
+                Series = new StiSeriesProgressMeter("Sales.Region", "Region")
+            };
+            progress.TransformFilters.Add(new StiDataFilterRule { Path = "Sales.Region", Condition = StiDataFilterCondition.EqualTo, Value = "North" });
+            dashboard.Components.Add(progress);
+            Stimulsoft.Report.App.StiElementUIDataCache.CleanCache(null);
+
+            Assert.Equal(2, Stimulsoft.Report.App.StiElementUIDataCache.GetOrCreate(progress, StiDataRequestOption.Summary).Rows.Count);
+            Assert.Single(Stimulsoft.Report.App.StiElementUIDataCache.GetOrCreate(progress, StiDataRequestOption.All).Rows);
+        }
+
+        private class ScreenProgressElement : StiProgressElement, Stimulsoft.Report.App.IStiElementUI
+        {
+        }
     }
 }

@@ -11,7 +11,7 @@ namespace Stimulsoft.Report.App
 {
     /// <summary>
     /// Caches element data tables by a key built from the element key plus a hash of its filters
-    /// and sorts.
+    /// and sorts and the request option.
     /// </summary>
     public static class StiElementUIDataCache
     {
@@ -51,11 +51,11 @@ namespace Stimulsoft.Report.App
         {
             lock (lockObject)
             {
-                var dataTable = Get(element);
+                var dataTable = Get(element, option);
                 if (dataTable != null) return dataTable;
                 dataTable = Create(element, option);
 
-                Add(element, dataTable);
+                Add(element, dataTable, option);
                 return dataTable;
             }
         }
@@ -88,11 +88,11 @@ namespace Stimulsoft.Report.App
         /// <summary>
         /// Gets data from cache.
         /// </summary>
-        public static StiDataTable Get(IStiElementUI element)
+        public static StiDataTable Get(IStiElementUI element, StiDataRequestOption option = StiDataRequestOption.All)
         {
             lock (lockCacheObject)
             {
-                string key = GetKey(element);
+                string key = GetKey(element, option);
                 return cache.ContainsKey(key) ? cache[key] : null;
             }
         }
@@ -143,11 +143,11 @@ namespace Stimulsoft.Report.App
         /// <summary>
         /// Adds data to cache;
         /// </summary>
-        internal static void Add(IStiElementUI element, StiDataTable dataTable)
+        internal static void Add(IStiElementUI element, StiDataTable dataTable, StiDataRequestOption option = StiDataRequestOption.All)
         {
             lock (lockCacheObject)
             {
-                string key = GetKey(element);
+                string key = GetKey(element, option);
                 cache[key] = dataTable;
             }
         }
@@ -210,7 +210,7 @@ namespace Stimulsoft.Report.App
         /// <summary>
         /// Gets a key of element.
         /// </summary>
-        public static string GetKey(IStiElementUI element)
+        public static string GetKey(IStiElementUI element, StiDataRequestOption option = StiDataRequestOption.All)
         {
             var key = StiAppKey.GetOrGeneratedKey(element) ?? string.Empty;
 
@@ -238,7 +238,7 @@ namespace Stimulsoft.Report.App
             foreach (var k in keys)
                 keysSum += k.GetHashCode();
 
-            return $"{key}.{keysSum}";
+            return $"{key}.{keysSum}.{option}";
         }
 
         /// <summary>

@@ -67,10 +67,9 @@ namespace Stimulsoft.Report
 
 		private void SetProgressBarMethod(int value, int maximum)
 		{
-			// Value is set before Maximum; a value above the current maximum is rejected by the
-			// progress bar before the new maximum applies.
-			this.progressForm.progressBar.Value = value;
+			// Maximum is set before Value, so a value above the old maximum fits the new one.
 			this.progressForm.progressBar.Maximum = maximum;
+			this.progressForm.progressBar.Value = value;
 		}
 
 		public void StartMarquee()

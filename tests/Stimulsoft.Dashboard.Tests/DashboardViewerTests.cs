@@ -482,5 +482,24 @@ namespace Stimulsoft.Dashboard.Tests
                 Assert.True(first.IsDisposed);
             }
         }
+
+        /// <summary>
+        /// The viewer's progress window (as its open dialog takes it) moves to a value past its old maximum when the
+        /// new maximum is given with it.
+        /// </summary>
+        [Fact]
+        public void TheProgressWindowTakesAValuePastItsOldMaximumWithTheNewMaximum()
+        {
+            var progress = (StiProgressInformation)StiGuiOptions.GetProgressInformation((Form)null);
+            progress.Start("Loading", 10);
+            try
+            {
+                progress.SetProgressBar(20, 50);
+            }
+            finally
+            {
+                progress.Close();
+            }
+        }
     }
 }

@@ -84,8 +84,8 @@ namespace Stimulsoft.Report.Design.Controls
             // with it; Update(string, int) sets Value without this check.
             if (this.progress.Value > value) return;
 
-            progress.Value = value;
             progress.Maximum = maximum;
+            progress.Value = value;
             this.Show();
         }
 

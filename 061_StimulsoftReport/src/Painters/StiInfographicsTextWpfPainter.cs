@@ -162,6 +162,9 @@ namespace Stimulsoft.Report.Painters
                                     if (text.RightToLeft) richTextBox.FlowDirection = System.Windows.FlowDirection.RightToLeft;
 
                                     Stimulsoft.Report.Wpf.StiRtfHelper.SetRtf(richTextBox, text.RtfText);
+                                    richTextBox.Measure(new System.Windows.Size(rect.Width, rect.Height));
+                                    richTextBox.Arrange(new System.Windows.Rect(0, 0, rect.Width, rect.Height));
+                                    descriptor.RemoveValueChanged(richTextBox.Document, SetZero);
 
                                     // Stretch None keeps the text at its natural size instead of
                                     // scaling it to fill the rectangle; the clip pushed above
@@ -212,6 +215,7 @@ namespace Stimulsoft.Report.Painters
                                     float scale = 4;
                                     var rtb = new System.Windows.Media.Imaging.RenderTargetBitmap((int)(roundWidth * scale), (int)(roundHeight * scale), (96 * scale), (96 * scale), System.Windows.Media.PixelFormats.Pbgra32);
                                     rtb.Render(richTextBox);
+                                    descriptor.RemoveValueChanged(richTextBox.Document, SetZero);
                                     dc.DrawImage(rtb, rect);
                                 }
                             }
@@ -326,6 +330,9 @@ namespace Stimulsoft.Report.Painters
                     if (richText.RightToLeft) richTextBox.FlowDirection = System.Windows.FlowDirection.RightToLeft;
 
                     Stimulsoft.Report.Wpf.StiRtfHelper.SetRtf(richTextBox, richText.RtfText);
+                    richTextBox.Measure(new System.Windows.Size(rect.Width, rect.Height));
+                    richTextBox.Arrange(new System.Windows.Rect(0, 0, rect.Width, rect.Height));
+                    descriptor.RemoveValueChanged(richTextBox.Document, SetZero);
 
                     var brush = new System.Windows.Media.VisualBrush(richTextBox);
                     brush.Stretch = System.Windows.Media.Stretch.None;
@@ -358,6 +365,7 @@ namespace Stimulsoft.Report.Painters
                     float scale = 4;
                     var rtb = new System.Windows.Media.Imaging.RenderTargetBitmap((int)(roundWidth * scale), (int)(roundHeight * scale), (96 * scale), (96 * scale), System.Windows.Media.PixelFormats.Pbgra32);
                     rtb.Render(richTextBox);
+                    descriptor.RemoveValueChanged(richTextBox.Document, SetZero);
                     dc.DrawImage(rtb, rect);
                 }
             }

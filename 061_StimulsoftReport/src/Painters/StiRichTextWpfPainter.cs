@@ -260,6 +260,9 @@ namespace Stimulsoft.Report.Painters
 								if (richText.RightToLeft) control.FlowDirection = System.Windows.FlowDirection.RightToLeft;
 								var rtf = richText.GetRtfFromSource(richText.DataUrl?.Value, richText.DataColumn);
 								Wpf.StiRtfHelper.SetRtf(control, rtf);
+								control.Measure(new Size(rectText.Width, rectText.Height));
+								control.Arrange(new Rect(0, 0, rectText.Width, rectText.Height));
+								pdPdScroll.RemoveValueChanged(control.Document, SetZero);
 
 								// Stretch.None draws the control at its own size instead of
 								// scaling it to fill rectText.
@@ -318,6 +321,9 @@ namespace Stimulsoft.Report.Painters
 
 									control.Width = rectText.Width;
 									control.Height = rectText.Height;
+									control.Measure(new Size(rectText.Width, rectText.Height));
+									control.Arrange(new Rect(0, 0, rectText.Width, rectText.Height));
+									pdPdScroll.RemoveValueChanged(control.Document, SetZero);
 
 									StiWpfDrawing.DrawRectangle(dc, new VisualBrush(control) { Stretch = Stretch.None }, null, rectText);
 								}
@@ -394,6 +400,7 @@ namespace Stimulsoft.Report.Painters
 									// onto rectText at its original size.
 									var render = new RenderTargetBitmap((int)(widthBitmap * zoom), (int)(heightBitmap * zoom), 96 * zoom, 96 * zoom, PixelFormats.Pbgra32);
 									render.Render(control);
+									pdPdScroll.RemoveValueChanged(control.Document, SetZero);
 
 									dc.DrawImage(render, rectText);
 								}

@@ -51,13 +51,13 @@ namespace ObtaFen
 
             StiSettings.Load();
             
-            int width = StiSettings.GetInt("StiGlobalizationEditorWindow", "Spl1");          
+            int width = StiSettings.GetInt("StiGlobalizationEditorWindow", "Spl1", -1);          
 			if (width != -1) this.columnCultureAndGroups.Width = new GridLength(width, GridUnitType.Pixel);
             
-            width = StiSettings.GetInt("StiGlobalizationEditorWindow", "Spl2");         
+            width = StiSettings.GetInt("StiGlobalizationEditorWindow", "Spl2", -1);         
 			if (width != -1) this.columnProperties.Width = new GridLength(width, GridUnitType.Pixel);
             
-            width = StiSettings.GetInt("StiGlobalizationEditorWindow", "Spl3");         
+            width = StiSettings.GetInt("StiGlobalizationEditorWindow", "Spl3", -1);         
 			if (width != -1) this.rowCulture.Height = new GridLength(width, GridUnitType.Pixel);
 
 			Localize();

@@ -262,13 +262,13 @@ namespace Stimulsoft.Report.WpfDesign
             StiSettings.Load();
             // A stored value of -1 means nothing was saved, and the XAML star sizes stay. Saved
             // values are pixel widths reused as star weights, so only their ratio matters.
-            int spl1 = StiSettings.GetInt("StiGlobalizationEditorWindow", "Spl1");
+            int spl1 = StiSettings.GetInt("StiGlobalizationEditorWindow", "Spl1", -1);
             if (spl1 != -1) this.columnCultureAndGroups.Width = new GridLength(spl1, GridUnitType.Star);
 
-            int spl2 = StiSettings.GetInt("StiGlobalizationEditorWindow", "Spl2");
+            int spl2 = StiSettings.GetInt("StiGlobalizationEditorWindow", "Spl2", -1);
             if (spl2 != -1) this.columnProperties.Width = new GridLength(spl2, GridUnitType.Star);
 
-            int spl3 = StiSettings.GetInt("StiGlobalizationEditorWindow", "Spl3");
+            int spl3 = StiSettings.GetInt("StiGlobalizationEditorWindow", "Spl3", -1);
             if (spl3 != -1) this.rowCulture.Height = new GridLength(spl3, GridUnitType.Star);
 
             this.expressionCodeEditor.Init(report, StiCodeEditorMode.EditorExpression);

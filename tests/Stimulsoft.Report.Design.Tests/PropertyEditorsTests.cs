@@ -398,6 +398,33 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// The globalization editor opened with no widths kept in the settings shows its culture list and its item list at
+        /// their designed widths.
+        /// </summary>
+        [Fact]
+        public void TheGlobalizationEditorShowsItsListsWhenTheSettingsKeepNoWidths()
+        {
+            var report = new StiReport();
+            report.GlobalizationStrings.Add(new StiGlobalizationContainer("de-DE"));
+            var settingsPath = StiOptions.Configuration.DefaultReportSettingsPath;
+            StiOptions.Configuration.DefaultReportSettingsPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            var editor = new StiGlobalizationEditorForm(report);
+            try
+            {
+                editor.Show();
+                Application.DoEvents();
+                Assert.Equal(84, DesignerDialogs.Field<ListBox>(editor, "listBoxCultures").Width);
+                Assert.Equal(128, DesignerDialogs.Field<ListBox>(editor, "listBoxComponents").Width);
+            }
+            finally
+            {
+                editor.Close();
+                System.IO.File.Delete(StiOptions.Configuration.DefaultReportSettingsPath);
+                StiOptions.Configuration.DefaultReportSettingsPath = settingsPath;
+            }
+        }
+
+        /// <summary>
         /// The colours row of a progress element: choosing Edit colors and then cancelling the colours dialog keeps the
         /// element's colours.
         /// </summary>

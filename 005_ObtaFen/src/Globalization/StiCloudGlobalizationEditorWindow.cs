@@ -133,10 +133,10 @@ namespace ObtaFen.Globalization
 			Build();
 
 			StiSettings.Load();
-			int splitterWidth = StiSettings.GetInt("StiGlobalizationEditorForm", "Spl1");
+			int splitterWidth = StiSettings.GetInt("StiGlobalizationEditorForm", "Spl1", -1);
 			// -1 means no width has been stored, so the XAML default width stays.
 			if (splitterWidth != -1) this.listBoxCultures.Width = (double)splitterWidth;
-			splitterWidth = StiSettings.GetInt("StiGlobalizationEditorForm", "Spl2");
+			splitterWidth = StiSettings.GetInt("StiGlobalizationEditorForm", "Spl2", -1);
 			if (splitterWidth != -1) this.listBoxComponents.Width = (double)splitterWidth;
 
             if (StiOptions.Designer.UseSimpleGlobalizationEditor)

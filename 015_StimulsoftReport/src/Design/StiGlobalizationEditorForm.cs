@@ -123,15 +123,15 @@ namespace Stimulsoft.Report.Design
 
             StiSettings.Load();
             // -1 means no width was stored, so the designer width is kept.
-            int s = StiSettings.GetInt("StiGlobalizationEditorForm", "Spl");        // Load splitter width 
+            int s = StiSettings.GetInt("StiGlobalizationEditorForm", "Spl", -1);        // Load splitter width 
             if (s != -1 && codeEditorExpression.DictionaryControl != null)
                 codeEditorExpression.DictionaryControl.Width = s;
 
-            s = StiSettings.GetInt("StiGlobalizationEditorForm", "Spl1");           // Load splitter width 
+            s = StiSettings.GetInt("StiGlobalizationEditorForm", "Spl1", -1);           // Load splitter width 
             if (s != -1)
                 listBoxCultures.Width = s;
 
-            s = StiSettings.GetInt("StiGlobalizationEditorForm", "Spl2");           // Load splitter width 
+            s = StiSettings.GetInt("StiGlobalizationEditorForm", "Spl2", -1);           // Load splitter width 
             if (s != -1)
                 listBoxComponents.Width = s;
 
